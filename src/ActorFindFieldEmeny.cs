@@ -1,6 +1,5 @@
 using BehaviorDesigner.Runtime;
 using BehaviorDesigner.Runtime.Tasks;
-using JSONClass;
 using UnityEngine;
 
 /// <summary>

@@ -1,6 +1,5 @@
 using UnityEngine;
 using System.Xml.Serialization;
-using com.galroVia.Projekt.Protocol;
 
 /// <summary>
 /// Tab button for one activity; remembers the activity type and tag it was built from so the owning

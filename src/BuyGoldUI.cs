@@ -1,6 +1,4 @@
 using UnityEngine;
-using cc;
-using cc.bitBuilder;
 using CSProtoData;
 using System;
 

@@ -1,6 +1,5 @@
 using UnityEngine;
 using System.Xml.Serialization;
-using com.galroVia.Projekt.Protocol;
 
 /// <summary>
 /// One reward entry in an activity list; ID, TYPE and TAG let the owner find the entry again for

@@ -2,7 +2,6 @@ using UnityEngine;
 using System.Collections;
 using System.Collections.Generic;
 using System.Xml.Serialization;
-using com.galroVia.Projekt.Protocol;
 using Ionic.Zlib;
 
 /// <summary>

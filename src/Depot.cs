@@ -1,7 +1,6 @@
 using UnityEngine;
 using System.Collections.Generic;
 using System;
-using Protocol;
 using ProtoBuf;
 using BehaviorDesigner.Runtime.Tasks;
 using BehaviorDesigner.Runtime;

@@ -1,6 +1,5 @@
 using UnityEngine;
 using System;
-using Protocol;
 using ProtoBuf;
 using BehaviorDesigner.Runtime.Tasks;
 using BehaviorDesigner.Runtime;

@@ -1,6 +1,5 @@
 using UnityEngine;
 using System.Xml.Serialization;
-using com.galroVia.Projekt.Protocol;
 using System.Collections.Generic;
 using Ionic.Zlib;
 

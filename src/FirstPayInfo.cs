@@ -1,6 +1,5 @@
 using UnityEngine;
 using System.Collections.Generic;
-using Protocol;
 
 /// <summary>
 /// First-recharge reward panel: shows activity type 2's first reward entry and sets the claim

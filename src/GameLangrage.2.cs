@@ -1,7 +1,4 @@
-using GameObjectManage;
 using UnityEngine;
-using ControllerCenter;
-using RTTable;
 
 // 游戏大量文字内容修改
 public partial class GameLangrage

@@ -10,14 +10,26 @@ public partial class GameLangrage
 		ENGLISH = 2
 	}
 
-	public static Dictionary<string,string> Charactor;
-	public static LanguageType languageType;
-
 	public static void InitDictory()
 	{
 		InitCNJianLanguage();	
 		InitCNFanLanguage();	
 		InitENLanguage();
+	}
+
+	// No traditional-Chinese texts ship: each "2-" key shows the "1-" text it has.
+	private static void InitCNFanLanguage()
+	{
+		foreach (string key in new List<string>(Charactor.Keys))
+		{
+			if (key.StartsWith("1-"))
+				Charactor["2-" + key.Substring(2)] = Charactor[key];
+		}
+	}
+
+	// No English texts ship: GetCharactor falls back to the "1-" text.
+	private static void InitENLanguage()
+	{
 	}
 
 	public static string GetCharactor(string key)

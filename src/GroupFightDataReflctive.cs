@@ -1,5 +1,4 @@
 using UnityEngine;
-using Lucky;
 
 //reflcetcive
 public class GroupFightDataReflctive : IMessageReflectiveParaInterface

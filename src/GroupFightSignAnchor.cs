@@ -1,6 +1,4 @@
-using Games.GlobeDefine;
 using UnityEngine;
-using ProtocolObject;
 using CSProtoData;
 
 public class GroupFightSignAnchor : MonoBehaviour

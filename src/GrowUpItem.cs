@@ -1,5 +1,4 @@
 using UnityEngine;
-using Protocol;
 
 /// <summary>
 /// One growth-fund reward row. It can be claimed only when bothChong is true.

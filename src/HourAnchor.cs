@@ -1,5 +1,4 @@
 using UnityEngine;
-using Protocol;
 
 /// <summary>
 /// Timed reward screen for activity type 15: counts down to the first entry's receive time, then

@@ -2,7 +2,6 @@ using UnityEngine;
 using System.Collections;
 using System.Collections.Generic;
 using Object = UnityEngine.Object;
-using WellFired;
 using CSProtoData;
 using ProtoBuf;
 using System.IO;

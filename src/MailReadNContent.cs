@@ -1,4 +1,3 @@
-using Games.GlobeDefine;
 using System;
 using UnityEngine;
 using System.Collections.Generic;

@@ -30,8 +30,6 @@ public partial class MainScene : MonoBehaviour
 		OtherTopBar
 	}
 
-	public delegate void BackFunc();
-
 	/// <summary>
 	/// Clones the guide prefab on first use and reuses it afterwards. If the clone fails,
 	/// mainGuideAnchor stays null and the SetActive call throws.

@@ -1,6 +1,5 @@
 using UnityEngine;
 using UnityEngine.UI;
-using CustomData;
 /// <summary>
 /// Lazily created singleton that holds references to the current scene UIs; it is not a
 /// MonoBehaviour.

@@ -1,5 +1,4 @@
 using CSProtoData;
-using ProtocolObject;
 using UnityEngine;
 
 public class MessageBoard : MonoBehaviour

@@ -1,7 +1,6 @@
 using System.Collections;
 using System.Collections.Generic;
 using CSProtoData;
-using ProtocolObject;
 using UnityEngine;
 
 public class MessageBoardAnchorUI : MonoBehaviour

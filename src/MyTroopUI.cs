@@ -1,4 +1,3 @@
-using PelveTo;
 using System;
 using System.Collections;
 using System.Collections.Generic;

@@ -1,4 +1,3 @@
-using PelveTo;
 using LitJson;
 using System.Collections;
 using System.Collections.Generic;

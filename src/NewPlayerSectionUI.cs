@@ -1,6 +1,5 @@
 using UnityEngine;
 using System.Collections.Generic;
-using LANMELIN_PACKET;
 
 /// <summary>
 /// Drives the scripted tutorial battle as a linear step machine; other game code calls in through

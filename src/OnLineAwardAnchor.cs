@@ -1,4 +1,3 @@
-using LANMELIN_PACKET;
 using UnityEngine;
 
 /// <summary>

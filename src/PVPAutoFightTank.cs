@@ -1,6 +1,5 @@
 using System.Collections.Generic;
 using UnityEngine;
-using War;
 
 // 战斗AI坦克模块
 public class PVPAutoFightTank : PVPTank

@@ -1,5 +1,4 @@
 using UnityEngine;
-using War;
 
 // 战斗AI坦克模块
 public class PVPAutomtaticGun : PVPAutoFightTank

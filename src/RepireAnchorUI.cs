@@ -1,4 +1,3 @@
-using PelveTo;
 using UnityEngine;
 
 /// <summary>

@@ -2,7 +2,6 @@ using UnityEngine;
 using System.Collections;
 using System;
 using System.Collections.Generic;
-using Protocol;
 using ProtoBuf;
 using BehaviorDesigner.Runtime.Tasks;
 using BehaviorDesigner.Runtime;

@@ -1,8 +1,5 @@
 using System;
 using System.Collections.Generic;
-using Games.GlobeDefine;
-using Net;
-using UI;
 
 public class Sort
 {
