@@ -141,6 +141,8 @@ public class Common : MonoBehaviour
     public const float OPEN_RANK_INTERVAL_TIME = 5f;
     //默认最大等级
     public const int MAX_LEVEL = 100;
+    public const int EQUIPT_MAX_LEVEL = 100;//配件最大等级
+    public const int ARMYTYPE_GROUND = 1;
     //默认最大品阶
     public const int MAX_CLAZ = 9;
     //在军营的层数

@@ -6,6 +6,7 @@ using BehaviorDesigner.Runtime.Tasks;
 /// </summary>
 [TaskCategory("ETC")]
 public class Die : Action {
+    public enum DieType { DIE = 1 }
     private ArmyData armyData;
 	public Die()
 	{

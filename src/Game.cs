@@ -94,6 +94,9 @@ public class Game : MonoBehaviour
     public static int MAXGROUPLEVEL = 10;//当前最高等级
 
     public static int EXP = 0;
+    public static int ESCROW_TYPE_NORMAL = 1, ESCROW_TYPE_HARD = 2;//普通/精英副本
+    public static int ARMYEQUIPTYPE_FIRE = 1, ARMYEQUIPTYPE_DEF = 2, ARMYEQUIPTYPE_HP = 3, ARMYEQUIPTYPE_CRIT = 4, ARMYEQUIPTYPE_HURTADD = 5, ARMYEQUIPTYPE_HURTSUB = 6;//配件槽
+    public static int ARMYTYPE_GROUND = 1;
 
     public enum AreaID
     {
@@ -156,6 +159,16 @@ public class Game : MonoBehaviour
         orderUrl = ("https://login.game.example/order/");
 
         downUrl = "http://files.download.example/doh/";
+        // "-loginhost=<url>" on the command line (or the LOGINHOST environment variable) points the
+        // login, order and download addresses at another host, e.g. the local stand-in server.
+        string loginHost = Array.Find(Environment.GetCommandLineArgs(), a => a.StartsWith("-loginhost="));
+        loginHost = loginHost != null ? loginHost.Substring("-loginhost=".Length) : Environment.GetEnvironmentVariable("LOGINHOST");
+        if (!string.IsNullOrEmpty(loginHost))
+        {
+            loginInIP = loginHost.TrimEnd('/');
+            orderUrl = loginInIP + "/order/";
+            downUrl = loginInIP + "/doh/";
+        }
 
         // The object has to survive scene changes, because other code reaches it through the
         // static instance.

@@ -6,6 +6,7 @@ using UnityEngine;
 
 public class LevelData
 {
+    public enum LevelType { Normal = 1, Hard = 2 }
     private static LevelData levelData;
     
     public Hashtable normalLevelInfoList = new Hashtable();      //普通关卡数据

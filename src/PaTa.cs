@@ -142,7 +142,7 @@ public class PaTa : MonoBehaviour, ISystemInterfaceUI
                     ResourceLoadManage.GetInstance().CloneResource(FloorItemPath, Vector3.zero, Quaternion.identity) as
                         GameObject;
                 go.transform.parent = grid.gameObject.transform;
-                go.ObjectReSet();
+                Common.ObjectReSet(go);
 
                 floorList.Add(go);
                 int floorNumber = i + 1;

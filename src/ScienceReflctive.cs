@@ -6,6 +6,8 @@ using System.Collections.Generic;
 /// fields apply.
 /// </summary>
 public class ScienceReflctive : IMessageReflectiveParaInterface {
+    // Notice codes: the science replies, plus UI codes for cancel and resource refresh.
+    public enum ParaType { DIVACIENCE = (int)MessageCmdConstant.S2CTECISRESPONSE, SETMESS = (int)MessageCmdConstant.S2CSCIENCEDEVRESPONSE, FINSHSCIENCE = (int)MessageCmdConstant.S2CSCIENCESPDUPRESPONSE, CANCLEUPDATE = 30025, IRONREFRESH = (int)MessageCmdConstant.S2CGETRESRESPONSE, SUPPLYREFRESH = 30026, RESREFRESH = (int)MessageCmdConstant.S2CGETRESRESPONSE }
     private int cmd;
     private int itemId;
     /// <summary>

@@ -5,6 +5,7 @@ using UnityEngine;
 /// moving flag when done.
 /// </summary>
 public class TopBarMove : MonoBehaviour {
+    public static class MoveType { public const int MoveOut = 0, MoveIn = 1; }
     public GameObject startOBJ;
     public GameObject endOBJ;
     public float durationTime;

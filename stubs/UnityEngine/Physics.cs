@@ -1,0 +1,201 @@
+// Stand-in for the Unity engine (UnityEngine physics: Collider, BoxCollider, SphereCollider, CapsuleCollider, Rigidbody, RaycastHit,
+// Physics; navigation: NavMeshAgent, NavMesh, NavMeshHit - in UnityEngine as in 5.4). No simulation: queries test rays and spheres
+// against the enabled box/sphere colliders the code placed; a NavMeshAgent moves straight to its destination.
+using System;
+using System.Collections.Generic;
+
+namespace UnityEngine
+{
+    public class Collider : Component
+    {
+        public bool enabled = true;
+        public bool isTrigger;
+        public Rigidbody attachedRigidbody => GetComponentInParent<Rigidbody>();
+        public virtual Bounds bounds => new Bounds(transform.position, Vector3.zero);
+        internal virtual bool Hit(Ray ray, out float distance) { distance = 0f; return false; }
+        internal virtual Vector3 Normal(Vector3 point) => (point - bounds.center).normalized;
+        public bool Raycast(Ray ray, out RaycastHit hitInfo, float maxDistance)
+        {
+            hitInfo = default;
+            if (!Hit(ray, out float d) || d > maxDistance) return false;
+            hitInfo = Physics.MakeHit(this, ray, d);
+            return true;
+        }
+        public Vector3 ClosestPointOnBounds(Vector3 p) => bounds.ClosestPoint(p);
+    }
+
+    public sealed class BoxCollider : Collider
+    {
+        public Vector3 center, size = Vector3.one;
+        public override Bounds bounds
+        {
+            get
+            {
+                var b = new Bounds(transform.TransformPoint(center), Vector3.zero);
+                for (int i = 0; i < 8; i++)
+                    b.Encapsulate(transform.TransformPoint(center + Vector3.Scale(size * 0.5f, new Vector3((i & 1) == 0 ? -1 : 1, (i & 2) == 0 ? -1 : 1, (i & 4) == 0 ? -1 : 1))));
+                return b;
+            }
+        }
+        // The ray is taken into the box's own space, where the box is axis-aligned.
+        internal override bool Hit(Ray ray, out float distance)
+        {
+            Vector3 o = transform.InverseTransformPoint(ray.origin), far = transform.InverseTransformPoint(ray.GetPoint(1f));
+            var local = new Ray(o, far - o);
+            float scale = (far - o).magnitude;
+            bool hit = new Bounds(center, size).IntersectRay(local, out float d);
+            distance = scale > 0f ? d / scale : d;
+            return hit;
+        }
+    }
+
+    public sealed class SphereCollider : Collider
+    {
+        public Vector3 center;
+        public float radius = 0.5f;
+        float WorldRadius { get { Vector3 s = transform.lossyScale; return radius * Mathf.Max(Mathf.Abs(s.x), Mathf.Max(Mathf.Abs(s.y), Mathf.Abs(s.z))); } }
+        public override Bounds bounds => new Bounds(transform.TransformPoint(center), Vector3.one * 2f * WorldRadius);
+        internal override bool Hit(Ray ray, out float distance)
+        {
+            Vector3 c = transform.TransformPoint(center), oc = ray.origin - c;
+            float r = WorldRadius, b = Vector3.Dot(oc, ray.direction), q = oc.sqrMagnitude - r * r, disc = b * b - q;
+            distance = 0f;
+            if (disc < 0f) return false;
+            float s = Mathf.Sqrt(disc), t = -b - s;
+            if (t < 0f) t = q <= 0f ? 0f : -b + s;
+            if (t < 0f) return false;
+            distance = t; return true;
+        }
+    }
+
+    public sealed class CapsuleCollider : Collider
+    {
+        public Vector3 center;
+        public float radius = 0.5f, height = 2f;
+        public int direction = 1;
+    }
+
+    public enum ForceMode { Force = 0, Acceleration = 5, Impulse = 1, VelocityChange = 2 }
+    public sealed class Rigidbody : Component
+    {
+        public bool isKinematic, useGravity = true, detectCollisions = true;
+        public float mass = 1f, drag, angularDrag = 0.05f;
+        public Vector3 velocity, angularVelocity;
+        public void AddForce(Vector3 force) { }
+        public void AddForce(Vector3 force, ForceMode mode) { }
+        public void MovePosition(Vector3 position) { transform.position = position; }
+        public void MoveRotation(Quaternion rot) { transform.rotation = rot; }
+        public void Sleep() { }
+        public void WakeUp() { }
+    }
+
+    public struct RaycastHit
+    {
+        public Vector3 point, normal;
+        public float distance;
+        public Collider collider { get; internal set; }
+        public Transform transform => collider != null ? collider.transform : null;
+        public Rigidbody rigidbody => collider != null ? collider.attachedRigidbody : null;
+    }
+
+    public static class Physics
+    {
+        public const int IgnoreRaycastLayer = 4, DefaultRaycastLayers = -5, AllLayers = -1;
+        public static Vector3 gravity { get; set; } = new Vector3(0f, -9.81f, 0f);
+
+        internal static RaycastHit MakeHit(Collider c, Ray ray, float d)
+        {
+            Vector3 p = ray.GetPoint(d);
+            return new RaycastHit { collider = c, distance = d, point = p, normal = c.Normal(p) };
+        }
+
+        static IEnumerable<Collider> Colliders(int mask)
+        {
+            foreach (var o in World.FindAll(typeof(Collider)))
+            {
+                var c = (Collider)o;
+                if (c.enabled && (mask & (1 << c.gameObject.layer)) != 0) yield return c;
+            }
+        }
+
+        public static RaycastHit[] RaycastAll(Ray ray, float maxDistance = Mathf.Infinity, int layerMask = DefaultRaycastLayers)
+        {
+            var hits = new List<RaycastHit>();
+            foreach (var c in Colliders(layerMask))
+                if (c.Hit(ray, out float d) && d <= maxDistance) hits.Add(MakeHit(c, ray, d));
+            hits.Sort((a, b) => a.distance.CompareTo(b.distance));
+            return hits.ToArray();
+        }
+        public static RaycastHit[] RaycastAll(Vector3 origin, Vector3 direction, float maxDistance = Mathf.Infinity, int layerMask = DefaultRaycastLayers) => RaycastAll(new Ray(origin, direction), maxDistance, layerMask);
+
+        public static bool Raycast(Ray ray, out RaycastHit hitInfo, float maxDistance = Mathf.Infinity, int layerMask = DefaultRaycastLayers)
+        {
+            var all = RaycastAll(ray, maxDistance, layerMask);
+            hitInfo = all.Length > 0 ? all[0] : default;
+            return all.Length > 0;
+        }
+        public static bool Raycast(Ray ray, float maxDistance = Mathf.Infinity, int layerMask = DefaultRaycastLayers) => Raycast(ray, out _, maxDistance, layerMask);
+        public static bool Raycast(Vector3 origin, Vector3 direction, out RaycastHit hitInfo, float maxDistance = Mathf.Infinity, int layerMask = DefaultRaycastLayers) => Raycast(new Ray(origin, direction), out hitInfo, maxDistance, layerMask);
+        public static bool Raycast(Vector3 origin, Vector3 direction, float maxDistance = Mathf.Infinity, int layerMask = DefaultRaycastLayers) => Raycast(new Ray(origin, direction), out _, maxDistance, layerMask);
+
+        public static Collider[] OverlapSphere(Vector3 position, float radius, int layerMask = AllLayers)
+        {
+            var l = new List<Collider>();
+            foreach (var c in Colliders(layerMask)) if (c.bounds.SqrDistance(position) <= radius * radius) l.Add(c);
+            return l.ToArray();
+        }
+        public static bool Linecast(Vector3 start, Vector3 end, int layerMask = DefaultRaycastLayers) => Raycast(start, end - start, (end - start).magnitude, layerMask);
+        public static bool Linecast(Vector3 start, Vector3 end, out RaycastHit hitInfo, int layerMask = DefaultRaycastLayers) => Raycast(start, end - start, out hitInfo, (end - start).magnitude, layerMask);
+        public static void IgnoreCollision(Collider a, Collider b, bool ignore = true) { }
+        public static void IgnoreLayerCollision(int layer1, int layer2, bool ignore = true) { }
+    }
+
+    public struct NavMeshHit
+    {
+        public Vector3 position, normal;
+        public float distance;
+        public int mask;
+        public bool hit;
+    }
+
+    public static class NavMesh
+    {
+        public const int AllAreas = -1;
+        // No navmesh is baked: every point is on it and every straight path is clear.
+        public static bool SamplePosition(Vector3 sourcePosition, out NavMeshHit hit, float maxDistance, int areaMask)
+        {
+            hit = new NavMeshHit { position = sourcePosition, normal = Vector3.up, mask = areaMask, hit = true };
+            return true;
+        }
+        public static bool Raycast(Vector3 sourcePosition, Vector3 targetPosition, out NavMeshHit hit, int areaMask)
+        {
+            hit = new NavMeshHit { position = targetPosition, normal = Vector3.up, distance = Vector3.Distance(sourcePosition, targetPosition), mask = areaMask };
+            return false;
+        }
+    }
+
+    public sealed class NavMeshAgent : Behaviour
+    {
+        Vector3 m_Destination;
+        public float speed = 3.5f, angularSpeed = 120f, acceleration = 8f, stoppingDistance, radius = 0.5f, height = 2f, baseOffset;
+        public bool updatePosition = true, updateRotation = true, autoBraking = true, isStopped;
+        public int areaMask = NavMesh.AllAreas;
+        public Vector3 velocity => Vector3.zero;
+        public Vector3 destination { get => m_Destination; set => SetDestination(value); }
+        public bool hasPath => false;
+        public bool pathPending => false;
+        public bool isOnNavMesh => true;
+        public float remainingDistance => 0f;
+        public Vector3 nextPosition { get => transform.position; set => transform.position = value; }
+        public bool SetDestination(Vector3 target)
+        {
+            m_Destination = target;
+            if (!isStopped && updatePosition) transform.position = target;
+            return true;
+        }
+        public bool Warp(Vector3 newPosition) { transform.position = newPosition; return true; }
+        public void Stop() { isStopped = true; }
+        public void Resume() { isStopped = false; }
+        public void ResetPath() { }
+    }
+}

@@ -1,0 +1,88 @@
+// Stand-in for the Unity engine (UnityEngine.Resources, TextAsset, ScriptableObject): assets are read from files under
+// StandInPlayer.ResourcesRoot; a missing prefab is a blank placeholder GameObject, other missing art a blank instance.
+using System;
+using System.Collections.Generic;
+using System.IO;
+using System.Text;
+
+namespace UnityEngine
+{
+    public class TextAsset : Object
+    {
+        internal byte[] m_Bytes = new byte[0];
+        public TextAsset() { }
+        public string text => Encoding.UTF8.GetString(m_Bytes.Length >= 3 && m_Bytes[0] == 0xEF && m_Bytes[1] == 0xBB && m_Bytes[2] == 0xBF ? m_Bytes.AsSpan(3) : m_Bytes);
+        public byte[] bytes => m_Bytes;
+        public override string ToString() => text;
+    }
+
+    public class ScriptableObject : Object
+    {
+        public static T CreateInstance<T>() where T : ScriptableObject => (T)CreateInstance(typeof(T));
+        public static ScriptableObject CreateInstance(Type type) => (ScriptableObject)Activator.CreateInstance(type, true);
+    }
+
+    public static class Resources
+    {
+        static readonly Dictionary<string, Object> s_Cache = new Dictionary<string, Object>();
+        internal static void Clear() => s_Cache.Clear();
+
+        public static Object Load(string path) => Load(path, typeof(Object));
+        public static T Load<T>(string path) where T : Object => Load(path, typeof(T)) as T;
+        public static Object Load(string path, Type type)
+        {
+            if (path == null) return null;
+            path = path.Replace('\\', '/').Trim('/');
+            string key = type.FullName + ":" + path;
+            if (s_Cache.TryGetValue(key, out var hit) && hit != null) return hit;
+            Object o = LoadFile(path, type) ?? Blank(path, type);
+            if (o != null) s_Cache[key] = o;
+            return o;
+        }
+
+        public static Object[] LoadAll(string path) => LoadAll(path, typeof(Object));
+        public static T[] LoadAll<T>(string path) where T : Object => Array.ConvertAll(LoadAll(path, typeof(T)), o => (T)o);
+        public static Object[] LoadAll(string path, Type type)
+        {
+            var l = new List<Object>();
+            string dir = Path.Combine(StandInPlayer.ResourcesRoot, path ?? "");
+            if (!type.IsAssignableFrom(typeof(TextAsset)) || !Directory.Exists(dir)) return l.ToArray();
+            foreach (var f in Directory.GetFiles(dir))
+            {
+                if (f.EndsWith(".meta")) continue;
+                string rel = (path.Trim('/') + "/" + Path.GetFileNameWithoutExtension(f)).Trim('/');
+                var o = Load(rel, type);
+                if (o != null) l.Add(o);
+            }
+            return l.ToArray();
+        }
+
+        public static void UnloadAsset(Object asset) { }
+        public static AsyncOperation UnloadUnusedAssets() => new AsyncOperation { m_Done = true };
+
+        static readonly string[] s_NotText = { ".meta", ".png", ".jpg", ".tga", ".psd", ".wav", ".mp3", ".ogg", ".prefab", ".mat", ".anim", ".controller" };
+        static Object LoadFile(string path, Type type)
+        {
+            if (!type.IsAssignableFrom(typeof(TextAsset))) return null;
+            string full = Path.Combine(StandInPlayer.ResourcesRoot, path);
+            string dir = Path.GetDirectoryName(full), file = Path.GetFileName(full);
+            if (!Directory.Exists(dir)) return null;
+            foreach (var f in Directory.GetFiles(dir, file + ".*"))
+                if (Path.GetFileNameWithoutExtension(f) == file && Array.IndexOf(s_NotText, Path.GetExtension(f).ToLowerInvariant()) < 0)
+                    return new TextAsset { name = file, m_Bytes = File.ReadAllBytes(f) };
+            return null;
+        }
+
+        static Object Blank(string path, Type type)
+        {
+            string name = path.Substring(path.LastIndexOf('/') + 1);
+            if (type == typeof(Object) || type == typeof(GameObject))
+            {
+                var go = new GameObject(name, false, true) { isPlaceholder = true };
+                return go;
+            }
+            if (type.IsAbstract || type == typeof(TextAsset) || !typeof(Object).IsAssignableFrom(type) || typeof(Component).IsAssignableFrom(type)) return null;
+            try { var o = (Object)Activator.CreateInstance(type, true); o.name = name; return o; } catch { return null; }
+        }
+    }
+}
