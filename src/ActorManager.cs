@@ -451,9 +451,9 @@ public class ActorManager : MonoBehaviour {
 		}
 	}
 
-	public void MoveToTarget(Vector3 pos, bool moveToTarget, string groupID = "", int type = 1)
+	public void MoveToTarget(Vector3 target, bool needNavigate, string groupID = "", int type = 1)
 	{
-		actorList.MoveToTarget(pos, moveToTarget, groupID, type);
+		actorList.MoveToTarget(target, needNavigate, groupID, type);
 	}
 
 	public void MoveToTarget(Vector3 pos, bool moveToTarget, List<string> groupIDList, int type = 1)

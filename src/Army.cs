@@ -328,15 +328,15 @@ public class Army {
 			foreach(DictionaryEntry row in fightArmyList[k].armyList) {
 				if(fightArmyList[k].armyType == ARMY_TANK) {
 					if(type == 1)
-					    ((Army)row.Value).armyOBJ.GetComponent<Tank>().PlayAudio(false);
+					    ((Army)row.Value).armyOBJ.GetComponent<Tank>().PlayAudio(false, 1);
 					else
-						((Army)row.Value).armyOBJ.GetComponent<PVPTank>().PlayAudio(false);
+						((Army)row.Value).armyOBJ.GetComponent<PVPTank>().PlayAudio(false, 1);
 				}
 				else if(fightArmyList[k].armyType == ARMY_SOLIDER) {
 					if(type == 1)
-					    ((Army)row.Value).armyOBJ.GetComponent<Actor>().PlayAudio(false);
+					    ((Army)row.Value).armyOBJ.GetComponent<Actor>().PlayAudio(false, false);
 					else
-						((Army)row.Value).armyOBJ.GetComponent<PVPActor>().PlayAudio(false);
+						((Army)row.Value).armyOBJ.GetComponent<PVPActor>().PlayAudio(false, false);
 				}
 			}
 		}		

@@ -514,7 +514,7 @@ public class ArmyGroupData
     /// Keeps applyGroupInfoList at the length of list, updating shared slots and then trimming or
     /// appending. list must not be null; the caller checks for it.
     /// </summary>
-    public void SetApplyList(List<ApplyInfo> list)
+    public void SetApplyList(List<CSProtoData.ApplyInfo> list)
     {
 
         if (applyGroupInfoList.Count > list.Count)
@@ -1151,7 +1151,7 @@ public class ArmyGroupData
         }
     }
 
-    public void SetApplyGroupInfo(ApplyInfo applyInfo, ApplygroupInfo applyinfo)
+    public void SetApplyGroupInfo(CSProtoData.ApplyInfo applyInfo, ApplygroupInfo applyinfo)
     {
         applyinfo.id = applyInfo.id;
         applyinfo.pid = applyInfo.pid;

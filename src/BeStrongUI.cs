@@ -63,7 +63,7 @@ public class BeStrongItemUI : MonoBehaviour {
                 case 7:
                     break;
                 case 8:
-                    MainUI.GetInstance().mainScene.ShowShopAnchor();
+                    MainUI.GetInstance().mainScene.ShowShopAnchor(null);
                     break;
                 case 9:
                     break;

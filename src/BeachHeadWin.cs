@@ -115,7 +115,7 @@ public class BeachHeadWin : MonoBehaviour
     /// Fills at most four reward slots, resources first and then items; anything beyond the fourth
     /// is dropped. itemSprites and itemLabels need at least four entries each.
     /// </summary>
-    private void SetRewardItems(RewardInfo rewardInfo, List<UILabel> itemLabels, List<UISprite> itemSprites)
+    private void SetRewardItems(CSProtoData.RewardInfo rewardInfo, List<UILabel> itemLabels, List<UISprite> itemSprites)
     {
         int Num = 0;
 

@@ -748,7 +748,7 @@ public class Common : MonoBehaviour
     /// 显示连接界面
     /// </summary>
     /// <param name="show">If set to <c>true</c> show.</param>
-    public static void ShowConnectUI(bool show, bool isChongZhi = false)
+    public static void ShowConnectUI(bool show = true, bool isChongZhi = false)
     {
         // Any existing connect panel is destroyed before a new one is made, so at most one exists
         // at a time.
@@ -2080,11 +2080,11 @@ public class Common : MonoBehaviour
     /// <summary>
     /// 加密
     /// </summary>
-    /// <param name="data"></param>
+    /// <param name="plainStr"></param>
     /// <param name="key"></param>
-    /// <param name="IV"></param>
+    /// <param name="iv"></param>
     /// <returns></returns>
-    public static Byte[] Encrypt(String data, Byte[] key, Byte[] IV)
+    public static Byte[] Encrypt(String plainStr, Byte[] key, Byte[] iv)
     {
         MemoryStream mStream = new MemoryStream();
 
@@ -2093,10 +2093,10 @@ public class Common : MonoBehaviour
         TripleDESCryptoServiceProvider tdsp = new TripleDESCryptoServiceProvider();
         //create encryptor
         CryptoStream cStream = new CryptoStream(mStream,
-           tdsp.CreateEncryptor(key, IV), CryptoStreamMode.Write);
+           tdsp.CreateEncryptor(key, iv), CryptoStreamMode.Write);
 
         //convert data to byte array
-        Byte[] toEncrypt = new UTF8Encoding().GetBytes(data);
+        Byte[] toEncrypt = new UTF8Encoding().GetBytes(plainStr);
 
         //encrypt
         try
@@ -2123,16 +2123,16 @@ public class Common : MonoBehaviour
     /// <summary>
     /// 解密
     /// </summary>
-    /// <param name="data"></param>
+    /// <param name="decodeStr"></param>
     /// <param name="key"></param>
-    /// <param name="IV"></param>
+    /// <param name="iv"></param>
     /// <returns></returns>
-    public static String Decrypt(Byte[] data, Byte[] key, Byte[] IV)
+    public static String Decrypt(Byte[] decodeStr, Byte[] key, Byte[] iv)
     {
-        MemoryStream msDecrypt = new MemoryStream(data);
+        MemoryStream msDecrypt = new MemoryStream(decodeStr);
         TripleDESCryptoServiceProvider tdsp = new TripleDESCryptoServiceProvider();
-        CryptoStream csDecrypt = new CryptoStream(msDecrypt, tdsp.CreateDecryptor(key, IV), CryptoStreamMode.Read);
-        Byte[] fromEncrypt = new Byte[data.Length];
+        CryptoStream csDecrypt = new CryptoStream(msDecrypt, tdsp.CreateDecryptor(key, iv), CryptoStreamMode.Read);
+        Byte[] fromEncrypt = new Byte[decodeStr.Length];
 
         try
         {

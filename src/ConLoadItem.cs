@@ -88,7 +88,7 @@ public class ConLoadItem : MonoBehaviour
         {
             // Resource rewards use a shared number format, while item counts are printed as plain
             // integers.
-            string str = "x" + Common.GetNumberText((float)temp.reward.resItems[0].count, true, false);
+            string str = "x" + Common.GetNumberText(temp.reward.resItems[0].count, true, false);
             // Each resource type has its own sprite and tip id; a type outside the listed ones,
             // such as 6, leaves the icon and labels unchanged.
             if (temp.reward.resItems[0].type == 1)

@@ -111,7 +111,7 @@ public class DayFuliItem : MonoBehaviour
                 ekkkk = info.reward.resItems.Count;
                 for (int i = 0; i < info.reward.resItems.Count; i++)
                 {
-                    string str = "x" + Common.GetNumberText((float)info.reward.resItems[i].count, true, false);
+                    string str = "x" + Common.GetNumberText(info.reward.resItems[i].count, true, false);
                     iconList[i].gameObject.SetActive(true);
                     iconList[i].spriteName = (13000 + info.reward.resItems[i].type).ToString();
                     iconList[i].gameObject.name = (41990000 + info.reward.resItems[i].type).ToString();

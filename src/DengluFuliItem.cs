@@ -101,7 +101,7 @@ public class DengluFuliItem : MonoBehaviour
                 llld = info.reward.resItems.Count;
                 for (int i = 0; i < info.reward.resItems.Count; i++)
                 {
-                    string str = "x" + Common.GetNumberText((float)info.reward.resItems[i].count, true, false);
+                    string str = "x" + Common.GetNumberText(info.reward.resItems[i].count, true, false);
                     dengluList[i].gameObject.SetActive(true);
                     dengluList[i].spriteName = (13000 + info.reward.resItems[i].type).ToString();
                     dengluList[i].gameObject.name = (41990000 + info.reward.resItems[i].type).ToString();
@@ -161,7 +161,7 @@ public class DengluFuliItem : MonoBehaviour
                 klm = aminInfo.reward.resItems.Count;
                 for (int i = 0; i < aminInfo.reward.resItems.Count; i++)
                 {
-                    string str = "x" + Common.GetNumberText((float)aminInfo.reward.resItems[i].count, true, false);
+                    string str = "x" + Common.GetNumberText(aminInfo.reward.resItems[i].count, true, false);
                     finishList[i].gameObject.SetActive(true);
                     finishList[i].spriteName = (13000 + aminInfo.reward.resItems[i].type).ToString();
                     finishList[i].gameObject.name = (41990000 + aminInfo.reward.resItems[i].type).ToString();

@@ -968,7 +968,7 @@ public class DiDangQianXian : MonoBehaviour
 	public void FightRes()
 	{
 		Common.ShowConnectUI(true);
-		GameServerNetProcess.GetInstance().SendResistFightResultRequest(currBoTime);
+		GameServerNetProcess.GetInstance().SendResistFightResultRequest(currBoTime, false);
 	}
 
 	public void StartRound()

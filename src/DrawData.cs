@@ -12,7 +12,7 @@ public class DataTableData
 /// </summary>
 public class DrawDataReflctive : IMessageReflectiveParaInterface
 {
-    public RewardInfo rewardInfo;
+    public CSProtoData.RewardInfo rewardInfo;
     private int cmd = 0;
     private int mode = 0;
     private int method = 0;

@@ -46,13 +46,13 @@ public class DrawUI : MonoBehaviour,ISystemInterfaceUI {
     void Awake()
     {
         //读取钻石抽奖和金币抽奖的钻石价格
-        DataTableData[] data1 = Table.GetDataTableData(17, 1);
+        DataTableData[] data1 = Table.GetDataTableData(17, 1).ToArray();
         goldOnePrice = data1[0].Count;
-        DataTableData[] data2 = Table.GetDataTableData(17, 2);
+        DataTableData[] data2 = Table.GetDataTableData(17, 2).ToArray();
         goldTinPrice = data2[0].Count;
-        DataTableData[] data3 = Table.GetDataTableData(17, 3);
+        DataTableData[] data3 = Table.GetDataTableData(17, 3).ToArray();
         diamondOnePrice = data3[0].Count;
-        DataTableData[] data4 = Table.GetDataTableData(17, 4);
+        DataTableData[] data4 = Table.GetDataTableData(17, 4).ToArray();
         diamondTinPrice = data4[0].Count;
     }
 

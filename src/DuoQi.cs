@@ -61,7 +61,7 @@ public class DuoQi : MonoBehaviour {
     }
 
     private void Start() {
-        ProtocolMessage.GetInstance().Register(overObject: gameObject, para: new UpdateProtocol(UpdateProtocol));
+        ProtocolMessage.GetInstance().Register(gameObject, new UpdateProtocol(UpdateProtocol));
         actorScoreProgressBar.value = 1.0f;
         emenyScoreProgressBar.value = 1.0f;
         flagsStrongPointList = new List<StrongPoint>();
@@ -69,7 +69,7 @@ public class DuoQi : MonoBehaviour {
             flagsStrongPointList.Add(item: flagsList[index: index].gameObject.GetComponent<StrongPoint>());
         }
         for (int index = 0; index < flagsStrongPointList.Count; ++index) {
-            FightLevel.GetInstance().AddStrongPoint(point: flagsStrongPointList[index: index]);
+            FightLevel.GetInstance().AddStrongPoint(flagsStrongPointList[index: index]);
         }
     }
 
@@ -119,7 +119,7 @@ public class DuoQi : MonoBehaviour {
                 var num2 = 0;
                 emenyScoreProgressBar.value = 0.0f;
                 emenySocre = Common.Encrypt(plainStr: num2.ToString(), key: Game.GetInstance().key, iv: Game.GetInstance().IV);
-                FightLevel.GetInstance().FightRes(playerwin: true);
+                FightLevel.GetInstance().FightRes(true);
                 UpdateScore();
             }
             else {
@@ -142,7 +142,7 @@ public class DuoQi : MonoBehaviour {
                 var num2 = 0;
                 actorScoreProgressBar.value = 0.0f;
                 actorScore = Common.Encrypt(plainStr: num2.ToString(), key: Game.GetInstance().key, iv: Game.GetInstance().IV);
-                FightLevel.GetInstance().FightRes(playerwin: false);
+                FightLevel.GetInstance().FightRes(false);
                 UpdateScore();
                 return;
             }
@@ -159,8 +159,8 @@ public class DuoQi : MonoBehaviour {
     /// </summary>
     public void FightRes(List<string> skillIDList, bool win) {
         fightOver = true;
-        Common.ShowConnectUI(onoff: true, connectNetAnimation: false);
-        GameServerNetProcess.GetInstance().SendGrabFlagBattleChallengeOverRequest(win: win, battle_ids: ActorManager.GetInstance().GetOnFightArmyServerIDList(), dead_battle_ids: ActorManager.GetInstance().GetOnFightArmyDeadList());
+        Common.ShowConnectUI(true, false);
+        GameServerNetProcess.GetInstance().SendGrabFlagBattleChallengeOverRequest(win, ActorManager.GetInstance().GetOnFightArmyServerIDList(), ActorManager.GetInstance().GetOnFightArmyDeadList());
     }
 
     /// <summary>
@@ -168,7 +168,7 @@ public class DuoQi : MonoBehaviour {
     /// arrays this method creates.
     /// </summary>
     public void Init() {
-        MiniMap.GetInstance().DrawDuoQiFlagsPosition(points: flagsList);
+        MiniMap.GetInstance().DrawDuoQiFlagsPosition(flagsList);
         MiniMap.GetInstance().UpdateMiniMap();
         actorScore = Common.Encrypt(plainStr: InitScore.ToString(), key: Game.GetInstance().key, iv: Game.GetInstance().IV);
         emenySocre = Common.Encrypt(plainStr: InitScore.ToString(), key: Game.GetInstance().key, iv: Game.GetInstance().IV);
@@ -193,7 +193,7 @@ public class DuoQi : MonoBehaviour {
     }
 
     public void SurrenderGame() {
-        MessageBox.GetInstance().ShowMessageBox(type: MessageBoxType.ENTERCANCEL, uiCamera: uiCamera, functionName: "CloseDuoQi", overObject: gameObject, messageText: GameLangrage.GetCharactor(strTag: "523"));
+        MessageBox.GetInstance().ShowMessageBox(MessageBoxType.ENTERCANCEL, uiCamera, "CloseDuoQi", gameObject, GameLangrage.GetCharactor("523"));
     }
 
     public void CloseDuoQi() {
@@ -303,13 +303,13 @@ public class DuoQi : MonoBehaviour {
             // A win in this mode always shows three stars and an empty level name.
             fightRes.StarCount = 3;
             fightRes.lName = string.Empty;
-            component.SetFightInfo(res: fightRes);
+            component.SetFightInfo(fightRes);
             MainUI.GetInstance().fightUI.fightWin.gameObject.SetActive(value: true);
             component.SetInfo();
-            var challengeInfo = DuoQiData.GetInstance().GetChallengeInfo(id: DuoQiData.GetInstance().FightPid);
+            var challengeInfo = DuoQiData.GetInstance().GetChallengeInfo(DuoQiData.GetInstance().FightPid);
             Debug.Log(message: challengeInfo);
             if (challengeInfo != null) {
-                component.SetRankInfo(actorIconName: challengeInfo.icon, actorName: challengeInfo.name, actorLevel: challengeInfo.level, actorOrginalRanking: DuoQiData.GetInstance().grabFlagBattleChallengeOverResponse.orginalRank, playerIconName: GameData.GetInstance().IconName, playerName: GameData.GetInstance().NickName, playerLevel: GameData.GetInstance().Level, playerOrginalRanking: DuoQiData.GetInstance().grabFlagBattleChallengeOverResponse.currentRank);
+                component.SetRankInfo(challengeInfo.icon, challengeInfo.name, challengeInfo.level, DuoQiData.GetInstance().grabFlagBattleChallengeOverResponse.orginalRank, GameData.GetInstance().IconName, GameData.GetInstance().NickName, GameData.GetInstance().Level, DuoQiData.GetInstance().grabFlagBattleChallengeOverResponse.currentRank);
             }
         }
         else {

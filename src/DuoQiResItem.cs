@@ -34,7 +34,7 @@ public class DuoQiResItem : MonoBehaviour {
             resSprite.spriteName = "lose";
         }
         timeLabel.text = Common.GetAgoTimebefore(time: time);
-        fightValueLabel.text = GameLangrage.GetCharactor(strTag: "98") + ": [F0CB00]" + fightValue.ToString();
+        fightValueLabel.text = GameLangrage.GetCharactor("98") + ": [F0CB00]" + fightValue.ToString();
     }
 
     public void ShowPlayerInfo() {
@@ -42,7 +42,7 @@ public class DuoQiResItem : MonoBehaviour {
         // PlayerInfoType is set before the request is sent, so the reply is shown for this
         // context.
         MainUI.GetInstance().mainScene.PlayerInfoType = 2;
-        Common.ShowConnectUI(onoff: true, connectNetAnimation: false);
+        Common.ShowConnectUI(true, false);
         GameServerNetProcess.GetInstance().SendShowPlayerRequest(pid: pid);
     }
 }

@@ -37,8 +37,8 @@ public class EmenyManager : MonoBehaviour
         // Both armies are built under the object found by the name "EmenyGroup". GameObject.Find
         // returns null if no active object has that name.
         GameObject emenyGroup = GameObject.Find( "EmenyGroup" );
-        army = new Army( "Emeny", null, emenyGroup );
-        forevarArmy = new Army( "ForevarEmeny", null, emenyGroup );
+        army = new Army( "Emeny", null, emenyGroup, 0, true );
+        forevarArmy = new Army( "ForevarEmeny", null, emenyGroup, 0, true );
         strongPointManager = new StrongPointManager();
 
         // Registering here lets the audio system push mute and volume changes into the enemy units
@@ -298,9 +298,9 @@ public class EmenyManager : MonoBehaviour
     /// </summary>
     /// <param name="pos"></param>
     /// <param name="moveToTarget"></param>
-    public void MoveToTarget( Vector3 pos, bool moveToTarget, string groupID = "", int type = 1 )
+    public void MoveToTarget( Vector3 target, bool needNavigate, string groupID = "", int type = 1 )
     {
-        army.MoveToTarget( pos, moveToTarget, groupID, type );
+        army.MoveToTarget( target, needNavigate, groupID, type );
     }
 
     public void MoveToTarget( Transform target, bool moveToTarget, string groupID = "", int type = 1 )

@@ -2,7 +2,8 @@ using System.Collections.Generic;
 using ProtoBuf;
 
 // Server replies that only GameData reads (resources, rename, purchases of resources, chest contents,
-// player attributes, ladder info). Field numbers follow the declaration order.
+// player attributes, ladder info). As in the other protocol files, fields are declared in ordinal
+// order of their names and numbered 1, 2, 3 ... in that order.
 namespace CSProtoData
 {
     /// <summary>
@@ -12,25 +13,25 @@ namespace CSProtoData
     [ProtoContract]
     public class ResResponse
     {
-        [ProtoMember(1)] public bool success;
-        [ProtoMember(2)] public string info;
-        [ProtoMember(3)] public string nickyName;
-        [ProtoMember(4)] public string icon;
-        [ProtoMember(5)] public int sex;
-        [ProtoMember(6)] public int camp;
-        [ProtoMember(7)] public int level;
-        [ProtoMember(8)] public int exp;
-        [ProtoMember(9)] public int gold;
-        [ProtoMember(10)] public int diamond;
-        [ProtoMember(11)] public int oil;
-        [ProtoMember(12)] public int supply;
-        [ProtoMember(13)] public int iron;
-        [ProtoMember(14)] public int token;
-        [ProtoMember(15)] public int tobacco;
-        [ProtoMember(16)] public int groupMoney;
-        [ProtoMember(17)] public int renameCount;
-        [ProtoMember(18)] public int resistMaxWave;
-        [ProtoMember(19)] public int mainTaskId;
+        [ProtoMember(1)] public int camp;
+        [ProtoMember(2)] public int diamond;
+        [ProtoMember(3)] public int exp;
+        [ProtoMember(4)] public int gold;
+        [ProtoMember(5)] public int groupMoney;
+        [ProtoMember(6)] public string icon;
+        [ProtoMember(7)] public string info;
+        [ProtoMember(8)] public int iron;
+        [ProtoMember(9)] public int level;
+        [ProtoMember(10)] public int mainTaskId;
+        [ProtoMember(11)] public string nickyName;
+        [ProtoMember(12)] public int oil;
+        [ProtoMember(13)] public int renameCount;
+        [ProtoMember(14)] public int resistMaxWave;
+        [ProtoMember(15)] public int sex;
+        [ProtoMember(16)] public bool success;
+        [ProtoMember(17)] public int supply;
+        [ProtoMember(18)] public int tobacco;
+        [ProtoMember(19)] public int token;
     }
 
     /// <summary>
@@ -39,12 +40,12 @@ namespace CSProtoData
     [ProtoContract]
     public class RenameAndIconResponse
     {
-        [ProtoMember(1)] public bool success;
-        [ProtoMember(2)] public string info;
-        [ProtoMember(3)] public string icon;
+        [ProtoMember(1)] public int diamond;
+        [ProtoMember(2)] public string icon;
+        [ProtoMember(3)] public string info;
         [ProtoMember(4)] public string nickyName;
-        [ProtoMember(5)] public int diamond;
-        [ProtoMember(6)] public int renameCount;
+        [ProtoMember(5)] public int renameCount;
+        [ProtoMember(6)] public bool success;
     }
 
     /// <summary>
@@ -53,11 +54,11 @@ namespace CSProtoData
     [ProtoContract]
     public class ResPurchaseInfo
     {
-        [ProtoMember(1)] public int type;
-        [ProtoMember(2)] public int times;
+        [ProtoMember(1)] public int cost;
+        [ProtoMember(2)] public int count;
         [ProtoMember(3)] public int remainTimes;
-        [ProtoMember(4)] public int cost;
-        [ProtoMember(5)] public int count;
+        [ProtoMember(4)] public int times;
+        [ProtoMember(5)] public int type;
     }
 
     /// <summary>
@@ -66,9 +67,9 @@ namespace CSProtoData
     [ProtoContract]
     public class ResPurchaseInfoResponse
     {
-        [ProtoMember(1)] public bool success;
-        [ProtoMember(2)] public string info;
-        [ProtoMember(3)] public List<ResPurchaseInfo> infos = new List<ResPurchaseInfo>();
+        [ProtoMember(1)] public string info;
+        [ProtoMember(2)] public List<ResPurchaseInfo> infos = new List<ResPurchaseInfo>();
+        [ProtoMember(3)] public bool success;
     }
 
     /// <summary>
@@ -78,12 +79,12 @@ namespace CSProtoData
     [ProtoContract]
     public class BuyResResponse
     {
-        [ProtoMember(1)] public bool success;
+        [ProtoMember(1)] public int diamond;
         [ProtoMember(2)] public string info;
-        [ProtoMember(3)] public int type;
+        [ProtoMember(3)] public ResPurchaseInfo purchaseInfo;
         [ProtoMember(4)] public int remain;
-        [ProtoMember(5)] public int diamond;
-        [ProtoMember(6)] public ResPurchaseInfo purchaseInfo;
+        [ProtoMember(5)] public bool success;
+        [ProtoMember(6)] public int type;
     }
 
     /// <summary>
@@ -93,13 +94,13 @@ namespace CSProtoData
     [ProtoContract]
     public class ExchangeResResponse
     {
-        [ProtoMember(1)] public bool success;
+        [ProtoMember(1)] public int diamond;
         [ProtoMember(2)] public string info;
-        [ProtoMember(3)] public int type;
-        [ProtoMember(4)] public int remain;
-        [ProtoMember(5)] public int itemId;
-        [ProtoMember(6)] public int itemCnt;
-        [ProtoMember(7)] public int diamond;
+        [ProtoMember(3)] public int itemCnt;
+        [ProtoMember(4)] public int itemId;
+        [ProtoMember(5)] public int remain;
+        [ProtoMember(6)] public bool success;
+        [ProtoMember(7)] public int type;
     }
 
     /// <summary>
@@ -109,13 +110,13 @@ namespace CSProtoData
     [ProtoContract]
     public class ItemRandomInfoResponse
     {
-        [ProtoMember(1)] public bool success;
+        [ProtoMember(1)] public bool all;
         [ProtoMember(2)] public string info;
-        [ProtoMember(3)] public List<int> ress = new List<int>();
-        [ProtoMember(4)] public List<int> ressCnt = new List<int>();
-        [ProtoMember(5)] public List<int> itemIds = new List<int>();
-        [ProtoMember(6)] public List<int> itemCnt = new List<int>();
-        [ProtoMember(7)] public bool all;
+        [ProtoMember(3)] public List<int> itemCnt = new List<int>();
+        [ProtoMember(4)] public List<int> itemIds = new List<int>();
+        [ProtoMember(5)] public List<int> ress = new List<int>();
+        [ProtoMember(6)] public List<int> ressCnt = new List<int>();
+        [ProtoMember(7)] public bool success;
     }
 
     /// <summary>
@@ -124,10 +125,10 @@ namespace CSProtoData
     [ProtoContract]
     public class PlayerAttributeChangeNotify
     {
-        [ProtoMember(1)] public bool success;
+        [ProtoMember(1)] public int exp;
         [ProtoMember(2)] public string info;
         [ProtoMember(3)] public int level;
-        [ProtoMember(4)] public int exp;
+        [ProtoMember(4)] public bool success;
     }
 
     /// <summary>
@@ -136,10 +137,10 @@ namespace CSProtoData
     [ProtoContract]
     public class GetLadderInfoResponse
     {
-        [ProtoMember(1)] public bool success;
-        [ProtoMember(2)] public string info;
+        [ProtoMember(1)] public string info;
+        [ProtoMember(2)] public int ladderScore;
         [ProtoMember(3)] public int militaryRank;
-        [ProtoMember(4)] public int ladderScore;
-        [ProtoMember(5)] public int remainTimes;
+        [ProtoMember(4)] public int remainTimes;
+        [ProtoMember(5)] public bool success;
     }
 }

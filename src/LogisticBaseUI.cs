@@ -1121,7 +1121,7 @@ public class LogisticBaseUI : MonoBehaviour,ISystemInterfaceUI {
          RecvFactoryResResponse data = ((LogisticBaseDataReflctive)para).recvFactoryResResponse;
          // This refreshes the hourly output label for the factory that was collected.
          CalculateFactoryProduction(data.type, LogisticBaseData.GetInstance().GetFactoryInfo(data.type));
-        RewardInfo rewardInfo = new RewardInfo();
+        CSProtoData.RewardInfo rewardInfo = new CSProtoData.RewardInfo();
         ResInfo res = new ResInfo();
         res.type = data.type;
         res.count = data.cnt;

@@ -56,7 +56,7 @@ public class MainGuideUI : MonoBehaviour
 	{
 		for (int i = 0; i < MAXITEMCOUNT; i++)
 		{
-			GameObject item = ResourceLoadManage.GetInstance().CloneResource(ITEMPATH) as GameObject;
+			GameObject item = ResourceLoadManage.GetInstance().CloneResource(ITEMPATH, Vector3.zero, Quaternion.identity) as GameObject;
 			item.name = "MainGuideItem" + i;
 			item.transform.parent = taskParent;
 			item.transform.localPosition = Vector3.zero;

@@ -56,7 +56,7 @@ public partial class MainScene : MonoBehaviour {
 		// no request is sent.
 		int level=Table.GetFuncOpenTableData(7);
 		if(GameData.GetInstance().Level>=level){
-			GameServerNetProcess.GetInstance().SendPartyDetailRequest();
+			GameServerNetProcess.GetInstance().SendPartyDetailRequest(null);
 		}
 	}
 	//军团界面
@@ -70,7 +70,7 @@ public partial class MainScene : MonoBehaviour {
 			ArmyGroupData.GetInstance().openGroup=true;
 			Common.ShowConnectUI(true,false);
 			//获取军团信息
-			GameServerNetProcess.GetInstance().SendPartyDetailRequest();
+			GameServerNetProcess.GetInstance().SendPartyDetailRequest(null);
 		}
 	}
 

@@ -943,7 +943,7 @@ public partial class MainScene : MonoBehaviour
                     {
                         taskAnchor.SetActive(false);
                     }
-                    ShowFriendsAnchor();
+                    ShowFriendsAnchor(null);
                 }
                 break;
             case 14:

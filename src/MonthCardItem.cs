@@ -58,7 +58,7 @@ public class MonthCardItem : MonoBehaviour
         {
             for (int i = 0; i < temp.reward.resItems.Count; i++)
             {
-                int outType; string outUrl;
+                int outType; int outUrl;
                 ActivityData.GetInstance().GetResType(temp.reward.resItems[i].type, out outType, out outUrl);
                 // The sprite object name holds the resource type because Tips is registered under
                 // that same string.

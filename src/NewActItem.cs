@@ -82,7 +82,7 @@ public class NewActItem : MonoBehaviour
         {
             for (int i = 0; i < temp.reward.resItems.Count; i++)
             {
-                int outType; string outUrl;
+                int outType; int outUrl;
                 ActivityData.GetInstance().GetResType(temp.reward.resItems[i].type, out outType, out outUrl);
                 // Resource rewards index slots directly with no limit of four, so this assumes
                 // spriteList and labelsList hold at least as many entries as there are resItems.

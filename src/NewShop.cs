@@ -600,7 +600,7 @@ public class NewShop : MonoBehaviour, ISystemInterfaceUI
     /// </summary>
     /// <param name="rewardInfo"></param>
     /// <param name="id"></param>
-    private void ShowOpenBoxReward(RewardInfo rewardInfo, int id)
+    private void ShowOpenBoxReward(CSProtoData.RewardInfo rewardInfo, int id)
     {
         this.openBoxObj.SetActive(true);
         // rewardInfo is not used here. Only the chest card whose name matches the id is redrawn.
@@ -623,7 +623,7 @@ public class NewShop : MonoBehaviour, ISystemInterfaceUI
                 this.UpdateItem(shopId);
                 break;
             case (int)CSDefine.CSProtocol.SC_OPEN_REFRESHK_BOX://打开宝箱结果返回
-                RewardInfo rewardInfo = ((ShopDataReflctive)para).Rewardinfo;
+                CSProtoData.RewardInfo rewardInfo = ((ShopDataReflctive)para).Rewardinfo;
                 int openShopId = ((ShopDataReflctive)para).ID;
                 this.ShowOpenBoxReward(rewardInfo, openShopId);
                 break;

@@ -452,7 +452,7 @@ public class PaTa : MonoBehaviour, ISystemInterfaceUI
 
                     // Three reward rows are always sent; the second and third have count 0 and
                     // only the token count comes from the reply.
-                    RewardInfo info = new RewardInfo();
+                    CSProtoData.RewardInfo info = new CSProtoData.RewardInfo();
                     info.res = new List<ResInfo>();
                     ResInfo xx = new ResInfo();
                     xx.type = Game.GOUPAI;

@@ -3,6 +3,13 @@ using System.Collections.Generic;
 
 public class ProtocolMessage : MonoBehaviour {
 	
+	public delegate void UpdateProtocol(IMessageReflectiveParaInterface para);
+
+	// Notice numbers of screens that signal each other through ProtocolMessage.
+	public enum ConfigSignal { ConfigSignal_Sensitivity = 9005, ConfigSignal_UnUsed = 9006 }
+	public enum FieldFriendItemSignal { FieldFriendItemSignal_Select = 10015 }
+	public enum ProtocolSignal { ProtocolSignal_RECV_RescueFriendInfo = (int)MessageCmdConstant.S2CGETRESCUEFRIENDSRESPONSE }
+
 	static ProtocolMessage protocolMessage;
 	List<MessageReflective> MR;
 	bool notice = false;

@@ -359,7 +359,7 @@ public class RechargeData
             itemInfo.pic_type = giftInfo.pic_type;
         }
     }
-    private void SetActInfo(ActivityInfo actInfoR,ActivitInfo infoact)
+    private void SetActInfo(CSProtoData.ActivityInfo actInfoR,ActivitInfo infoact)
     {
         infoact.id = actInfoR.id;
         infoact.startTime = actInfoR.startTime;

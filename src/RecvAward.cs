@@ -116,7 +116,7 @@ public class RecvAward : MonoBehaviour {
     /// Units are added to CampData before their display Unit is read back further down. Reversing
     /// that order would make GetUnitInfo look up units not yet added.
     /// </summary>
-    public void SetData(RewardInfo rewardInfo, AudioSource audioEffectSource) {
+    public void SetData(CSProtoData.RewardInfo rewardInfo, AudioSource audioEffectSource) {
         if (rewardInfo.units != null) {
             CampData.GetInstance().AddListUnit(rewardInfo.units);
         }

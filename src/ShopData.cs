@@ -9,7 +9,7 @@ public class ShopDataReflctive : IMessageReflectiveParaInterface
     int type;
     int id;
     string itemId;
-    RewardInfo rewardInfo;
+    CSProtoData.RewardInfo rewardInfo;
 
     public ShopDataReflctive()
     {
@@ -70,7 +70,7 @@ public class ShopDataReflctive : IMessageReflectiveParaInterface
         }
     }
 
-    public RewardInfo Rewardinfo
+    public CSProtoData.RewardInfo Rewardinfo
     {
         get
         {

@@ -168,7 +168,7 @@ public class Tank : MonoBehaviour
 
     private void CreateArrow()
     {
-        GameObject arr = ResourceLoadManage.GetInstance().CloneResource(arrowPath) as GameObject;
+        GameObject arr = ResourceLoadManage.GetInstance().CloneResource(arrowPath, Vector3.zero, Quaternion.identity) as GameObject;
         arr.transform.parent = transform;
         arr.transform.localPosition = Vector3.zero;
         arrow = arr.GetComponent<Arrow>();
@@ -248,7 +248,7 @@ public class Tank : MonoBehaviour
 
         EmitTrack(false);
 
-        fireEffect = ResourceLoadManage.GetInstance().CloneResource(KaiPaoEffect) as GameObject;
+        fireEffect = ResourceLoadManage.GetInstance().CloneResource(KaiPaoEffect, Vector3.zero, Quaternion.identity) as GameObject;
         fireEffect.SetActive(false);
         SetBornPoint(transform.position);
         detectPos = Vector3.zero;

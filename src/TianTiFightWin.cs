@@ -71,7 +71,7 @@ public class TianTiFightWin : MonoBehaviour
 		/// self entry also writes its rank and ladder score into GameData, so this call updates
 		/// shared state, not only the screen.
 		/// </summary>
-		public void SetData (List<LadderPlayerBattleInfo> playerInfos, RewardInfo rewardInfo)
+		public void SetData (List<LadderPlayerBattleInfo> playerInfos, CSProtoData.RewardInfo rewardInfo)
 		{
 				for (int i = 0; i < playerInfos.Count; i++) {
 						LadderPlayerBattleInfo p = playerInfos [i];

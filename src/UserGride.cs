@@ -117,7 +117,7 @@ public class UserGride:MonoBehaviour {
     }
  
     // 引导开始或结束的时候
-    public void ShowFuncPanel(bool show)
+    public void ShowFuncPanel(bool show = true)
     {
         if (isStart)
         {

@@ -105,6 +105,7 @@ namespace UnityEngine
 
         public static int StringToHash(string name) { unchecked { int h = 23; foreach (char c in name) h = h * 31 + c; return h; } }
         public void Play(string stateName) => Play(stateName, -1, float.NegativeInfinity);
+        public void Play(int stateNameHash) => Play(stateNameHash.ToString(), -1, float.NegativeInfinity);
         public void Play(string stateName, int layer) => Play(stateName, layer, float.NegativeInfinity);
         public void Play(string stateName, int layer, float normalizedTime)
         {
