@@ -1,4 +1,4 @@
-// Stand-in for the Unity engine (UnityEngine.GameObject, SendMessageOptions, PrimitiveType): hierarchy node holding components,
+// Stand-in for the Unity engine (UnityEngine.GameObject, SendMessageOptions): hierarchy node holding components,
 // activation, Find by name/path, GetComponent* / AddComponent, SendMessage/BroadcastMessage by reflection, blank placeholders.
 using System;
 using System.Collections.Generic;
@@ -6,7 +6,6 @@ using System.Collections.Generic;
 namespace UnityEngine
 {
     public enum SendMessageOptions { RequireReceiver = 0, DontRequireReceiver = 1 }
-    public enum PrimitiveType { Sphere, Capsule, Cylinder, Cube, Plane, Quad }
 
     public sealed class GameObject : Object
     {
@@ -46,14 +45,6 @@ namespace UnityEngine
             return go;
         }
 
-        public static GameObject CreatePrimitive(PrimitiveType type)
-        {
-            var go = new GameObject(type.ToString());
-            go.AddComponent<MeshFilter>(); go.AddComponent<MeshRenderer>();
-            if (type == PrimitiveType.Sphere) go.AddComponent<SphereCollider>(); else go.AddComponent<BoxCollider>();
-            return go;
-        }
-
         public GameObject gameObject => this;
         public Transform transform => m_Transform;
         public bool activeSelf => m_ActiveSelf;
@@ -68,11 +59,6 @@ namespace UnityEngine
             if (m_ActiveSelf == value || m_Destroyed) return;
             m_ActiveSelf = value;
             World.Refresh(this);
-        }
-        public void SetActiveRecursively(bool state)
-        {
-            foreach (Transform c in m_Transform.m_Children.ToArray()) c.gameObject.SetActiveRecursively(state);
-            SetActive(state);
         }
         public bool CompareTag(string t) => tag == t;
 
@@ -116,14 +102,12 @@ namespace UnityEngine
             Type t = World.FindComponentType(type);
             return t == null ? null : GetComponent(t);
         }
-        public Component GetComponentInChildren(Type type) => GetComponentInChildren(type, false);
         public Component GetComponentInChildren(Type type, bool includeInactive)
         {
             var l = new List<Component>(); Collect(this, type, includeInactive, l, true);
             return l.Count > 0 ? l[0] : null;
         }
         public T GetComponentInChildren<T>() => (T)(object)GetComponentInChildren(typeof(T), false);
-        public T GetComponentInChildren<T>(bool includeInactive) => (T)(object)GetComponentInChildren(typeof(T), includeInactive);
         public Component GetComponentInParent(Type type)
         {
             for (var t = m_Transform; t != null; t = t.m_Parent)
@@ -133,22 +117,12 @@ namespace UnityEngine
         public T GetComponentInParent<T>() => (T)(object)GetComponentInParent(typeof(T));
         public Component[] GetComponents(Type type) => m_Components.FindAll(c => type.IsInstanceOfType(c) && !c.m_Destroyed).ToArray();
         public T[] GetComponents<T>() => m_Components.FindAll(c => c is T && !c.m_Destroyed).ConvertAll(c => (T)(object)c).ToArray();
-        public void GetComponents<T>(List<T> results) { results.Clear(); results.AddRange(GetComponents<T>()); }
         public Component[] GetComponentsInChildren(Type type, bool includeInactive = false)
         {
             var l = new List<Component>(); Collect(this, type, includeInactive, l, false); return l.ToArray();
         }
         public T[] GetComponentsInChildren<T>() => GetComponentsInChildren<T>(false);
         public T[] GetComponentsInChildren<T>(bool includeInactive) => Array.ConvertAll(GetComponentsInChildren(typeof(T), includeInactive), c => (T)(object)c);
-        public void GetComponentsInChildren<T>(bool includeInactive, List<T> result) { result.Clear(); result.AddRange(GetComponentsInChildren<T>(includeInactive)); }
-        public Component[] GetComponentsInParent(Type type, bool includeInactive = false)
-        {
-            var l = new List<Component>();
-            for (var t = m_Transform; t != null; t = t.m_Parent)
-                if (includeInactive || t.gameObject.activeInHierarchy) l.AddRange(t.gameObject.GetComponents(type));
-            return l.ToArray();
-        }
-        public T[] GetComponentsInParent<T>(bool includeInactive = false) => Array.ConvertAll(GetComponentsInParent(typeof(T), includeInactive), c => (T)(object)c);
 
         static void Collect(GameObject go, Type type, bool inactive, List<Component> l, bool first)
         {
@@ -208,9 +182,6 @@ namespace UnityEngine
             }
             return null;
         }
-        public static GameObject FindWithTag(string tag) => FindGameObjectWithTag(tag);
-        public static GameObject FindGameObjectWithTag(string tag) { var a = FindGameObjectsWithTag(tag); return a.Length > 0 ? a[0] : null; }
-        public static GameObject[] FindGameObjectsWithTag(string tag) => World.Objects.FindAll(g => !g.m_Destroyed && g.activeInHierarchy && g.tag == tag).ToArray();
 
         internal override void DestroyNow() => World.DestroyGameObject(this);
     }

@@ -9,7 +9,6 @@ namespace UnityEngine
     {
         internal bool m_Awoken, m_EnableCalled, m_Started, m_StartQueued;
 
-        public bool useGUILayout = true;
         public static void print(object message) => Debug.Log(message);
 
         public Coroutine StartCoroutine(IEnumerator routine)
@@ -33,7 +32,6 @@ namespace UnityEngine
             if (c != null) c.m_MethodName = methodName;
             return c;
         }
-        public Coroutine StartCoroutine_Auto(IEnumerator routine) => StartCoroutine(routine);
         public void StopCoroutine(IEnumerator routine) => Coroutines.Stop(this, c => c.Holds(routine));
         public void StopCoroutine(Coroutine routine) => Coroutines.Stop(this, c => c == routine);
         public void StopCoroutine(string methodName) => Coroutines.Stop(this, c => c.m_MethodName == methodName);

@@ -7,7 +7,6 @@ using System.Reflection;
 
 namespace UnityEngine
 {
-    public enum HideFlags { None = 0, HideInHierarchy = 1, HideInInspector = 2, DontSaveInEditor = 4, NotEditable = 8, DontSaveInBuild = 16, DontUnloadUnusedAsset = 32, DontSave = 52, HideAndDontSave = 61 }
 
     public class Object
     {
@@ -15,10 +14,8 @@ namespace UnityEngine
         int m_Id = System.Threading.Interlocked.Increment(ref s_NextId);
         string m_Name = "";
         internal bool m_Destroyed;
-        public HideFlags hideFlags;
 
         public virtual string name { get => m_Name; set => m_Name = value ?? ""; }
-        public int GetInstanceID() => m_Id;
         internal virtual bool IsAlive => !m_Destroyed;
 
         static bool Same(Object a, Object b)
@@ -51,8 +48,6 @@ namespace UnityEngine
             if ((object)obj == null || obj.m_Destroyed) return;
             obj.DestroyNow();
         }
-        public static void DestroyObject(Object obj) => Destroy(obj);
-        public static void DestroyObject(Object obj, float t) => Destroy(obj, t);
         internal virtual void DestroyNow() { m_Destroyed = true; }
 
         public static void DontDestroyOnLoad(Object target)
@@ -68,13 +63,9 @@ namespace UnityEngine
         public static T FindObjectOfType<T>() where T : Object => (T)FindObjectOfType(typeof(T));
 
         // ---- cloning ----
-        public static Object Instantiate(Object original) => Clone(original, null, false, default, default);
-        public static Object Instantiate(Object original, Vector3 position, Quaternion rotation) => Clone(original, null, true, position, rotation);
-        public static Object Instantiate(Object original, Vector3 position, Quaternion rotation, Transform parent) => Clone(original, parent, true, position, rotation);
-        public static Object Instantiate(Object original, Transform parent) => Clone(original, parent, false, default, default);
-        public static T Instantiate<T>(T original) where T : Object => (T)Clone(original, null, false, default, default);
-        public static T Instantiate<T>(T original, Vector3 position, Quaternion rotation) where T : Object => (T)Clone(original, null, true, position, rotation);
-        public static T Instantiate<T>(T original, Transform parent) where T : Object => (T)Clone(original, parent, false, default, default);
+        public static Object Instantiate(Object original) => Clone(original, false, default, default);
+        public static Object Instantiate(Object original, Vector3 position, Quaternion rotation) => Clone(original, true, position, rotation);
+        public static T Instantiate<T>(T original) where T : Object => (T)Clone(original, false, default, default);
 
         // Plain assets (materials, text...) are copied field by field.
         internal virtual Object CloneAsset()
@@ -84,7 +75,7 @@ namespace UnityEngine
             return c;
         }
 
-        static Object Clone(Object original, Transform parent, bool place, Vector3 pos, Quaternion rot)
+        static Object Clone(Object original, bool place, Vector3 pos, Quaternion rot)
         {
             if (original == null) throw new ArgumentException("The Object you want to instantiate is null.");
             GameObject srcGo = original as GameObject ?? (original as Component)?.gameObject;
@@ -94,10 +85,8 @@ namespace UnityEngine
             GameObject root = CloneTree(srcGo, map);
             root.name = srcGo.name + "(Clone)";
             Transform st = srcGo.transform, rt = root.transform;
-            if (parent != null) rt.SetParentRaw(parent);
-            if (place) { rt.position = pos; rt.rotation = rot; }
-            else if (parent != null) { rt.localPosition = st.localPosition; rt.localRotation = st.localRotation; rt.localScale = st.localScale; }
-            else { rt.localPosition = st.position; rt.localRotation = st.rotation; rt.localScale = st.localScale; }
+            rt.m_LocalPosition = place ? pos : st.position;
+            rt.m_LocalRotation = place ? rot : st.rotation;
             foreach (var kv in map)
                 if (kv.Key is Component sc && !(sc is Transform)) Serialization.CopyFields(sc, (Component)kv.Value, map);
             foreach (var kv in map) if (kv.Value is GameObject g) g.m_Loading = false;

@@ -1,4 +1,4 @@
-// Stand-in for the Unity engine (UnityEngine physics: Collider, BoxCollider, SphereCollider, CapsuleCollider, Rigidbody, RaycastHit,
+// Stand-in for the Unity engine (UnityEngine physics: Collider, BoxCollider, SphereCollider, Rigidbody, RaycastHit,
 // Physics; navigation: NavMeshAgent, NavMesh, NavMeshHit - in UnityEngine as in 5.4). No simulation: queries test rays and spheres
 // against the enabled box/sphere colliders the code placed; a NavMeshAgent moves straight to its destination.
 using System;
@@ -10,7 +10,6 @@ namespace UnityEngine
     {
         public bool enabled = true;
         public bool isTrigger;
-        public Rigidbody attachedRigidbody => GetComponentInParent<Rigidbody>();
         public virtual Bounds bounds => new Bounds(transform.position, Vector3.zero);
         internal virtual bool Hit(Ray ray, out float distance) { distance = 0f; return false; }
         internal virtual Vector3 Normal(Vector3 point) => (point - bounds.center).normalized;
@@ -21,7 +20,6 @@ namespace UnityEngine
             hitInfo = Physics.MakeHit(this, ray, d);
             return true;
         }
-        public Vector3 ClosestPointOnBounds(Vector3 p) => bounds.ClosestPoint(p);
     }
 
     public sealed class BoxCollider : Collider
@@ -68,26 +66,11 @@ namespace UnityEngine
         }
     }
 
-    public sealed class CapsuleCollider : Collider
-    {
-        public Vector3 center;
-        public float radius = 0.5f, height = 2f;
-        public int direction = 1;
-    }
-
-    public enum ForceMode { Force = 0, Acceleration = 5, Impulse = 1, VelocityChange = 2 }
     public sealed class Rigidbody : Component
     {
-        public bool isKinematic, useGravity = true, detectCollisions = true;
-        public float mass = 1f, drag, angularDrag = 0.05f;
-        public Vector3 velocity, angularVelocity;
-        public void AddForce(Vector3 force) { }
-        public void AddForce(Vector3 force, ForceMode mode) { }
-        public void MovePosition(Vector3 position) { transform.position = position; }
-        public void MoveRotation(Quaternion rot) { transform.rotation = rot; }
-        public void Sleep() { }
-        public void WakeUp() { }
+        public bool isKinematic, useGravity = true;
     }
+
 
     public struct RaycastHit
     {
@@ -95,13 +78,11 @@ namespace UnityEngine
         public float distance;
         public Collider collider { get; internal set; }
         public Transform transform => collider != null ? collider.transform : null;
-        public Rigidbody rigidbody => collider != null ? collider.attachedRigidbody : null;
     }
 
     public static class Physics
     {
-        public const int IgnoreRaycastLayer = 4, DefaultRaycastLayers = -5, AllLayers = -1;
-        public static Vector3 gravity { get; set; } = new Vector3(0f, -9.81f, 0f);
+        public const int DefaultRaycastLayers = -5, AllLayers = -1;
 
         internal static RaycastHit MakeHit(Collider c, Ray ray, float d)
         {
@@ -144,32 +125,26 @@ namespace UnityEngine
             foreach (var c in Colliders(layerMask)) if (c.bounds.SqrDistance(position) <= radius * radius) l.Add(c);
             return l.ToArray();
         }
-        public static bool Linecast(Vector3 start, Vector3 end, int layerMask = DefaultRaycastLayers) => Raycast(start, end - start, (end - start).magnitude, layerMask);
-        public static bool Linecast(Vector3 start, Vector3 end, out RaycastHit hitInfo, int layerMask = DefaultRaycastLayers) => Raycast(start, end - start, out hitInfo, (end - start).magnitude, layerMask);
-        public static void IgnoreCollision(Collider a, Collider b, bool ignore = true) { }
-        public static void IgnoreLayerCollision(int layer1, int layer2, bool ignore = true) { }
     }
 
     public struct NavMeshHit
     {
         public Vector3 position, normal;
         public float distance;
-        public int mask;
         public bool hit;
     }
 
     public static class NavMesh
     {
-        public const int AllAreas = -1;
         // No navmesh is baked: every point is on it and every straight path is clear.
         public static bool SamplePosition(Vector3 sourcePosition, out NavMeshHit hit, float maxDistance, int areaMask)
         {
-            hit = new NavMeshHit { position = sourcePosition, normal = Vector3.up, mask = areaMask, hit = true };
+            hit = new NavMeshHit { position = sourcePosition, normal = Vector3.up, hit = true };
             return true;
         }
         public static bool Raycast(Vector3 sourcePosition, Vector3 targetPosition, out NavMeshHit hit, int areaMask)
         {
-            hit = new NavMeshHit { position = targetPosition, normal = Vector3.up, distance = Vector3.Distance(sourcePosition, targetPosition), mask = areaMask };
+            hit = new NavMeshHit { position = targetPosition, normal = Vector3.up, distance = Vector3.Distance(sourcePosition, targetPosition) };
             return false;
         }
     }
@@ -177,25 +152,15 @@ namespace UnityEngine
     public sealed class NavMeshAgent : Behaviour
     {
         Vector3 m_Destination;
-        public float speed = 3.5f, angularSpeed = 120f, acceleration = 8f, stoppingDistance, radius = 0.5f, height = 2f, baseOffset;
-        public bool updatePosition = true, updateRotation = true, autoBraking = true, isStopped;
-        public int areaMask = NavMesh.AllAreas;
-        public Vector3 velocity => Vector3.zero;
+        public float speed = 3.5f, stoppingDistance;
+        public bool isStopped;
         public Vector3 destination { get => m_Destination; set => SetDestination(value); }
-        public bool hasPath => false;
-        public bool pathPending => false;
-        public bool isOnNavMesh => true;
-        public float remainingDistance => 0f;
-        public Vector3 nextPosition { get => transform.position; set => transform.position = value; }
         public bool SetDestination(Vector3 target)
         {
             m_Destination = target;
-            if (!isStopped && updatePosition) transform.position = target;
+            if (!isStopped) transform.position = target;
             return true;
         }
-        public bool Warp(Vector3 newPosition) { transform.position = newPosition; return true; }
         public void Stop() { isStopped = true; }
-        public void Resume() { isStopped = false; }
-        public void ResetPath() { }
     }
 }

@@ -18,8 +18,6 @@ namespace UnityEngine
 
     public class ScriptableObject : Object
     {
-        public static T CreateInstance<T>() where T : ScriptableObject => (T)CreateInstance(typeof(T));
-        public static ScriptableObject CreateInstance(Type type) => (ScriptableObject)Activator.CreateInstance(type, true);
     }
 
     public static class Resources
@@ -33,9 +31,14 @@ namespace UnityEngine
         {
             if (path == null) return null;
             path = path.Replace('\\', '/').Trim('/');
+            Object o = type.IsAssignableFrom(typeof(TextAsset)) ? Cached(path, typeof(TextAsset)) : null;
+            return o ?? Cached(path, type == typeof(Object) ? typeof(GameObject) : type);
+        }
+        static Object Cached(string path, Type type)
+        {
             string key = type.FullName + ":" + path;
             if (s_Cache.TryGetValue(key, out var hit) && hit != null) return hit;
-            Object o = LoadFile(path, type) ?? Blank(path, type);
+            Object o = type == typeof(TextAsset) ? LoadFile(path) : Blank(path, type);
             if (o != null) s_Cache[key] = o;
             return o;
         }
@@ -57,13 +60,11 @@ namespace UnityEngine
             return l.ToArray();
         }
 
-        public static void UnloadAsset(Object asset) { }
         public static AsyncOperation UnloadUnusedAssets() => new AsyncOperation { m_Done = true };
 
         static readonly string[] s_NotText = { ".meta", ".png", ".jpg", ".tga", ".psd", ".wav", ".mp3", ".ogg", ".prefab", ".mat", ".anim", ".controller" };
-        static Object LoadFile(string path, Type type)
+        static Object LoadFile(string path)
         {
-            if (!type.IsAssignableFrom(typeof(TextAsset))) return null;
             string full = Path.Combine(StandInPlayer.ResourcesRoot, path);
             string dir = Path.GetDirectoryName(full), file = Path.GetFileName(full);
             if (!Directory.Exists(dir)) return null;
@@ -76,12 +77,8 @@ namespace UnityEngine
         static Object Blank(string path, Type type)
         {
             string name = path.Substring(path.LastIndexOf('/') + 1);
-            if (type == typeof(Object) || type == typeof(GameObject))
-            {
-                var go = new GameObject(name, false, true) { isPlaceholder = true };
-                return go;
-            }
-            if (type.IsAbstract || type == typeof(TextAsset) || !typeof(Object).IsAssignableFrom(type) || typeof(Component).IsAssignableFrom(type)) return null;
+            if (type == typeof(GameObject)) return new GameObject(name, false, true) { isPlaceholder = true };
+            if (type.IsAbstract || !typeof(Object).IsAssignableFrom(type) || typeof(Component).IsAssignableFrom(type)) return null;
             try { var o = (Object)Activator.CreateInstance(type, true); o.name = name; return o; } catch { return null; }
         }
     }

@@ -100,8 +100,6 @@ namespace UnityEngine
 
         internal static void RequestQuit() => QuitRequested = true;
         internal static double RealSeconds => s_Clock.Elapsed.TotalSeconds;
-        internal static string SceneName(int index) => index >= 0 && index < s_Scenes.Count ? s_Scenes[index].Key : null;
-        internal static int SceneCount => s_Scenes.Count;
 
         internal static AsyncOperation RequestLoad(string name)
         {
@@ -141,11 +139,8 @@ namespace UnityEngine
         internal static void Reset() { s_Time = s_UnscaledTime = s_LevelLoadTime = 0f; s_FrameCount = 0; s_TimeScale = 1f; }
 
         public static float time => s_Time;
-        public static float unscaledTime => s_UnscaledTime;
         public static float deltaTime => StandInPlayer.FrameTime * s_TimeScale;
         public static float unscaledDeltaTime => StandInPlayer.FrameTime;
-        public static float smoothDeltaTime => deltaTime;
-        public static float fixedDeltaTime { get; set; } = StandInPlayer.FrameTime;
         public static float timeScale { get => s_TimeScale; set => s_TimeScale = Math.Max(0f, value); }
         public static int frameCount => s_FrameCount;
         public static float timeSinceLevelLoad => s_Time - s_LevelLoadTime;
