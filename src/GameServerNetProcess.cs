@@ -2003,6 +2003,13 @@ public class GameServerNetProcess : MonoBehaviour {
 			protocal = new cocosocket4unity.Varint32HeaderProtocol();
 			usocket = new cocosocket4unity.USocket(listner, protocal);
             IPAddress[] validA = Dns.GetHostAddresses(dns);
+            //清空数据
+            netMessageList.Clear();
+			// The queue is cleared and the flags are set before Connect: the socket thread may call
+			// Connected before Connect returns (at once on a local server), and setting them after
+			// would undo it. isConnecting starts the CONNECT_SERVER_TIME countdown in Update.
+			isConnecting = true;
+			isConnected = false;
             if (validA[0].AddressFamily == AddressFamily.InterNetworkV6)
             {
                 usocket.Connect(dns, port, true);
@@ -2014,13 +2021,6 @@ public class GameServerNetProcess : MonoBehaviour {
 
 			usocket.SetAsyc(false);
 
-            //清空数据
-            netMessageList.Clear();
-			// The queue is cleared just above, so replies from the previous connection are not
-			// handled. isConnecting starts the CONNECT_SERVER_TIME countdown in Update. If Connect
-			// throws, neither flag changes.
-			isConnecting = true;
-			isConnected = false;
             Debug.Log("connecting");
 		}
 		catch (Exception e)
