@@ -2136,9 +2136,9 @@ public class Common : MonoBehaviour
 
         try
         {
-            // A single Read is assumed to return all decrypted bytes. The buffer is sized to the
-            // ciphertext length, which is never shorter than the plaintext.
-            csDecrypt.Read(fromEncrypt, 0, fromEncrypt.Length);
+            // Reads until the stream ends: one Read may return a single block. The buffer is sized
+            // to the ciphertext length, which is never shorter than the plaintext.
+            csDecrypt.ReadAtLeast(fromEncrypt, fromEncrypt.Length, false);
             int len = 0;
             // Unused tail bytes of the buffer stay zero, so the last non-zero byte marks the end
             // of the text. Text that really ends in NUL bytes loses them. An all-zero result keeps

@@ -1,5 +1,6 @@
 // Stand-in for the Unity engine (UnityEngine.Resources, TextAsset, ScriptableObject): assets are read from files under
-// StandInPlayer.ResourcesRoot; a missing prefab is a blank placeholder GameObject, other missing art a blank instance.
+// StandInPlayer.ResourcesRoot; a prefab is a blank placeholder GameObject with the children its view file (<path>.prefab)
+// names, other missing art a blank instance.
 using System;
 using System.Collections.Generic;
 using System.IO;
@@ -74,10 +75,42 @@ namespace UnityEngine
             return null;
         }
 
+        // A prefab's view: ResourcesRoot/<path>.prefab, one line per object, "<child path> <Component> ...",
+        // "." for the root, '#' for a comment. Children are made in the order given; the rest stays blank.
+        static GameObject View(string path, GameObject root)
+        {
+            string file = Path.Combine(StandInPlayer.ResourcesRoot, path + ".prefab");
+            if (!File.Exists(file)) return root;
+            foreach (string raw in File.ReadAllLines(file))
+            {
+                string[] parts = raw.Split((char[])null, StringSplitOptions.RemoveEmptyEntries);
+                if (parts.Length == 0 || parts[0].StartsWith("#")) continue;
+                Transform t = parts[0] == "." ? root.transform : root.transform.Find(parts[0]);
+                for (int i = 1; i < parts.Length; i++)
+                {
+                    Type c = ComponentType(parts[i]);
+                    if (c == null) Debug.LogError("prefab view " + path + ": no component " + parts[i]);
+                    else if (t.gameObject.GetComponents(c).Length == 0) t.gameObject.AddComponent(c);
+                }
+            }
+            return root;
+        }
+        static Type ComponentType(string name)
+        {
+            foreach (var a in AppDomain.CurrentDomain.GetAssemblies())
+            {
+                Type[] types;
+                try { types = a.GetTypes(); } catch (System.Reflection.ReflectionTypeLoadException) { continue; }
+                foreach (var t in types)
+                    if (t.Name == name && typeof(Component).IsAssignableFrom(t)) return t;
+            }
+            return null;
+        }
+
         static Object Blank(string path, Type type)
         {
             string name = path.Substring(path.LastIndexOf('/') + 1);
-            if (type == typeof(GameObject)) return new GameObject(name, false, true) { isPlaceholder = true };
+            if (type == typeof(GameObject)) return View(path, new GameObject(name, false, true) { isPlaceholder = true });
             if (type.IsAbstract || !typeof(Object).IsAssignableFrom(type) || typeof(Component).IsAssignableFrom(type)) return null;
             try { var o = (Object)Activator.CreateInstance(type, true); o.name = name; return o; } catch { return null; }
         }
