@@ -1,0 +1,313 @@
+// Stand-in for the game server's remaining systems: research (ScienceCenTable), the arena
+// (grab-flag challenges against the other players kept here), activities and welfare from
+// settings.json, and purchases with real money, which the stand-in answers unpaid.
+using System;
+using System.Collections.Generic;
+using System.Linq;
+
+namespace StandIn
+{
+    using CSProtoData;
+    using C = MessageCmdConstant;
+
+    sealed class ScienceState
+    {
+        public int Tid, Level;
+        public long DevEnd;
+    }
+
+    sealed class ArenaLog
+    {
+        public string Pid;
+        public bool Win;
+        public int RankChange;
+        public long Time;
+    }
+
+    static partial class GameServer
+    {
+        static Row ScienceRow(int tid, int level)
+        {
+            return Tables.Rows("ScienceCenTable").FirstOrDefault(r => r.I("id") == tid && r.I("level") == level);
+        }
+
+        static ScienceState Science(Player p, int tid)
+        {
+            ScienceState s = p.Sciences.FirstOrDefault(x => x.Tid == tid);
+            if (s == null) p.Sciences.Add(s = new ScienceState { Tid = tid });
+            return s;
+        }
+
+        static bool ScienceOpen(Player p, Row r)
+        {
+            List<int> pre = r.List("pre"), lv = r.List("preLevel");
+            return pre.Select((id, i) => (p.Sciences.FirstOrDefault(x => x.Tid == id) ?? new ScienceState()).Level >= (i < lv.Count ? lv[i] : 1)).All(x => x);
+        }
+
+        /// <summary>Research that has run its time is raised a level, with its timer notice kept for the client.</summary>
+        static void Research(Player p)
+        {
+            foreach (ScienceState s in p.Sciences.Where(x => x.DevEnd > 0 && x.DevEnd <= Clock.NowMs + 2000))
+            {
+                s.DevEnd = 0;
+                s.Level++;
+                p.Timers.Add(new TimerDone { Type = 1, Id = s.Tid, Lv = s.Level });
+            }
+        }
+
+        static int ArenaRank(Player p)
+        {
+            if (p.ArenaRank == 0) p.ArenaRank = Store.Query(all => all.Max(x => x.ArenaRank)) + 1;
+            return p.ArenaRank;
+        }
+
+        static void InstallExtras()
+        {
+            // ---- real-money purchases: the billing stand-in answers unpaid ----
+            // (receipts, paid gifts, month card and first-pay rewards); so are the offers the stand-in
+            // does not make (growth fund, welfare buys, extra rescues) and the guild war's donations and repairs.
+            foreach (C cmd in new[] { C.C2SREQUESTCHARGE, C.C2S_BUY_GIFT_REQUEST, C.C2S_RECEIVE_REWARD_REQUEST, C.C2SACTIVITYBUYCZREQUEST,
+                C.C2SRECEIVEWALFAREREQUEST, C.C2SAIMREWARDREQUEST, C.C2SBUYRESCUEREQUEST, C.C2S_GVG_DONATE_REQUEST, C.C2S_GUILD_CITY_FIX_REQUEST })
+                handlers[(int)cmd] = (ctx, req) => { throw new Refused(Err.NotExist); };
+
+            // ---- research ----
+            On<ScienceInfoRequest>(C.C2SSCIENCEREQUEST, (ctx, req) => ctx.Change(p =>
+            {
+                Research(p);
+                var rep = new ScienceInfoResponse { success = true, totalDevs = p.ScienceSlots };
+                foreach (var g in Tables.Rows("ScienceCenTable").GroupBy(r => r.I("id")))
+                {
+                    ScienceState s = p.Sciences.FirstOrDefault(x => x.Tid == g.Key) ?? new ScienceState { Tid = g.Key };
+                    Row next = g.FirstOrDefault(r => r.I("level") == s.Level + 1) ?? g.First();
+                    rep.sciences.Add(new ScienceInfo { tid = g.Key, level = s.Level, dev = s.DevEnd > 0, devEndTime = s.DevEnd, open = ScienceOpen(p, next) });
+                    if (s.DevEnd > 0) rep.devs.Add(g.Key);
+                }
+                return rep;
+            }));
+
+            On<ScienceDevRequest>(C.C2SSCIENCEDEVREQUEST, (ctx, req) => ctx.Change(p =>
+            {
+                // Start (cost and time of the next level), cancel (cost back) or buy (finish now for its price).
+                Research(p);
+                ScienceState s = Science(p, req.id);
+                Row r = ScienceRow(req.id, s.Level + 1);
+                if (r == null) throw new Refused(Err.NotExist);
+                List<int> res = r.List("resType"), counts = r.List("resCount");
+                Func<int, int> cost = i => i < counts.Count ? counts[i] : 0;
+                if (req.cancel)
+                {
+                    if (s.DevEnd == 0) throw new Refused(Err.NotExist);
+                    for (int i = 0; i < res.Count; i++) p.Add(res[i], cost(i));
+                    s.DevEnd = 0;
+                }
+                else if (s.DevEnd > 0)
+                {
+                    if (!req.buy) throw new Refused(Err.Claimed);
+                    p.Pay(Res.Diamond, r.I("price"));
+                    s.DevEnd = 0;
+                    s.Level++;
+                }
+                else
+                {
+                    if (!ScienceOpen(p, r)) throw new Refused(Err.Locked);
+                    if (!req.buy && p.Sciences.Count(x => x.DevEnd > 0) >= p.ScienceSlots) throw new Refused(Err.NoTimes);
+                    for (int i = 0; i < res.Count; i++)
+                        if (p.Get(res[i]) < cost(i)) throw new Refused(Res.Shortage(res[i]));
+                    if (req.buy && p.Get(Res.Diamond) < r.I("price")) throw new Refused(Err.NoDiamond);
+                    for (int i = 0; i < res.Count; i++) p.Pay(res[i], cost(i));
+                    TimeSpan time;
+                    TimeSpan.TryParse(r.S("time"), out time);
+                    if (req.buy)
+                    {
+                        p.Pay(Res.Diamond, r.I("price"));
+                        s.Level++;
+                    }
+                    else
+                    {
+                        s.DevEnd = Clock.NowMs + (long)time.TotalMilliseconds;
+                    }
+                }
+                return new ScienceDevResponse
+                {
+                    success = true, id = req.id, level = s.Level, devEndTime = s.DevEnd, diamond = (int)p.Get(Res.Diamond), gold = (int)p.Get(Res.Gold),
+                    supply = (int)p.Get(Res.Supply), iron = (int)p.Get(Res.Iron),
+                };
+            }));
+
+            On<ScienceSpdUpRequest>(C.C2SSCIENCESPDUPREQUEST, (ctx, req) => ctx.Change(p =>
+            {
+                ScienceState s = Science(p, req.id);
+                if (s.DevEnd == 0) throw new Refused(Err.NotExist);
+                int diamond = SpeedUp(p, req.itemId, req.itemCnt, ref s.DevEnd);
+                return new ScienceSpdUpResponse { success = true, id = req.id, devEndTime = s.DevEnd, itemId = req.itemId, itemCnt = p.ItemCount(req.itemId), diamond = diamond };
+            }));
+
+            // ---- arena: challenge the players ranked above ----
+            On<GrabFlagAdversariesRequest>(C.C2SGRABFLAGADVERSARIESREQUEST, (ctx, req) => ctx.Change(p =>
+            {
+                int rank = ArenaRank(p);
+                var rep = new GrabFlagAdversariesResponse
+                {
+                    success = true, currentRank = rank, score = p.GrabFlagScore, buyTimes = p.Today().GrabFlagBought,
+                    remainChallengTimes = Daily.GrabFlagTimes + p.Today().GrabFlagBought - p.Today().GrabFlag,
+                };
+                rep.adversaries.AddRange(Store.Query(all => all.Where(x => x.Pid != p.Pid && x.ArenaRank > 0).OrderBy(x => Math.Abs(x.ArenaRank - rank + 3)).Take(5).OrderBy(x => x.ArenaRank)
+                    .Select(x => new GrabFlagAdversaryInfo { pid = x.Pid, name = x.Name, icon = x.Icon, level = x.Level, power = x.Power(), rank = x.ArenaRank }).ToList()));
+                return rep;
+            }));
+
+            On<GrabFlagBattleChallengeRequest>(C.C2SGRABFLAGBATTLECHALLENGEREQUEST, (ctx, req) => ctx.Change(p =>
+            {
+                Player foe = Store.Peek(req.adversaryPid);
+                if (foe == null || foe.Pid == p.Pid) throw new Refused(Err.NoTarget);
+                if (p.Today().GrabFlag >= Daily.GrabFlagTimes + p.Today().GrabFlagBought) throw new Refused(Err.NoTimesToday);
+                if (p.ArenaNext > Clock.NowMs) throw new Refused(Err.NotExist);
+                p.ArenaFoe = foe.Pid;
+                var rep = new GrabFlagBattleChallengeResponse { success = true, battleId = Token(p, "arena"), enemyName = foe.Name };
+                TeamState t = foe.Teams10.FirstOrDefault(x => x.Selected) ?? foe.Teams5.FirstOrDefault(x => x.Selected);
+                if (t != null) rep.adversaryUnits.AddRange(t.Slots.Select(id => foe.Units.FirstOrDefault(u => u.Id == id)).Where(u => u != null).Select(Army.Info));
+                return rep;
+            }));
+
+            On<GrabFlagBattleChallengeOverRequest>(C.C2SGRABFLAGBATTLECHALLENGEOVERREQUEST, (ctx, req) => ctx.Change(p =>
+            {
+                // A win over a better-ranked player swaps the two ranks.
+                UseToken(p, req.battleId, "arena");
+                Player foe = Store.Peek(p.ArenaFoe);
+                int before = ArenaRank(p);
+                p.Today().GrabFlag++;
+                p.ArenaNext = Clock.NowMs + 10 * 60000;
+                p.GrabFlagScore += req.win ? 10 : 2;
+                if (req.win && foe != null && foe.ArenaRank > 0 && foe.ArenaRank < before)
+                {
+                    p.ArenaRank = foe.ArenaRank;
+                    foe.ArenaRank = before;
+                    Store.Update(foe.Pid, x => x.ArenaLog.Insert(0, new ArenaLog { Pid = p.Pid, Win = false, RankChange = before - p.ArenaRank, Time = Clock.NowMs }));
+                }
+                p.ArenaLog.Insert(0, new ArenaLog { Pid = p.ArenaFoe, Win = req.win, RankChange = before - p.ArenaRank, Time = Clock.NowMs });
+                if (p.ArenaLog.Count > 20) p.ArenaLog.RemoveAt(20);
+                return new GrabFlagBattleChallengeOverResponse
+                {
+                    success = true, win = req.win, orginalRank = before, currentRank = p.ArenaRank, score = p.GrabFlagScore, nextTime = p.ArenaNext,
+                    remainChallengeTimes = Daily.GrabFlagTimes + p.Today().GrabFlagBought - p.Today().GrabFlag, reward = req.win ? Grant(p, ModeReward("arena", 0)) : null,
+                };
+            }));
+
+            On<BuyGrabFlagChallengeTimesRequest>(C.C2SBUYGRABFLAGCHALLENGETIMESREQUEST, (ctx, req) => ctx.Change(p =>
+            {
+                Row price = Tables.Rows("DataTable").FirstOrDefault(x => x.I("type") == 2 && x.I("id") == p.Today().GrabFlagBought + 1);
+                if (price == null) throw new Refused(Err.NoTimesToday);
+                p.Pay(Res.Diamond, price.I("count"));
+                p.Today().GrabFlagBought++;
+                return new BuyGrabFlagChallengeTimesResponse { success = true, buyTimes = p.Today().GrabFlagBought, remainChallengeTimes = Daily.GrabFlagTimes + p.Today().GrabFlagBought - p.Today().GrabFlag };
+            }));
+
+            On<FlagCDResetRequest>(C.C2SFLAGCDRESETREQUEST, (ctx, req) => ctx.Change(p =>
+            {
+                if (p.ArenaNext <= Clock.NowMs) throw new Refused(Err.NotExist);
+                p.Pay(Res.Diamond, Price(18, 2, 50));
+                p.ArenaNext = 0;
+                return new FlagCDResetResponse { success = true, nextTime = 0 };
+            }));
+
+            On<GrabFlagBattleHistoryRequest>(C.C2SGRABFLAGBATTLEHISTORYREQUEST, (ctx, req) => ctx.Read(p =>
+            {
+                var rep = new GrabFlagBattleHistoryResponse { success = true };
+                foreach (ArenaLog l in p.ArenaLog)
+                {
+                    Player foe = Store.Peek(l.Pid) ?? new Player { Pid = l.Pid };
+                    rep.histories.Add(new GrabFlagHistoryInfo { adversaryPid = l.Pid, adversaryName = foe.Name, icon = foe.Icon, power = foe.Power(), battleResult = l.Win ? 1 : 0, rankChange = l.RankChange, battleTime = l.Time });
+                }
+                return rep;
+            }));
+
+            On<GrabFlagScoreRequest>(C.C2SGETGRABFLAGSCOREREQUEST, (ctx, req) => ctx.Read(p =>
+            {
+                var rep = new GrabFlagScoreResponse { success = true, score = p.GrabFlagScore, nextTime = p.ArenaNext };
+                rep.scoreInfos.AddRange(Settings.Current.arenaScoreRewards.Select(r => new GrabFlagScoreInfo { id = r.id, score = r.points, received = p.ArenaScoreRewards.Contains(r.id) }));
+                return rep;
+            }));
+
+            On<ReceiveGrabFlagScoreRewardRequest>(C.C2SRECEIVEGRABFLAGSCOREREWARDREQUEST, (ctx, req) => ctx.Change(p =>
+            {
+                Settings.PointReward r = Settings.Current.arenaScoreRewards.FirstOrDefault(x => x.id == req.rewardId);
+                if (r == null || p.GrabFlagScore < r.points) throw new Refused(Err.NotExist);
+                if (p.ArenaScoreRewards.Contains(r.id)) throw new Refused(Err.Claimed);
+                p.ArenaScoreRewards.Add(r.id);
+                return new ReceiveGrabFlagScoreRewardResponse { success = true, rewardId = r.id, rewardInfo = Grant(p, Rew(r.itemId, 1)) };
+            }));
+
+            // ---- activities (settings.json "activities"): list, detail, claim once (sign-in type 1: once a day) ----
+            On<ActivityListRequest>(C.C2SACTIVITYLISTREQUEST, (ctx, req) => ctx.Read(p =>
+            {
+                var rep = new ActivityListResponse { success = true, now_maxPower = p.Power() };
+                rep.tagInfos.AddRange(Settings.Current.activities.Select(a => new ActivityTagInfo { tag = a.tag, type = a.type, desc = a.desc, label = a.tag, vip = 0 }));
+                return rep;
+            }));
+
+            On<ActivityInfoRequest>(C.C2SACTIVITYINFOREQUEST, (ctx, req) => ctx.Read(p =>
+            {
+                Settings.Activity a = Settings.Current.activities.FirstOrDefault(x => x.tag == req.tag && x.type == req.type);
+                if (a == null) throw new Refused(Err.NotExist);
+                return new ActivityInfoResponse { success = true, detail = DetailOf(p, a) };
+            }));
+
+            On<ActivityAllInfoRequest>(C.C2SACTIVITYALLINFOREQUEST, (ctx, req) => ctx.Read(p =>
+            {
+                var rep = new ActivityAllInfoResponse { success = true };
+                rep.allInfos.AddRange(Settings.Current.activities.Select(a => DetailOf(p, a)));
+                return rep;
+            }));
+
+            On<ReceiveActivityRewardRequest>(C.C2SACTIVITYRECEIVEREWARDREQUEST, (ctx, req) => ctx.Change(p =>
+            {
+                Settings.Activity a = Settings.Current.activities.FirstOrDefault(x => x.tag == req.tag && x.type == req.type);
+                Settings.ActivityItem item = a == null ? null : a.items.FirstOrDefault(x => x.id == req.id);
+                if (item == null) throw new Refused(Err.NotExist);
+                if (Claimed(p, a, item)) throw new Refused(a.type == 1 ? Err.ClaimedToday : Err.Claimed);
+                if (a.type == 1 && item.id != SignDay(p, a)) throw new Refused(Err.NotExist);
+                p.ActivityClaims.Add(ClaimKey(p, a, item));
+                return new ReceiveActivityRewardResponse { success = true, id = item.id, tag = a.tag, type = a.type, reward = Grant(p, item.reward) };
+            }));
+
+            On<QiRiInfoRequest>(C.C2SQIRIINFOREQUEST, (ctx, req) =>
+            {
+                bool joined = GuildName(ctx.Pid).Length > 0;
+                return ctx.Read(p => new QiRiInfoResponse { success = true, actually_day = DayOf(p), joined = joined });
+            });
+        }
+
+        static int DayOf(Player p)
+        {
+            return (int)((Clock.Now - p.Created) / 86400) + 1;
+        }
+
+        /// <summary>Sign-in (type 1) items are the days of a cycle: today's is the one to sign.</summary>
+        static int SignDay(Player p, Settings.Activity a)
+        {
+            return a.items.Count == 0 ? 0 : a.items[(DayOf(p) - 1) % a.items.Count].id;
+        }
+
+        static string ClaimKey(Player p, Settings.Activity a, Settings.ActivityItem item)
+        {
+            return a.tag + "/" + item.id + (a.type == 1 ? "/" + p.Today().Date : string.Empty);
+        }
+
+        static bool Claimed(Player p, Settings.Activity a, Settings.ActivityItem item)
+        {
+            return p.ActivityClaims.Contains(ClaimKey(p, a, item));
+        }
+
+        static ActivityTagDetail DetailOf(Player p, Settings.Activity a)
+        {
+            var d = new ActivityTagDetail { tag = a.tag, type = a.type, actually_day = DayOf(p), activities = new List<CSProtoData.ActivityInfo>() };
+            foreach (Settings.ActivityItem item in a.items)
+                d.activities.Add(new CSProtoData.ActivityInfo
+                {
+                    id = item.id, title = item.title, content = item.title, day = item.id, received = Claimed(p, a, item) || (a.type == 1 && item.id < SignDay(p, a)),
+                    reward = Grant(new Player(), item.reward),
+                });
+            return d;
+        }
+    }
+}

@@ -1,0 +1,100 @@
+// Stand-in for the game's servers: the stand-in's settings (server name and id, the starting state
+// of a new player, gift codes, bulletins), read from settings.json next to the program.
+using System.Collections.Generic;
+using System.IO;
+
+namespace StandIn
+{
+    using CSProtoData;
+
+    sealed class Settings
+    {
+        /// <summary>Items (id -> count) and resources (type -> amount) given together.</summary>
+        public sealed class Reward
+        {
+            public Dictionary<int, int> Items = new Dictionary<int, int>();
+            public Dictionary<int, long> Res = new Dictionary<int, long>();
+        }
+
+        public sealed class Bulletin
+        {
+            public string title;
+            public string content;
+        }
+
+        /// <summary>A resource bought with diamonds: amount per buy, price (rising by priceStep), daily times (+ per VIP level).</summary>
+        public sealed class BuyRes
+        {
+            public int amount = 1000, price = 20, priceStep = 10, times = 5, timesPerVip = 2;
+        }
+
+        /// <summary>A shop entry, as MallShopInfo carries it; limit_cnt is per day.</summary>
+        public sealed class Shop
+        {
+            public int id, type, item_id, count = 1, res_type, res_cnt, limit_cnt;
+        }
+
+        /// <summary>A chest of the daily task activity points.</summary>
+        public sealed class PointReward
+        {
+            public int id, points, itemId;
+        }
+
+        /// <summary>An activity tab: its entries, each with a reward taken once (type 1, sign-in: one entry a day in turn).</summary>
+        public sealed class Activity
+        {
+            public int tag, type;
+            public string desc;
+            public List<ActivityItem> items = new List<ActivityItem>();
+        }
+
+        public sealed class ActivityItem
+        {
+            public int id;
+            public string title;
+            public Reward reward = new Reward();
+        }
+
+        public string serverName = "Local";
+        public int serverId = 1;
+        public Player start = new Player();
+        public Dictionary<string, Reward> cdkeys = new Dictionary<string, Reward>();
+        public List<Bulletin> bulletins = new List<Bulletin>();
+        public Dictionary<int, BuyRes> buyRes = new Dictionary<int, BuyRes>();
+        public List<Shop> mall = new List<Shop>();
+        /// <summary>What a chest or gift item (by item id) gives when used.</summary>
+        public Dictionary<int, Reward> chests = new Dictionary<int, Reward>();
+        public List<int> lotteryGold = new List<int>();
+        public List<int> lotteryDiamond = new List<int>();
+        public int lotteryFreeHours = 24;
+        /// <summary>The guild donations offered once a day each (type is the resource paid).</summary>
+        public List<ContriItemInfo> donations = new List<ContriItemInfo>();
+        public List<PointReward> arenaScoreRewards = new List<PointReward>();
+        public List<Activity> activities = new List<Activity>();
+        public List<PointReward> questPointRewards = new List<PointReward>();
+        /// <summary>Rewards of a won mode battle by "mode" or "mode&lt;difficulty&gt;" (transport, rescue, week, weekbox, online).</summary>
+        public Dictionary<string, Reward> modeRewards = new Dictionary<string, Reward>();
+        /// <summary>The item that unlocks a unit type (UnitUnlockTable score / 100 of them).</summary>
+        public int unlockItem = 42050003;
+
+        static Settings current = new Settings();
+
+        public static Settings Current { get { return current; } }
+
+        public static string ServerName { get { return current.serverName; } }
+        public static int ServerId { get { return current.serverId; } }
+        public static Dictionary<string, Reward> CdKeys { get { return current.cdkeys; } }
+        public static List<Bulletin> Bulletins { get { return current.bulletins; } }
+
+        /// <summary>A fresh copy of the starting state.</summary>
+        public static Player NewPlayer()
+        {
+            return Json.Read<Player>(Json.Write(current.start));
+        }
+
+        public static void Load(string p)
+        {
+            if (File.Exists(p)) current = Json.Read<Settings>(File.ReadAllText(p));
+        }
+    }
+}
