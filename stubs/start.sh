@@ -4,7 +4,7 @@
 # Ports: HTTP_PORT (default 8085) and TCP_PORT (default 8086, with TCP_PORT+1 and +2); data goes to run/server and run/player.
 cd "$(dirname "$0")/.." || exit 1
 mkdir -p run && HTTP=${HTTP_PORT:-8085}; TCP=${TCP_PORT:-8086}
-dotnet build stubs/Server/Server.csproj -v:q -nologo >&2 && dotnet build stubs/Player/Player.csproj -v:q -nologo >&2 || exit 1
+for p in Server Player; do dotnet build stubs/$p/$p.csproj -v:q -nologo "-clp:ErrorsOnly;NoSummary" >&2 || exit 1; done
 dotnet stubs/Server/bin/Debug/net10.0/Server.dll --http "$HTTP" --tcp "$TCP" --data run/server >run/server.log 2>&1 &
 SERVER=$!
 trap 'kill $SERVER 2>/dev/null' EXIT

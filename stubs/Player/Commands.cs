@@ -1,0 +1,53 @@
+// Stand-in for the Unity player's screen and mouse: a line of text stands for what the player sees or touches.
+//   "<object path> <method>"  sends that message to the object, as a button bound in the scene would (OnClick goes through NGUI);
+//   "<object path>=<text>"    sets the value of the UIInput on that object;
+//   ""                        lists the active objects, with the text of their labels.
+using System.Text;
+using UnityEngine;
+
+namespace StandInHost
+{
+    public static class Commands
+    {
+        public static string Run(string line)
+        {
+            if (string.IsNullOrWhiteSpace(line)) return Show();
+            int eq = line.IndexOf('=');
+            if (eq > 0)
+            {
+                GameObject input = GameObject.Find(line.Substring(0, eq).Trim());
+                UIInput[] inputs = input != null ? input.GetComponents<UIInput>() : new UIInput[0];
+                if (inputs.Length == 0) return "no UIInput at " + line.Substring(0, eq).Trim();
+                inputs[0].value = line.Substring(eq + 1);
+                return "ok";
+            }
+            int sp = line.TrimEnd().LastIndexOf(' ');
+            if (sp <= 0) return "? <object path> <method> | <object path>=<text> | empty line";
+            string path = line.Substring(0, sp).Trim(), method = line.Substring(sp + 1).Trim();
+            GameObject go = GameObject.Find(path);
+            if (go == null) return "no active object " + path;
+            if (method == "OnClick") UICamera.Notify(go, method, null);
+            else go.SendMessage(method);
+            return "ok";
+        }
+
+        // Every active object, indented under its parent, with the text of the labels on it.
+        public static string Show()
+        {
+            var sb = new StringBuilder();
+            foreach (GameObject go in Object.FindObjectsOfType<GameObject>())
+                if (go.transform.parent == null) Print(go.transform, 0, sb);
+            return sb.ToString();
+        }
+
+        static void Print(Transform t, int depth, StringBuilder sb)
+        {
+            if (!t.gameObject.activeSelf) return;
+            sb.Append(' ', depth * 2).Append(t.name);
+            foreach (UILabel label in t.gameObject.GetComponents<UILabel>())
+                if (label.text.Length > 0) sb.Append("  \"").Append(label.text).Append('"');
+            sb.Append('\n');
+            foreach (Transform c in t) Print(c, depth + 1, sb);
+        }
+    }
+}

@@ -1,0 +1,134 @@
+// Stand-in for the Unity player's scene files: for each scene name the game loads, a builder that makes the scene's root objects
+// with the game's own scripts on them, under the names the code looks up. The roots are placeholders (GameObject.isPlaceholder):
+// the engine stand-in wires each script's unset inspector fields to blank children named after the fields.
+using System;
+using System.Collections.Generic;
+using UnityEngine;
+
+namespace StandInHost
+{
+    public static class Scenes
+    {
+        public static void Register()
+        {
+            s_Known.Clear();
+            // First scene: the objects that live for the whole run (Game is kept across loads) and the version/patch gate.
+            StandInPlayer.RegisterScene("Loading", () =>
+            {
+                GameObject game = Root("Game", typeof(GameSetting), typeof(Game), typeof(GameServerNetProcess), typeof(GameTimerManager),
+                    typeof(ProtocolMessage), typeof(UserGride), typeof(Tips), typeof(ResourceIdentify));
+                Hide(game.GetComponent<ResourceIdentify>().notice, game.GetComponent<ResourceIdentify>().updateObj);
+                UIScreen();
+            });
+            // Account, login and server choice.
+            StandInPlayer.RegisterScene("Landing", () =>
+            {
+                Landing landing = UIScreen(typeof(Landing)).GetComponent<Landing>();
+                Hide(landing.EnterAnchor, landing.LandAnchor, landing.SignAnchor, landing.ServerEnterAnchor, landing.ServerList,
+                    landing.Enter2Anchor, landing.ForgetPwdAnchor, landing.loadingLabel.gameObject);
+            });
+            // The hop between two scenes.
+            StandInPlayer.RegisterScene("LoadingScene", () => UIScreen(typeof(LoadingScene)));
+            // The main city: its UI on the UI camera, and the 3D camera the city is seen through.
+            StandInPlayer.RegisterScene("MainScene2", () =>
+            {
+                GameObject ui = UIScreen(typeof(MainScene));
+                // The city's panels start closed; its bars (top, left, bottom-right, right) are shown.
+                foreach (var f in typeof(MainScene).GetFields())
+                    if (f.FieldType == typeof(GameObject) && f.Name.EndsWith("Anchor", StringComparison.OrdinalIgnoreCase)
+                        && Array.IndexOf(new[] { "topAnchor", "leftAnchor", "brAnchor", "rAnchor" }, f.Name) < 0)
+                        Hide((GameObject)f.GetValue(ui.GetComponent<MainScene>()));
+                foreach (string name in new[] { "Start", "End", "Start 1", "End 1" }) Child(ui, name);
+                Parts(Child(ui, "GuidePanel").transform, "GuideSprite", "GuideAnchor/Text", "GuideAnchor/Sprite");
+                Root("Main Camera", typeof(Camera)).tag = "MainCamera";
+            });
+
+            // The battles (Game.nextSceneName, then "LoadingScene"): the battle HUD, the level with its managers and the mode's
+            // own script, the groups the armies are built under, the camera. A campaign level's scene is named by the server
+            // (the level's map file), so any other name the game asks for is taken as a campaign level.
+            Battle("tiebizhan", FightLevel.LevelType.PVEPATA, 1, typeof(DiDangQianXian));
+            Battle("battle_duizhan", FightLevel.LevelType.STADIUM, 1, typeof(Stadium), typeof(DuoQi));
+            Battle("duoqi01", FightLevel.LevelType.PVP, 2, typeof(PVPChallenge1v1));
+            Battle("PVP_dazuozhan", FightLevel.LevelType.PVP, 2, typeof(PVPBeachHead));
+            Battle("battle_yunshu02", FightLevel.LevelType.YUNSHU, 1, typeof(TransformFight));
+            Battle("jingong24", FightLevel.LevelType.CROWDCOOPERATION, 1, typeof(CrowdCooperationFight));
+            Battle("qiangdian", FightLevel.LevelType.ZHOUCHANG, 1);
+            Battle("NewPlayerSection", FightLevel.LevelType.NEWPLAYER, 1, typeof(NewPlayerSectionUI));
+            StandInPlayer.RegisterScene("NewBigMap", () => UIScreen(typeof(NewBigMapGuide)));
+            StandInPlayer.RegisterScene("juntuan", () =>
+            {
+                UIScreen(typeof(GroupFightSceneUI));
+                Root("GroupFight", typeof(GroupFightScene), typeof(GroupFightBulletManager));
+                Root("TankTitleAnchor"); Root("GroupTitleAnchor");
+                Root("Main Camera", typeof(Camera), typeof(FightCamera)).tag = "MainCamera";
+            });
+            foreach (string name in new[] { "Loading", "Landing", "LoadingScene", "MainScene2", "NewBigMap", "juntuan" }) s_Known.Add(name);
+            StandInPlayer.BetweenFrames += RegisterCampaignLevel;
+        }
+
+        static readonly HashSet<string> s_Known = new HashSet<string>();
+
+        static void RegisterCampaignLevel()
+        {
+            Game game = Game.GetInstance();
+            string name = game != null ? game.nextSceneName : null;
+            if (!string.IsNullOrEmpty(name) && !s_Known.Contains(name)) Battle(name, FightLevel.LevelType.PVE, 1, typeof(AutoFightManager));
+        }
+
+        static void Battle(string scene, FightLevel.LevelType type, int fightMode, params Type[] modeScripts)
+        {
+            s_Known.Add(scene);
+            StandInPlayer.RegisterScene(scene, () =>
+            {
+                foreach (string name in new[] { "ActorGroup", "EmenyGroup", "FriendGroup", "TaskManager" }) Root(name);
+                if (scene == "PVP_dazuozhan") foreach (string name in new[] { "BornPoint1", "BornPoint2", "BornPoint3", "BornPoint4" }) Root(name);
+                GameObject camera = Root("Main Camera", typeof(Camera), typeof(FightCamera));
+                camera.tag = "MainCamera";
+                FightUI ui = UIScreen(typeof(FightUI), typeof(MiniMap)).GetComponent<FightUI>();
+                ui.fightMode = fightMode;
+                ui.fightInfoFileName = ui.sceneModelName = scene;
+                ui.fightCamera = camera.GetComponent<FightCamera>();
+                GameObject level = Root("FightLevel", typeof(FightLevel), typeof(ActorManager), typeof(EmenyManager), typeof(FriendActorManager),
+                    typeof(BulletManager), typeof(HurtCalculate), typeof(SkillSystem), typeof(BornUnitManager));
+                level.GetComponent<FightLevel>().levelType = type;
+                foreach (Type t in modeScripts) level.AddComponent(t);
+            });
+        }
+
+        // On a placeholder, Transform.Find makes the missing parts.
+        static void Parts(Transform t, params string[] paths)
+        {
+            foreach (string path in paths) t.Find(path);
+        }
+
+        // "UI Root" with its "UICamera" (the NGUI camera the code finds by name) and the "ErrorMsg" node toasts go under.
+        static GameObject UIScreen(params Type[] scripts)
+        {
+            GameObject camera = Child(Root("UI Root", typeof(UIRoot)), "UICamera", typeof(Camera), typeof(UICamera));
+            foreach (Type t in scripts) camera.AddComponent(t);
+            Child(camera, "ErrorMsg");
+            return camera;
+        }
+
+        static GameObject Root(string name, params Type[] scripts)
+        {
+            var go = new GameObject(name) { isPlaceholder = true };
+            foreach (Type t in scripts) go.AddComponent(t);
+            return go;
+        }
+
+        static GameObject Child(GameObject parent, string name, params Type[] scripts)
+        {
+            GameObject go = Root(name);
+            go.transform.SetParent(parent.transform, false);
+            foreach (Type t in scripts) go.AddComponent(t);
+            return go;
+        }
+
+        // Panels that the scene file keeps switched off until the code shows them.
+        static void Hide(params GameObject[] objects)
+        {
+            foreach (GameObject go in objects) go.SetActive(false);
+        }
+    }
+}

@@ -1,0 +1,227 @@
+// Jobs A1-A7 from the start: the player stand-in (stubs/Player) builds the scenes and runs the frame loop in this process, the
+// stand-in server (stubs/Server) runs as a child process on free ports, and each test drives the lines a player would type.
+using System;
+using System.Diagnostics;
+using System.IO;
+using System.Net;
+using System.Net.Sockets;
+using StandInHost;
+using UnityEngine;
+using Xunit;
+
+public sealed class StandInServer : IDisposable
+{
+    public readonly string Url;
+    readonly Process process;
+    readonly string data = Path.Combine(Path.GetTempPath(), "standin-server-" + Guid.NewGuid().ToString("N"));
+
+    public StandInServer()
+    {
+        int http = FreePort(), tcp = FreePort();
+        string repo = Path.GetDirectoryName(Path.GetDirectoryName(Program.FindResources()));
+        var psi = new ProcessStartInfo(Environment.GetEnvironmentVariable("DOTNET_HOST_PATH") ?? "dotnet")
+        {
+            RedirectStandardOutput = true, RedirectStandardError = true, UseShellExecute = false,
+        };
+        foreach (string a in new[] { Path.Combine(AppContext.BaseDirectory, "Server.dll"), "--http", http.ToString(), "--tcp", tcp.ToString(),
+            "--gvg", FreePort().ToString(), "--battle", FreePort().ToString(), "--data", data, "--assets", Path.Combine(repo, "src", "StreamingAssets") })
+            psi.ArgumentList.Add(a);
+        process = Process.Start(psi);
+        process.OutputDataReceived += (s, e) => { };
+        process.ErrorDataReceived += (s, e) => { };
+        process.BeginOutputReadLine(); process.BeginErrorReadLine();
+        Url = "http://127.0.0.1:" + http;
+        var watch = Stopwatch.StartNew();
+        while (!Listening(http))
+        {
+            if (watch.Elapsed.TotalSeconds > 20 || process.HasExited) { Dispose(); throw new InvalidOperationException("stand-in server did not start"); }
+            System.Threading.Thread.Sleep(100);
+        }
+    }
+
+    static int FreePort()
+    {
+        var l = new TcpListener(IPAddress.Loopback, 0);
+        l.Start();
+        int port = ((IPEndPoint)l.LocalEndpoint).Port;
+        l.Stop();
+        return port;
+    }
+
+    static bool Listening(int port)
+    {
+        try { using (var c = new TcpClient()) { c.Connect(IPAddress.Loopback, port); return true; } }
+        catch (SocketException) { return false; }
+    }
+
+    public void Dispose()
+    {
+        try { process.Kill(true); process.WaitForExit(5000); } catch (InvalidOperationException) { }
+        process.Dispose();
+        try { Directory.Delete(data, true); } catch (IOException) { }
+    }
+}
+
+public class StartJobsTests : IClassFixture<StandInServer>, IDisposable
+{
+    readonly string dataRoot = Path.Combine(Path.GetTempPath(), "standin-player-" + Guid.NewGuid().ToString("N"));
+    readonly string name = "p" + Guid.NewGuid().ToString("N").Substring(0, 9);
+
+    public StartJobsTests(StandInServer server)
+    {
+        Environment.SetEnvironmentVariable("LOGINHOST", server.Url);
+        try { Launch(); }
+        catch { Dispose(); throw; }
+    }
+
+    // From the first scene to the login screen, as the player program does, with the data folder of this test.
+    void Launch()
+    {
+        StandInPlayer.Reset();
+        StandInPlayer.DataRoot = dataRoot;
+        StandInPlayer.ResourcesRoot = Program.FindResources();
+        StandInPlayer.RealTime = true;
+        Scenes.Register();
+        StandInPlayer.Start("Loading");
+        Assert.True(Until(() => Application.loadedLevelName == "Landing" && (Active("UICamera/LandAnchor") || Active("UICamera/EnterAnchor"))),
+            "login screen not reached:\n" + Commands.Show());
+    }
+
+    public void Dispose()
+    {
+        GameServerNetProcess gsnp = GameServerNetProcess.GetInstance();
+        if (gsnp != null) gsnp.ClearSocket();
+        StandInPlayer.Reset();
+        StandInPlayer.RealTime = false;
+        try { Directory.Delete(dataRoot, true); } catch (IOException) { }
+    }
+
+    // Runs frames until the condition holds (false after the given seconds).
+    static bool Until(Func<bool> done, double seconds = 15)
+    {
+        var watch = Stopwatch.StartNew();
+        while (!done())
+        {
+            if (watch.Elapsed.TotalSeconds > seconds) return false;
+            StandInPlayer.Step();
+        }
+        return true;
+    }
+
+    static void Type(params string[] lines)
+    {
+        foreach (string line in lines) Assert.Equal("ok", Commands.Run(line));
+        StandInPlayer.Step();
+    }
+
+    static bool Shows(string text) => Commands.Show().Contains("\"" + text + "\"");
+
+    static bool Active(string path) => GameObject.Find(path) != null;
+
+    void Register(string user)
+    {
+        Type("UICamera SignGame", "UICamera/signUserName=" + user, "UICamera/signPwd=secret1", "UICamera/verSignPwd=secret1", "UICamera Siging");
+        Assert.True(Until(() => PlayerPrefs.GetString("UserName") == user), Commands.Show());
+    }
+
+    // Registers the test's account, then starts again: the login screen now offers the saved account.
+    void Registered()
+    {
+        Register(name);
+        Launch();
+    }
+
+    void LogIn(string password)
+    {
+        Type("UICamera ChangeAccount", "UICamera/landUserName=" + name, "UICamera/landPwd=" + password, "UICamera Land");
+    }
+
+    static bool LoggedIn() => !string.IsNullOrEmpty(Game.GetInstance().loginID) && Active("UICamera/ServerEnterAnchor");
+
+    [Fact]
+    public void A1_LaunchPatchesTheTablesIntoAnEmptyDataFolder()
+    {
+        string tables = Path.Combine(Application.persistentDataPath, "StreamingAssets");
+        Assert.True(File.Exists(Path.Combine(tables, "version.xml")));
+        Assert.True(File.Exists(Path.Combine(tables, "Table", "ErrorCodeTable.bytes")));
+        Assert.True(Active("UICamera/LandAnchor"));
+    }
+
+    [Fact]
+    public void A2_RegisterRefusesAShortNameThenSavesTheAccount()
+    {
+        Type("UICamera SignGame", "UICamera/signUserName=abc", "UICamera/signPwd=secret1", "UICamera/verSignPwd=secret1", "UICamera Siging");
+        Assert.True(Shows(GameLangrage.GetCharactor("8")), Commands.Show());
+        Register(name);
+        Assert.False(string.IsNullOrEmpty(Game.GetInstance().loginID));
+    }
+
+    [Fact]
+    public void A3_LogInRefusesAWrongPasswordThenListsTheServers()
+    {
+        Registered();
+        LogIn("wrong12");
+        Assert.True(Until(() => Commands.Show().Contains("Message(Clone)")), Commands.Show());
+        Assert.True(string.IsNullOrEmpty(Game.GetInstance().loginID));
+        LogIn("secret1");
+        Assert.True(Until(LoggedIn), Commands.Show());
+        Assert.NotEqual("", Label("ForeServerName"));
+    }
+
+    [Fact]
+    public void A4_QuickLoginUsesTheSavedAccount()
+    {
+        Registered();
+        Assert.True(Active("UICamera/EnterAnchor") && Shows(name), Commands.Show());
+        Type("UICamera Land2");
+        Assert.True(Until(LoggedIn), Commands.Show());
+    }
+
+    [Fact]
+    public void A5_GuestPlaySavesAGuestAccount()
+    {
+        Type("UICamera TroustLand");
+        Assert.True(Until(() => PlayerPrefs.GetInt("Tourist") == 1 && LoggedIn()), Commands.Show());
+        Assert.StartsWith("游客", PlayerPrefs.GetString("TourstNumber"));
+    }
+
+    [Fact]
+    public void A6_ChooseAServer()
+    {
+        Registered();
+        Type("UICamera Land2");
+        Assert.True(Until(LoggedIn), Commands.Show());
+        Type("UICamera OpenServerList");
+        Transform rows = GameObject.Find("UICamera/serverListRoot").transform;
+        Assert.True(rows.childCount > 0, Commands.Show());
+        string sid = rows.GetChild(0).name, serverName = rows.GetChild(0).GetChild(0).GetComponent<UILabel>().text;
+        Type("UICamera/serverListRoot/" + sid + " OnClick");
+        Assert.Equal(int.Parse(sid), Game.GetInstance().ServerID);
+        Assert.Equal(int.Parse(sid), PlayerPrefs.GetInt("ServerID"));
+        Assert.True(Active("UICamera/ServerEnterAnchor"), Commands.Show());
+        Assert.Equal(serverName, Label("ForeServerName"));
+    }
+
+    [Fact]
+    public void A7_EnterTheGameReachesTheMainCityWithTheResourcesOnItsTopBar()
+    {
+        Registered();
+        Type("UICamera Land2");
+        Assert.True(Until(LoggedIn), Commands.Show());
+        GameData.GetInstance().Camp = -1;   // as in a new program: GameData outlives StandInPlayer.Reset
+        Type("UICamera ConnectGameServer");
+        Assert.True(Until(() => Application.loadedLevelName == "MainScene2" && Label("userMoney").Length > 0, 30), Commands.Show());
+        GameData data = GameData.GetInstance();
+        Assert.Equal(data.NickName, Label("userName"));
+        Assert.Equal(data.Gold.ToString("N0"), Label("userMoney"));
+        Assert.Equal(data.Diamond.ToString("N0"), Label("userDiamond"));
+        Assert.Equal(data.Iron.ToString("N0"), Label("userIron"));
+        Assert.Equal(data.Oil + "/200", Label("userOil"));
+    }
+
+    static string Label(string path)
+    {
+        GameObject go = GameObject.Find("UICamera/" + path);
+        return go != null ? go.GetComponent<UILabel>().text : "";
+    }
+}
