@@ -275,7 +275,7 @@ public enum ReflectMessageType
     ACTIVITYALLFINISH = (int)MessageCmdConstant.S2ACTIVITYINFORESPONSE,
     ReloadActivityButtions = (int)MessageCmdConstant.S2ACTIVITYLISTRESPONSE,
     ACTIVITYUPDATE = (int)MessageCmdConstant.S2ACTIVITYRECEIVEREWARDRESPONSE,
-    duoqi = 30015,
+    duoqi = (int)MessageCmdConstant.S2CGRABFLAGADVERSARIESRESPONSE,
     PVPCENTER_MYROOM = (int)MessageCmdConstant.S2C_CHECK_MYROOM_INFO_RESPONSE,
     PVPCENTER_COME_CREATE_ROOM = (int)MessageCmdConstant.S2C_HALL_INFO_RESPONSE,
     RANK = (int)MessageCmdConstant.S2CRANKINGLISTRESPONSE,

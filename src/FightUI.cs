@@ -966,6 +966,17 @@ public class FightUI : MonoBehaviour
             LevelTableRecord record;
             Table.GetLevelInfo(levelInfo.levelID, out record);
             levelName = record.LevelName;
+            // A win can add stars and open the next level, so the chapter's levels are fetched again; the last level of a
+            // chapter can open the next chapters, so then the whole chapter list is.
+            if (response.win && LevelData.GetInstance().CanGetNextSectionInfo(record.SectionID, record.LevelID, record.LevelType))
+            {
+                LevelData.GetInstance().ClearLevelInfo();
+                GameServerNetProcess.GetInstance().SendSectionInfoRequest();
+            }
+            else if (response.win)
+            {
+                GameServerNetProcess.GetInstance().SendFBInfoRequest(record.SectionID, record.LevelType);
+            }
         }
         if (response.win)
         {
@@ -1026,10 +1037,10 @@ public class FightUI : MonoBehaviour
             }
         }
         ShowUIControlPanel(true);
+        fightWin.SetActive(true);
         FightWin win = fightWin.GetComponent<FightWin>();
         win.SetFightInfo(info);
         win.SetDeadUnitIDList(deadList);
-        fightWin.SetActive(true);
         win.SetInfo();
     }
 

@@ -111,7 +111,7 @@ public class OpenBox : MonoBehaviour{
 	/// </summary>
 	private void ShowDrawOneReward(CSProtoData.RewardInfo info) {
 
-		if (info.res != null) {
+		if (info.res != null && info.res.Count > 0) {
 			ItemInfo resItemInfo;
 			// Resource rewards are looked up in the item table by type plus RESITEMID; the same
 			// sum is also used as the tooltip key.

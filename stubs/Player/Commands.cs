@@ -1,6 +1,6 @@
 // Stand-in for the Unity player's screen and mouse: a line of text stands for what the player sees or touches.
 //   "<object path> <method>"  sends that message to the object, as a button bound in the scene would (OnClick goes through NGUI);
-//   "<object path>=<text>"    sets the value of the UIInput on that object;
+//   "<object path>=<text>"    sets the value of the UIInput on that object (or of its UISlider, a number 0..1, as a drag would);
 //   ""                        lists the active objects, with the text of their labels.
 using System.Text;
 using UnityEngine;
@@ -17,6 +17,12 @@ namespace StandInHost
             {
                 GameObject input = GameObject.Find(line.Substring(0, eq).Trim());
                 UIInput[] inputs = input != null ? input.GetComponents<UIInput>() : new UIInput[0];
+                UISlider[] sliders = input != null ? input.GetComponents<UISlider>() : new UISlider[0];
+                if (inputs.Length == 0 && sliders.Length > 0 && float.TryParse(line.Substring(eq + 1), System.Globalization.NumberStyles.Float, System.Globalization.CultureInfo.InvariantCulture, out float v))
+                {
+                    sliders[0].value = v;
+                    return "ok";
+                }
                 if (inputs.Length == 0) return "no UIInput at " + line.Substring(0, eq).Trim();
                 inputs[0].value = line.Substring(eq + 1);
                 return "ok";

@@ -33,14 +33,36 @@ namespace StandInHost
             StandInPlayer.RegisterScene("MainScene2", () =>
             {
                 GameObject ui = UIScreen(typeof(MainScene));
-                // The city's panels start closed; its bars (top, left, bottom-right, right) are shown.
+                // The city's panels start closed; its bars (top, left, bottom-right, right) are shown. The panels the scene holds are
+                // these; the others the code clones from their prefab (Art/UI/...) when the field is empty, so they start empty.
+                string[] inScene = { "armyUpgradeAnchor", "battleMacketAnchor", "campAnchor", "fightAnchor", "getAwardAnchor", "otherLineUpAnchor", "reasearchAnchor" };
                 foreach (var f in typeof(MainScene).GetFields())
-                    if (f.FieldType == typeof(GameObject) && f.Name.EndsWith("Anchor", StringComparison.OrdinalIgnoreCase)
+                    if (f.FieldType == typeof(GameObject) && (f.Name.EndsWith("Anchor", StringComparison.OrdinalIgnoreCase) || f.Name.EndsWith("Achor") || f.Name == "sceneKeyan" || f.Name == "sceneBase")
                         && Array.IndexOf(new[] { "topAnchor", "leftAnchor", "brAnchor", "rAnchor" }, f.Name) < 0)
-                        Hide((GameObject)f.GetValue(ui.GetComponent<MainScene>()));
+                    {
+                        var panel = (GameObject)f.GetValue(ui.GetComponent<MainScene>());
+                        if (Array.IndexOf(inScene, f.Name) >= 0) Hide(panel);
+                        else { UnityEngine.Object.DestroyImmediate(panel); f.SetValue(ui.GetComponent<MainScene>(), null); }
+                    }
+                // The reward popup's 36 reused slots (RecvAward.itemList).
+                RecvAward award = ui.GetComponent<MainScene>().getAwardAnchor.GetComponent<RecvAward>();
+                for (int i = 0; i < 36; i++) award.itemList.Add(Child(award.gameObject, "item" + i, typeof(SellItem)));
+                // The level screen's three chapter chests ("D1".."D3", Level.ObtainDim) with their claimed mark, star need and glow.
+                Level level = ui.GetComponent<MainScene>().fightAnchor.GetComponent<Level>();
+                level.obtainDimObj1.name = "D1"; level.obtainDimObj2.name = "D2"; level.obtainDimObj3.name = "D3";
+                for (int i = 1; i <= 3; i++)
+                {
+                    level.obtainDimLabelObjList.Add(Child(level.gameObject, "Claimed" + i));
+                    level.needStarObjList.Add(Child(level.gameObject, "NeedStar" + i));
+                    level.effectList.Add(Child(level.gameObject, "Effect" + i));
+                }
                 foreach (string name in new[] { "Start", "End", "Start 1", "End 1" }) Child(ui, name);
                 Parts(Child(ui, "GuidePanel").transform, "GuideSprite", "GuideAnchor/Text", "GuideAnchor/Sprite");
-                Root("Main Camera", typeof(Camera)).tag = "MainCamera";
+                GameObject city = Root("Main Camera", typeof(Camera));
+                city.tag = "MainCamera";
+                ui.GetComponent<MainScene>().mainCamera = city;   // the camera the city's panels turn off and on
+                Root("ArmyBornPositon");   // where the barracks show the chosen unit's model
+                UnitScreens(ui);
             });
 
             // The battles (Game.nextSceneName, then "LoadingScene"): the battle HUD, the level with its managers and the mode's
@@ -88,11 +110,30 @@ namespace StandInHost
                 ui.fightMode = fightMode;
                 ui.fightInfoFileName = ui.sceneModelName = scene;
                 ui.fightCamera = camera.GetComponent<FightCamera>();
+                Hide(ui.fightWin, ui.fightFall);   // the result panels wait for the result
                 GameObject level = Root("FightLevel", typeof(FightLevel), typeof(ActorManager), typeof(EmenyManager), typeof(FriendActorManager),
                     typeof(BulletManager), typeof(HurtCalculate), typeof(SkillSystem), typeof(BornUnitManager));
                 level.GetComponent<FightLevel>().levelType = type;
                 foreach (Type t in modeScripts) level.AddComponent(t);
             });
+        }
+
+        // The barracks and the unit screen: the barracks' link to the city, the unit screen's two star rows (ArmyInfo.ShowArmyStars:
+        // 5 odd, 4 even), its six equipment level labels and red dots, and the unit card of its level-up tab (Common.SetArmyItem).
+        static void UnitScreens(GameObject ui)
+        {
+            MainScene main = ui.GetComponent<MainScene>();
+            main.campAnchor.GetComponent<Camp>().mainScene = ui;
+            ArmyInfo info = main.armyUpgradeAnchor.GetComponent<ArmyInfo>();
+            Parts(info.oddStarObj.transform, "1", "2", "3", "4", "5");
+            Parts(info.evenStarObj.transform, "1", "2", "3", "4");
+            for (int i = 0; i < 6; i++)
+            {
+                info.peijianLevelLabelList.Add(Child(info.gameObject, "peijianLevel" + i).GetComponent<UILabel>());
+                info.peijianRedPointList.Add(Child(info.gameObject, "peijianRedPoint" + i));
+            }
+            Parts(info.upgradeAnchor.GetComponent<ArmyUpgrade>().unitContainerOBJ.transform, "ArmyName", "BKSprite", "ArmyLevel", "jinjei/jinjeiLevel",
+                "jinjieSprite", "odd/1", "odd/2", "odd/3", "odd/4", "odd/5", "Even/1", "Even/2", "Even/3", "Even/4");
         }
 
         // On a placeholder, Transform.Find makes the missing parts.

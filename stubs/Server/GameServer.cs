@@ -84,6 +84,7 @@ namespace StandIn
             InstallGuild();
             InstallRooms();
             InstallExtras();
+            InstallRecharge();
         }
 
         static void OnClose(Conn c)

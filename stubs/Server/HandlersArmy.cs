@@ -171,12 +171,12 @@ namespace StandIn
 
             On<UnlockUnitRequest>(C.C2SUNLOCKUNITREQUEST, (ctx, req) => ctx.Change(p =>
             {
-                // A unit type is unlocked with its unlock item (UnitUnlockTable score = items needed).
-                Row row = Tables.Find("UnitUnlockTable", "unitId", req.unitId);
+                // A unit type is unlocked with the item and count of its UnitResearchTable row (what the client checks).
+                Row row = Tables.Find("UnitResearchTable", "unitId", req.unitId);
                 if (row == null || Tables.Find("NatureTable", "id", req.unitId) == null) throw new Refused(Err.NotExist);
                 if (p.Units.Any(x => x.Tid == req.unitId)) throw new Refused(Err.Claimed);
-                int item = Settings.Current.unlockItem;
-                p.TakeItem(item, Math.Max(1, row.I("score") / 100));
+                int item = row.I("itemId");
+                p.TakeItem(item, row.I("itemCount"));
                 var u = new UnitState { Id = p.NewId("u"), Tid = req.unitId };
                 p.Units.Add(u);
                 return new UnlockUnitResponse { success = true, unitId = req.unitId, unitInfo = Army.Info(u), itemId = item, itemCnt = p.ItemCount(item) };

@@ -87,7 +87,7 @@ namespace StandIn
 
             On<ScienceDevRequest>(C.C2SSCIENCEDEVREQUEST, (ctx, req) => ctx.Change(p =>
             {
-                // Start (cost and time of the next level), cancel (cost back) or buy (finish now for its price).
+                // Start (cost and time of the next level), cancel (half the cost back) or buy (finish now for its price).
                 Research(p);
                 ScienceState s = Science(p, req.id);
                 Row r = ScienceRow(req.id, s.Level + 1);
@@ -97,7 +97,8 @@ namespace StandIn
                 if (req.cancel)
                 {
                     if (s.DevEnd == 0) throw new Refused(Err.NotExist);
-                    for (int i = 0; i < res.Count; i++) p.Add(res[i], cost(i));
+                    // Half the cost comes back (the client's confirm text 877 says so).
+                    for (int i = 0; i < res.Count; i++) p.Add(res[i], cost(i) / 2);
                     s.DevEnd = 0;
                 }
                 else if (s.DevEnd > 0)
@@ -266,6 +267,12 @@ namespace StandIn
                 if (item == null) throw new Refused(Err.NotExist);
                 if (Claimed(p, a, item)) throw new Refused(a.type == 1 ? Err.ClaimedToday : Err.Claimed);
                 if (a.type == 1 && item.id != SignDay(p, a)) throw new Refused(Err.NotExist);
+                if (a.type == 11 && p.Power() < item.power) throw new Refused(Err.NotExist);
+                if (a.type == 5 && (Clock.NowMs < HourMs(item.from) || Clock.NowMs >= HourMs(item.to))) throw new Refused(Err.NotExist);
+                // The seven-day gift (type 8): one day's item a day, in order.
+                if (a.type == 8 && p.ActivityClaims.Contains(a.tag + "/day/" + p.Today().Date)) throw new Refused(Err.ClaimedToday);
+                if (a.type == 8 && item.id != a.items.Where(x => !Claimed(p, a, x)).Select(x => x.id).FirstOrDefault()) throw new Refused(Err.NotExist);
+                if (a.type == 8) p.ActivityClaims.Add(a.tag + "/day/" + p.Today().Date);
                 p.ActivityClaims.Add(ClaimKey(p, a, item));
                 return new ReceiveActivityRewardResponse { success = true, id = item.id, tag = a.tag, type = a.type, reward = Grant(p, item.reward) };
             }));
@@ -290,7 +297,13 @@ namespace StandIn
 
         static string ClaimKey(Player p, Settings.Activity a, Settings.ActivityItem item)
         {
-            return a.tag + "/" + item.id + (a.type == 1 ? "/" + p.Today().Date : string.Empty);
+            return a.tag + "/" + item.id + (a.type == 1 || a.type == 5 ? "/" + p.Today().Date : string.Empty);
+        }
+
+        /// <summary>Today's hour h (local time) in milliseconds since 1970.</summary>
+        static long HourMs(int h)
+        {
+            return new DateTimeOffset(DateTime.Today.AddHours(h)).ToUnixTimeMilliseconds();
         }
 
         static bool Claimed(Player p, Settings.Activity a, Settings.ActivityItem item)
@@ -301,11 +314,16 @@ namespace StandIn
         static ActivityTagDetail DetailOf(Player p, Settings.Activity a)
         {
             var d = new ActivityTagDetail { tag = a.tag, type = a.type, actually_day = DayOf(p), activities = new List<CSProtoData.ActivityInfo>() };
+            if (a.type == 8)
+            {
+                d.seven_day = a.items.Count(x => Claimed(p, a, x));
+                if (p.ActivityClaims.Contains(a.tag + "/day/" + p.Today().Date)) d.lastRecvDay = Clock.NowMs;
+            }
             foreach (Settings.ActivityItem item in a.items)
                 d.activities.Add(new CSProtoData.ActivityInfo
                 {
                     id = item.id, title = item.title, content = item.title, day = item.id, received = Claimed(p, a, item) || (a.type == 1 && item.id < SignDay(p, a)),
-                    reward = Grant(new Player(), item.reward),
+                    reward = Grant(new Player(), item.reward), startTime = a.type == 5 ? HourMs(item.from) : 0, endTime = a.type == 5 ? HourMs(item.to) : 0, power = item.power,
                 });
             return d;
         }

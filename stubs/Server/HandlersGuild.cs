@@ -100,7 +100,7 @@ namespace StandIn
             return new PartyMemberInfo
             {
                 id = pid, nickname = p.Name, icon = p.Icon, level = p.Level, vip = p.Vip, camp = p.Camp, power = p.Power(), career = g.Members[pid], contri = contri,
-                lastLoginTime = Online(pid) ? 0 : p.Created * 1000,
+                lastLoginTime = Online(pid) ? Clock.NowMs : p.Created * 1000,
             };
         }
 
@@ -288,6 +288,15 @@ namespace StandIn
                 g.Contri[ctx.Pid] = g.Contri.GetValueOrDefault(ctx.Pid) + d.contri;
                 g.Log.Insert(0, log);
                 if (g.Log.Count > 50) g.Log.RemoveAt(g.Log.Count - 1);
+                return rep;
+            }));
+
+            On<PartyScienceListRequest>(C.C2S_PARTY_SCIENCE_LIST_REQUEST, (ctx, req) => Guilds(all =>
+            {
+                // The guild's eight sciences (named by number): the n-th opens at guild level n, which donations raise.
+                Guild g = MyGuild(ctx.Pid);
+                var rep = new PartyScienceListResponse { success = true };
+                for (int i = 1; i <= 8; i++) rep.sciences.Add(new PartyScienceInfo { id = i, name = i.ToString(), icon = i, desc = i.ToString(), party_level = i, open = g.Level >= i });
                 return rep;
             }));
 

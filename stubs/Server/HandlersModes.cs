@@ -296,7 +296,7 @@ namespace StandIn
                 List<Row> rows = Tables.Rows("MainGuideTable");
                 int chapter = rows.Where(r => !p.MainlineDone.Contains(r.I("section") * 100 + r.I("id"))).Select(r => r.I("section")).DefaultIfEmpty(0).Min();
                 var rep = new MainlineResponse { success = true, chapter = chapter, finished = chapter == 0 };
-                foreach (Row r in rows.Where(r => r.I("section") == chapter))
+                foreach (Row r in rows.Where(r => r.I("section") == chapter && r.I("id") != 0))   // the summary (id 0) is the chapter goal, not a row
                     rep.infos.Add(new MainlineInfo { id = r.I("id"), progress = MainlineProgress(p, r), finish = p.MainlineDone.Contains(r.I("section") * 100 + r.I("id")) });
                 return rep;
             }));
@@ -313,8 +313,8 @@ namespace StandIn
                 List<int> res = row.List("res"), resCounts = row.List("resCounts"), items = row.List("items"), itemCounts = row.List("itemCounts");
                 for (int i = 0; i < res.Count && i < resCounts.Count; i++) prize.Res[res[i]] = resCounts[i];
                 for (int i = 0; i < items.Count && i < itemCounts.Count; i++) prize.Items[items[i]] = itemCounts[i];
-                int next = rows.Where(r => !p.MainlineDone.Contains(r.I("section") * 100 + r.I("id"))).Select(r => r.I("section") * 100 + r.I("id")).DefaultIfEmpty(0).Min();
-                return new MainlineSubmitResponse { success = true, curId = next % 100, reward = Grant(p, prize, 1, row.I("exp")) };
+                // curId: the step taken (the client marks it done); 0 for the chapter summary (the client asks for the next chapter).
+                return new MainlineSubmitResponse { success = true, curId = req.id, reward = Grant(p, prize, 1, row.I("exp")) };
             }));
         }
 
@@ -371,7 +371,9 @@ namespace StandIn
         {
             On<GetIndustryInfoRequest>(C.C2SGETINDUSTRYINFOREQUEST, (ctx, req) => ctx.Change(p =>
             {
-                var rep = new GetIndustryInfoResponse { success = true, totalWorkers = p.Workers, maxNumb = Daily.FactoryCollects, curNumb = p.Today().FactoryCollects, nextTime = p.FactoryNext };
+                // The research state goes along on entering the city: the client asks for it only when a research ends.
+                Send(ctx.Conn, C.S2CTECISRESPONSE, handlers[(int)C.C2SSCIENCEREQUEST](ctx, new ScienceInfoRequest()));
+                var rep = new GetIndustryInfoResponse { success = true, totalWorkers = p.Workers, maxNumb = Daily.FactoryCollects, curNumb = Daily.FactoryCollects - p.Today().FactoryCollects, nextTime = p.FactoryNext };
                 rep.factories.Add(FactoryOf(Factory(p, Res.Supply)));
                 rep.factories.Add(FactoryOf(Factory(p, Res.Iron)));
                 rep.idleWorkers = IdleWorkers(p);
@@ -409,7 +411,8 @@ namespace StandIn
                 if (f.BuildEnd == 0) throw new Refused(Err.NotExist);
                 Row r = FactoryRow(f.Type, f.Lv);
                 List<int> res = r.List("upResType"), counts = r.List("upResCount");
-                for (int i = 0; i < res.Count; i++) p.Add(res[i], i < counts.Count ? counts[i] : 0);
+                // Half the upgrade's resources come back (the client's confirm text 877 says so).
+                for (int i = 0; i < res.Count; i++) p.Add(res[i], (i < counts.Count ? counts[i] : 0) / 2);
                 f.BuildEnd = 0;
                 return new CancelBuildResponse { factoryInfo = FactoryOf(f) };
             }));
@@ -424,9 +427,10 @@ namespace StandIn
 
             On<BuyWorkerRequest>(C.C2SBUYWORKERREQUEST, (ctx, req) => ctx.Change(p =>
             {
-                Row price = Tables.Rows("DataTable").FirstOrDefault(x => x.I("type") == 4 && x.I("id") == p.Workers);
-                if (price == null) throw new Refused(Err.NotExist);
-                p.Pay(Res.Diamond, price.I("count"));
+                // As the client prices it: the first worker-price row above the workers owned, else 300; ten workers at most.
+                Row price = Tables.Rows("DataTable").Where(x => x.I("type") == 4 && x.I("id") > p.Workers).OrderBy(x => x.I("id")).FirstOrDefault();
+                if (p.Workers >= 10) throw new Refused(Err.NotExist);
+                p.Pay(Res.Diamond, price != null ? price.I("count") : 300);
                 p.Workers++;
                 return new BuyWorkerResponse { success = true, totalWorkers = p.Workers, idleWorkers = IdleWorkers(p), diamond = (int)p.Get(Res.Diamond) };
             }));
@@ -463,7 +467,7 @@ namespace StandIn
                 // The client adds cnt to its total itself; the later resource sync carries the same total.
                 return new RecvFactoryResResponse
                 {
-                    success = true, type = f.Type, cnt = cnt, facResCnt = (int)f.Stored, curNumb = p.Today().FactoryCollects, maxNumb = Daily.FactoryCollects, nextTime = p.FactoryNext,
+                    success = true, type = f.Type, cnt = cnt, facResCnt = (int)f.Stored, curNumb = Daily.FactoryCollects - p.Today().FactoryCollects, maxNumb = Daily.FactoryCollects, nextTime = p.FactoryNext,
                 };
             }));
 

@@ -34,7 +34,8 @@ namespace StandIn
 
         static RoomInfo RoomOf(Room r)
         {
-            return new RoomInfo { roomId = r.Id, type = r.Type, diff = r.Diff, password = string.IsNullOrEmpty(r.Password) ? string.Empty : "*", members = r.Pids.Select(pid => Member(pid, r)).ToList() };
+            // The hall checks a typed password against the room's own (PVPCenterUI.SetPwdEnterRoom), so it is sent.
+            return new RoomInfo { roomId = r.Id, type = r.Type, diff = r.Diff, password = r.Password ?? string.Empty, members = r.Pids.Select(pid => Member(pid, r)).ToList() };
         }
 
         static Room RoomWith(string pid)
@@ -82,7 +83,8 @@ namespace StandIn
                 lock (rooms)
                 {
                     var rep = new HallInfoResponse { success = true };
-                    rep.rooms.AddRange(rooms.Values.Where(r => r.Type == req.type && r.Diff == req.diff).Select(RoomOf));
+                    // Type 0 (what the hall asks for) lists every room; the hall filters by mode itself.
+                    rep.rooms.AddRange(rooms.Values.Where(r => req.type == 0 || r.Type == req.type && r.Diff == req.diff).Select(RoomOf));
                     return rep;
                 }
             });
@@ -120,7 +122,9 @@ namespace StandIn
             {
                 lock (rooms)
                 {
-                    Room r = rooms.Values.FirstOrDefault(x => x.Type == req.type && x.Diff == req.diff && string.IsNullOrEmpty(x.Password) && x.Pids.Count < x.Places);
+                    // The client sends mode 3 (1v1 multi-flag) as 1.
+                    int type = req.type == 1 ? 3 : req.type;
+                    Room r = rooms.Values.FirstOrDefault(x => x.Type == type && x.Diff == req.diff && string.IsNullOrEmpty(x.Password) && x.Pids.Count < x.Places);
                     if (r == null) throw new Refused(Err.NotExist);
                     return new QuickEnterRoomResponse { success = true, room = (RoomInfo)Enter(ctx, r, null) };
                 }

@@ -53,6 +53,11 @@ namespace StandIn
             public int id;
             public string title;
             public Reward reward = new Reward();
+            /// <summary>Free oil (type 5): the hours of the day (local) it can be claimed in, [from, to).</summary>
+            public int from, to;
+            public int product;
+            /// <summary>Fight-power milestone (type 11): the power it needs.</summary>
+            public int power;
         }
 
         public string serverName = "Local";
@@ -71,11 +76,11 @@ namespace StandIn
         public List<ContriItemInfo> donations = new List<ContriItemInfo>();
         public List<PointReward> arenaScoreRewards = new List<PointReward>();
         public List<Activity> activities = new List<Activity>();
+        /// <summary>The recharge screen's tabs (tag 2 month card, tag 5 first-pay gift); item "product" is a ChongZhiTable product id.</summary>
+        public List<Activity> recharge = new List<Activity>();
         public List<PointReward> questPointRewards = new List<PointReward>();
         /// <summary>Rewards of a won mode battle by "mode" or "mode&lt;difficulty&gt;" (transport, rescue, week, weekbox, online).</summary>
         public Dictionary<string, Reward> modeRewards = new Dictionary<string, Reward>();
-        /// <summary>The item that unlocks a unit type (UnitUnlockTable score / 100 of them).</summary>
-        public int unlockItem = 42050003;
 
         static Settings current = new Settings();
 

@@ -76,7 +76,7 @@ namespace UnityEngine
         }
 
         // A prefab's view: ResourcesRoot/<path>.prefab, one line per object, "<child path> <Component> ...",
-        // "." for the root, '#' for a comment. Children are made in the order given; the rest stays blank.
+        // "." for the root, '#' for a comment, "+<field>" adds the object to a list of a script above it, "=<field>" links it to a field of a script elsewhere in it, "-" saves the object switched off. Children are made in the order given; the rest stays blank.
         static GameObject View(string path, GameObject root)
         {
             string file = Path.Combine(StandInPlayer.ResourcesRoot, path + ".prefab");
@@ -88,12 +88,36 @@ namespace UnityEngine
                 Transform t = parts[0] == "." ? root.transform : root.transform.Find(parts[0]);
                 for (int i = 1; i < parts.Length; i++)
                 {
+                    if (parts[i].StartsWith("+")) { AddToList(root, parts[i].Substring(1), t.gameObject); continue; }
+                    if (parts[i].StartsWith("=")) { Link(root.transform, parts[i].Substring(1), t.gameObject); continue; }
+                    if (parts[i] == "-") { t.gameObject.SetActive(false); continue; }
                     Type c = ComponentType(parts[i]);
                     if (c == null) Debug.LogError("prefab view " + path + ": no component " + parts[i]);
                     else if (t.gameObject.GetComponents(c).Length == 0) t.gameObject.AddComponent(c);
                 }
             }
             return root;
+        }
+        // "=<field>": the object (or its component of the field's type) is what the field of that name holds on the scripts of the prefab that have it (an inspector link to another branch).
+        static void Link(Transform t, string field, GameObject go)
+        {
+            foreach (Component c in t.gameObject.m_Components.ToArray())
+                if (c.GetType().GetField(field) is System.Reflection.FieldInfo f)
+                    f.SetValue(c, f.FieldType == typeof(GameObject) ? go : (object)go.GetComponent(f.FieldType));
+            for (int i = 0; i < t.childCount; i++) Link(t.GetChild(i), field, go);
+        }
+        // "+<field>": the object (or its component of the list's type) goes into the List field of that name on the nearest script above it (the inspector's list).
+        static void AddToList(GameObject root, string field, GameObject go)
+        {
+            for (Transform t = go.transform.parent ?? root.transform; t != null; t = t.parent)
+            foreach (Component c in t.gameObject.m_Components)
+                if (c.GetType().GetField(field)?.GetValue(c) is System.Collections.IList list && list.GetType().IsGenericType)
+                {
+                    Type e = list.GetType().GetGenericArguments()[0];
+                    list.Add(e == typeof(GameObject) ? go : (object)go.GetComponent(e));
+                    return;
+                }
+            Debug.LogError("prefab view: no list " + field + " above " + go.name);
         }
         static Type ComponentType(string name)
         {

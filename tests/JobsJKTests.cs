@@ -1,0 +1,183 @@
+// Jobs J (activities, welfare, sign-in) and K (recharge, gifts, shop, VIP, codes), driven from the main city as a player would.
+using StandInHost;
+using Xunit;
+
+public class JobsJKTests : MainCityJobs
+{
+    public JobsJKTests(StandInServer server) : base(server) { }
+
+    static string Text(string id) => GameLangrage.GetCharactor(id);
+
+    static int Count(int itemId)
+    {
+        Item item = ItemData.GetInstance().GetItem(itemId);
+        return item == null ? 0 : item.Count;
+    }
+
+    [Fact]
+    public void J1_DailySignInOnceADay()
+    {
+        int gold = GameData.GetInstance().Gold;
+        Type("UICamera OpenActiveAnchor");
+        Assert.True(Until(() => Active("UICamera/NewActAnchor(Clone)/signObj/grid/1")), Commands.Show());
+        Type("UICamera/NewActAnchor(Clone)/signObj/grid/1 GetItem");
+        Assert.True(Until(() => GameData.GetInstance().Gold == gold + 1000 && Active("UICamera/getAwardAnchor")), Commands.Show());
+        Assert.True(ActivityData.GetInstance().GetActivityInfo(1, 1).received);
+        // Signed today: the day's cell takes no second claim.
+        Type("UICamera/NewActAnchor(Clone)/signObj/grid/1 GetItem");
+        Until(() => false, 1);
+        Assert.Equal(gold + 1000, GameData.GetInstance().Gold);
+    }
+
+    [Fact]
+    public void J2_SevenDayGiftOneDayAtATime()
+    {
+        int diamond = GameData.GetInstance().Diamond;
+        Type("UICamera OpenActiveAnchor");
+        Assert.True(Until(() => Active("UICamera/NewActAnchor(Clone)/signObj/seven/1")), Commands.Show());
+        Type("UICamera/NewActAnchor(Clone)/signObj/seven/1 GetItem");
+        Assert.True(Until(() => GameData.GetInstance().Diamond == diamond + 10 && ActivityData.GetInstance().GetActivityInfo(8, 1).received), Commands.Show());
+        // Tomorrow's item waits for tomorrow.
+        Type("UICamera/NewActAnchor(Clone)/signObj/seven/2 GetItem");
+        Until(() => false, 1);
+        Assert.Equal(diamond + 10, GameData.GetInstance().Diamond);
+    }
+
+    [Fact]
+    public void J4_FreeOilInItsTimeWindowOnly()
+    {
+        int oil = GameData.GetInstance().Oil;
+        Type("UICamera OpenActiveAnchor");
+        Assert.True(Until(() => Active("UICamera/NewActAnchor(Clone)/btnGrid/5")), Commands.Show());
+        Type("UICamera/NewActAnchor(Clone)/btnGrid/5 OnClick");
+        Assert.True(Until(() => Active("UICamera/NewActAnchor(Clone)/GetoilObj/oil1")), Commands.Show());
+        Type("UICamera/NewActAnchor(Clone)/GetoilObj/oil1 GetOil");
+        Assert.True(Until(() => GameData.GetInstance().Oil == oil + 50), Commands.Show());
+        // The second slot's window is over: refused on the spot.
+        Type("UICamera/NewActAnchor(Clone)/GetoilObj/oil2 GetOil");
+        Assert.True(Until(() => Shows(Text("783"))), Commands.Show());
+        Assert.Equal(oil + 50, GameData.GetInstance().Oil);
+    }
+
+    [Fact]
+    public void J5_FightPowerMilestoneClaimedWhenReached()
+    {
+        int gold = GameData.GetInstance().Gold;
+        Type("UICamera OpenActiveAnchor");
+        Assert.True(Until(() => Active("UICamera/NewActAnchor(Clone)/btnGrid/11")), Commands.Show());
+        Type("UICamera/NewActAnchor(Clone)/btnGrid/11 OnClick");
+        Assert.True(Until(() => Active("UICamera/NewActAnchor(Clone)/uigrid/1")), Commands.Show());
+        Type("UICamera/NewActAnchor(Clone)/uigrid/1 GetFightPower");
+        Assert.True(Until(() => GameData.GetInstance().Gold == gold + 500 && ActivityData.GetInstance().GetActivityInfo(11, 1).received), Commands.Show());
+        // The next milestone is beyond the player's power: nothing is sent.
+        Type("UICamera/NewActAnchor(Clone)/uigrid/2 GetFightPower");
+        Until(() => false, 1);
+        Assert.Equal(gold + 500, GameData.GetInstance().Gold);
+    }
+
+    [Fact]
+    public void J7_ActivityListArrivesAtLoginAndRefreshes()
+    {
+        Assert.True(Until(() => ActivityData.GetInstance().GetLoadShowList(1) != null), Commands.Show());
+        Assert.Equal(7, ActivityData.GetInstance().GetLoadShowList(1).activities.Count);
+        ActivityData.GetInstance().activityList.Clear();
+        Type("UICamera ShowSendActiveAchor");
+        Assert.True(Until(() => ActivityData.GetInstance().activityList.Count == 4), Commands.Show());
+    }
+
+    [Fact]
+    public void J3_OnlineRewardCountsDownAndIsRefusedEarly()
+    {
+        Type("UICamera ShowOnlineAwardAnchor");
+        Assert.True(Until(() => Label("UICamera/OnlineAwardAnchor(Clone)/infoLabel").Contains(":")), Commands.Show());
+        int gold = GameData.GetInstance().Gold;
+        Type("UICamera/OnlineAwardAnchor(Clone) GetAward");
+        Assert.True(Until(() => Active("UICamera/MessageBox1(Clone)")), Commands.Show());
+        Assert.Equal(gold, GameData.GetInstance().Gold);
+    }
+
+    [Fact]
+    public void K1_RechargeAnswersUnpaidAndCreditsNothing()
+    {
+        int diamond = GameData.GetInstance().Diamond;
+        Type("UICamera ShowChongzhi");
+        Assert.True(Until(() => Label("UICamera/NewChongZhiAnchor(Clone)/dimonBuuObj/pack1/countLabel") == "x60"), Commands.Show());
+        Type("UICamera/NewChongZhiAnchor(Clone)/dimonBuuObj/pack1 ChongZhi");
+        Until(() => false, 2);
+        Assert.False(Common.connectAnchorIsShow);
+        Assert.Equal(diamond, GameData.GetInstance().Diamond);
+        // A purchase the test makes paid goes to the game server as a receipt; the stand-in server takes none, so still nothing.
+        PlatformSdk.Platform.PayNextPurchaseForTest();
+        Type("UICamera/NewChongZhiAnchor(Clone)/dimonBuuObj/pack1 ChongZhi");
+        Assert.True(Until(() => Active("UICamera/MessageBox1(Clone)")), Commands.Show());
+        Assert.Equal(diamond, GameData.GetInstance().Diamond);
+    }
+
+    [Fact]
+    public void K2_FirstPayGiftGoesToPaymentBeforeAnyOrder()
+    {
+        int diamond = GameData.GetInstance().Diamond;
+        Type("UICamera ShowChongzhiFirst");
+        Assert.True(Until(() => Label("UICamera/NewChongZhiAnchor(Clone)/firstyBuyLabel") == Text("776")), Commands.Show());
+        Type("UICamera/NewChongZhiAnchor(Clone) GetPayInRece");
+        Until(() => false, 1);
+        Assert.False(RechargeData.GetInstance().Getgifts(5).activities[0].received);
+        Assert.Equal(diamond, GameData.GetInstance().Diamond);
+    }
+
+    [Fact]
+    public void J6_MonthCardNotBoughtOffersToBuyAndStaysUnpaid()
+    {
+        int diamond = GameData.GetInstance().Diamond;
+        Type("UICamera ShowChongzhi");
+        Assert.True(Until(() => Active("UICamera/NewChongZhiAnchor(Clone)/2")), Commands.Show());
+        Type("UICamera/NewChongZhiAnchor(Clone)/2 OnClick");
+        Assert.True(Until(() => Label("UICamera/NewChongZhiAnchor(Clone)/cardObj/1/btnLable") == "USD 4.99"), Commands.Show());
+        Type("UICamera/NewChongZhiAnchor(Clone)/cardObj/1 GetOrBuy");
+        Until(() => false, 1);
+        Assert.False(RechargeData.GetInstance().ChecekMonthCard());
+        Assert.Equal("USD 4.99", Label("UICamera/NewChongZhiAnchor(Clone)/cardObj/1/btnLable"));
+        Assert.Equal(diamond, GameData.GetInstance().Diamond);
+    }
+
+    [Fact]
+    public void K3_GiftPackScreenOpens()
+    {
+        Type("UICamera ShowKinGiftAnchor");
+        Assert.True(Until(() => Label("UICamera/KingActAnchor(Clone)/titleLabel") == Text("1158")), Commands.Show());
+    }
+
+    [Fact]
+    public void K4_BuyAnItemInTheShop()
+    {
+        int gold = GameData.GetInstance().Gold, before = Count(42020001);
+        Type("UICamera/shopBtn OnClick");
+        Assert.True(Until(() => Active("UICamera/ShopNewAnchor(Clone)/shopObj/2")), Commands.Show());
+        Type("UICamera/ShopNewAnchor(Clone)/shopObj/2 SendBuyItem");
+        Assert.True(Until(() => Count(42020001) == before + 1 && GameData.GetInstance().Gold == gold - 2000), Commands.Show());
+    }
+
+    [Fact]
+    public void K5_VipPageShowsAndItsGiftWaitsForTheLevel()
+    {
+        int diamond = GameData.GetInstance().Diamond;
+        Type("UICamera ShowVipAnchor2");
+        Assert.True(Until(() => Label("UICamera/VipAnchor(Clone)/indexLabel") == string.Format(Text("1400"), 1)), Commands.Show());
+        Type("UICamera/VipAnchor(Clone) OnGetAward");
+        Until(() => false, 1);
+        Assert.DoesNotContain("MessageBox", Commands.Show());
+        Assert.Equal(diamond, GameData.GetInstance().Diamond);
+    }
+
+    [Fact]
+    public void K6_RedeemACodeAndRefuseAnUnknownOne()
+    {
+        int diamond = GameData.GetInstance().Diamond;
+        Type("UICamera ShowCdKeyAnchor", "UICamera/CDKeyContainer(Clone)/input=WELCOME2024", "UICamera/CDKeyContainer(Clone) SenPost");
+        Assert.True(Until(() => Shows(Text("1360")) && GameData.GetInstance().Diamond == diamond + 100), Commands.Show());
+        Assert.True(Active("UICamera/getAwardAnchor"));
+        Type("UICamera/CDKeyContainer(Clone)/input=NOSUCHCODE", "UICamera/CDKeyContainer(Clone) SenPost");
+        Assert.True(Until(() => Shows(Text("1355"))), Commands.Show());
+        Assert.Equal(diamond + 100, GameData.GetInstance().Diamond);
+    }
+}
