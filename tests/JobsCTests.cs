@@ -76,7 +76,7 @@ public class JobsCTests : MainCityJobs
     }
 
     [Fact]
-    public void C4_BuyGoldWithDiamonds()
+    public void C4_BuyGoldAndIronWithDiamonds()
     {
         Type("UICamera OpenBuyGoldAnchor");
         const string Buy = "UICamera/BuyGoldAnchor(Clone)";
@@ -94,6 +94,13 @@ public class JobsCTests : MainCityJobs
         }
         Type(Buy + " Buy");
         Assert.True(Until(() => Shows(Text("859"))), Commands.Show());
+
+        // Iron is bought the same way, with its own daily count.
+        int iron = Data.Iron;
+        Type("UICamera OpenBuyIronAnchor");
+        Assert.True(Until(() => Active("UICamera/BuyIronAnchor(Clone)")), Commands.Show());
+        Type("UICamera/BuyIronAnchor(Clone) Buy");
+        Assert.True(Until(() => Data.Iron == iron + 5000), Commands.Show());
     }
 
     [Fact]
@@ -109,6 +116,14 @@ public class JobsCTests : MainCityJobs
         Type(Use + "/grid/42020001 UseItem");
         Assert.True(Until(() => Factory(Game.JUNXU).lv == 2 && !Factory(Game.JUNXU).building && Shows(string.Format(Text("874"), Text("51"), 2))), Commands.Show());
         Assert.Equal(items - 1, ItemData.GetInstance().GetItem(42020001).Count);
+
+        // The resource "+" of the next upgrade (it costs iron): an iron item is used at once.
+        int iron = Data.Iron;
+        Type(Base + " UpgradeSupply", Base + " AddRes");
+        Assert.True(Until(() => Active(Use + "/grid/42010002")), Commands.Show());
+        Type(Use + "/grid/42010002 UseItem");
+        Assert.True(Until(() => Data.Iron == iron + 1000 && Shows(string.Format(Text("907"), "42010002"))), Commands.Show());
+        Assert.Equal(4, ItemData.GetInstance().GetItem(42010002).Count);
     }
 
     [Fact]
@@ -133,6 +148,9 @@ public class JobsCTests : MainCityJobs
         Confirm();
         Assert.True(Until(() => Shows(Text("889")) && Data.Diamond == diamond - 10), Commands.Show());
         Assert.True(Until(() => Label(Sci + "/tankGrid/51010001/barLabel").StartsWith("1/")), Commands.Show());
+        // A second research queue needs VIP 1: the box offers the VIP screen.
+        Type(Sci + " ShowAddScieList");
+        Assert.True(Until(() => Shows(string.Format(Text("1022"), 1, 2))), Commands.Show());
     }
 
     // The depot row showing an item (rows are reused, so their names do not follow their items).

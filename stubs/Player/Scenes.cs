@@ -50,6 +50,7 @@ namespace StandInHost
                 // The level screen's three chapter chests ("D1".."D3", Level.ObtainDim) with their claimed mark, star need and glow.
                 Level level = ui.GetComponent<MainScene>().fightAnchor.GetComponent<Level>();
                 level.obtainDimObj1.name = "D1"; level.obtainDimObj2.name = "D2"; level.obtainDimObj3.name = "D3";
+                Hide(level.saoDangAnchor, level.saoDangCompleteAnchor, level.buyFightTimeAnthor, level.resetLevelContainer, level.resetLevelBTNOBJ);
                 for (int i = 1; i <= 3; i++)
                 {
                     level.obtainDimLabelObjList.Add(Child(level.gameObject, "Claimed" + i));
@@ -119,7 +120,7 @@ namespace StandInHost
         }
 
         // The barracks and the unit screen: the barracks' link to the city, the unit screen's two star rows (ArmyInfo.ShowArmyStars:
-        // 5 odd, 4 even), its six equipment level labels and red dots, and the unit card of its level-up tab (Common.SetArmyItem).
+        // 5 odd, 4 even), its lists of six (equipment parts' labels, sprites, red dots, toggles; tabs), and the unit card of its level-up tab (Common.SetArmyItem).
         static void UnitScreens(GameObject ui)
         {
             MainScene main = ui.GetComponent<MainScene>();
@@ -127,10 +128,15 @@ namespace StandInHost
             ArmyInfo info = main.armyUpgradeAnchor.GetComponent<ArmyInfo>();
             Parts(info.oddStarObj.transform, "1", "2", "3", "4", "5");
             Parts(info.evenStarObj.transform, "1", "2", "3", "4");
-            for (int i = 0; i < 6; i++)
+            foreach (var f in typeof(ArmyInfo).GetFields())
             {
-                info.peijianLevelLabelList.Add(Child(info.gameObject, "peijianLevel" + i).GetComponent<UILabel>());
-                info.peijianRedPointList.Add(Child(info.gameObject, "peijianRedPoint" + i));
+                Type e = f.FieldType.IsGenericType ? f.FieldType.GetGenericArguments()[0] : null;
+                if (e == null || !(f.GetValue(info) is System.Collections.IList list) || (e != typeof(GameObject) && !typeof(Component).IsAssignableFrom(e))) continue;
+                for (int i = 0; i < (f.Name == "upgradeLevelLabelList" ? 3 : 6); i++)   // the promotion tab shows three part requirements
+                {
+                    GameObject c = Child(info.gameObject, f.Name + i);
+                    list.Add(e == typeof(GameObject) ? c : (object)c.AddComponent(e));
+                }
             }
             Parts(info.upgradeAnchor.GetComponent<ArmyUpgrade>().unitContainerOBJ.transform, "ArmyName", "BKSprite", "ArmyLevel", "jinjei/jinjeiLevel",
                 "jinjieSprite", "odd/1", "odd/2", "odd/3", "odd/4", "odd/5", "Even/1", "Even/2", "Even/3", "Even/4");

@@ -357,6 +357,8 @@ namespace StandIn
                 int id = 1;
                 foreach (var b in Settings.Bulletins)
                     rep.bulletins.Add(new BulletinInfo { id = id++, title = b.title, context = b.content, type = 1, tag = "1" });
+                // The first notice's title also runs once on the city's marquee (a literal broadcast, type 1).
+                if (Settings.Bulletins.Count > 0) Send(ctx.Conn, C.S2CNOTICENOTIFY, new NoticeNotify { success = true, type = 1, content = Settings.Bulletins[0].title });
                 return rep;
             });
         }

@@ -159,7 +159,7 @@ namespace StandIn
                     if (r.I("awardItemId") > 0) prize.Items[r.I("awardItemId")] = 1;
                     rep.star = star;
                     rep.reward = Grant(p, prize, 1, r.I("exp"));
-                    Progress(p, 1, id);
+                    Progress(ctx, p, 1, id);
                 }
                 return rep;
             }));
@@ -218,14 +218,19 @@ namespace StandIn
 
         // ---- tasks and main line ----
 
-        /// <summary>Task progress: kind 1 counts campaign wins (tasks whose jump starts with 1, or names that level).</summary>
-        static void Progress(Player p, int kind, int level)
+        /// <summary>Task progress: kind 1 counts campaign wins (tasks whose jump starts with 1, or names that level).
+        /// The client is told each new count (QuestProgressChanged).</summary>
+        static void Progress(Ctx ctx, Player p, int kind, int level)
         {
             foreach (Row t in Tables.Rows("MainTaskTable").Concat(Tables.Rows("DayTaskTable")))
             {
                 List<int> jump = t.List("jump");
                 if (jump.Count == 0 || jump[0] != kind || (jump.Count > 2 && jump[2] != level)) continue;
-                Count(t.Table == "DayTaskTable" ? p.Today().TaskProgress : p.TaskProgress, t.I("taskId"));
+                bool day = t.Table == "DayTaskTable";
+                Dictionary<int, int> counts = day ? p.Today().TaskProgress : p.TaskProgress;
+                Count(counts, t.I("taskId"));
+                Send(ctx.Conn, C.S2CQUESTPRORESPONSE, new QuestProgressChanged { success = true, questInfo = new QuestInfo
+                    { id = (day ? "d" : "q") + t.I("taskId"), qid = t.I("taskId"), questType = day ? 1 : 0, progress = counts[t.I("taskId")] } });
             }
         }
 

@@ -1,0 +1,128 @@
+using Xunit;
+
+// Jobs D1-D8 (army: unlock, rest, level up, promote, equipment, reclaim, PVP lineup, skills) from the main city.
+public class JobsDTests : MainCityJobs
+{
+    public JobsDTests(StandInServer server) : base(server) { }
+
+    static Unit Unit(int tid) => CampData.GetInstance().unitList.Find(u => u.tid == tid);
+
+    // Barracks, then the unit's card: the unit screen opens on it.
+    static void OpenUnit(int tid)
+    {
+        Until(() => false, 1.1);   // the city opens one panel a second
+        Type("UICamera ShowCamp");
+        Assert.True(Until(() => Active("UICamera/campAnchor/grid/" + tid)), StandInHost.Commands.Show());
+        Type("UICamera/campAnchor/grid/" + tid + " OnClick");
+        Assert.True(Until(() => Active("UICamera/armyUpgradeAnchor")), StandInHost.Commands.Show());
+    }
+
+    static void LevelUp(int tid = 10001)
+    {
+        Type("UICamera/armyUpgradeAnchor OpenUpgradeAnchor", "UICamera/armyUpgradeAnchor/upgradeAnchor UpgradeLevelGold");
+        Assert.True(Until(() => Unit(tid).level == 2), StandInHost.Commands.Show());
+    }
+
+    // Factory, the locked unit's card, then Unlock on its panel.
+    static void Unlock()
+    {
+        Type("UICamera ShowFactory");
+        Assert.True(Until(() => Active("UICamera/UnLockAnchor(Clone)/grid/10003")), StandInHost.Commands.Show());
+        Type("UICamera/UnLockAnchor(Clone)/grid/10003 OnClick");
+        Type("UICamera/armyUpgradeAnchor/UnlockAnchor(Clone)/UnlockBtn OnClick");
+        Assert.True(Until(() => Unit(10003) != null), StandInHost.Commands.Show());
+    }
+
+    [Fact]
+    public void D1_UnlockAUnitWithItsParts()
+    {
+        Unlock();
+        Assert.Null(ItemData.GetInstance().GetItem(42050003));   // its 20 parts are used up
+        Assert.True(Until(() => Active("UICamera/RecvArmyAnchor(Clone)")), StandInHost.Commands.Show());   // the new unit is presented
+    }
+
+    [Fact]
+    public void D2_RestAWornUnit()
+    {
+        Type("UICamera ShowTrim");
+        Assert.True(Until(() => Active("UICamera/RestAnchor(Clone)/grid/10002")), StandInHost.Commands.Show());
+        long gold = GameData.GetInstance().Gold;
+        Type("UICamera/RestAnchor(Clone)/grid/10002 Build");
+        Assert.True(Until(() => GameTimerManager.GetInstance().HasTimer("10002")), StandInHost.Commands.Show());   // resting till full
+        Assert.True(GameData.GetInstance().Gold < gold);
+    }
+
+    [Fact]
+    public void D3_LevelUpWithGold()
+    {
+        long gold = GameData.GetInstance().Gold;
+        OpenUnit(10001);
+        LevelUp();
+        Assert.True(GameData.GetInstance().Gold < gold);
+        Assert.True(Until(() => Shows(GameLangrage.GetCharactor("315"))), StandInHost.Commands.Show());
+    }
+
+    [Fact]
+    public void D4_PromoteWithMaterials()
+    {
+        OpenUnit(10001);
+        Type("UICamera/armyUpgradeAnchor OpenUpgradeJieAnchor");
+        Until(() => false, 1.1);   // one panel a second
+        Type("UICamera/armyUpgradeAnchor/upgradeJieAnchor JinJie");
+        Assert.True(Until(() => Unit(10001).claz == 1), StandInHost.Commands.Show());
+        Assert.Equal(2, ItemData.GetInstance().GetItem(42050002).Count);
+    }
+
+    [Fact]
+    public void D5_UpgradeAnEquipmentPart()
+    {
+        OpenUnit(10001);
+        LevelUp();
+        Type("UICamera/armyUpgradeAnchor OpenPeiJianAnchor");
+        Type("UICamera/armyUpgradeAnchor OpenEquipLevelUpAchorFire", "UICamera/armyUpgradeAnchor/ConvertAnchor SendMessageUpdate");
+        Assert.True(Until(() => Unit(10001).equitInfo[0].level == 2), StandInHost.Commands.Show());
+        Assert.True(Until(() => Shows(GameLangrage.GetCharactor("315"))), StandInHost.Commands.Show());
+    }
+
+    [Fact]
+    public void D6_ReclaimALevelledUnit()
+    {
+        Unlock();   // a unit off the lineup
+        OpenUnit(10003);
+        Type("UICamera/armyUpgradeAnchor OpenRestitutionAnchor");   // at level 1 there is nothing to give back
+        Assert.True(Until(() => Shows(GameLangrage.GetCharactor("1284"))), StandInHost.Commands.Show());
+        LevelUp(10003);
+        long gold = GameData.GetInstance().Gold, diamond = GameData.GetInstance().Diamond;
+        Type("UICamera/armyUpgradeAnchor OpenRestitutionAnchor");
+        Assert.True(Until(() => Active("UICamera/RestitutionAnchor(Clone)")), StandInHost.Commands.Show());
+        Type("UICamera/RestitutionAnchor(Clone) Restitution");
+        Assert.True(Until(() => Unit(10003).level == 1), StandInHost.Commands.Show());
+        Assert.True(GameData.GetInstance().Diamond < diamond && GameData.GetInstance().Gold > gold);
+    }
+
+    [Fact]
+    public void D7_TakeAUnitOutOfThePVPLineupAndBack()
+    {
+        string id = Unit(10002).id;
+        Type("UICamera ShowPVPLineUpAnchor");
+        Assert.True(Until(() => Active("UICamera/10LinupAnchor(Clone)/pos2/" + id)), StandInHost.Commands.Show());
+        Type("UICamera/10LinupAnchor(Clone)/pos2/" + id + " OnClick");
+        Assert.True(Until(() => !ArmyListData.GetInstance().GetSelectedPVPArmyList().Contains(id) && !Active("UICamera/10LinupAnchor(Clone)/pos2/" + id)), StandInHost.Commands.Show());
+        Type("UICamera/10LinupAnchor(Clone)/grid/" + id + " OnClick");
+        Assert.True(Until(() => ArmyListData.GetInstance().GetSelectedPVPArmyList().Contains(id) && Active("UICamera/10LinupAnchor(Clone)/pos2/" + id)), StandInHost.Commands.Show());
+    }
+
+    [Fact]
+    public void D8_UpgradeASkillThenLeaveItBehind()
+    {
+        Type("UICamera OpenSkillUpgradeAnchor");
+        Assert.True(Until(() => Active("UICamera/SkillUpgradeAnchor(Clone)")), StandInHost.Commands.Show());
+        Type("UICamera/SkillUpgradeAnchor(Clone) UpgradeSkill");
+        Assert.True(Until(() => SkillData.GetInstance().GetSkill(301).lv == 2), StandInHost.Commands.Show());
+        Until(() => false, 1.1);   // one panel a second
+        Type("UICamera/SkillUpgradeAnchor(Clone) ShowSkillCarryAnchor");
+        Assert.True(Until(() => Active("UICamera/SkillAnchor(Clone)/grid/301")), StandInHost.Commands.Show());
+        Type("UICamera/SkillAnchor(Clone)/grid/301 OnClick");
+        Assert.True(Until(() => !SkillData.GetInstance().GetSkill(301).carry), StandInHost.Commands.Show());
+    }
+}

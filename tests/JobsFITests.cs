@@ -1,0 +1,303 @@
+// Jobs F (PVP: arena and its side jobs, hall rooms) and I (guild war: sign-up, the war map over the second connection,
+// its boards, leaving) from the main city, with the lines a player types. A job that needs a second player gets one
+// from OtherPlayer: a guest account on the stand-in's login server and a plain connection to its game server.
+using System;
+using System.IO;
+using System.Net.Http;
+using System.Net.Sockets;
+using System.Text.Json;
+using CSProtoData;
+using ProtoBuf;
+using StandInHost;
+using UnityEngine;
+using Xunit;
+using C = MessageCmdConstant;
+
+public class JobsFITests : MainCityJobs
+{
+    const string Arena = "UICamera/DuoQiAnchor(Clone)", Hall = "UICamera/PVPCenterAnchor(Clone)";
+    readonly StandInServer server;
+
+    public JobsFITests(StandInServer server) : base(server) { this.server = server; }
+
+    static string Text(string id) => GameLangrage.GetCharactor(id);
+
+    void OpenArena()
+    {
+        Type("UICamera ShowZhanChang");
+        Assert.True(Until(() => Active("UICamera/ZhanChangAnchor(Clone)")), Commands.Show());
+        Type("UICamera/ZhanChangAnchor(Clone) OpenJinjiPanel");
+        Assert.True(Until(() => Active(Arena)), Commands.Show());
+    }
+
+    // The rival slot showing that player (the server sends the five ranked nearest, best first).
+    static string Slot(string rival)
+    {
+        for (int i = 1; i <= 5; i++)
+            if (Label(Arena + "/rivals/rival" + i + "/nameLabel") == rival) return Arena + "/rivals/rival" + i;
+        return null;
+    }
+
+    // The hall is reached through the lineup question (1373: the PVP lineup is not full); "组队" goes on to the hall.
+    void OpenHall()
+    {
+        Type("UICamera ShowPVPCenterAnchor");
+        Assert.True(Until(() => Active("UICamera/MessageBox5(Clone)/Func2Btn")), Commands.Show());
+        Type("UICamera/MessageBox5(Clone)/Func2Btn OnClick");
+        Assert.True(Until(() => Active(Hall + "/hallMainRoom")), Commands.Show());
+    }
+
+    [Fact]
+    public void F2_TheArenaShowsAttemptsRivalsHistoryAndRulesAndRefusesAResetWithNoCooldown()
+    {
+        string rival;
+        using (var other = new OtherPlayer(server.Url))
+        {
+            rival = other.Ask<ResResponse>(C.C2SGETRESREQUEST, new ResRequest()).nickyName;
+            Assert.True(other.Ask<GrabFlagAdversariesResponse>(C.C2SGRABFLAGADVERSARIESREQUEST, new GrabFlagAdversariesRequest()).success);
+        }
+        OpenArena();
+        Assert.Equal("5/5", Label(Arena + "/fightNumberLabel"));
+        Type(Arena + " ReflashFighter");
+        Assert.True(Until(() => Slot(rival) != null), Commands.Show());
+        DuoQiData.GetInstance().grabFlagBattleHistoryResponse = null;   // the singletons outlive a test
+        DuoQiData.GetInstance().grabFlagRankRewardResponse = null;
+        Type(Arena + " ShowFightList", Arena + " ShowRule");
+        Assert.True(Until(() => DuoQiData.GetInstance().grabFlagBattleHistoryResponse != null && DuoQiData.GetInstance().grabFlagRankRewardResponse != null));
+        // No cooldown runs: the server refuses the reset and the dialog says why.
+        Type(Arena + " ResetTime");
+        Assert.True(Until(() => Active("UICamera/MessageBox1(Clone)")), Commands.Show());
+    }
+
+    [Fact]
+    public void F1_ChallengeARivalOpensTheFlagBattleAndSurrenderGoesBack()
+    {
+        string rival;
+        using (var other = new OtherPlayer(server.Url))
+        {
+            rival = other.Ask<ResResponse>(C.C2SGETRESREQUEST, new ResRequest()).nickyName;
+            other.Ask<GrabFlagAdversariesResponse>(C.C2SGRABFLAGADVERSARIESREQUEST, new GrabFlagAdversariesRequest());
+        }
+        OpenArena();
+        Assert.True(Until(() => Slot(rival) != null), Commands.Show());
+        Type(Slot(rival) + "/fightBtn OnClick");
+        Assert.True(Until(() => Application.loadedLevelName == "battle_duizhan", 20), Commands.Show());
+        Assert.Equal(rival, DuoQiData.GetInstance().grabFlagBattleChallengeResponse.enemyName);
+        Type("FightLevel SurrenderGame");
+        Assert.True(Until(() => Shows(Text("523"))), Commands.Show());
+        Type("UICamera/MessageBox2(Clone)/Enter OnClick");
+        Assert.True(Until(() => Application.loadedLevelName == "MainScene2" && Active("UICamera/userName"), 20), Commands.Show());
+    }
+
+    void OpenZhenBa()
+    {
+        Type("UICamera ShowZhenBaAnchor");
+        Assert.True(Until(() => Active("UICamera/ZhenBaAnchor(Clone)")), Commands.Show());
+        Until(() => false, 1.1);   // MainScene.CanShowPanel: one panel a second
+    }
+
+    void OpenSingleChallenge()
+    {
+        OpenZhenBa();
+        Type("UICamera/ZhenBaAnchor(Clone) OpenSingleModel");
+        Assert.True(Until(() => Active("UICamera/SingleChallengeAnchor(Clone)")), Commands.Show());
+        Until(() => false, 1.1);
+        Type("UICamera/SingleChallengeAnchor(Clone) OpenPVPPanel");
+        Assert.True(Until(() => Shows(Text("1373"))), Commands.Show());   // the lineup is not full: fight anyway
+        Type("UICamera/MessageBox5(Clone)/Func2Btn OnClick");
+        Assert.True(Until(() => Active("UICamera/PVPAnchor(Clone)/pipeiBtn")), Commands.Show());
+    }
+
+    [Fact]
+    public void F3_SingleChallengeStartsMatchingAndCancels()
+    {
+        OpenSingleChallenge();
+        Type("UICamera/PVPAnchor(Clone) StartPiPei");
+        Assert.True(Until(() => Active("UICamera/PVPAnchor(Clone)/cancelPipeiBtn") && Label("UICamera/PVPAnchor(Clone)/timeLabel") != ""), Commands.Show());
+        Type("UICamera/PVPAnchor(Clone) EndPiPei");
+        Assert.True(Until(() => Active("UICamera/PVPAnchor(Clone)/pipeiBtn")), Commands.Show());
+    }
+
+    [Fact]
+    public void F3_TwoPlayersMatchedEnterTheFlagBattle()
+    {
+        using var other = new OtherPlayer(server.Url);
+        string rival = other.Ask<ResResponse>(C.C2SGETRESREQUEST, new ResRequest()).nickyName;
+        Assert.True(other.Ask<MatchResponse>(C.C2S_MATCH_REQUEST, new MatchRequest { type = 0, difficult = 0 }).success);
+        OpenSingleChallenge();
+        Type("UICamera/PVPAnchor(Clone) StartPiPei");
+        other.JoinBattle(other.Read<MatchSuccessNotify>(C.S2CMATCHSUCCESSNOTIFY));
+        Assert.True(Until(() => Application.loadedLevelName == "duoqi01", 30), Commands.Show());
+        Assert.True(Until(() => Label("FightLevel/emenyNameLbale") == rival && Label("FightLevel/playerNameLabel") == GameData.GetInstance().NickName), Commands.Show());
+    }
+
+    [Fact]
+    public void F4_TheLadderShowsTheRankAndItsHistory()
+    {
+        OpenZhenBa();
+        Type("UICamera/ZhenBaAnchor(Clone) OpenTianTiModel");
+        Assert.True(Until(() => Active("UICamera/TianTiAnchor(Clone)/mainPanel") && !Active("UICamera/TianTiAnchor(Clone)/historyPanel")), Commands.Show());
+        Assert.Equal(string.Format(Text("675"), GameData.GetInstance().TianTiPoint), Label("UICamera/TianTiAnchor(Clone)/pointLabel"));
+        Type("UICamera/TianTiAnchor(Clone) OpenHistoryPanel");
+        Assert.True(Until(() => Active("UICamera/TianTiAnchor(Clone)/historyPanel")), Commands.Show());
+    }
+
+    [Fact]
+    public void F6_CreateARoomStartAloneIsRefusedThenLeave()
+    {
+        OpenHall();
+        Type(Hall + " OnCreateRoom");
+        Assert.True(Until(() => Label(Hall + "/hallInTheRoom/memberGrid/member1/nameLabel") == GameData.GetInstance().NickName), Commands.Show());
+        Type(Hall + " StartGame");
+        Assert.True(Until(() => Shows(Text("1474"))), Commands.Show());
+        Type(Hall + " OnCreateRoom");
+        Type(Hall + " OnExitRoom");
+        Assert.True(Until(() => Active(Hall + "/hallMainRoom") && PVPCenterData.GetInstance().myRoom == null), Commands.Show());
+    }
+
+    [Fact]
+    public void F6_EnterAnotherPlayersRoomWithItsPassword()
+    {
+        using var other = new OtherPlayer(server.Url);
+        string owner = other.Ask<ResResponse>(C.C2SGETRESREQUEST, new ResRequest()).nickyName;
+        Assert.True(other.Ask<CreateRoomResponse>(C.C2S_CREATE_ROOM_REQUEST, new CreateRoomRequest { type = 2, diff = 1 }).success);
+        Assert.True(other.Ask<SetRoomPasswordResponse>(C.C2S_ROOM_PASSWORD_REQUEST, new SetRoomPasswordRequest { password = "abc" }).success);
+        OpenHall();
+        Assert.True(Until(() => Active(Hall + "/hallMainRoom/grid/0")), Commands.Show());
+        Type(Hall + "/hallMainRoom/grid/0 OnApplyFor", Hall + "/pwdInput=abd", Hall + " SetPwdEnterRoom");
+        Assert.True(Until(() => Shows(Text("1463"))), Commands.Show());
+        Type(Hall + "/pwdInput=abc", Hall + " SetPwdEnterRoom");
+        Assert.True(Until(() => Label(Hall + "/hallInTheRoom/memberGrid/member2/nameLabel") == GameData.GetInstance().NickName), Commands.Show());
+        Assert.Equal(owner, Label(Hall + "/hallInTheRoom/memberGrid/member1/nameLabel"));
+    }
+
+    // The guild the war jobs need, made through the guild job's own request (H2); then the member list is in.
+    void MakeGuild()
+    {
+        GameServerNetProcess.GetInstance().SendCreatePartyRequest("War" + name, "1", "note", name.Substring(1, 3), false);
+        Assert.True(Until(() => ArmyGroupData.GetInstance().partyDetailInfo.id != null && ArmyGroupData.GetInstance().partyDetailInfo.groupMemeber.Count > 0), Commands.Show());
+        Until(() => false, 1.1);   // MainScene.CanShowPanel: one panel a second
+    }
+
+    void SignUp()
+    {
+        Type("UICamera GetGVGInfo");
+        Assert.True(Until(() => Label("UICamera/SignAnchor(Clone)/groupNameValueLabel").Contains("War" + name)), Commands.Show());
+        Type("UICamera/SignAnchor(Clone) Sign");
+        Assert.True(Until(() => Shows(Text("1092")) && !Active("UICamera/SignAnchor(Clone)")), Commands.Show());
+        Until(() => false, 1.1);
+    }
+
+    [Fact]
+    public void I1_TheLeaderSignsTheGuildUpForTheWar()
+    {
+        Type("UICamera GetGVGInfo");
+        Assert.True(Until(() => Shows(Text("1035"))), Commands.Show());   // no guild yet
+        Until(() => false, 1.1);
+        MakeGuild();
+        SignUp();
+    }
+
+    [Fact]
+    public void I2_I8_I9_EnterTheWarMapReadItsBoardsAndLeave()
+    {
+        MakeGuild();
+        SignUp();
+        Type("UICamera GetGVGInfo");
+        Assert.True(Until(() => Application.loadedLevelName == "juntuan" && GroupFightData.GetInstance().OwnGroupBaseinfo != null, 20), Commands.Show());
+        Assert.True(Until(() => Label("GroupTitleAnchor/GroupTitle(Clone)/label").Contains("War" + name)), Commands.Show());
+        Type("UICamera SendOpenGroupFightRankMsg");
+        Assert.True(Until(() => Active("UICamera/groupFightRankAnchor/grid")), Commands.Show());
+        Type("UICamera OpenMessageBoardAnchor");
+        Assert.True(Until(() => Active("UICamera/messageBoardAnchor/grid")), Commands.Show());
+        Type("UICamera OpenFightRecordAnchor");
+        Assert.True(Until(() => Active("UICamera/fightRecordAnchor/recordAnchor")), Commands.Show());
+        // A tap on the own city (the engine's touch ray) opens its info panel; from there a message to the guild.
+        MainUI.GetInstance().groupFightSceneUI.OpenGroupInfoAnchor(GroupFightData.GetInstance().OwnGroupBaseinfo.ID);
+        Type("UICamera/groupInfoAnchor SendMessage", "UICamera/messageBoard/contentInput=too short", "UICamera/messageBoard SendMsg");
+        Assert.True(Until(() => Shows(string.Format(Text("1042"), 10))), Commands.Show());
+        Type("UICamera/messageBoard/contentInput=We hold the city until dawn", "UICamera/messageBoard SendMsg");
+        Assert.True(Until(() => Shows(Text("1088"))), Commands.Show());
+        Type("UICamera Close");
+        Assert.True(Until(() => Application.loadedLevelName == "MainScene2" && Active("UICamera/userName"), 20), Commands.Show());
+    }
+}
+
+// A second player on the stand-in server: a guest login over HTTP, then the game connection's frames
+// (varint length, the command id as a big-endian short, the protobuf body; replies carry the id negated).
+sealed class OtherPlayer : IDisposable
+{
+    readonly TcpClient tcp;
+    readonly NetworkStream stream;
+    TcpClient battle;
+
+    public OtherPlayer(string url)
+    {
+        using var http = new HttpClient();
+        string Post(string path) => http.PostAsync(url + path, new StringContent(string.Empty)).Result.Content.ReadAsStringAsync().Result;
+        string loginId = JsonDocument.Parse(Post("/ocean/login.pf")).RootElement.GetProperty("loginId").GetString();
+        string[] address = JsonDocument.Parse(Post("/ocean/serverlist.pf")).RootElement.GetProperty("totalList")[0].GetProperty("address").GetString().Split(':');
+        tcp = new TcpClient(address[0], int.Parse(address[1]));
+        stream = tcp.GetStream();
+        Assert.True(Ask<CreatePlayerResponse>(C.CCREATEPLAYER, new CreatePlayerRequest { loginid = loginId }).success);
+    }
+
+    public T Ask<T>(C cmd, object request)
+    {
+        Send(stream, (short)cmd, request);
+        return Read<T>(stream, cmd);
+    }
+
+    public T Read<T>(C cmd) => Read<T>(stream, cmd);
+
+    // The battle connection of a match: the greeting (command 0, conv and token), the confirmation and a finished loading.
+    public void JoinBattle(MatchSuccessNotify match)
+    {
+        battle = new TcpClient(match.ip, match.port);
+        var greeting = new MemoryStream();
+        greeting.Write(new[] { (byte)(match.conv >> 24), (byte)(match.conv >> 16), (byte)(match.conv >> 8), (byte)match.conv });
+        greeting.Write(System.Text.Encoding.UTF8.GetBytes(match.token));
+        Frame(battle.GetStream(), 0, greeting.ToArray());
+        Send(battle.GetStream(), (short)C.C2S_MATCH_BATTLE_CONFIRM, new MatchBattleConfirmRequest());
+        Send(battle.GetStream(), (short)C.C2S_MATCH_BATTLE_LOADING, new MatchBattleLoadingRequest { progress = 100 });
+    }
+
+    static void Send(Stream to, short cmd, object request)
+    {
+        var body = new MemoryStream();
+        Serializer.NonGeneric.Serialize(body, request);
+        Frame(to, cmd, body.ToArray());
+    }
+
+    static void Frame(Stream to, short cmd, byte[] body)
+    {
+        var frame = new MemoryStream();
+        for (uint n = (uint)body.Length + 2; ; n >>= 7)
+        {
+            frame.WriteByte((byte)(n >= 0x80 ? n | 0x80 : n));
+            if (n < 0x80) break;
+        }
+        frame.WriteByte((byte)(cmd >> 8));
+        frame.WriteByte((byte)cmd);
+        frame.Write(body);
+        frame.WriteTo(to);
+    }
+
+    static T Read<T>(Stream from, C cmd)
+    {
+        while (true)
+        {
+            int length = 0;
+            for (int shift = 0, b = 0x80; (b & 0x80) != 0; shift += 7) length |= ((b = from.ReadByte()) & 0x7f) << shift;
+            var data = new byte[length];
+            for (int read = 0; read < length;) read += from.Read(data, read, length - read);
+            if ((short)(data[0] << 8 | data[1]) == -(short)cmd) return Serializer.Deserialize<T>(new MemoryStream(data, 2, length - 2));
+        }
+    }
+
+    public void Dispose()
+    {
+        battle?.Dispose();
+        tcp.Dispose();
+    }
+}
