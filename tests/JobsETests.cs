@@ -1,0 +1,129 @@
+// Jobs E1-E8 (PVE battles) from the main city: the level screen, its fight, sweep, reset and chapter chests.
+using StandInHost;
+using UnityEngine;
+using Xunit;
+
+public class JobsETests : MainCityJobs
+{
+    public JobsETests(StandInServer server) : base(server)
+    {
+        // As in a new program: the level data of an earlier test's account outlives StandInPlayer.Reset; the level screen asks again.
+        typeof(LevelData).GetField("levelData", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Static).SetValue(null, null);
+    }
+
+    // Closes the first-recharge popup the city opens with, then opens the level screen on the chapter of the given level.
+    static void OpenLevels(string level = "101001")
+    {
+        if (Active("UICamera/NewChongZhiAnchor(Clone)")) Type("UICamera/NewChongZhiAnchor(Clone) CloseUI");
+        Until(() => false, 1.1);   // MainScene.CanShowPanel: one panel a second
+        if (LevelData.GetInstance().IsEmpty())   // the first press fetches the chapters
+        {
+            Type("UICamera ShowFight");
+            Assert.True(Until(() => !LevelData.GetInstance().IsEmpty() && !Active("UICamera/Connecting(Clone)")), Commands.Show());
+            Until(() => false, 1.1);
+        }
+        if (!Active("UICamera/fightAnchor")) Type("UICamera ShowFight");   // back from a level the city reopens it
+        Assert.True(Until(() => Active("UICamera/fightAnchor/grid/" + level)), Commands.Show());
+    }
+
+    // A level fought from the open level screen: its defence task runs out on the frame loop and the win panel shows.
+    static void Win(string level)
+    {
+        Type("UICamera/fightAnchor/grid/" + level + " OnClick", "UICamera/fightAnchor Fight");
+        Assert.True(Until(() => Active("UICamera/fightWin"), 30), Commands.Show());
+    }
+
+    static void BackToCity()
+    {
+        Until(() => false, 0.5);   // the panel's buttons are bound when it starts
+        Type("UICamera/fightWin/CloseBtn OnClick");
+        Assert.True(Until(() => Application.loadedLevelName == "MainScene2" && Active("UICamera/userName"), 30), Commands.Show());
+        Until(() => false, 1);
+    }
+
+    [Fact]
+    public void E1_ACampaignLevelIsFoughtAndWon()
+    {
+        int oil = GameData.GetInstance().Oil;
+        OpenLevels();
+        Win("101001");
+        Assert.Equal(oil - 6, GameData.GetInstance().Oil);
+        BackToCity();
+        OpenLevels();
+        Assert.Equal(3, LevelData.GetInstance().GetChapterStarCount(1, 1));
+        Assert.StartsWith("3/", Label("UICamera/fightAnchor/starsInfo"));
+    }
+
+    [Fact]
+    public void E2_AWonLevelIsSwept()
+    {
+        OpenLevels();
+        Type("UICamera/fightAnchor/grid/101001 OnClick", "UICamera/fightAnchor OpenSaoDang");
+        Assert.True(Until(() => Shows(GameLangrage.GetCharactor("334"))), Commands.Show());   // not yet won with three stars
+        Win("101001");
+        BackToCity();
+        OpenLevels();
+        int gold = GameData.GetInstance().Gold;
+        Type("UICamera/fightAnchor/grid/101001 OnClick", "UICamera/fightAnchor OpenSaoDang");
+        Assert.True(Active("UICamera/fightAnchor/saoDangAnchor"), Commands.Show());
+        Type("UICamera/fightAnchor SaoDangOneTime");
+        Assert.True(Until(() => Active("UICamera/fightAnchor/saoDangCompleteAnchor") && GameData.GetInstance().Gold == gold + 100), Commands.Show());
+    }
+
+    [Fact]
+    public void E3_AHardLevelsAttemptsAreReset()
+    {
+        foreach (string level in new[] { "101001", "101002", "101003" })   // the normal chapter opens the hard one
+        {
+            OpenLevels();
+            Win(level);
+            BackToCity();
+        }
+        OpenLevels("102001");   // the next chapter is open
+        Type("UICamera/fightAnchor SelectHard");
+        Assert.True(Until(() => Active("UICamera/fightAnchor/grid/201001")), Commands.Show());
+        Win("201001");
+        BackToCity();
+        OpenLevels("201001");
+        for (int i = 0; i < 2; i++)   // the day's other two attempts swept
+        {
+            Type("UICamera/fightAnchor/grid/201001 OnClick", "UICamera/fightAnchor OpenSaoDang", "UICamera/fightAnchor SaoDangOneTime");
+            Assert.True(Until(() => Active("UICamera/fightAnchor/saoDangCompleteAnchor")), Commands.Show());
+            Type("UICamera/fightAnchor CloseSaoDangComplete", "UICamera/fightAnchor CloseSaoDang");
+        }
+        Assert.True(Active("UICamera/fightAnchor/resetLevelBTNOBJ"), Commands.Show());
+        int diamond = GameData.GetInstance().Diamond;
+        Type("UICamera/fightAnchor OpenResetLevelContainer", "UICamera/fightAnchor ResetLevel");
+        Assert.True(Until(() => Shows(GameLangrage.GetCharactor("1398"))), Commands.Show());
+        Assert.True(GameData.GetInstance().Diamond < diamond);
+        Assert.EndsWith("3/3", Label("UICamera/fightAnchor/fightCount"));
+    }
+
+    [Fact]
+    public void E4_AChapterStarChestIsClaimed()
+    {
+        OpenLevels();
+        Type("UICamera/fightAnchor/D1 OnClick");
+        Assert.True(Until(() => Shows(string.Format(GameLangrage.GetCharactor("609"), 3, 10))), Commands.Show());   // three stars needed
+        Win("101001");
+        BackToCity();
+        OpenLevels();
+        int diamond = GameData.GetInstance().Diamond;
+        Type("UICamera/fightAnchor/D1 OnClick");
+        Assert.True(Until(() => GameData.GetInstance().Diamond == diamond + 10
+            && Shows(GameLangrage.GetCharactor("253") + " 10 " + GameLangrage.GetCharactor("312"))), Commands.Show());
+    }
+
+    // The tower screen from the battlefield menu (its info request and reply); a reset at the first floor is refused.
+    [Fact]
+    public void E5_TheTowerOpensAndRefusesAResetAtItsFirstFloor()
+    {
+        if (Active("UICamera/NewChongZhiAnchor(Clone)")) Type("UICamera/NewChongZhiAnchor(Clone) CloseUI");
+        Until(() => false, 1.1);
+        Type("UICamera ShowZhanChang", "UICamera/ZhanChangAnchor(Clone) OpenPaTaPanel");
+        Assert.True(Until(() => Active("UICamera/PaTaAnchor(Clone)")), Commands.Show());
+        Until(() => false, 0.5);
+        Type("UICamera/PaTaAnchor(Clone) ResetFloor");
+        Assert.True(Until(() => Shows(GameLangrage.GetCharactor("1200"))), Commands.Show());
+    }
+}
