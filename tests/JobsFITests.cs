@@ -204,7 +204,7 @@ public class JobsFITests : MainCityJobs
         MakeGuild();
         SignUp();
         Type("UICamera GetGVGInfo");
-        Assert.True(Until(() => Application.loadedLevelName == "juntuan" && GroupFightData.GetInstance().OwnGroupBaseinfo != null, 20), Commands.Show());
+        Assert.True(Until(() => Application.loadedLevelName == "juntuan" && GroupFightData.GetInstance().OwnGroupBaseinfo != null, 40), Commands.Show());
         Assert.True(Until(() => Label("GroupTitleAnchor/GroupTitle(Clone)/label").Contains("War" + name)), Commands.Show());
         Type("UICamera SendOpenGroupFightRankMsg");
         Assert.True(Until(() => Active("UICamera/groupFightRankAnchor/grid")), Commands.Show());

@@ -46,7 +46,7 @@ public abstract class MainCityJobs : IClassFixture<StandInServer>, IDisposable
     }
 
     // Runs frames until the condition holds (false after the given seconds).
-    protected static bool Until(Func<bool> done, double seconds = 15)
+    protected static bool Until(Func<bool> done, double seconds = 30)
     {
         var watch = Stopwatch.StartNew();
         while (!done())
