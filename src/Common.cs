@@ -2080,11 +2080,11 @@ public class Common : MonoBehaviour
     /// <summary>
     /// 加密
     /// </summary>
-    /// <param name="plainStr"></param>
+    /// <param name="data"></param>
     /// <param name="key"></param>
-    /// <param name="iv"></param>
+    /// <param name="IV"></param>
     /// <returns></returns>
-    public static Byte[] Encrypt(String plainStr, Byte[] key, Byte[] iv)
+    public static Byte[] Encrypt(String data, Byte[] key, Byte[] IV)
     {
         MemoryStream mStream = new MemoryStream();
 
@@ -2093,10 +2093,10 @@ public class Common : MonoBehaviour
         TripleDESCryptoServiceProvider tdsp = new TripleDESCryptoServiceProvider();
         //create encryptor
         CryptoStream cStream = new CryptoStream(mStream,
-           tdsp.CreateEncryptor(key, iv), CryptoStreamMode.Write);
+           tdsp.CreateEncryptor(key, IV), CryptoStreamMode.Write);
 
         //convert data to byte array
-        Byte[] toEncrypt = new UTF8Encoding().GetBytes(plainStr);
+        Byte[] toEncrypt = new UTF8Encoding().GetBytes(data);
 
         //encrypt
         try
@@ -2123,16 +2123,16 @@ public class Common : MonoBehaviour
     /// <summary>
     /// 解密
     /// </summary>
-    /// <param name="decodeStr"></param>
+    /// <param name="data"></param>
     /// <param name="key"></param>
-    /// <param name="iv"></param>
+    /// <param name="IV"></param>
     /// <returns></returns>
-    public static String Decrypt(Byte[] decodeStr, Byte[] key, Byte[] iv)
+    public static String Decrypt(Byte[] data, Byte[] key, Byte[] IV)
     {
-        MemoryStream msDecrypt = new MemoryStream(decodeStr);
+        MemoryStream msDecrypt = new MemoryStream(data);
         TripleDESCryptoServiceProvider tdsp = new TripleDESCryptoServiceProvider();
-        CryptoStream csDecrypt = new CryptoStream(msDecrypt, tdsp.CreateDecryptor(key, iv), CryptoStreamMode.Read);
-        Byte[] fromEncrypt = new Byte[decodeStr.Length];
+        CryptoStream csDecrypt = new CryptoStream(msDecrypt, tdsp.CreateDecryptor(key, IV), CryptoStreamMode.Read);
+        Byte[] fromEncrypt = new Byte[data.Length];
 
         try
         {

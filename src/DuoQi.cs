@@ -108,7 +108,7 @@ public class DuoQi : MonoBehaviour {
     /// </summary>
     private void SubScore() {
         if (actorCaptureStrongPointNumber > 0) {
-            var num1 = int.Parse(s: Common.Decrypt(decodeStr: emenySocre, key: Game.GetInstance().key, iv: Game.GetInstance().IV));
+            var num1 = int.Parse(s: Common.Decrypt(emenySocre, Game.GetInstance().key, Game.GetInstance().IV));
             if (actorCaptureStrongPointNumber == 1)
                 --num1;
             else if (actorCaptureStrongPointNumber == 2)
@@ -118,18 +118,18 @@ public class DuoQi : MonoBehaviour {
             if (num1 <= 0) {
                 var num2 = 0;
                 emenyScoreProgressBar.value = 0.0f;
-                emenySocre = Common.Encrypt(plainStr: num2.ToString(), key: Game.GetInstance().key, iv: Game.GetInstance().IV);
+                emenySocre = Common.Encrypt(num2.ToString(), Game.GetInstance().key, Game.GetInstance().IV);
                 FightLevel.GetInstance().FightRes(true);
                 UpdateScore();
             }
             else {
                 var num2 = (float) num1/InitScore;//=200f
-                emenySocre = Common.Encrypt(plainStr: num1.ToString(), key: Game.GetInstance().key, iv: Game.GetInstance().IV);
+                emenySocre = Common.Encrypt(num1.ToString(), Game.GetInstance().key, Game.GetInstance().IV);
                 emenyScoreProgressBar.value = num2;
             }
         }
         if (emenyCaptureStrongPointNumber > 0) {
-            var num1 = int.Parse(s: Common.Decrypt(decodeStr: actorScore, key: Game.GetInstance().key, iv: Game.GetInstance().IV));
+            var num1 = int.Parse(s: Common.Decrypt(actorScore, Game.GetInstance().key, Game.GetInstance().IV));
             if (emenyCaptureStrongPointNumber == 1)
                 --num1;
             else if (emenyCaptureStrongPointNumber == 2)
@@ -141,14 +141,14 @@ public class DuoQi : MonoBehaviour {
             if (num1 <= 0) {
                 var num2 = 0;
                 actorScoreProgressBar.value = 0.0f;
-                actorScore = Common.Encrypt(plainStr: num2.ToString(), key: Game.GetInstance().key, iv: Game.GetInstance().IV);
+                actorScore = Common.Encrypt(num2.ToString(), Game.GetInstance().key, Game.GetInstance().IV);
                 FightLevel.GetInstance().FightRes(false);
                 UpdateScore();
                 return;
             }
             var num3 = (float) num1/InitScore;
             actorScoreProgressBar.value = num3;
-            actorScore = Common.Encrypt(plainStr: num1.ToString(), key: Game.GetInstance().key, iv: Game.GetInstance().IV);
+            actorScore = Common.Encrypt(num1.ToString(), Game.GetInstance().key, Game.GetInstance().IV);
         }
         UpdateScore();
     }
@@ -170,8 +170,8 @@ public class DuoQi : MonoBehaviour {
     public void Init() {
         MiniMap.GetInstance().DrawDuoQiFlagsPosition(flagsList);
         MiniMap.GetInstance().UpdateMiniMap();
-        actorScore = Common.Encrypt(plainStr: InitScore.ToString(), key: Game.GetInstance().key, iv: Game.GetInstance().IV);
-        emenySocre = Common.Encrypt(plainStr: InitScore.ToString(), key: Game.GetInstance().key, iv: Game.GetInstance().IV);
+        actorScore = Common.Encrypt(InitScore.ToString(), Game.GetInstance().key, Game.GetInstance().IV);
+        emenySocre = Common.Encrypt(InitScore.ToString(), Game.GetInstance().key, Game.GetInstance().IV);
         UpdateScore();
         actorNameLabel.text = GameData.GetInstance().NickName;
         emenyNameLabel.text = DuoQiData.GetInstance().grabFlagBattleChallengeResponse.enemyName;
@@ -182,12 +182,12 @@ public class DuoQi : MonoBehaviour {
     /// </summary>
     private void UpdateScore() {
         if (actorScore != null) {
-            var num = int.Parse(s: Common.Decrypt(decodeStr: actorScore, key: Game.GetInstance().key, iv: Game.GetInstance().IV));
+            var num = int.Parse(s: Common.Decrypt(actorScore, Game.GetInstance().key, Game.GetInstance().IV));
             actorScoreLabel.text = num.ToString();
         }
         if (emenySocre == null) return;
         {
-            var num = int.Parse(s: Common.Decrypt(decodeStr: emenySocre, key: Game.GetInstance().key, iv: Game.GetInstance().IV));
+            var num = int.Parse(s: Common.Decrypt(emenySocre, Game.GetInstance().key, Game.GetInstance().IV));
             emenyScoreLabel.text = num.ToString();
         }
     }
