@@ -5,7 +5,9 @@ using UnityEngine;
 
 public class UICamera : MonoBehaviour
 {
-    public static GameObject hoveredObject;
+    static GameObject mTouched;
+    // The object under the finger, while it is down (Input); the player sets it when it puts the finger on a widget.
+    public static GameObject hoveredObject { get { return Input.touchCount > 0 ? mTouched : null; } set { mTouched = value; } }
     public static GameObject selectedObject;
     public static bool inputHasFocus;
 

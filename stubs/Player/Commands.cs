@@ -1,5 +1,7 @@
 // Stand-in for the Unity player's screen and mouse: a line of text stands for what the player sees or touches.
 //   "<object path> <method>"  sends that message to the object, as a button bound in the scene would (OnClick goes through NGUI);
+//   "<object path> tap"       puts the finger (touch 0, mouse button 0) on the object for two frames, "<object path> press" for a second:
+//                             the screen point is the object's (its collider's centre) as its camera sees it (see Touch);
 //   "<object path>=<text>"    sets the value of the UIInput on that object (or of its UISlider, a number 0..1, as a drag would);
 //   ""                        lists the active objects, with the text of their labels.
 using System.Text;
@@ -28,12 +30,26 @@ namespace StandInHost
                 return "ok";
             }
             int sp = line.TrimEnd().LastIndexOf(' ');
-            if (sp <= 0) return "? <object path> <method> | <object path>=<text> | empty line";
+            if (sp <= 0) return "? <object path> <method> | <object path> tap | <object path> press | <object path>=<text> | empty line";
             string path = line.Substring(0, sp).Trim(), method = line.Substring(sp + 1).Trim();
             GameObject go = GameObject.Find(path);
             if (go == null) return "no active object " + path;
+            if (method == "tap" || method == "press") return Touch(go, method == "tap" ? 2 : (int)(1f / StandInPlayer.FrameTime));
             if (method == "OnClick") UICamera.Notify(go, method, null);
             else go.SendMessage(method);
+            return "ok";
+        }
+
+        // A widget under a UICamera is seen through that camera and is NGUI's hovered object while the finger is down; anything else
+        // is seen through Camera.main, so that a ray from it through the point hits the object's collider.
+        static string Touch(GameObject go, int frames)
+        {
+            UICamera ui = go.GetComponentInParent<UICamera>();
+            Camera cam = ui != null ? ui.GetComponent<Camera>() : Camera.main;
+            Collider[] colliders = go.GetComponents<Collider>();
+            Vector3 p = colliders.Length > 0 ? colliders[0].bounds.center : go.transform.position;
+            Input.StandInTouch(cam != null ? cam.WorldToScreenPoint(p) : Vector3.zero, frames);
+            UICamera.hoveredObject = ui != null ? go : null;
             return "ok";
         }
 

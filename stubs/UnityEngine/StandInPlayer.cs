@@ -44,7 +44,7 @@ namespace UnityEngine
             if (firstScene != null) LoadNow(firstScene);
         }
 
-        /// <summary>One frame: BetweenFrames, Start, FixedUpdate, Update, Invoke, coroutines, LateUpdate, end-of-frame coroutines,
+        /// <summary>One frame: BetweenFrames (a finger it puts down is down from this frame), Start, FixedUpdate, Update, Invoke, coroutines, LateUpdate, end-of-frame coroutines,
         /// due Destroy calls, then a pending LoadLevel.</summary>
         public static void Step()
         {
@@ -60,6 +60,7 @@ namespace UnityEngine
                 if (wait > 0) System.Threading.Thread.Sleep(TimeSpan.FromSeconds(wait));
             }
             try { BetweenFrames?.Invoke(); } catch (Exception e) { Debug.LogException(e); }
+            Input.NextFrame();
             World.RunStarts();
             World.CallAll("FixedUpdate");
             World.CallAll("Update");
@@ -95,7 +96,7 @@ namespace UnityEngine
             World.Clear(); Coroutines.Clear(); Resources.Clear(); PlayerPrefs.Clear(); Camera.ClearAll();
             s_Scenes.Clear(); s_LoadOps.Clear(); s_PendingScene = null; s_LoadedScene = ""; s_LoadedIndex = -1;
             BetweenFrames = null; QuitRequested = false;
-            Time.Reset(); Random.ResetState(); s_Clock.Restart();
+            Time.Reset(); Input.Reset(); Random.ResetState(); s_Clock.Restart();
         }
 
         internal static void RequestQuit() => QuitRequested = true;
