@@ -99,7 +99,7 @@ public enum CampProtocol
 /// <summary>Star-award table types, the same codes as LevelType.</summary>
 public enum ChapterAwardType { CHAPTER_AWARD_TYPE_NORMAL = 1, CHAPTER_AWARD_TYPE_HARD = 2 }
 
-public enum ClientBagType { ClientBagType_Expendable = 1 }
+public enum ClientBagType { ClientBagType_Expendable = 3 }
 
 public static class CommandID
 {

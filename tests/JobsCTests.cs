@@ -183,6 +183,18 @@ public class JobsCTests : MainCityJobs
     }
 
     [Fact]
+    public void C7_ALongPressOnAChestShowsItsContents()
+    {
+        const string View = "UICamera/ChestContentViewAnchor(Clone)";
+        Type("UICamera ShowDepotAnchor");
+        Assert.True(Until(() => Row(42030001) != null), Commands.Show());
+        Type(Row(42030001) + "/42030001 press");
+        Assert.True(Until(() => Label(View + "/chestNamelabel") == "42030001"), Commands.Show());
+        ChestItem[] items = UnityEngine.GameObject.Find(View + "/grid").GetComponentsInChildren<ChestItem>();
+        Assert.Equal(new[] { "41990004 x2k", "42050001 x3", "42020001 x1" }, System.Array.ConvertAll(items, c => c.nameLabel.text + " " + c.countLabel.text));
+    }
+
+    [Fact]
     public void C8_MergeItems()
     {
         Type("UICamera ShowDepotAnchor");
