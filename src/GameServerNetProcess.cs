@@ -554,6 +554,11 @@ public class GameServerNetProcess : MonoBehaviour {
                 receiveMessageTime = Game.GetInstance().time;
 
                 break;
+            case (int)MessageCmdConstant.S2C_BUY_SCIENCE_NUMB_RESPONSE:
+                ScienceData.GetInstance().SetBuyScienceNumbResponse(cmd, stream);
+                receiveMessageTime = Game.GetInstance().time;
+
+                break;
             case (int)MessageCmdConstant.S2CCAMPRESPONSE:
                 CampData.GetInstance().SetUnitInfo(cmd, stream);
                 receiveMessageTime = Game.GetInstance().time;

@@ -143,6 +143,18 @@ namespace StandIn
                 return new ScienceSpdUpResponse { success = true, id = req.id, devEndTime = s.DevEnd, itemId = req.itemId, itemCnt = p.ItemCount(req.itemId), diamond = diamond };
             }));
 
+            On<BuyScienceNumbRequest>(C.C2S_BUY_SCIENCE_NUMB_REQUEST, (ctx, req) => ctx.Change(p =>
+            {
+                // A further queue while the VIP level allows as many (VIPDescTable content 7), for the DataTable 1 price of the queues held.
+                Row vip = Tables.Find("VIPDescTable", "vipLevel", p.Vip);
+                int at = vip == null ? -1 : vip.List("contentIds").IndexOf(7);
+                if (at < 0 || vip.List("values")[at] < p.ScienceSlots) throw new Refused(Err.LowLevel);
+                int bought = p.ScienceSlots;
+                p.Pay(Res.Diamond, Price(1, bought, int.MaxValue));
+                p.ScienceSlots++;
+                return new BuyScienceNumbResponse { success = true, buyNumb = bought, totalDevs = p.ScienceSlots };
+            }));
+
             // ---- arena: challenge the players ranked above ----
             On<GrabFlagAdversariesRequest>(C.C2SGRABFLAGADVERSARIESREQUEST, (ctx, req) => ctx.Change(p =>
             {

@@ -45,6 +45,7 @@ namespace StandIn
             R(C.C2SSCIENCEREQUEST, typeof(ScienceInfoRequest), typeof(ScienceInfoResponse));
             R(C.C2SSCIENCEDEVREQUEST, typeof(ScienceDevRequest), typeof(ScienceDevResponse));
             R(C.C2SSCIENCESPDUPREQUEST, typeof(ScienceSpdUpRequest), typeof(ScienceSpdUpResponse));
+            R(C.C2S_BUY_SCIENCE_NUMB_REQUEST, typeof(BuyScienceNumbRequest), typeof(BuyScienceNumbResponse));
             R(C.C2SCAMPREQUEST, typeof(UnitListRequest), typeof(UnitListResponse));
             R(C.C2SRENAMEREQUEST, typeof(RenameAndIconRequest), typeof(RenameAndIconResponse));
             R(C.C2SCAMPUNITTINGREQUST, typeof(BuildUnitRequest), typeof(BuildUnitResponse));
