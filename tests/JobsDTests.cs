@@ -47,9 +47,10 @@ public class JobsDTests : MainCityJobs
         Type("UICamera ShowTrim");
         Assert.True(Until(() => Active("UICamera/RestAnchor(Clone)/grid/10002")), StandInHost.Commands.Show());
         long gold = GameData.GetInstance().Gold;
+        Assert.Equal("[ffffff]200", Label("UICamera/RestAnchor(Clone)/grid/10002/needMoneyCount"));   // two steps of 100
         Type("UICamera/RestAnchor(Clone)/grid/10002 Build");
         Assert.True(Until(() => GameTimerManager.GetInstance().HasTimer("10002")), StandInHost.Commands.Show());   // resting till full
-        Assert.True(GameData.GetInstance().Gold < gold);
+        Assert.Equal(gold - 200, GameData.GetInstance().Gold);   // what the card said
     }
 
     [Fact]
