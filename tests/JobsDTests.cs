@@ -96,9 +96,11 @@ public class JobsDTests : MainCityJobs
         long gold = GameData.GetInstance().Gold, diamond = GameData.GetInstance().Diamond;
         Type("UICamera/armyUpgradeAnchor OpenRestitutionAnchor");
         Assert.True(Until(() => Active("UICamera/RestitutionAnchor(Clone)")), StandInHost.Commands.Show());
+        Assert.True(Shows("x40"), StandInHost.Commands.Show());   // the gold it gives back
         Type("UICamera/RestitutionAnchor(Clone) Restitution");
         Assert.True(Until(() => Unit(10003).level == 1), StandInHost.Commands.Show());
-        Assert.True(GameData.GetInstance().Diamond < diamond && GameData.GetInstance().Gold > gold);
+        Assert.True(Until(() => GameData.GetInstance().Gold == gold + 40), StandInHost.Commands.Show());
+        Assert.True(GameData.GetInstance().Diamond < diamond);
     }
 
     [Fact]

@@ -184,20 +184,37 @@ namespace StandIn
 
             On<ReclaimUnitRequest>(C.C2S_RECLAIM_UNIT_REQUEST, (ctx, req) => ctx.Change(p =>
             {
-                // Back to level 1 for the DataTable price; part of the level-up gold (DataTable 27, %) comes back.
+                // Back to level 1, parts too, for the DataTable price; what RestitutionAnchor previews (Table.GetRestitutionItem)
+                // comes back: the refundGold of level - 1 (DataTable 22 % by star), each raised part's refundRes and the items
+                // of the row's next slot, each times DataTable 27 % (floored, shown and given only above 1).
                 UnitState u = p.Unit(req.id);
                 if (u.Level <= 1) throw new Refused(Err.NotExist);
                 p.Pay(Res.Diamond, Price(24, 1, 50));
-                long gold = 0;
-                for (int lv = 1; lv < u.Level; lv++)
+                Row n = Army.Nature(u.Tid), lvRow = Tables.Find("ArmyLevelUpTable", "level", u.Level - 1);
+                var refund = new List<KeyValuePair<int, int>>();
+                int equipRes = 0;
+                List<int> slots = Army.EquipIds(u.Tid);
+                foreach (var e in u.Equips.Where(x => x.Value > 1))
                 {
-                    Row row = Tables.Find("ArmyLevelUpTable", "level", lv);
-                    if (row != null) gold += row.I("gold");
+                    Row r = Tables.Rows("PeiJianLevelUpExpendTable").FirstOrDefault(x => x.I("armyType") == n.I("armyType") && x.I("star") == n.I("star") && x.I("level") == e.Value - 1);
+                    if (r == null) continue;
+                    equipRes += r.I("refundRes");
+                    List<int> ids = r.List("refundItems" + (slots.IndexOf(e.Key) + 2)), counts = r.List("refundCounts" + (slots.IndexOf(e.Key) + 2));
+                    for (int i = 0; i < ids.Count; i++) refund.Add(new KeyValuePair<int, int>(ids[i], counts[i]));
                 }
+                refund.Add(new KeyValuePair<int, int>(n.I("armyType") == 1 ? 41990001 : 41990002, equipRes));
+                refund.Add(new KeyValuePair<int, int>(41990004, lvRow == null ? 0 : (int)Math.Floor(lvRow.I("refundGold") * (Price(22, n.I("star"), 100) / 100.0f))));
+                float coff = Price(27, 1, 80) / 100.0f;
                 var back = new Settings.Reward();
-                back.Res[Res.Gold] = gold * Price(27, 1, 80) / 100;
+                foreach (var r in refund.Where(x => x.Value * coff > 1))
+                {
+                    int c = (int)Math.Floor(r.Value * coff), res = r.Key == 41990001 ? Res.Supply : r.Key == 41990002 ? Res.Iron : r.Key == 41990004 ? Res.Gold : 0;
+                    if (res > 0) back.Res[res] = (back.Res.ContainsKey(res) ? back.Res[res] : 0) + c;
+                    else back.Items[r.Key] = (back.Items.ContainsKey(r.Key) ? back.Items[r.Key] : 0) + c;
+                }
                 u.Level = 1;
                 u.Exp = 0;
+                u.Equips.Clear();
                 return new ReclaimUnitResponse { success = true, unitInfo = Army.Info(u), rewardInfo = Grant(p, back), diamond = (int)p.Get(Res.Diamond) };
             }));
 
