@@ -93,9 +93,11 @@ public class JobsETests : MainCityJobs
         }
         Assert.True(Active("UICamera/fightAnchor/resetLevelBTNOBJ"), Commands.Show());
         int diamond = GameData.GetInstance().Diamond;
-        Type("UICamera/fightAnchor OpenResetLevelContainer", "UICamera/fightAnchor ResetLevel");
+        Type("UICamera/fightAnchor OpenResetLevelContainer");
+        Assert.True(Shows(string.Format(GameLangrage.GetCharactor("1365"), 50)), Commands.Show());
+        Type("UICamera/fightAnchor ResetLevel");
         Assert.True(Until(() => Shows(GameLangrage.GetCharactor("1398"))), Commands.Show());
-        Assert.True(GameData.GetInstance().Diamond < diamond);
+        Assert.Equal(diamond - 50, GameData.GetInstance().Diamond);   // the price it showed
         Assert.EndsWith("3/3", Label("UICamera/fightAnchor/fightCount"));
     }
 

@@ -21,6 +21,14 @@ namespace StandIn
 
     static partial class GameServer
     {
+        // A hard level's daily resets and their diamond prices by resets used, as VIPData holds them (no table has them).
+        static readonly int[] ResetPrices = { 50, 50, 100, 100, 100 };
+
+        static int LevelResets(Player p)
+        {
+            return p.Vip <= 0 ? 1 : p.Vip <= 3 ? 3 : p.Vip <= 8 ? 5 : 0;
+        }
+
         static Row Level(int id)
         {
             Row r = Tables.Find("LevelTable", "id", id);
@@ -108,7 +116,7 @@ namespace StandIn
                     rep.fbs.Add(new FBInfo
                     {
                         id = r.I("id"), fid = r.I("id").ToString(), star = star, open = LevelOpen(p, r), remainTimes = FightsLeft(p, r), remainBuyTimes = 0,
-                        resetRemainNumb = Math.Max(0, 1 + p.Vip / 3 - p.Today().LevelResets.Where(x => x == r.I("id")).Count()),
+                        resetRemainNumb = Math.Max(0, LevelResets(p) - p.Today().LevelResets.Where(x => x == r.I("id")).Count()),
                         exp = r.I("exp"), gold = r.I("gold"), map_res_name = r.S("levelIcon"), map_fighting = r.S("sceneFightInfo"), map_file_name = r.S("sceneRes"),
                     });
                 }
@@ -190,9 +198,9 @@ namespace StandIn
                 int id;
                 int.TryParse(req.fid, out id);
                 Row r = Level(id);
-                int used = p.Today().LevelResets.Count(x => x == id), allowed = 1 + p.Vip / 3;
+                int used = p.Today().LevelResets.Count(x => x == id), allowed = LevelResets(p);
                 if (used >= allowed) throw new Refused(Err.NoTimesToday);
-                p.Pay(Res.Diamond, Price(8, 1, 20) * (used + 1));
+                p.Pay(Res.Diamond, ResetPrices[used]);
                 p.Today().LevelResets.Add(id);
                 p.Today().LevelFights.Remove(id);
                 return new FBResetResponse { success = true, diamond = (int)p.Get(Res.Diamond), fight_times = r.I("fightCount"), remainNumb = allowed - used - 1 };
