@@ -234,6 +234,7 @@ public class JobsGHTests : MainCityJobs
         string member = JoinAGuildByName();
         EnterAsAnotherPlayer(name);
         OpenMembers(false);
+        string leader = GameData.GetInstance().NickName;
         const string Mail = "UICamera/MailNAnchor(Clone)";
         Type(Guild + "/memberListObj GoSendMail");
         Assert.True(Until(() => Active(Mail + "/writeContainer")), Commands.Show());
@@ -245,7 +246,16 @@ public class JobsGHTests : MainCityJobs
         Assert.True(Until(() => (mail = MailData.GetInstance().GetItems().Find(m => m.title == "Orders")) != null && Active(Mail + "/grid/" + mail.id)), Commands.Show());
         Type(Mail + "/grid/" + mail.id + " OnClick");
         Assert.True(Until(() => Active(Mail + "/readContent") && Label(Mail + "/readContent/title") != ""), Commands.Show());
+        Assert.Equal("[ffcc00][" + name + "] " + leader, Label(Mail + "/readContent/title"));   // the guild and its officer
+        Assert.Equal("Orders", Label(Mail + "/readContent/content"));
+        Assert.Equal("  Muster at dawn\n", Label(Mail + "/readContent/content2"));
         Type(Mail + "/readContent DeleterMaill");
         Assert.True(Until(() => MailData.GetInstance().GetItem(mail.id) == null && !Active(Mail + "/grid/" + mail.id)), Commands.Show());
+        // The welcome mail's attachment taken, the mail stays and can still be deleted.
+        MailInfo welcome = MailData.GetInstance().GetItems().Find(m => m.title == "Welcome");
+        Type(Mail + "/grid/" + welcome.id + " OnClick", Mail + "/readContent GetItems");
+        Assert.True(Until(() => MailData.GetInstance().GetItem(welcome.id).rewardInfo == null), Commands.Show());
+        Type(Mail + "/readContent DeleteMail");
+        Assert.True(Until(() => MailData.GetInstance().GetItem(welcome.id) == null), Commands.Show());
     }
 }

@@ -302,14 +302,16 @@ namespace StandIn
 
             On<MassMailRequest>(C.C2S_SEND_MASS_MAIL_REQUEST, (ctx, req) =>
             {
+                string party = null;
                 List<string> to = Guilds(all =>
                 {
                     Guild g = MyGuild(ctx.Pid);
                     Need(g, ctx.Pid, 3);
+                    party = g.Name;
                     return g.Members.Keys.Where(pid => pid != ctx.Pid).ToList();
                 });
                 Player me = Store.Peek(ctx.Pid);
-                foreach (string pid in to) Deliver(pid, new MailState { From = me.Name, Icon = me.Icon, Title = req.title, Content = req.content, MailType = 1 });
+                foreach (string pid in to) Deliver(pid, new MailState { From = me.Name, Icon = me.Icon, Title = req.title, Content = req.content, PartyName = party });
                 return new MassMailResponse { success = true };
             });
 

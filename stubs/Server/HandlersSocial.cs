@@ -16,7 +16,7 @@ namespace StandIn
 
         static Mail MailOf(MailState m)
         {
-            var mail = new Mail { id = m.Id, from = m.From, title = m.Title, content = m.Content, icon = m.Icon, time = m.Time, readed = m.Readed, collected = m.Collected, mailType = m.MailType, partyName = string.Empty };
+            var mail = new Mail { id = m.Id, from = m.From, title = m.Title, content = m.Content, icon = m.Icon, time = m.Time, readed = m.Readed, collected = m.Collected, mailType = m.MailType, isPartyMail = m.PartyName != null, partyName = m.PartyName ?? string.Empty };
             if (m.HasAttachment)
             {
                 mail.attachment = new CSProtoData.RewardInfo { exp = m.Exp };
@@ -77,7 +77,7 @@ namespace StandIn
 
             On<TakeAttachmentRequest>(C.C2STAKEATTACHMENTREQUEST, (ctx, req) => ctx.Change(p =>
             {
-                // A mail whose attachment is taken is gone from the box.
+                // A mail whose attachment is taken stays in the box without it.
                 List<MailState> mails = req.allTake ? p.Mails.Where(m => m.HasAttachment).ToList() : new List<MailState> { MailIn(p, req.id) };
                 if (mails.Count == 0 || mails.Any(m => !m.HasAttachment)) throw new Refused(Err.Claimed);
                 var rep = new TakeAttachmentResponse { success = true };
@@ -85,7 +85,9 @@ namespace StandIn
                 {
                     p.Give(new Settings.Reward { Items = m.Items, Res = m.Res });
                     if (m.Exp > 0) AddExp(p, m.Exp);
-                    p.Mails.Remove(m);
+                    m.Items = new Dictionary<int, int>();
+                    m.Res = new Dictionary<int, long>();
+                    m.Exp = 0;
                     rep.mails.Add(m.Id);
                 }
                 return rep;

@@ -59,6 +59,8 @@ namespace StandIn
         public bool Readed;
         public bool Collected;
         public int MailType;
+        /// <summary>The guild a guild mail came from, null for others.</summary>
+        public string PartyName;
         public int Exp;
         public Dictionary<int, int> Items = new Dictionary<int, int>();
         public Dictionary<int, long> Res = new Dictionary<int, long>();
