@@ -117,6 +117,21 @@ public class JobsGHTests : MainCityJobs
         OpenMembers();
         Type(Guild + "/memberListObj/needconfire OnClick", Guild + "/memberListObj ChangeNowConfie");
         Assert.True(Until(() => ArmyGroupData.GetInstance().partyDetailInfo.infoGroup.needConfire), Commands.Show());
+        // Another player applies; the leader finds the application beside the member list and approves it.
+        EnterAsAnotherPlayer();
+        string applicant = Game.GetInstance().Pid;
+        Type("UICamera ShowJunTuanAchor");
+        Assert.True(Until(() => Active(Group + "/CreateObj")), Commands.Show());
+        Type(Group + "/CreateObj ShowGroupList");
+        Assert.True(Until(() => Active(Group + "/CreateObj/groupListObj")), Commands.Show());
+        Type(Group + "/CreateObj/groupListObj/inputGroupName=" + name, Group + "/CreateObj/groupListObj SendResetDirect");
+        Assert.True(Until(() => Shows(Text("485"))), Commands.Show());
+        EnterAsAnotherPlayer(name);
+        OpenMembers(false);
+        Type(Guild + "/memberListObj ShowApplyList");
+        Assert.True(Until(() => Label(Guild + "/applyObj/grid/" + applicant + "/name") != "" && !Active(Guild + "/memberListObj")), Commands.Show());
+        Type(Guild + "/applyObj/grid/" + applicant + " Aggree");
+        Assert.True(Until(() => ArmyGroupData.GetInstance().GetGroupMemInfo().Exists(m => m.id == applicant)), Commands.Show());
     }
 
     [Fact]
