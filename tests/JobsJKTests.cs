@@ -106,15 +106,14 @@ public class JobsJKTests : MainCityJobs
         Until(() => false, 2);
         Assert.False(Common.connectAnchorIsShow);
         Assert.Equal(diamond, GameData.GetInstance().Diamond);
-        // A purchase the test makes paid goes to the game server as a receipt; the stand-in server takes none, so still nothing.
+        // A purchase the test makes paid goes to the game server as a receipt: the row's diamonds and its first-pay bonus.
         PlatformSdk.Platform.PayNextPurchaseForTest();
         Type("UICamera/NewChongZhiAnchor(Clone)/dimonBuuObj/pack1 ChongZhi");
-        Assert.True(Until(() => Active("UICamera/MessageBox1(Clone)")), Commands.Show());
-        Assert.Equal(diamond, GameData.GetInstance().Diamond);
+        Assert.True(Until(() => GameData.GetInstance().Diamond == diamond + 120 && GameData.GetInstance().VipLevel == 2), Commands.Show());
     }
 
     [Fact]
-    public void K2_FirstPayGiftGoesToPaymentBeforeAnyOrder()
+    public void K2_FirstPayGiftGoesToPaymentThenIsClaimedOnce()
     {
         int diamond = GameData.GetInstance().Diamond;
         Type("UICamera ShowChongzhiFirst");
@@ -123,10 +122,21 @@ public class JobsJKTests : MainCityJobs
         Until(() => false, 1);
         Assert.False(RechargeData.GetInstance().Getgifts(5).activities[0].received);
         Assert.Equal(diamond, GameData.GetInstance().Diamond);
+        // Paid by the test's own call: the order is on record and the gift is claimed once (100 diamonds and a chest).
+        PlatformSdk.Platform.PayNextPurchaseForTest();
+        Type("UICamera/NewChongZhiAnchor(Clone) GetPayInRece");
+        Assert.True(Until(() => GameData.GetInstance().Diamond == diamond + 120 && ChongZhiData.GetInstance().orderInfoList.Count == 1), Commands.Show());
+        Type("UICamera/NewChongZhiAnchor(Clone) GetPayInRece");
+        Assert.True(Until(() => GameData.GetInstance().Diamond == diamond + 220 && Count(42030001) == 3), Commands.Show());
+        Assert.True(RechargeData.GetInstance().Getgifts(5).activities[0].received);
+        // Claimed: a second press goes to payment again (unpaid), no second gift.
+        Type("UICamera/NewChongZhiAnchor(Clone) GetPayInRece");
+        Until(() => false, 1);
+        Assert.Equal(diamond + 220, GameData.GetInstance().Diamond);
     }
 
     [Fact]
-    public void J6_MonthCardNotBoughtOffersToBuyAndStaysUnpaid()
+    public void J6_MonthCardBoughtThenItsDayClaimedOnce()
     {
         int diamond = GameData.GetInstance().Diamond;
         Type("UICamera ShowChongzhi");
@@ -136,8 +146,16 @@ public class JobsJKTests : MainCityJobs
         Type("UICamera/NewChongZhiAnchor(Clone)/cardObj/1 GetOrBuy");
         Until(() => false, 1);
         Assert.False(RechargeData.GetInstance().ChecekMonthCard());
-        Assert.Equal("USD 4.99", Label("UICamera/NewChongZhiAnchor(Clone)/cardObj/1/btnLable"));
         Assert.Equal(diamond, GameData.GetInstance().Diamond);
+        // Paid by the test's own call: 300 diamonds and a running card whose day (100 diamonds) is claimed once.
+        PlatformSdk.Platform.PayNextPurchaseForTest();
+        Type("UICamera/NewChongZhiAnchor(Clone)/cardObj/1 GetOrBuy");
+        Assert.True(Until(() => GameData.GetInstance().Diamond == diamond + 300 && Label("UICamera/NewChongZhiAnchor(Clone)/cardObj/1/btnLable") == Text("768")), Commands.Show());
+        Type("UICamera/NewChongZhiAnchor(Clone)/cardObj/1 GetOrBuy");
+        Assert.True(Until(() => GameData.GetInstance().Diamond == diamond + 400), Commands.Show());
+        Type("UICamera/NewChongZhiAnchor(Clone)/cardObj/1 GetOrBuy");
+        Assert.True(Until(() => Shows(Text("608")) && Active("UICamera/MessageBox1(Clone)")), Commands.Show());
+        Assert.Equal(diamond + 400, GameData.GetInstance().Diamond);
     }
 
     [Fact]

@@ -1,6 +1,7 @@
-// Stand-in for the game server's recharge screen data (settings.json "recharge"): the month card and the first-pay gift
-// as a player who has never paid sees them. Real-money orders are outside: the stand-in takes no receipt (HandlersExtras),
-// so no card runs and no first-pay gift is claimable.
+// Stand-in for the game server's recharge side (settings.json "recharge"): the month card and the first-pay gift, the
+// receipts of paid purchases (the billing stand-in pays only when a test says so) and the rewards they open.
+using System;
+using System.Collections.Generic;
 using System.Linq;
 
 namespace StandIn
@@ -10,9 +11,14 @@ namespace StandIn
 
     static partial class GameServer
     {
+        static Row CardRow(int product)
+        {
+            return Tables.Rows("RechargeCardTable").LastOrDefault(r => r.I("productId") == product);
+        }
+
         static void InstallRecharge()
         {
-            On<RechargeAllRequest>(C.C2S_RECHARGE_ALL_REQUEST, (ctx, req) =>
+            On<RechargeAllRequest>(C.C2S_RECHARGE_ALL_REQUEST, (ctx, req) => ctx.Read(p =>
             {
                 var rep = new RechargeAllResponse { success = true };
                 foreach (Settings.Activity a in Settings.Current.recharge)
@@ -21,11 +27,78 @@ namespace StandIn
                     d.activities.AddRange(a.items.Select(i => new CSProtoData.ActivityInfo
                     {
                         id = i.id, title = i.title, product_id = i.product, reward = Grant(new Player(), i.reward),
+                        cardEndTime = a.tag == 2 ? p.CardEnd : 0, cardLastRecvTime = a.tag == 2 ? p.CardClaimed : 0,
+                        recharged = p.Orders.Count > 0, received = p.ActivityClaims.Contains("recharge/" + a.tag + "/" + i.id),
                     }));
                     rep.details.Add(d);
                 }
                 return rep;
+            }));
+
+            On<RechargeInfoRequest>(C.C2S_BUY_GIFT_INFO_REQUEST, (ctx, req) => ctx.Read(p =>
+            {
+                var rep = new RechargeInfoResponse { success = true, rechargeDiamond = p.Recharged };
+                rep.rechargeInfos.AddRange(p.Orders.Select(o => new RechargeInfo { id = o.Key, recharge_times = o.Value }));
+                return rep;
+            }));
+
+            On<Recharge>(C.C2SREQUESTCHARGE, (ctx, req) =>
+            {
+                // The receipt as the billing platform hands it over after a paid purchase: "orderId|product id".
+                string[] r = (req.code ?? string.Empty).Split('|');
+                int id = 0;
+                Row row = r.Length == 2 && int.TryParse(r[1], out id) ? Tables.Rows("ChongZhiTable").FirstOrDefault(x => x.I("id") == id && x.S("orderId") == r[0]) : null;
+                if (row == null) throw new Refused(Err.NotExist);
+                var vip = new VIPInfoChangedNotify { success = true };
+                var rep = ctx.Change(p =>
+                {
+                    int cnt = row.I("goods") + (p.Orders.ContainsKey(id) ? row.I("present") : row.I("firstPresent"));
+                    p.Add(Res.Diamond, cnt);
+                    p.Orders[id] = (p.Orders.ContainsKey(id) ? p.Orders[id] : 0) + 1;
+                    p.Recharged += row.F("price");
+                    // VIP experience is the diamonds bought; a level's row holds the experience it needs (its first value).
+                    p.VipExp += row.I("goods");
+                    Row next;
+                    while ((next = Tables.Find("VIPDescTable", "vipLevel", p.Vip + 1)) != null && next.List("values")[0] <= p.VipExp) p.Vip++;
+                    Row card = CardRow(id);
+                    if (card != null) p.CardEnd = Math.Max(p.CardEnd, Clock.NowMs) + card.I("days") * 86400000L;
+                    vip.newVipLv = p.Vip;
+                    vip.newVipExp = p.VipExp;
+                    return new RechargeResponse { success = true, cnt = cnt };
+                });
+                Send(ctx.Conn, C.S2CVIPINFOCHANGENOTIFY, vip);
+                return rep;
             });
+
+            On<ReceiveRewardRequest>(C.C2S_RECEIVE_REWARD_REQUEST, (ctx, req) => ctx.Change(p =>
+            {
+                // Month card (tag 2): its RechargeCardTable reward once a day while it runs; first-pay gift (tag 5): once, after an order.
+                Settings.Activity a = Settings.Current.recharge.FirstOrDefault(x => x.tag == req.tag && x.type == req.type);
+                Settings.ActivityItem item = a == null ? null : a.items.FirstOrDefault(x => x.id == req.id);
+                if (item == null) throw new Refused(Err.NotExist);
+                Settings.Reward reward = item.reward;
+                string key = "recharge/" + a.tag + "/" + item.id;
+                if (a.tag == 2)
+                {
+                    Row card = CardRow(item.product);
+                    if (card == null || p.CardEnd <= Clock.NowMs) throw new Refused(Err.NotExist);
+                    if (DateTimeOffset.FromUnixTimeMilliseconds(p.CardClaimed).LocalDateTime.Date == DateTime.Today) throw new Refused(Err.Claimed);
+                    p.CardClaimed = Clock.NowMs;
+                    reward = new Settings.Reward();
+                    List<int> res = card.List("resTypes"), counts = card.List("resCounts"), items = card.List("itemIds"), itemCounts = card.List("itemCounts");
+                    for (int i = 0; i < res.Count && i < counts.Count; i++) reward.Res[res[i]] = counts[i];
+                    for (int i = 0; i < items.Count && i < itemCounts.Count; i++) reward.Items[items[i]] = itemCounts[i];
+                }
+                else
+                {
+                    if (p.Orders.Count == 0) throw new Refused(Err.NotExist);
+                    if (p.ActivityClaims.Contains(key)) throw new Refused(Err.Claimed);
+                    p.ActivityClaims.Add(key);
+                }
+                var rep = new ReceiveRewardResponse { success = true, tag = a.tag, type = a.type, id = item.id, reward = Grant(p, reward) };
+                rep.diamond = (int)p.Get(Res.Diamond);
+                return rep;
+            }));
         }
     }
 }

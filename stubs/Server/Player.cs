@@ -145,6 +145,10 @@ namespace StandIn
         /// <summary>Friends whose gift of oil is waiting to be taken.</summary>
         public List<string> OilFrom = new List<string>();
         public List<int> VipGifts = new List<int>();
+        /// <summary>Paid orders by ChongZhiTable product id; the price total; the month card's end and last daily claim (ms).</summary>
+        public Dictionary<int, int> Orders = new Dictionary<int, int>();
+        public float Recharged;
+        public long CardEnd, CardClaimed;
         public List<int> StarRewards = new List<int>();
         public List<int> ResistBoxes = new List<int>();
         public List<string> UsedCdKeys = new List<string>();
