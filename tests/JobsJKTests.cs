@@ -27,6 +27,14 @@ public class JobsJKTests : MainCityJobs
         Type("UICamera/NewActAnchor(Clone)/signObj/grid/1 GetItem");
         Until(() => false, 1);
         Assert.Equal(gold + 1000, GameData.GetInstance().Gold);
+        // The month's earlier days were missed (none on the 1st): the next is made up for the first make-up's price.
+        if (System.DateTime.Today.Day == 1) return;
+        int diamond = GameData.GetInstance().Diamond;
+        Type("UICamera/NewActAnchor(Clone)/signObj/grid/2 GetItem");
+        Assert.True(Until(() => Shows(string.Format(Text("1239"), 10))), Commands.Show());
+        Type("UICamera/MessageBox2(Clone)/Enter OnClick");
+        Assert.True(Until(() => GameData.GetInstance().Gold == gold + 3000 && GameData.GetInstance().Diamond == diamond - 10), Commands.Show());
+        Assert.True(ActivityData.GetInstance().GetActivityInfo(1, 2).received);
     }
 
     [Fact]
@@ -79,7 +87,7 @@ public class JobsJKTests : MainCityJobs
     public void J7_ActivityListArrivesAtLoginAndRefreshes()
     {
         Assert.True(Until(() => ActivityData.GetInstance().GetLoadShowList(1) != null), Commands.Show());
-        Assert.Equal(7, ActivityData.GetInstance().GetLoadShowList(1).activities.Count);
+        Assert.Equal(System.DateTime.DaysInMonth(System.DateTime.Today.Year, System.DateTime.Today.Month), ActivityData.GetInstance().GetLoadShowList(1).activities.Count);
         ActivityData.GetInstance().activityList.Clear();
         Type("UICamera ShowSendActiveAchor");
         Assert.True(Until(() => ActivityData.GetInstance().activityList.Count == 4), Commands.Show());

@@ -238,7 +238,7 @@ namespace StandIn
                 return new ReceiveGrabFlagScoreRewardResponse { success = true, rewardId = r.id, rewardInfo = Grant(p, Rew(r.itemId, 1)) };
             }));
 
-            // ---- activities (settings.json "activities"): list, detail, claim once (sign-in type 1: once a day) ----
+            // ---- activities (settings.json "activities"): list, detail, claim once (sign-in type 1: a day of the month a day, missed ones made up) ----
             On<ActivityListRequest>(C.C2SACTIVITYLISTREQUEST, (ctx, req) => ctx.Read(p =>
             {
                 var rep = new ActivityListResponse { success = true, now_maxPower = p.Power() };
@@ -263,10 +263,22 @@ namespace StandIn
             On<ReceiveActivityRewardRequest>(C.C2SACTIVITYRECEIVEREWARDREQUEST, (ctx, req) => ctx.Change(p =>
             {
                 Settings.Activity a = Settings.Current.activities.FirstOrDefault(x => x.tag == req.tag && x.type == req.type);
-                Settings.ActivityItem item = a == null ? null : a.items.FirstOrDefault(x => x.id == req.id);
+                Settings.ActivityItem item = a == null ? null : Items(a).FirstOrDefault(x => x.id == req.id);
                 if (item == null) throw new Refused(Err.NotExist);
                 if (Claimed(p, a, item)) throw new Refused(a.type == 1 ? Err.ClaimedToday : Err.Claimed);
-                if (a.type == 1 && item.id != SignDay(p, a)) throw new Refused(Err.NotExist);
+                if (a.type == 1 && SignedToday(p, a) && item.id > DateTime.Today.Day) throw new Refused(Err.ClaimedToday);
+                if (a.type == 1 && (item.id != Items(a).Count(x => Claimed(p, a, x)) + 1 || item.id > DateTime.Today.Day)) throw new Refused(Err.NotExist);
+                if (a.type == 1)
+                {
+                    // Today's first claim signs in; a further one makes up a missed day for the next make-up's price.
+                    if (SignedToday(p, a))
+                    {
+                        Row price = Tables.Find("BuQianDimonTable", "times", MakeUps(p, a, DateTime.Now.ToString("yyyy-MM")) + 1);
+                        if (price == null) throw new Refused(Err.NoTimes);
+                        p.Pay(Res.Diamond, price.I("price"));
+                    }
+                    p.ActivityClaims.Add(a.tag + (SignedToday(p, a) ? "/makeup/" : "/sign/") + p.Today().Date + "/" + item.id);
+                }
                 if (a.type == 11 && p.Power() < item.power) throw new Refused(Err.NotExist);
                 if (a.type == 5 && (Clock.NowMs < HourMs(item.from) || Clock.NowMs >= HourMs(item.to))) throw new Refused(Err.NotExist);
                 // The seven-day gift (type 8): one day's item a day, in order.
@@ -289,15 +301,31 @@ namespace StandIn
             return (int)((Clock.Now - p.Created) / 86400) + 1;
         }
 
-        /// <summary>Sign-in (type 1) items are the days of a cycle: today's is the one to sign.</summary>
-        static int SignDay(Player p, Settings.Activity a)
+        /// <summary>
+        /// The monthly sign-in (type 1) has a cell for each day of this month (rewards in turn from its items), signed in order:
+        /// one a day, and missed days made up for diamonds.
+        /// </summary>
+        static List<Settings.ActivityItem> Items(Settings.Activity a)
         {
-            return a.items.Count == 0 ? 0 : a.items[(DayOf(p) - 1) % a.items.Count].id;
+            if (a.type != 1 || a.items.Count == 0) return a.items;
+            return Enumerable.Range(1, DateTime.DaysInMonth(DateTime.Today.Year, DateTime.Today.Month))
+                .Select(d => new Settings.ActivityItem { id = d, title = d.ToString(), reward = a.items[(d - 1) % a.items.Count].reward }).ToList();
+        }
+
+        static bool SignedToday(Player p, Settings.Activity a)
+        {
+            return p.ActivityClaims.Any(x => x.StartsWith(a.tag + "/sign/" + p.Today().Date + "/"));
+        }
+
+        /// <summary>Make-ups since the date prefix ("yyyy-MM" for the month, "yyyy-MM-dd" for the day).</summary>
+        static int MakeUps(Player p, Settings.Activity a, string since)
+        {
+            return p.ActivityClaims.Count(x => x.StartsWith(a.tag + "/makeup/" + since));
         }
 
         static string ClaimKey(Player p, Settings.Activity a, Settings.ActivityItem item)
         {
-            return a.tag + "/" + item.id + (a.type == 1 || a.type == 5 ? "/" + p.Today().Date : string.Empty);
+            return a.tag + "/" + item.id + (a.type == 1 ? "/" + DateTime.Now.ToString("yyyy-MM") : a.type == 5 ? "/" + p.Today().Date : string.Empty);
         }
 
         /// <summary>Today's hour h (local time) in milliseconds since 1970.</summary>
@@ -314,15 +342,22 @@ namespace StandIn
         static ActivityTagDetail DetailOf(Player p, Settings.Activity a)
         {
             var d = new ActivityTagDetail { tag = a.tag, type = a.type, actually_day = DayOf(p), activities = new List<CSProtoData.ActivityInfo>() };
+            if (a.type == 1)
+            {
+                d.actually_day = DateTime.Today.Day;
+                d.lastRecvDay = SignedToday(p, a) ? Clock.NowMs : 0;
+                d.replenishedTime = MakeUps(p, a, DateTime.Now.ToString("yyyy-MM"));
+                d.now_signTime = (SignedToday(p, a) ? 1 : 0) + MakeUps(p, a, p.Today().Date);
+            }
             if (a.type == 8)
             {
                 d.seven_day = a.items.Count(x => Claimed(p, a, x));
                 if (p.ActivityClaims.Contains(a.tag + "/day/" + p.Today().Date)) d.lastRecvDay = Clock.NowMs;
             }
-            foreach (Settings.ActivityItem item in a.items)
+            foreach (Settings.ActivityItem item in Items(a))
                 d.activities.Add(new CSProtoData.ActivityInfo
                 {
-                    id = item.id, title = item.title, content = item.title, day = item.id, received = Claimed(p, a, item) || (a.type == 1 && item.id < SignDay(p, a)),
+                    id = item.id, title = item.title, content = item.title, day = item.id, received = Claimed(p, a, item),
                     reward = Grant(new Player(), item.reward), startTime = a.type == 5 ? HourMs(item.from) : 0, endTime = a.type == 5 ? HourMs(item.to) : 0, power = item.power,
                 });
             return d;

@@ -173,7 +173,7 @@ namespace StandIn
         public string ArenaFoe;
         public List<ArenaLog> ArenaLog = new List<ArenaLog>();
         public List<int> ArenaScoreRewards = new List<int>();
-        /// <summary>Activity rewards taken ("tag/id", or "tag/id/date" for daily sign-in).</summary>
+        /// <summary>Activity rewards taken ("tag/id", "tag/id/month" for the monthly sign-in, whose signs and make-ups are "tag/sign|makeup/date/id").</summary>
         public List<string> ActivityClaims = new List<string>();
         public int WeekDays;
         public List<int> WeekBoxes = new List<int>();
