@@ -49,6 +49,25 @@ public class JobsJKTests : MainCityJobs
         Type("UICamera/NewActAnchor(Clone)/signObj/seven/2 GetItem");
         Until(() => false, 1);
         Assert.Equal(diamond + 10, GameData.GetInstance().Diamond);
+        // The carnival (type 14), day 1: the login gift, the task (rate the game) and the discount buy, then the day's goal.
+        const string day = "UICamera/NewActAnchor(Clone)/sevendayObj";
+        int gold = GameData.GetInstance().Gold, oil = GameData.GetInstance().Oil, chests = Count(42030001);
+        Type("UICamera/NewActAnchor(Clone)/btnGrid/14 OnClick");
+        Assert.True(Until(() => Active(day + "/dengluObj")), Commands.Show());
+        Type(day + "/dengluObj GetDengluFuli");
+        Assert.True(Until(() => GameData.GetInstance().Gold == gold + 1000), Commands.Show());
+        Type(day + " ClickBtn2", day + "/meiriObj GoFinisTask", day + "/meiriObj GetReaward");
+        Assert.True(Until(() => GameData.GetInstance().Oil == oil + 20), Commands.Show());
+        Type(day + " ClickBtn3", day + "/dimonBuyObj Buy");
+        Assert.True(Until(() => Active("UICamera/MessageBox2(Clone)/Enter")), Commands.Show());
+        Type("UICamera/MessageBox2(Clone)/Enter OnClick");
+        Assert.True(Until(() => Count(42030001) == chests + 1 && GameData.GetInstance().Diamond == diamond - 40), Commands.Show());
+        Type(day + " ClickBtn1", day + "/dengluObj GetAllFuli");
+        Assert.True(Until(() => GameData.GetInstance().Diamond == diamond - 30), Commands.Show());
+        // Day 2's gift waits for day 2.
+        Type("UICamera/NewActAnchor(Clone) ShowSevenDaysFuli_day2", day + "/dengluObj GetDengluFuli");
+        Until(() => false, 1);
+        Assert.Equal(gold + 1000, GameData.GetInstance().Gold);
     }
 
     [Fact]
@@ -90,7 +109,7 @@ public class JobsJKTests : MainCityJobs
         Assert.Equal(System.DateTime.DaysInMonth(System.DateTime.Today.Year, System.DateTime.Today.Month), ActivityData.GetInstance().GetLoadShowList(1).activities.Count);
         ActivityData.GetInstance().activityList.Clear();
         Type("UICamera ShowSendActiveAchor");
-        Assert.True(Until(() => ActivityData.GetInstance().activityList.Count == 4), Commands.Show());
+        Assert.True(Until(() => ActivityData.GetInstance().activityList.Count == 5), Commands.Show());
     }
 
     [Fact]

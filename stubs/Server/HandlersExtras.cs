@@ -67,7 +67,7 @@ namespace StandIn
             // (receipts, paid gifts, month card and first-pay rewards); so are the offers the stand-in
             // does not make (growth fund, welfare buys, extra rescues) and the guild war's donations and repairs.
             foreach (C cmd in new[] { C.C2S_BUY_GIFT_REQUEST, C.C2SACTIVITYBUYCZREQUEST,
-                C.C2SRECEIVEWALFAREREQUEST, C.C2SAIMREWARDREQUEST, C.C2SBUYRESCUEREQUEST, C.C2S_GVG_DONATE_REQUEST, C.C2S_GUILD_CITY_FIX_REQUEST })
+                C.C2SBUYRESCUEREQUEST, C.C2S_GVG_DONATE_REQUEST, C.C2S_GUILD_CITY_FIX_REQUEST })
                 handlers[(int)cmd] = (ctx, req) => { throw new Refused(Err.NotExist); };
 
             // ---- research ----
@@ -242,7 +242,7 @@ namespace StandIn
             On<ActivityListRequest>(C.C2SACTIVITYLISTREQUEST, (ctx, req) => ctx.Read(p =>
             {
                 var rep = new ActivityListResponse { success = true, now_maxPower = p.Power() };
-                rep.tagInfos.AddRange(Settings.Current.activities.Select(a => new ActivityTagInfo { tag = a.tag, type = a.type, desc = a.desc, label = a.tag, vip = 0 }));
+                rep.tagInfos.AddRange(Settings.Current.activities.Where(a => a.type != 14 || DayOf(p) <= 7).Select(a => new ActivityTagInfo { tag = a.tag, type = a.type, desc = a.desc, label = a.tag, vip = 0 }));
                 return rep;
             }));
 
@@ -289,11 +289,58 @@ namespace StandIn
                 return new ReceiveActivityRewardResponse { success = true, id = item.id, tag = a.tag, type = a.type, reward = Grant(p, item.reward) };
             }));
 
+            // ---- the seven-day carnival (settings.json "carnival"): day N's tasks and goal on the account's day N ----
             On<QiRiInfoRequest>(C.C2SQIRIINFOREQUEST, (ctx, req) =>
             {
                 bool joined = GuildName(ctx.Pid).Length > 0;
-                return ctx.Read(p => new QiRiInfoResponse { success = true, actually_day = DayOf(p), joined = joined });
+                return ctx.Read(p =>
+                {
+                    var rep = new QiRiInfoResponse { success = true, actually_day = DayOf(p), joined = joined };
+                    foreach (Settings.Welfare w in Settings.Current.carnival)
+                        (w.type == 0 ? rep.AimReward : rep.lists).Add(new QiRiWalfareInfo
+                        {
+                            id = w.day, day = w.day, type = w.type, mission_type = w.mission_type, process = w.process, diamond = w.diamond, discount = w.discount,
+                            received = p.ActivityClaims.Contains(CarnivalKey(w)), times = p.ActivityClaims.Contains(CarnivalKey(w)) ? 0 : 1,
+                            now_process = p.ActivityClaims.Contains(CarnivalKey(w)) || (w.mission_type == 29 && joined) ? w.process : 0, reward = Grant(new Player(), w.reward),
+                        });
+                    return rep;
+                });
             });
+
+            On<ReceiveWalfareRequest>(C.C2SRECEIVEWALFAREREQUEST, (ctx, req) =>
+            {
+                bool joined = GuildName(ctx.Pid).Length > 0;
+                return ctx.Change(p =>
+                {
+                    // Today's task once; the guild task needs a guild, the buy its diamonds. (The rating, mission 0, can't be checked here.)
+                    Settings.Welfare w = Settings.Current.carnival.FirstOrDefault(x => x.day == req.id && x.type == req.type && x.type > 0);
+                    if (w == null || w.day != DayOf(p) || (w.mission_type == 29 && !joined)) throw new Refused(Err.NotExist);
+                    if (p.ActivityClaims.Contains(CarnivalKey(w))) throw new Refused(Err.ClaimedToday);
+                    if (w.type == 3) p.Pay(Res.Diamond, w.discount);
+                    p.ActivityClaims.Add(CarnivalKey(w));
+                    var rep = new ReceiveWalfareResponse { success = true, id = w.day, type = w.type, times = 0, reward = Grant(p, w.reward) };
+                    rep.diamond = (int)p.Get(Res.Diamond);
+                    return rep;
+                });
+            });
+
+            On<ReceiveAimRewardRequest>(C.C2SAIMREWARDREQUEST, (ctx, req) => ctx.Change(p =>
+            {
+                // Today's goal, once all of today's tasks are taken.
+                Settings.Welfare g = Settings.Current.carnival.FirstOrDefault(x => x.day == req.id && x.type == 0);
+                if (g == null || g.day != DayOf(p)) throw new Refused(Err.NotExist);
+                if (p.ActivityClaims.Contains(CarnivalKey(g))) throw new Refused(Err.ClaimedToday);
+                if (Settings.Current.carnival.Any(x => x.day == g.day && x.type > 0 && !p.ActivityClaims.Contains(CarnivalKey(x)))) throw new Refused(Err.NotExist);
+                p.ActivityClaims.Add(CarnivalKey(g));
+                var rep = new ReceiveAimRewardResponse { success = true, reward = Grant(p, g.reward) };
+                rep.diamond = (int)p.Get(Res.Diamond);
+                return rep;
+            }));
+        }
+
+        static string CarnivalKey(Settings.Welfare w)
+        {
+            return "carnival/" + w.day + "/" + w.type;
         }
 
         static int DayOf(Player p)

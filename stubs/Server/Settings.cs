@@ -60,6 +60,16 @@ namespace StandIn
             public int power;
         }
 
+        /// <summary>
+        /// A task of the seven-day carnival (activity type 14) on the account's day "day": type 1 the login gift, 2 the day's task
+        /// (mission_type 0 rating the game, 29 joining a guild), 3 a diamond buy at "discount" (list price "diamond"); type 0 the day's goal.
+        /// </summary>
+        public sealed class Welfare
+        {
+            public int day, type, mission_type, process = 1, diamond, discount;
+            public Reward reward = new Reward();
+        }
+
         public string serverName = "Local";
         public int serverId = 1;
         public Player start = new Player();
@@ -76,6 +86,7 @@ namespace StandIn
         public List<ContriItemInfo> donations = new List<ContriItemInfo>();
         public List<PointReward> arenaScoreRewards = new List<PointReward>();
         public List<Activity> activities = new List<Activity>();
+        public List<Welfare> carnival = new List<Welfare>();
         /// <summary>The recharge screen's tabs (tag 2 month card, tag 5 first-pay gift); item "product" is a ChongZhiTable product id.</summary>
         public List<Activity> recharge = new List<Activity>();
         public List<PointReward> questPointRewards = new List<PointReward>();
