@@ -84,6 +84,20 @@ public class JobsJKTests : MainCityJobs
         Type("UICamera/NewActAnchor(Clone)/GetoilObj/oil2 GetOil");
         Assert.True(Until(() => Shows(Text("783"))), Commands.Show());
         Assert.Equal(oil + 50, GameData.GetInstance().Oil);
+        // The 24-hour reward: the first at once, the next a day after the account was made (too early: nothing is sent).
+        int chests = Count(42040001);
+        Until(() => false, 1.5);   // panels open a second apart
+        Type("UICamera ShowTwentyFour");
+        Assert.True(Until(() => Active("UICamera/AllDaySignAnchor(Clone)")), Commands.Show());
+        Type("UICamera/AllDaySignAnchor(Clone) GetItem");
+        Assert.True(Until(() => Count(42040001) == chests + 1), Commands.Show());
+        Until(() => false, 1.5);
+        Type("UICamera ShowSendActiveAchor");
+        Assert.True(Until(() => ActivityData.GetInstance().GetLoadShowList(15).activities[0].id == 2), Commands.Show());
+        Until(() => false, 1.5);
+        Type("UICamera ShowTwentyFour", "UICamera/AllDaySignAnchor(Clone) GetItem");
+        Until(() => false, 1);
+        Assert.Equal(chests + 1, Count(42040001));
     }
 
     [Fact]
@@ -109,7 +123,7 @@ public class JobsJKTests : MainCityJobs
         Assert.Equal(System.DateTime.DaysInMonth(System.DateTime.Today.Year, System.DateTime.Today.Month), ActivityData.GetInstance().GetLoadShowList(1).activities.Count);
         ActivityData.GetInstance().activityList.Clear();
         Type("UICamera ShowSendActiveAchor");
-        Assert.True(Until(() => ActivityData.GetInstance().activityList.Count == 5), Commands.Show());
+        Assert.True(Until(() => ActivityData.GetInstance().activityList.Count == 6), Commands.Show());
     }
 
     [Fact]

@@ -263,11 +263,11 @@ namespace StandIn
             On<ReceiveActivityRewardRequest>(C.C2SACTIVITYRECEIVEREWARDREQUEST, (ctx, req) => ctx.Change(p =>
             {
                 Settings.Activity a = Settings.Current.activities.FirstOrDefault(x => x.tag == req.tag && x.type == req.type);
-                Settings.ActivityItem item = a == null ? null : Items(a).FirstOrDefault(x => x.id == req.id);
+                Settings.ActivityItem item = a == null ? null : Items(p, a).FirstOrDefault(x => x.id == req.id);
                 if (item == null) throw new Refused(Err.NotExist);
                 if (Claimed(p, a, item)) throw new Refused(a.type == 1 ? Err.ClaimedToday : Err.Claimed);
                 if (a.type == 1 && SignedToday(p, a) && item.id > DateTime.Today.Day) throw new Refused(Err.ClaimedToday);
-                if (a.type == 1 && (item.id != Items(a).Count(x => Claimed(p, a, x)) + 1 || item.id > DateTime.Today.Day)) throw new Refused(Err.NotExist);
+                if (a.type == 1 && (item.id != Items(p, a).Count(x => Claimed(p, a, x)) + 1 || item.id > DateTime.Today.Day)) throw new Refused(Err.NotExist);
                 if (a.type == 1)
                 {
                     // Today's first claim signs in; a further one makes up a missed day for the next make-up's price.
@@ -280,6 +280,7 @@ namespace StandIn
                     p.ActivityClaims.Add(a.tag + (SignedToday(p, a) ? "/makeup/" : "/sign/") + p.Today().Date + "/" + item.id);
                 }
                 if (a.type == 11 && p.Power() < item.power) throw new Refused(Err.NotExist);
+                if (a.type == 15 && Clock.NowMs < Opens(p, a, item)) throw new Refused(Err.NotExist);
                 if (a.type == 5 && (Clock.NowMs < HourMs(item.from) || Clock.NowMs >= HourMs(item.to))) throw new Refused(Err.NotExist);
                 // The seven-day gift (type 8): one day's item a day, in order.
                 if (a.type == 8 && p.ActivityClaims.Contains(a.tag + "/day/" + p.Today().Date)) throw new Refused(Err.ClaimedToday);
@@ -352,11 +353,19 @@ namespace StandIn
         /// The monthly sign-in (type 1) has a cell for each day of this month (rewards in turn from its items), signed in order:
         /// one a day, and missed days made up for diamonds.
         /// </summary>
-        static List<Settings.ActivityItem> Items(Settings.Activity a)
+        static List<Settings.ActivityItem> Items(Player p, Settings.Activity a)
         {
+            // The 24-hour reward (type 15) offers its items one at a time: the first not taken (or the last).
+            if (a.type == 15) return a.items.Where(x => !Claimed(p, a, x)).Concat(a.items.Skip(a.items.Count - 1)).Take(1).ToList();
             if (a.type != 1 || a.items.Count == 0) return a.items;
             return Enumerable.Range(1, DateTime.DaysInMonth(DateTime.Today.Year, DateTime.Today.Month))
                 .Select(d => new Settings.ActivityItem { id = d, title = d.ToString(), reward = a.items[(d - 1) % a.items.Count].reward }).ToList();
+        }
+
+        /// <summary>The 24-hour reward's n-th item opens (n - 1) days after the account was made.</summary>
+        static long Opens(Player p, Settings.Activity a, Settings.ActivityItem item)
+        {
+            return (p.Created + 86400L * a.items.IndexOf(item)) * 1000;
         }
 
         static bool SignedToday(Player p, Settings.Activity a)
@@ -401,11 +410,11 @@ namespace StandIn
                 d.seven_day = a.items.Count(x => Claimed(p, a, x));
                 if (p.ActivityClaims.Contains(a.tag + "/day/" + p.Today().Date)) d.lastRecvDay = Clock.NowMs;
             }
-            foreach (Settings.ActivityItem item in Items(a))
+            foreach (Settings.ActivityItem item in Items(p, a))
                 d.activities.Add(new CSProtoData.ActivityInfo
                 {
                     id = item.id, title = item.title, content = item.title, day = item.id, received = Claimed(p, a, item),
-                    reward = Grant(new Player(), item.reward), startTime = a.type == 5 ? HourMs(item.from) : 0, endTime = a.type == 5 ? HourMs(item.to) : 0, power = item.power,
+                    reward = Grant(new Player(), item.reward), startTime = a.type == 5 ? HourMs(item.from) : 0, twentyFourRecvTime = a.type == 15 ? Opens(p, a, item) : 0, endTime = a.type == 5 ? HourMs(item.to) : 0, power = item.power,
                 });
             return d;
         }
