@@ -27,6 +27,14 @@ public class JobsJKTests : MainCityJobs
         Type("UICamera/NewActAnchor(Clone)/signObj/grid/1 GetItem");
         Until(() => false, 1);
         Assert.Equal(gold + 1000, GameData.GetInstance().Gold);
+        // The month's earlier days were missed (none on the 1st): the next is made up for the first make-up's price.
+        if (System.DateTime.Today.Day == 1) return;
+        int diamond = GameData.GetInstance().Diamond;
+        Type("UICamera/NewActAnchor(Clone)/signObj/grid/2 GetItem");
+        Assert.True(Until(() => Shows(string.Format(Text("1239"), 10))), Commands.Show());
+        Type("UICamera/MessageBox2(Clone)/Enter OnClick");
+        Assert.True(Until(() => GameData.GetInstance().Gold == gold + 3000 && GameData.GetInstance().Diamond == diamond - 10), Commands.Show());
+        Assert.True(ActivityData.GetInstance().GetActivityInfo(1, 2).received);
     }
 
     [Fact]
@@ -41,6 +49,25 @@ public class JobsJKTests : MainCityJobs
         Type("UICamera/NewActAnchor(Clone)/signObj/seven/2 GetItem");
         Until(() => false, 1);
         Assert.Equal(diamond + 10, GameData.GetInstance().Diamond);
+        // The carnival (type 14), day 1: the login gift, the task (rate the game) and the discount buy, then the day's goal.
+        const string day = "UICamera/NewActAnchor(Clone)/sevendayObj";
+        int gold = GameData.GetInstance().Gold, oil = GameData.GetInstance().Oil, chests = Count(42030001);
+        Type("UICamera/NewActAnchor(Clone)/btnGrid/14 OnClick");
+        Assert.True(Until(() => Active(day + "/dengluObj")), Commands.Show());
+        Type(day + "/dengluObj GetDengluFuli");
+        Assert.True(Until(() => GameData.GetInstance().Gold == gold + 1000), Commands.Show());
+        Type(day + " ClickBtn2", day + "/meiriObj GoFinisTask", day + "/meiriObj GetReaward");
+        Assert.True(Until(() => GameData.GetInstance().Oil == oil + 20), Commands.Show());
+        Type(day + " ClickBtn3", day + "/dimonBuyObj Buy");
+        Assert.True(Until(() => Active("UICamera/MessageBox2(Clone)/Enter")), Commands.Show());
+        Type("UICamera/MessageBox2(Clone)/Enter OnClick");
+        Assert.True(Until(() => Count(42030001) == chests + 1 && GameData.GetInstance().Diamond == diamond - 40), Commands.Show());
+        Type(day + " ClickBtn1", day + "/dengluObj GetAllFuli");
+        Assert.True(Until(() => GameData.GetInstance().Diamond == diamond - 30), Commands.Show());
+        // Day 2's gift waits for day 2.
+        Type("UICamera/NewActAnchor(Clone) ShowSevenDaysFuli_day2", day + "/dengluObj GetDengluFuli");
+        Until(() => false, 1);
+        Assert.Equal(gold + 1000, GameData.GetInstance().Gold);
     }
 
     [Fact]
@@ -57,6 +84,20 @@ public class JobsJKTests : MainCityJobs
         Type("UICamera/NewActAnchor(Clone)/GetoilObj/oil2 GetOil");
         Assert.True(Until(() => Shows(Text("783"))), Commands.Show());
         Assert.Equal(oil + 50, GameData.GetInstance().Oil);
+        // The 24-hour reward: the first at once, the next a day after the account was made (too early: nothing is sent).
+        int chests = Count(42040001);
+        Until(() => false, 1.5);   // panels open a second apart
+        Type("UICamera ShowTwentyFour");
+        Assert.True(Until(() => Active("UICamera/AllDaySignAnchor(Clone)")), Commands.Show());
+        Type("UICamera/AllDaySignAnchor(Clone) GetItem");
+        Assert.True(Until(() => Count(42040001) == chests + 1), Commands.Show());
+        Until(() => false, 1.5);
+        Type("UICamera ShowSendActiveAchor");
+        Assert.True(Until(() => ActivityData.GetInstance().GetLoadShowList(15).activities[0].id == 2), Commands.Show());
+        Until(() => false, 1.5);
+        Type("UICamera ShowTwentyFour", "UICamera/AllDaySignAnchor(Clone) GetItem");
+        Until(() => false, 1);
+        Assert.Equal(chests + 1, Count(42040001));
     }
 
     [Fact]
@@ -79,10 +120,10 @@ public class JobsJKTests : MainCityJobs
     public void J7_ActivityListArrivesAtLoginAndRefreshes()
     {
         Assert.True(Until(() => ActivityData.GetInstance().GetLoadShowList(1) != null), Commands.Show());
-        Assert.Equal(7, ActivityData.GetInstance().GetLoadShowList(1).activities.Count);
+        Assert.Equal(System.DateTime.DaysInMonth(System.DateTime.Today.Year, System.DateTime.Today.Month), ActivityData.GetInstance().GetLoadShowList(1).activities.Count);
         ActivityData.GetInstance().activityList.Clear();
         Type("UICamera ShowSendActiveAchor");
-        Assert.True(Until(() => ActivityData.GetInstance().activityList.Count == 4), Commands.Show());
+        Assert.True(Until(() => ActivityData.GetInstance().activityList.Count == 6), Commands.Show());
     }
 
     [Fact]
@@ -106,15 +147,14 @@ public class JobsJKTests : MainCityJobs
         Until(() => false, 2);
         Assert.False(Common.connectAnchorIsShow);
         Assert.Equal(diamond, GameData.GetInstance().Diamond);
-        // A purchase the test makes paid goes to the game server as a receipt; the stand-in server takes none, so still nothing.
+        // A purchase the test makes paid goes to the game server as a receipt: the row's diamonds and its first-pay bonus.
         PlatformSdk.Platform.PayNextPurchaseForTest();
         Type("UICamera/NewChongZhiAnchor(Clone)/dimonBuuObj/pack1 ChongZhi");
-        Assert.True(Until(() => Active("UICamera/MessageBox1(Clone)")), Commands.Show());
-        Assert.Equal(diamond, GameData.GetInstance().Diamond);
+        Assert.True(Until(() => GameData.GetInstance().Diamond == diamond + 120 && GameData.GetInstance().VipLevel == 2), Commands.Show());
     }
 
     [Fact]
-    public void K2_FirstPayGiftGoesToPaymentBeforeAnyOrder()
+    public void K2_FirstPayGiftGoesToPaymentThenIsClaimedOnce()
     {
         int diamond = GameData.GetInstance().Diamond;
         Type("UICamera ShowChongzhiFirst");
@@ -123,10 +163,21 @@ public class JobsJKTests : MainCityJobs
         Until(() => false, 1);
         Assert.False(RechargeData.GetInstance().Getgifts(5).activities[0].received);
         Assert.Equal(diamond, GameData.GetInstance().Diamond);
+        // Paid by the test's own call: the order is on record and the gift is claimed once (100 diamonds and a chest).
+        PlatformSdk.Platform.PayNextPurchaseForTest();
+        Type("UICamera/NewChongZhiAnchor(Clone) GetPayInRece");
+        Assert.True(Until(() => GameData.GetInstance().Diamond == diamond + 120 && ChongZhiData.GetInstance().orderInfoList.Count == 1), Commands.Show());
+        Type("UICamera/NewChongZhiAnchor(Clone) GetPayInRece");
+        Assert.True(Until(() => GameData.GetInstance().Diamond == diamond + 220 && Count(42030001) == 3), Commands.Show());
+        Assert.True(RechargeData.GetInstance().Getgifts(5).activities[0].received);
+        // Claimed: a second press goes to payment again (unpaid), no second gift.
+        Type("UICamera/NewChongZhiAnchor(Clone) GetPayInRece");
+        Until(() => false, 1);
+        Assert.Equal(diamond + 220, GameData.GetInstance().Diamond);
     }
 
     [Fact]
-    public void J6_MonthCardNotBoughtOffersToBuyAndStaysUnpaid()
+    public void J6_MonthCardBoughtThenItsDayClaimedOnce()
     {
         int diamond = GameData.GetInstance().Diamond;
         Type("UICamera ShowChongzhi");
@@ -136,8 +187,16 @@ public class JobsJKTests : MainCityJobs
         Type("UICamera/NewChongZhiAnchor(Clone)/cardObj/1 GetOrBuy");
         Until(() => false, 1);
         Assert.False(RechargeData.GetInstance().ChecekMonthCard());
-        Assert.Equal("USD 4.99", Label("UICamera/NewChongZhiAnchor(Clone)/cardObj/1/btnLable"));
         Assert.Equal(diamond, GameData.GetInstance().Diamond);
+        // Paid by the test's own call: 300 diamonds and a running card whose day (100 diamonds) is claimed once.
+        PlatformSdk.Platform.PayNextPurchaseForTest();
+        Type("UICamera/NewChongZhiAnchor(Clone)/cardObj/1 GetOrBuy");
+        Assert.True(Until(() => GameData.GetInstance().Diamond == diamond + 300 && Label("UICamera/NewChongZhiAnchor(Clone)/cardObj/1/btnLable") == Text("768")), Commands.Show());
+        Type("UICamera/NewChongZhiAnchor(Clone)/cardObj/1 GetOrBuy");
+        Assert.True(Until(() => GameData.GetInstance().Diamond == diamond + 400), Commands.Show());
+        Type("UICamera/NewChongZhiAnchor(Clone)/cardObj/1 GetOrBuy");
+        Assert.True(Until(() => Shows(Text("608")) && Active("UICamera/MessageBox1(Clone)")), Commands.Show());
+        Assert.Equal(diamond + 400, GameData.GetInstance().Diamond);
     }
 
     [Fact]

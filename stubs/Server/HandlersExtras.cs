@@ -66,8 +66,8 @@ namespace StandIn
             // ---- real-money purchases: the billing stand-in answers unpaid ----
             // (receipts, paid gifts, month card and first-pay rewards); so are the offers the stand-in
             // does not make (growth fund, welfare buys, extra rescues) and the guild war's donations and repairs.
-            foreach (C cmd in new[] { C.C2SREQUESTCHARGE, C.C2S_BUY_GIFT_REQUEST, C.C2S_RECEIVE_REWARD_REQUEST, C.C2SACTIVITYBUYCZREQUEST,
-                C.C2SRECEIVEWALFAREREQUEST, C.C2SAIMREWARDREQUEST, C.C2SBUYRESCUEREQUEST, C.C2S_GVG_DONATE_REQUEST, C.C2S_GUILD_CITY_FIX_REQUEST })
+            foreach (C cmd in new[] { C.C2S_BUY_GIFT_REQUEST, C.C2SACTIVITYBUYCZREQUEST,
+                C.C2SBUYRESCUEREQUEST, C.C2S_GVG_DONATE_REQUEST, C.C2S_GUILD_CITY_FIX_REQUEST })
                 handlers[(int)cmd] = (ctx, req) => { throw new Refused(Err.NotExist); };
 
             // ---- research ----
@@ -250,11 +250,11 @@ namespace StandIn
                 return new ReceiveGrabFlagScoreRewardResponse { success = true, rewardId = r.id, rewardInfo = Grant(p, Rew(r.itemId, 1)) };
             }));
 
-            // ---- activities (settings.json "activities"): list, detail, claim once (sign-in type 1: once a day) ----
+            // ---- activities (settings.json "activities"): list, detail, claim once (sign-in type 1: a day of the month a day, missed ones made up) ----
             On<ActivityListRequest>(C.C2SACTIVITYLISTREQUEST, (ctx, req) => ctx.Read(p =>
             {
                 var rep = new ActivityListResponse { success = true, now_maxPower = p.Power() };
-                rep.tagInfos.AddRange(Settings.Current.activities.Select(a => new ActivityTagInfo { tag = a.tag, type = a.type, desc = a.desc, label = a.tag, vip = 0 }));
+                rep.tagInfos.AddRange(Settings.Current.activities.Where(a => a.type != 14 || DayOf(p) <= 7).Select(a => new ActivityTagInfo { tag = a.tag, type = a.type, desc = a.desc, label = a.tag, vip = 0 }));
                 return rep;
             }));
 
@@ -275,11 +275,24 @@ namespace StandIn
             On<ReceiveActivityRewardRequest>(C.C2SACTIVITYRECEIVEREWARDREQUEST, (ctx, req) => ctx.Change(p =>
             {
                 Settings.Activity a = Settings.Current.activities.FirstOrDefault(x => x.tag == req.tag && x.type == req.type);
-                Settings.ActivityItem item = a == null ? null : a.items.FirstOrDefault(x => x.id == req.id);
+                Settings.ActivityItem item = a == null ? null : Items(p, a).FirstOrDefault(x => x.id == req.id);
                 if (item == null) throw new Refused(Err.NotExist);
                 if (Claimed(p, a, item)) throw new Refused(a.type == 1 ? Err.ClaimedToday : Err.Claimed);
-                if (a.type == 1 && item.id != SignDay(p, a)) throw new Refused(Err.NotExist);
+                if (a.type == 1 && SignedToday(p, a) && item.id > DateTime.Today.Day) throw new Refused(Err.ClaimedToday);
+                if (a.type == 1 && (item.id != Items(p, a).Count(x => Claimed(p, a, x)) + 1 || item.id > DateTime.Today.Day)) throw new Refused(Err.NotExist);
+                if (a.type == 1)
+                {
+                    // Today's first claim signs in; a further one makes up a missed day for the next make-up's price.
+                    if (SignedToday(p, a))
+                    {
+                        Row price = Tables.Find("BuQianDimonTable", "times", MakeUps(p, a, DateTime.Now.ToString("yyyy-MM")) + 1);
+                        if (price == null) throw new Refused(Err.NoTimes);
+                        p.Pay(Res.Diamond, price.I("price"));
+                    }
+                    p.ActivityClaims.Add(a.tag + (SignedToday(p, a) ? "/makeup/" : "/sign/") + p.Today().Date + "/" + item.id);
+                }
                 if (a.type == 11 && p.Power() < item.power) throw new Refused(Err.NotExist);
+                if (a.type == 15 && Clock.NowMs < Opens(p, a, item)) throw new Refused(Err.NotExist);
                 if (a.type == 5 && (Clock.NowMs < HourMs(item.from) || Clock.NowMs >= HourMs(item.to))) throw new Refused(Err.NotExist);
                 // The seven-day gift (type 8): one day's item a day, in order.
                 if (a.type == 8 && p.ActivityClaims.Contains(a.tag + "/day/" + p.Today().Date)) throw new Refused(Err.ClaimedToday);
@@ -289,11 +302,58 @@ namespace StandIn
                 return new ReceiveActivityRewardResponse { success = true, id = item.id, tag = a.tag, type = a.type, reward = Grant(p, item.reward) };
             }));
 
+            // ---- the seven-day carnival (settings.json "carnival"): day N's tasks and goal on the account's day N ----
             On<QiRiInfoRequest>(C.C2SQIRIINFOREQUEST, (ctx, req) =>
             {
                 bool joined = GuildName(ctx.Pid).Length > 0;
-                return ctx.Read(p => new QiRiInfoResponse { success = true, actually_day = DayOf(p), joined = joined });
+                return ctx.Read(p =>
+                {
+                    var rep = new QiRiInfoResponse { success = true, actually_day = DayOf(p), joined = joined };
+                    foreach (Settings.Welfare w in Settings.Current.carnival)
+                        (w.type == 0 ? rep.AimReward : rep.lists).Add(new QiRiWalfareInfo
+                        {
+                            id = w.day, day = w.day, type = w.type, mission_type = w.mission_type, process = w.process, diamond = w.diamond, discount = w.discount,
+                            received = p.ActivityClaims.Contains(CarnivalKey(w)), times = p.ActivityClaims.Contains(CarnivalKey(w)) ? 0 : 1,
+                            now_process = p.ActivityClaims.Contains(CarnivalKey(w)) || (w.mission_type == 29 && joined) ? w.process : 0, reward = Grant(new Player(), w.reward),
+                        });
+                    return rep;
+                });
             });
+
+            On<ReceiveWalfareRequest>(C.C2SRECEIVEWALFAREREQUEST, (ctx, req) =>
+            {
+                bool joined = GuildName(ctx.Pid).Length > 0;
+                return ctx.Change(p =>
+                {
+                    // Today's task once; the guild task needs a guild, the buy its diamonds. (The rating, mission 0, can't be checked here.)
+                    Settings.Welfare w = Settings.Current.carnival.FirstOrDefault(x => x.day == req.id && x.type == req.type && x.type > 0);
+                    if (w == null || w.day != DayOf(p) || (w.mission_type == 29 && !joined)) throw new Refused(Err.NotExist);
+                    if (p.ActivityClaims.Contains(CarnivalKey(w))) throw new Refused(Err.ClaimedToday);
+                    if (w.type == 3) p.Pay(Res.Diamond, w.discount);
+                    p.ActivityClaims.Add(CarnivalKey(w));
+                    var rep = new ReceiveWalfareResponse { success = true, id = w.day, type = w.type, times = 0, reward = Grant(p, w.reward) };
+                    rep.diamond = (int)p.Get(Res.Diamond);
+                    return rep;
+                });
+            });
+
+            On<ReceiveAimRewardRequest>(C.C2SAIMREWARDREQUEST, (ctx, req) => ctx.Change(p =>
+            {
+                // Today's goal, once all of today's tasks are taken.
+                Settings.Welfare g = Settings.Current.carnival.FirstOrDefault(x => x.day == req.id && x.type == 0);
+                if (g == null || g.day != DayOf(p)) throw new Refused(Err.NotExist);
+                if (p.ActivityClaims.Contains(CarnivalKey(g))) throw new Refused(Err.ClaimedToday);
+                if (Settings.Current.carnival.Any(x => x.day == g.day && x.type > 0 && !p.ActivityClaims.Contains(CarnivalKey(x)))) throw new Refused(Err.NotExist);
+                p.ActivityClaims.Add(CarnivalKey(g));
+                var rep = new ReceiveAimRewardResponse { success = true, reward = Grant(p, g.reward) };
+                rep.diamond = (int)p.Get(Res.Diamond);
+                return rep;
+            }));
+        }
+
+        static string CarnivalKey(Settings.Welfare w)
+        {
+            return "carnival/" + w.day + "/" + w.type;
         }
 
         static int DayOf(Player p)
@@ -301,15 +361,39 @@ namespace StandIn
             return (int)((Clock.Now - p.Created) / 86400) + 1;
         }
 
-        /// <summary>Sign-in (type 1) items are the days of a cycle: today's is the one to sign.</summary>
-        static int SignDay(Player p, Settings.Activity a)
+        /// <summary>
+        /// The monthly sign-in (type 1) has a cell for each day of this month (rewards in turn from its items), signed in order:
+        /// one a day, and missed days made up for diamonds.
+        /// </summary>
+        static List<Settings.ActivityItem> Items(Player p, Settings.Activity a)
         {
-            return a.items.Count == 0 ? 0 : a.items[(DayOf(p) - 1) % a.items.Count].id;
+            // The 24-hour reward (type 15) offers its items one at a time: the first not taken (or the last).
+            if (a.type == 15) return a.items.Where(x => !Claimed(p, a, x)).Concat(a.items.Skip(a.items.Count - 1)).Take(1).ToList();
+            if (a.type != 1 || a.items.Count == 0) return a.items;
+            return Enumerable.Range(1, DateTime.DaysInMonth(DateTime.Today.Year, DateTime.Today.Month))
+                .Select(d => new Settings.ActivityItem { id = d, title = d.ToString(), reward = a.items[(d - 1) % a.items.Count].reward }).ToList();
+        }
+
+        /// <summary>The 24-hour reward's n-th item opens (n - 1) days after the account was made.</summary>
+        static long Opens(Player p, Settings.Activity a, Settings.ActivityItem item)
+        {
+            return (p.Created + 86400L * a.items.IndexOf(item)) * 1000;
+        }
+
+        static bool SignedToday(Player p, Settings.Activity a)
+        {
+            return p.ActivityClaims.Any(x => x.StartsWith(a.tag + "/sign/" + p.Today().Date + "/"));
+        }
+
+        /// <summary>Make-ups since the date prefix ("yyyy-MM" for the month, "yyyy-MM-dd" for the day).</summary>
+        static int MakeUps(Player p, Settings.Activity a, string since)
+        {
+            return p.ActivityClaims.Count(x => x.StartsWith(a.tag + "/makeup/" + since));
         }
 
         static string ClaimKey(Player p, Settings.Activity a, Settings.ActivityItem item)
         {
-            return a.tag + "/" + item.id + (a.type == 1 || a.type == 5 ? "/" + p.Today().Date : string.Empty);
+            return a.tag + "/" + item.id + (a.type == 1 ? "/" + DateTime.Now.ToString("yyyy-MM") : a.type == 5 ? "/" + p.Today().Date : string.Empty);
         }
 
         /// <summary>Today's hour h (local time) in milliseconds since 1970.</summary>
@@ -326,16 +410,23 @@ namespace StandIn
         static ActivityTagDetail DetailOf(Player p, Settings.Activity a)
         {
             var d = new ActivityTagDetail { tag = a.tag, type = a.type, actually_day = DayOf(p), activities = new List<CSProtoData.ActivityInfo>() };
+            if (a.type == 1)
+            {
+                d.actually_day = DateTime.Today.Day;
+                d.lastRecvDay = SignedToday(p, a) ? Clock.NowMs : 0;
+                d.replenishedTime = MakeUps(p, a, DateTime.Now.ToString("yyyy-MM"));
+                d.now_signTime = (SignedToday(p, a) ? 1 : 0) + MakeUps(p, a, p.Today().Date);
+            }
             if (a.type == 8)
             {
                 d.seven_day = a.items.Count(x => Claimed(p, a, x));
                 if (p.ActivityClaims.Contains(a.tag + "/day/" + p.Today().Date)) d.lastRecvDay = Clock.NowMs;
             }
-            foreach (Settings.ActivityItem item in a.items)
+            foreach (Settings.ActivityItem item in Items(p, a))
                 d.activities.Add(new CSProtoData.ActivityInfo
                 {
-                    id = item.id, title = item.title, content = item.title, day = item.id, received = Claimed(p, a, item) || (a.type == 1 && item.id < SignDay(p, a)),
-                    reward = Grant(new Player(), item.reward), startTime = a.type == 5 ? HourMs(item.from) : 0, endTime = a.type == 5 ? HourMs(item.to) : 0, power = item.power,
+                    id = item.id, title = item.title, content = item.title, day = item.id, received = Claimed(p, a, item),
+                    reward = Grant(new Player(), item.reward), startTime = a.type == 5 ? HourMs(item.from) : 0, twentyFourRecvTime = a.type == 15 ? Opens(p, a, item) : 0, endTime = a.type == 5 ? HourMs(item.to) : 0, power = item.power,
                 });
             return d;
         }
