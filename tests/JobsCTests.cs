@@ -151,6 +151,22 @@ public class JobsCTests : MainCityJobs
         // A second research queue needs VIP 1: the box offers the VIP screen.
         Type(Sci + " ShowAddScieList");
         Assert.True(Until(() => Shows(string.Format(Text("1022"), 1, 2))), Commands.Show());
+        Type("UICamera/MessageBox2(Clone)/Cancel OnClick");
+        // A purchase the test makes paid raises the VIP level; the second queue then sells for table 1's price.
+        Until(() => false, 1.1);   // one panel a second
+        Type("UICamera ShowChongzhi");
+        Assert.True(Until(() => Active("UICamera/NewChongZhiAnchor(Clone)/dimonBuuObj/pack1")), Commands.Show());
+        diamond = Data.Diamond + 120;   // the pack's 60 and as many again for the first payment
+        PlatformSdk.Platform.PayNextPurchaseForTest();
+        Type("UICamera/NewChongZhiAnchor(Clone)/dimonBuuObj/pack1 ChongZhi");
+        Assert.True(Until(() => Data.VipLevel >= 1 && Data.Diamond == diamond), Commands.Show());
+        Until(() => false, 1.1);
+        Type("UICamera ShowSceneKeyan");
+        Assert.True(Until(() => Active(Sci)), Commands.Show());
+        Type(Sci + " ShowAddScieList");
+        Assert.True(Until(() => Shows(string.Format(Text("1023"), 100, 2))), Commands.Show());
+        Confirm();
+        Assert.True(Until(() => ScienceData.GetInstance().totalDivs == 2 && Data.Diamond == diamond - 100), Commands.Show());
     }
 
     // The depot row showing an item (rows are reused, so their names do not follow their items).
