@@ -47,9 +47,10 @@ public class JobsDTests : MainCityJobs
         Type("UICamera ShowTrim");
         Assert.True(Until(() => Active("UICamera/RestAnchor(Clone)/grid/10002")), StandInHost.Commands.Show());
         long gold = GameData.GetInstance().Gold;
+        Assert.Equal("[ffffff]200", Label("UICamera/RestAnchor(Clone)/grid/10002/needMoneyCount"));   // two steps of 100
         Type("UICamera/RestAnchor(Clone)/grid/10002 Build");
         Assert.True(Until(() => GameTimerManager.GetInstance().HasTimer("10002")), StandInHost.Commands.Show());   // resting till full
-        Assert.True(GameData.GetInstance().Gold < gold);
+        Assert.Equal(gold - 200, GameData.GetInstance().Gold);   // what the card said
     }
 
     [Fact]
@@ -95,9 +96,11 @@ public class JobsDTests : MainCityJobs
         long gold = GameData.GetInstance().Gold, diamond = GameData.GetInstance().Diamond;
         Type("UICamera/armyUpgradeAnchor OpenRestitutionAnchor");
         Assert.True(Until(() => Active("UICamera/RestitutionAnchor(Clone)")), StandInHost.Commands.Show());
+        Assert.True(Shows("x40"), StandInHost.Commands.Show());   // the gold it gives back
         Type("UICamera/RestitutionAnchor(Clone) Restitution");
         Assert.True(Until(() => Unit(10003).level == 1), StandInHost.Commands.Show());
-        Assert.True(GameData.GetInstance().Diamond < diamond && GameData.GetInstance().Gold > gold);
+        Assert.True(Until(() => GameData.GetInstance().Gold == gold + 40), StandInHost.Commands.Show());
+        Assert.True(GameData.GetInstance().Diamond < diamond);
     }
 
     [Fact]

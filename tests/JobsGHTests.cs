@@ -117,6 +117,21 @@ public class JobsGHTests : MainCityJobs
         OpenMembers();
         Type(Guild + "/memberListObj/needconfire OnClick", Guild + "/memberListObj ChangeNowConfie");
         Assert.True(Until(() => ArmyGroupData.GetInstance().partyDetailInfo.infoGroup.needConfire), Commands.Show());
+        // Another player applies; the leader finds the application beside the member list and approves it.
+        EnterAsAnotherPlayer();
+        string applicant = Game.GetInstance().Pid;
+        Type("UICamera ShowJunTuanAchor");
+        Assert.True(Until(() => Active(Group + "/CreateObj")), Commands.Show());
+        Type(Group + "/CreateObj ShowGroupList");
+        Assert.True(Until(() => Active(Group + "/CreateObj/groupListObj")), Commands.Show());
+        Type(Group + "/CreateObj/groupListObj/inputGroupName=" + name, Group + "/CreateObj/groupListObj SendResetDirect");
+        Assert.True(Until(() => Shows(Text("485"))), Commands.Show());
+        EnterAsAnotherPlayer(name);
+        OpenMembers(false);
+        Type(Guild + "/memberListObj ShowApplyList");
+        Assert.True(Until(() => Label(Guild + "/applyObj/grid/" + applicant + "/name") != "" && !Active(Guild + "/memberListObj")), Commands.Show());
+        Type(Guild + "/applyObj/grid/" + applicant + " Aggree");
+        Assert.True(Until(() => ArmyGroupData.GetInstance().GetGroupMemInfo().Exists(m => m.id == applicant)), Commands.Show());
     }
 
     [Fact]
@@ -234,6 +249,7 @@ public class JobsGHTests : MainCityJobs
         string member = JoinAGuildByName();
         EnterAsAnotherPlayer(name);
         OpenMembers(false);
+        string leader = GameData.GetInstance().NickName;
         const string Mail = "UICamera/MailNAnchor(Clone)";
         Type(Guild + "/memberListObj GoSendMail");
         Assert.True(Until(() => Active(Mail + "/writeContainer")), Commands.Show());
@@ -245,7 +261,16 @@ public class JobsGHTests : MainCityJobs
         Assert.True(Until(() => (mail = MailData.GetInstance().GetItems().Find(m => m.title == "Orders")) != null && Active(Mail + "/grid/" + mail.id)), Commands.Show());
         Type(Mail + "/grid/" + mail.id + " OnClick");
         Assert.True(Until(() => Active(Mail + "/readContent") && Label(Mail + "/readContent/title") != ""), Commands.Show());
+        Assert.Equal("[ffcc00][" + name + "] " + leader, Label(Mail + "/readContent/title"));   // the guild and its officer
+        Assert.Equal("Orders", Label(Mail + "/readContent/content"));
+        Assert.Equal("  Muster at dawn\n", Label(Mail + "/readContent/content2"));
         Type(Mail + "/readContent DeleterMaill");
         Assert.True(Until(() => MailData.GetInstance().GetItem(mail.id) == null && !Active(Mail + "/grid/" + mail.id)), Commands.Show());
+        // The welcome mail's attachment taken, the mail stays and can still be deleted.
+        MailInfo welcome = MailData.GetInstance().GetItems().Find(m => m.title == "Welcome");
+        Type(Mail + "/grid/" + welcome.id + " OnClick", Mail + "/readContent GetItems");
+        Assert.True(Until(() => MailData.GetInstance().GetItem(welcome.id).rewardInfo == null), Commands.Show());
+        Type(Mail + "/readContent DeleteMail");
+        Assert.True(Until(() => MailData.GetInstance().GetItem(welcome.id) == null), Commands.Show());
     }
 }

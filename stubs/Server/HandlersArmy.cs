@@ -184,33 +184,54 @@ namespace StandIn
 
             On<ReclaimUnitRequest>(C.C2S_RECLAIM_UNIT_REQUEST, (ctx, req) => ctx.Change(p =>
             {
-                // Back to level 1 for the DataTable price; part of the level-up gold (DataTable 27, %) comes back.
+                // Back to level 1, parts too, for the DataTable price; what RestitutionAnchor previews (Table.GetRestitutionItem)
+                // comes back: the refundGold of level - 1 (DataTable 22 % by star), each raised part's refundRes and the items
+                // of the row's next slot, each times DataTable 27 % (floored, shown and given only above 1).
                 UnitState u = p.Unit(req.id);
                 if (u.Level <= 1) throw new Refused(Err.NotExist);
                 p.Pay(Res.Diamond, Price(24, 1, 50));
-                long gold = 0;
-                for (int lv = 1; lv < u.Level; lv++)
+                Row n = Army.Nature(u.Tid), lvRow = Tables.Find("ArmyLevelUpTable", "level", u.Level - 1);
+                var refund = new List<KeyValuePair<int, int>>();
+                int equipRes = 0;
+                List<int> slots = Army.EquipIds(u.Tid);
+                foreach (var e in u.Equips.Where(x => x.Value > 1))
                 {
-                    Row row = Tables.Find("ArmyLevelUpTable", "level", lv);
-                    if (row != null) gold += row.I("gold");
+                    Row r = Tables.Rows("PeiJianLevelUpExpendTable").FirstOrDefault(x => x.I("armyType") == n.I("armyType") && x.I("star") == n.I("star") && x.I("level") == e.Value - 1);
+                    if (r == null) continue;
+                    equipRes += r.I("refundRes");
+                    List<int> ids = r.List("refundItems" + (slots.IndexOf(e.Key) + 2)), counts = r.List("refundCounts" + (slots.IndexOf(e.Key) + 2));
+                    for (int i = 0; i < ids.Count; i++) refund.Add(new KeyValuePair<int, int>(ids[i], counts[i]));
                 }
+                refund.Add(new KeyValuePair<int, int>(n.I("armyType") == 1 ? 41990001 : 41990002, equipRes));
+                refund.Add(new KeyValuePair<int, int>(41990004, lvRow == null ? 0 : (int)Math.Floor(lvRow.I("refundGold") * (Price(22, n.I("star"), 100) / 100.0f))));
+                float coff = Price(27, 1, 80) / 100.0f;
                 var back = new Settings.Reward();
-                back.Res[Res.Gold] = gold * Price(27, 1, 80) / 100;
+                foreach (var r in refund.Where(x => x.Value * coff > 1))
+                {
+                    int c = (int)Math.Floor(r.Value * coff), res = r.Key == 41990001 ? Res.Supply : r.Key == 41990002 ? Res.Iron : r.Key == 41990004 ? Res.Gold : 0;
+                    if (res > 0) back.Res[res] = (back.Res.ContainsKey(res) ? back.Res[res] : 0) + c;
+                    else back.Items[r.Key] = (back.Items.ContainsKey(r.Key) ? back.Items[r.Key] : 0) + c;
+                }
                 u.Level = 1;
                 u.Exp = 0;
+                u.Equips.Clear();
                 return new ReclaimUnitResponse { success = true, unitInfo = Army.Info(u), rewardInfo = Grant(p, back), diamond = (int)p.Get(Res.Diamond) };
             }));
 
             On<BuildUnitRequest>(C.C2SCAMPUNITTINGREQUST, (ctx, req) => ctx.Change(p =>
             {
-                // Resting refills the unit (number 99) after buildTime per 9 missing, paid with NatureTable buildRes.
+                // Resting refills the unit (number 99) after buildTime per 9 missing, paid with NatureTable buildRes per 9 missing,
+                // less the unitRes share of the research for the unit's army type (as UnitInfoItemUI shows it).
                 UnitState u = p.Unit(req.id);
                 if (u.Number >= 99 || u.RestEnd > Clock.NowMs) throw new Refused(Err.NotExist);
                 Row n = Army.Nature(u.Tid);
                 List<int> res = n.List("buildRes"), counts = n.List("buildResCount");
+                Row sci = Tables.Rows("ScienceCenTable").FirstOrDefault(r => r.List("unitResType").FirstOrDefault(-1) == n.I("armyType"));
+                Row lv = sci == null ? null : ScienceRow(sci.I("id"), (p.Sciences.FirstOrDefault(x => x.Tid == sci.I("id")) ?? new ScienceState()).Level);
+                Func<int, int> cost = i => (int)Math.Ceiling((99 - u.Number) / 9 * (i < counts.Count ? counts[i] : 0) * (1 - (lv == null ? 0 : lv.F("unitRes"))));
                 for (int i = 0; i < res.Count; i++)
-                    if (p.Get(res[i]) < (i < counts.Count ? counts[i] : 0)) throw new Refused(Res.Shortage(res[i]));
-                for (int i = 0; i < res.Count; i++) p.Pay(res[i], i < counts.Count ? counts[i] : 0);
+                    if (p.Get(res[i]) < cost(i)) throw new Refused(Res.Shortage(res[i]));
+                for (int i = 0; i < res.Count; i++) p.Pay(res[i], cost(i));
                 u.RestEnd = Clock.NowMs + (99 - u.Number) / 9 * (long)n.I("buildTime") * 1000;
                 return new BuildUnitResponse
                 {

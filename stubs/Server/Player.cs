@@ -59,6 +59,8 @@ namespace StandIn
         public bool Readed;
         public bool Collected;
         public int MailType;
+        /// <summary>The guild a guild mail came from, null for others.</summary>
+        public string PartyName;
         public int Exp;
         public Dictionary<int, int> Items = new Dictionary<int, int>();
         public Dictionary<int, long> Res = new Dictionary<int, long>();
@@ -145,6 +147,10 @@ namespace StandIn
         /// <summary>Friends whose gift of oil is waiting to be taken.</summary>
         public List<string> OilFrom = new List<string>();
         public List<int> VipGifts = new List<int>();
+        /// <summary>Paid orders by ChongZhiTable product id; the price total; the month card's end and last daily claim (ms).</summary>
+        public Dictionary<int, int> Orders = new Dictionary<int, int>();
+        public float Recharged;
+        public long CardEnd, CardClaimed;
         public List<int> StarRewards = new List<int>();
         public List<int> ResistBoxes = new List<int>();
         public List<string> UsedCdKeys = new List<string>();
@@ -169,7 +175,7 @@ namespace StandIn
         public string ArenaFoe;
         public List<ArenaLog> ArenaLog = new List<ArenaLog>();
         public List<int> ArenaScoreRewards = new List<int>();
-        /// <summary>Activity rewards taken ("tag/id", or "tag/id/date" for daily sign-in).</summary>
+        /// <summary>Activity rewards taken ("tag/id", "tag/id/month" for the monthly sign-in, whose signs and make-ups are "tag/sign|makeup/date/id").</summary>
         public List<string> ActivityClaims = new List<string>();
         public int WeekDays;
         public List<int> WeekBoxes = new List<int>();
