@@ -82,6 +82,7 @@ namespace StandIn
             InstallSocial();
             InstallModes();
             InstallGuild();
+            InstallWar();
             InstallRooms();
             InstallExtras();
             InstallRecharge();

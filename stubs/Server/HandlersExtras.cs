@@ -65,9 +65,9 @@ namespace StandIn
         {
             // ---- real-money purchases: the billing stand-in answers unpaid ----
             // (receipts, paid gifts, month card and first-pay rewards); so are the offers the stand-in
-            // does not make (growth fund, welfare buys, extra rescues) and the guild war's donations and repairs.
+            // does not make (growth fund, welfare buys, extra rescues).
             foreach (C cmd in new[] { C.C2SREQUESTCHARGE, C.C2S_BUY_GIFT_REQUEST, C.C2S_RECEIVE_REWARD_REQUEST, C.C2SACTIVITYBUYCZREQUEST,
-                C.C2SRECEIVEWALFAREREQUEST, C.C2SAIMREWARDREQUEST, C.C2SBUYRESCUEREQUEST, C.C2S_GVG_DONATE_REQUEST, C.C2S_GUILD_CITY_FIX_REQUEST })
+                C.C2SRECEIVEWALFAREREQUEST, C.C2SAIMREWARDREQUEST, C.C2SBUYRESCUEREQUEST })
                 handlers[(int)cmd] = (ctx, req) => { throw new Refused(Err.NotExist); };
 
             // ---- research ----

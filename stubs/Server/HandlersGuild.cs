@@ -1,7 +1,7 @@
 // Stand-in for the game server's guilds ("party" in the protocol): create, find and join,
 // approve, ranks, leave, dissolve, notice and message board, donations, guild mail, kept in
-// guilds.json in the data folder; and the guild war's entry (sign-up, the war connection's login
-// and map). Not the real server.
+// guilds.json in the data folder; and the guild war's entry (sign-up into a war room, the war
+// connection's login and map; the war itself is in HandlersWar.cs). Not the real server.
 using System;
 using System.Collections.Generic;
 using System.IO;
@@ -25,6 +25,7 @@ namespace StandIn
         public List<ContriLogInfo> Log = new List<ContriLogInfo>();
         /// <summary>When the guild's war ends (ms), 0 when not signed up.</summary>
         public long WarEnd;
+        public WarState War = new WarState();
 
         public int Level { get { return 1 + Exp / 1000; } }
         public string Leader { get { return Members.FirstOrDefault(m => m.Value == 4).Key; } }
@@ -341,6 +342,7 @@ namespace StandIn
                 Need(g, ctx.Pid, Leader);
                 if (g.WarEnd > Clock.NowMs) throw new Refused(Err.Claimed);
                 g.WarEnd = Clock.NowMs + WarHours * 3600000L;
+                g.War = NewWar(all.Values);
                 return new GVGEnrollResponse { success = true };
             }));
 
@@ -351,22 +353,26 @@ namespace StandIn
                     if (req.token == null || !warTokens.TryGetValue(req.token, out pid) || pid != req.pid) throw new Refused(Err.NotExist);
                 ctx.Conn.Pid = pid;
                 Bind(ctx.Conn);
-                return Guilds(all => new GVGLoginResponse { success = true, guildGlory = MyGuild(pid).Glory });
+                return Guilds(all =>
+                {
+                    Guild g = MyGuild(pid);
+                    Fighter f = FighterOf(g, pid);
+                    return new GVGLoginResponse { success = true, guildGlory = g.Glory, metal = f.Metal, feat = f.Feat, marching = f.Marching, garrisoning = g.War.Garrison.Contains(pid) };
+                });
             });
 
             On<GVGMapRequest>(C.C2S_GVG_MAP_REQUEST, (ctx, req) => Guilds(all =>
             {
-                // Every guild at war has a city (C1, C2 ...); the resource points come from GroupFightResPointTable (P1, P2 ...).
+                // Every guild at war in the player's war room has a city (C1 .. C4, by its slot); the resource points come from GroupFightResPointTable (P1, P2 ...).
                 var rep = new GVGMapResponse { success = true };
-                int i = 0;
-                foreach (Guild g in all.Values.Where(g => g.WarEnd > Clock.NowMs).OrderBy(g => g.Id))
-                    rep.cities.Add(new CityPointInfo { gid = g.Id, name = g.Name, shortName = g.ShortName, lv = g.Level, glory = g.Glory, positionId = "C" + (++i), endTime = g.WarEnd });
-                i = 0;
+                int room = MyGuild(ctx.Pid).War.Room, i = 0;
+                foreach (Guild g in Room(room))
+                    rep.cities.Add(new CityPointInfo { gid = g.Id, name = g.Name, shortName = g.ShortName, lv = g.Level, glory = g.Glory, positionId = Pos(g), endTime = g.WarEnd, state = StateOf(g) });
                 foreach (Row r in Tables.Rows("GroupFightResPointTable"))
                 {
                     int monster;
                     int.TryParse(r.S("monsterId"), out monster);
-                    rep.resPoint.Add(new ResPointInfo { pointId = "P" + (++i), monsterId = monster, hp = r.I("allHp"), resType = r.I("resId"), resCnt = r.I("allResCount") });
+                    rep.resPoint.Add(new ResPointInfo { pointId = "P" + (++i), monsterId = monster, hp = PointHp(room, "P" + i, r), resType = r.I("resId"), resCnt = r.I("allResCount") });
                 }
                 return rep;
             }));

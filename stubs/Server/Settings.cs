@@ -60,6 +60,22 @@ namespace StandIn
             public int power;
         }
 
+        /// <summary>
+        /// The guild war's rules (no client table holds them): a member's metal at the start, march and cooldown
+        /// seconds, the city's base stats, per building level (types 1 city .. 5 radar) the exp a level takes
+        /// (expPerLevel * level) and what a level adds (prop: 2 max HP, 3 attack, 4 defence, 5 crit), the donation
+        /// prices with the exp and feat they give, repair prices per 100 HP, and a won battle's metal, feat and glory.
+        /// </summary>
+        public sealed class War
+        {
+            public int metal = 1000, marchSeconds = 2, restSeconds = 600, garrisonCdSeconds = 3, protectSeconds = 600, garrisonMax = 10;
+            public int hp = 10000, atk = 100, def = 50, expPerLevel = 100;
+            public float crit = 0.05f, robLimit = 0.3f;
+            public float[] prop = { 0, 0, 1000, 20, 10, 0.01f };
+            public int donateMetal = 600, donateDiamond = 50, metalExp = 10, diamondExp = 60, metalFeat = 10, diamondFeat = 60;
+            public int fixMetal = 10, fixDiamond = 1, winMetal = 100, winFeat = 50, winGlory = 10, loseFeat = 10;
+        }
+
         public string serverName = "Local";
         public int serverId = 1;
         public Player start = new Player();
@@ -81,6 +97,7 @@ namespace StandIn
         public List<PointReward> questPointRewards = new List<PointReward>();
         /// <summary>Rewards of a won mode battle by "mode" or "mode&lt;difficulty&gt;" (transport, rescue, week, weekbox, online).</summary>
         public Dictionary<string, Reward> modeRewards = new Dictionary<string, Reward>();
+        public War war = new War();
 
         static Settings current = new Settings();
 
