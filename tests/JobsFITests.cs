@@ -229,7 +229,8 @@ sealed class OtherPlayer : IDisposable
 {
     readonly TcpClient tcp;
     readonly NetworkStream stream;
-    TcpClient battle;
+    TcpClient battle, war;
+    string pid;
 
     public OtherPlayer(string url)
     {
@@ -239,7 +240,22 @@ sealed class OtherPlayer : IDisposable
         string[] address = JsonDocument.Parse(Post("/ocean/serverlist.pf")).RootElement.GetProperty("totalList")[0].GetProperty("address").GetString().Split(':');
         tcp = new TcpClient(address[0], int.Parse(address[1]));
         stream = tcp.GetStream();
-        Assert.True(Ask<CreatePlayerResponse>(C.CCREATEPLAYER, new CreatePlayerRequest { loginid = loginId }).success);
+        pid = Ask<CreatePlayerResponse>(C.CCREATEPLAYER, new CreatePlayerRequest { loginid = loginId }).pid;
+        Assert.NotNull(pid);
+    }
+
+    // The guild-war connection of a signed-up guild's member: the address and token of the war info, then its login.
+    public void EnterWar()
+    {
+        var info = Ask<GVGInfoResponse>(C.C2S_GVG_INFO_REQUEST, new GVGInfoRequest());
+        war = new TcpClient(info.ip, info.port);
+        Assert.True(AskWar<GVGLoginResponse>(C.C2S_GVG_LOGIN_REQUEST, new GVGLoginRequest { pid = pid, token = info.token }).success);
+    }
+
+    public T AskWar<T>(C cmd, object request)
+    {
+        Send(war.GetStream(), (short)cmd, request);
+        return Read<T>(war.GetStream(), cmd);
     }
 
     public T Ask<T>(C cmd, object request)
@@ -298,6 +314,7 @@ sealed class OtherPlayer : IDisposable
     public void Dispose()
     {
         battle?.Dispose();
+        war?.Dispose();
         tcp.Dispose();
     }
 }

@@ -367,7 +367,7 @@ namespace StandIn
                 var rep = new GVGMapResponse { success = true };
                 int room = MyGuild(ctx.Pid).War.Room, i = 0;
                 foreach (Guild g in Room(room))
-                    rep.cities.Add(new CityPointInfo { gid = g.Id, name = g.Name, shortName = g.ShortName, lv = g.Level, glory = g.Glory, positionId = Pos(g), endTime = g.WarEnd, state = StateOf(g) });
+                    rep.cities.Add(CityOf(g));
                 foreach (Row r in Tables.Rows("GroupFightResPointTable"))
                 {
                     int monster;

@@ -76,7 +76,7 @@ namespace UnityEngine
         }
 
         // A prefab's view: ResourcesRoot/<path>.prefab, one line per object, "<child path> <Component> ...",
-        // "." for the root, '#' for a comment, "+<field>" adds the object to a list of a script above it, "=<field>" links it to a field of a script elsewhere in it, "-" saves the object switched off. Children are made in the order given; the rest stays blank.
+        // "." for the root, '#' for a comment, "+<field>" adds the object to a list of a script above it, "=<field>" links it to a field of a script elsewhere in it, "-" saves the object switched off, "@<layer>" puts it on that layer. Children are made in the order given; the rest stays blank.
         static GameObject View(string path, GameObject root)
         {
             string file = Path.Combine(StandInPlayer.ResourcesRoot, path + ".prefab");
@@ -91,6 +91,7 @@ namespace UnityEngine
                     if (parts[i].StartsWith("+")) { AddToList(root, parts[i].Substring(1), t.gameObject); continue; }
                     if (parts[i].StartsWith("=")) { Link(root.transform, parts[i].Substring(1), t.gameObject); continue; }
                     if (parts[i] == "-") { t.gameObject.SetActive(false); continue; }
+                    if (parts[i].StartsWith("@")) { t.gameObject.layer = LayerMask.NameToLayer(parts[i].Substring(1)); continue; }
                     Type c = ComponentType(parts[i]);
                     if (c == null) Debug.LogError("prefab view " + path + ": no component " + parts[i]);
                     else if (t.gameObject.GetComponents(c).Length == 0) t.gameObject.AddComponent(c);
