@@ -13,6 +13,7 @@ public class JobsITests : MainCityJobs, IDisposable
 {
     const string Troops = "UICamera/myTroopAnchor", Building = "UICamera/groupBuildingAnchor", Garrison = Building + "/garrisionAnchorOBJ";
     readonly StandInServer server;
+    OtherPlayer mate;
 
     public JobsITests() : this(new StandInServer()) { }
 
@@ -21,6 +22,7 @@ public class JobsITests : MainCityJobs, IDisposable
     void IDisposable.Dispose()
     {
         Dispose();
+        mate?.Dispose();
         server.Dispose();
     }
 
@@ -28,36 +30,63 @@ public class JobsITests : MainCityJobs, IDisposable
 
     static GroupFightData War => GroupFightData.GetInstance();
 
-    void EnterWar()
+    // The player's guild made (H2's request) and signed up (I1), or - where the player must keep a new player's diamonds - made
+    // and signed up by a mate and joined by name (H3); then the map (I2).
+    void EnterWar(bool joinAMatesGuild = false)
     {
-        GameServerNetProcess.GetInstance().SendCreatePartyRequest("War" + name, "1", "note", name.Substring(1, 3), false);
-        Assert.True(Until(() => ArmyGroupData.GetInstance().partyDetailInfo.id != null && ArmyGroupData.GetInstance().partyDetailInfo.groupMemeber.Count > 0), Commands.Show());
-        Until(() => false, 1.1);   // MainScene.CanShowPanel: one panel a second
-        Type("UICamera GetGVGInfo");
-        Assert.True(Until(() => Active("UICamera/SignAnchor(Clone)")), Commands.Show());
-        Type("UICamera/SignAnchor(Clone) Sign");
-        Assert.True(Until(() => Shows(Text("1092"))), Commands.Show());
+        string guild = "War" + name;
+        if (joinAMatesGuild)
+        {
+            mate = new OtherPlayer(server.Url);
+            Assert.True(mate.Ask<CreatePartyResponse>(C.C2S_CREATE_PARTY_REQUEST, new CreatePartyRequest { name = guild, shortName = name.Substring(1, 3), icon = "1", note = "note" }).success);
+            Assert.True(mate.Ask<GVGEnrollResponse>(C.C2S_GVG_ENROLL_REQUEST, new GVGEnrollRequest()).success);
+            const string Group = "UICamera/GroupAnchor(Clone)";
+            Type("UICamera ShowJunTuanAchor");
+            Assert.True(Until(() => Active(Group + "/CreateObj")), Commands.Show());
+            Type(Group + "/CreateObj ShowGroupList");
+            Assert.True(Until(() => Active(Group + "/CreateObj/groupListObj")), Commands.Show());
+            Type(Group + "/CreateObj/groupListObj/inputGroupName=" + guild, Group + "/CreateObj/groupListObj SendResetDirect");
+            Until(() => false, 1.1);   // MainScene.CanShowPanel: one panel a second
+            Type("UICamera ShowJunTuanAchor");
+            Assert.True(Until(() => ArmyGroupData.GetInstance().partyDetailInfo.id != null), Commands.Show());
+        }
+        else
+        {
+            GameServerNetProcess.GetInstance().SendCreatePartyRequest(guild, "1", "note", name.Substring(1, 3), false);
+            Assert.True(Until(() => ArmyGroupData.GetInstance().partyDetailInfo.id != null && ArmyGroupData.GetInstance().partyDetailInfo.groupMemeber.Count > 0), Commands.Show());
+            Until(() => false, 1.1);
+            Type("UICamera GetGVGInfo");
+            Assert.True(Until(() => Active("UICamera/SignAnchor(Clone)")), Commands.Show());
+            Type("UICamera/SignAnchor(Clone) Sign");
+            Assert.True(Until(() => Shows(Text("1092"))), Commands.Show());
+        }
         Until(() => false, 1.1);
         Type("UICamera GetGVGInfo");
         Assert.True(Until(() => Application.loadedLevelName == "juntuan" && War.OwnGroupBaseinfo != null && Active("GroupFight/groupBaseManger/bigmap_city(Clone)"), 40), Commands.Show());
     }
 
     // The troop panel with its rows (one per unit); the first row's troop is put online.
-    string OpenTroopsWithOneOnline()
+    string OpenTroopsWithOneOnline(bool online = true)
     {
         Type("UICamera ShowMyTroopAnchor");
         Assert.True(Until(() => War.GetTroopArmyInfoList().Count > 0 && Active(Troops + "/armyGrid/" + War.GetTroopArmyInfoList()[0].ID)), Commands.Show());
         string row = Troops + "/armyGrid/" + War.GetTroopArmyInfoList()[0].ID;
+        if (!online) return row;
         if (!War.GetTroopArmyInfoList()[0].online) Type(row + " Online");
         Assert.True(Until(() => Active(Troops + "/onlineArmyGrid/" + War.GetTroopArmyInfoList()[0].ID)), Commands.Show());
         return row;
     }
 
     // A tap on the first resource point (P1), then the attack from the troop panel; the server decides the fight on arrival.
-    void AttackTheFirstResourcePoint()
+    static void TapTheFirstResourcePoint()
     {
         Type("GroupFight/resPointManager/bigmap_res tap");
         Assert.True(Until(() => War.CurrSelectID == "P1" && Active("UICamera/resPointInfoAnchor")), Commands.Show());
+    }
+
+    void AttackTheFirstResourcePoint(bool tap = true)
+    {
+        if (tap) TapTheFirstResourcePoint();
         OpenTroopsWithOneOnline();
         Type(Troops + " Attack");
         Assert.True(Until(() => Shows(Text("1053"))), Commands.Show());
@@ -68,9 +97,11 @@ public class JobsITests : MainCityJobs, IDisposable
     public void I3_TapAResourcePointAttackItAndTheLostBattleIsRecorded()
     {
         EnterWar();
-        Type(Troops + " Attack");   // no troop online yet
-        Assert.True(Until(() => Shows(Text("1032"))), Commands.Show());
-        AttackTheFirstResourcePoint();
+        TapTheFirstResourcePoint();
+        OpenTroopsWithOneOnline(online: false);
+        Type(Troops + " Attack");
+        Assert.True(Until(() => Shows(Text("1032"))), Commands.Show());   // no troop online yet
+        AttackTheFirstResourcePoint(tap: false);
         // 10000 hp against the troop's power and the city's attack: lost, the troop is dead.
         Assert.False(War.GetBattleInfoList()[0].win);
         Assert.True(Until(() => Active("UICamera/fightRecordRedPointOBJ")), Commands.Show());
@@ -97,7 +128,7 @@ public class JobsITests : MainCityJobs, IDisposable
     [Fact]
     public void I5_ATroopLostInBattleRestsAndFinishesTheRestWithDiamonds()
     {
-        EnterWar();
+        EnterWar(joinAMatesGuild: true);
         AttackTheFirstResourcePoint();
         Until(() => false, 2.5);   // the march back
         string row = OpenTroopsWithOneOnline();
@@ -107,5 +138,67 @@ public class JobsITests : MainCityJobs, IDisposable
         Assert.True(Until(() => Active(row + "/finishRestBtnOBJ") && GameData.GetInstance().Gold < gold), Commands.Show());
         Type(row + " FinishRest", "UICamera/MessageBox2(Clone)/Enter OnClick");
         Assert.True(Until(() => !War.GetTroopArmyInfoList()[0].isHealing && GameData.GetInstance().Diamond < diamond && !Active(row + "/finishRestBtnOBJ")), Commands.Show());
+    }
+
+    void OpenBuildings()
+    {
+        Type("UICamera ShowGroupBuildingAnchor");
+        Assert.True(Until(() => Active(Building + "/commandCenterAnchorOBJ")), Commands.Show());
+    }
+
+    [Fact]
+    public void I6_DonateToTheFireBuildingWithMetalThenTooLittleMetalThenDiamonds()
+    {
+        const string Donate = Building + "/ContributeBuildingAnchorOBJ/contributeAnchor";
+        EnterWar(joinAMatesGuild: true);
+        OpenBuildings();
+        Type(Building + "/commandCenterAnchorOBJ Contribute", Building + "/ContributeBuildingAnchorOBJ ContributeFire");
+        Assert.True(Until(() => Label(Donate + "/normalContributeMetalNumberLabel") == "600"), Commands.Show());
+        Type(Donate + " NormalContribute");
+        Assert.True(Until(() => War.Metal == 400 && Shows(string.Format(Text("1061"), Text("972"), 10))), Commands.Show());
+        Type(Donate + " NormalContribute");
+        Assert.True(Until(() => Shows(Text("1038"))), Commands.Show());
+        int diamond = GameData.GetInstance().Diamond;
+        Type(Donate + " AdvanceContribute", "UICamera/MessageBox2(Clone)/Enter OnClick");
+        Assert.True(Until(() => GameData.GetInstance().Diamond == diamond - 50 && Label(Donate + "/expValueLabel") == "70/100"), Commands.Show());
+    }
+
+    [Fact]
+    public void I7_ARivalDamagesTheCityWhichIsRepairedWithMetalThenIsFull()
+    {
+        const string Repair = Building + "/repireAnchorOBJ";
+        using var rival = new OtherPlayer(server.Url);
+        Assert.True(rival.Ask<CreatePartyResponse>(C.C2S_CREATE_PARTY_REQUEST, new CreatePartyRequest { name = "Foe" + name, shortName = name.Substring(4, 3), icon = "1", note = "note" }).success);
+        Assert.True(rival.Ask<GVGEnrollResponse>(C.C2S_GVG_ENROLL_REQUEST, new GVGEnrollRequest()).success);
+        EnterWar();
+        // The rival's guild has the first city; it puts its units online and attacks the player's (C2).
+        rival.EnterWar();
+        foreach (GVGUnitInfo u in rival.AskWar<PlayerDetailResponse>(C.C2S_PLAYER_DETAIL_REQUEST, new PlayerDetailRequest()).units)
+            Assert.True(rival.AskWar<GVGSetTeamResponse>(C.C2S_GVG_SET_TEAM_REQUEST, new GVGSetTeamRequest { uid = u.id }).selected);
+        Assert.True(rival.AskWar<GVGFightResponse>(C.C2S_GVG_FIGHT_REQUEST, new GVGFightRequest { destPositionId = War.OwnGroupBaseinfo.posID }).success);
+        Assert.True(Until(() => War.GetBattleInfoList().Count > 0 && War.OwnGroupBaseinfo.status == 3, 15), Commands.Show());
+        OpenBuildings();
+        Type(Building + "/commandCenterAnchorOBJ Repire");
+        Assert.True(Until(() => Active(Repair) && Label(Repair + "/durabilityLabel") == "9,650/10,000" && Label(Repair + "/metalLabel") == "40"), Commands.Show());
+        Type(Repair + " Repire");
+        Assert.True(Until(() => Label(Repair + "/durabilityLabel") == "10,000/10,000" && War.Metal == 960), Commands.Show());
+        Type(Repair + " Repire");
+        Assert.True(Until(() => Shows(Text("1039"))), Commands.Show());
+    }
+
+    [Fact]
+    public void I8_TapTheOwnCityPostOnItsBoardReadItsMembersAndSeeTheRank()
+    {
+        EnterWar();
+        Type("GroupFight/groupBaseManger/bigmap_city(Clone) tap");
+        Assert.True(Until(() => Active("UICamera/groupInfoAnchor") && Label("UICamera/groupInfoAnchor/hpTextLabel") == "10,000/10,000"), Commands.Show());
+        Type("UICamera/groupInfoAnchor SendMessage", "UICamera/messageBoard/contentInput=We hold the city until dawn", "UICamera/messageBoard SendMsg");
+        Assert.True(Until(() => Shows(Text("1088")) && War.GetMessageList().Any(m => m.msg == "We hold the city until dawn")), Commands.Show());
+        Type("GroupFight/groupBaseManger/bigmap_city(Clone) tap");
+        Assert.True(Until(() => Active("UICamera/groupInfoAnchor")), Commands.Show());
+        Type("UICamera/groupInfoAnchor GetMemberInfo");
+        Assert.True(Until(() => War.gvgGGuildMembersResponse != null && War.gvgGGuildMembersResponse.members.Any(m => m.name == GameData.GetInstance().NickName)), Commands.Show());
+        Type("UICamera SendOpenGroupFightRankMsg");
+        Assert.True(Until(() => Label("UICamera/groupFightRankAnchor/grid/GroupFightRankItem(Clone)/groupNameLabel").Contains("War" + name)), Commands.Show());
     }
 }
