@@ -81,7 +81,7 @@ public class JobsITests : MainCityJobs, IDisposable
     static void TapTheFirstResourcePoint()
     {
         Type("GroupFight/resPointManager/bigmap_res tap");
-        Assert.True(Until(() => War.CurrSelectID == "P1" && Active("UICamera/resPointInfoAnchor")), Commands.Show());
+        Assert.True(Until(() => War.CurrSelectID == "P1" && Label("UICamera/resPointInfoAnchor/hpLabel") == "10000/10000"), Commands.Show());
     }
 
     void AttackTheFirstResourcePoint(bool tap = true)
@@ -107,6 +107,10 @@ public class JobsITests : MainCityJobs, IDisposable
         Assert.True(Until(() => Active("UICamera/fightRecordRedPointOBJ")), Commands.Show());
         Type("UICamera OpenFightRecordAnchor");
         Assert.True(Until(() => Label("UICamera/fightRecordAnchor/recordAnchor/grid/FightRecordItem(Clone)/fightResPointlabel") == Text("159") + "5001"), Commands.Show());
+        // The point lost the attack's worth of its hp.
+        Type("GroupFight/resPointManager/bigmap_res tap");
+        int attack = War.GetTroopArmyInfoList()[0].might + 100;
+        Assert.True(Until(() => Label("UICamera/resPointInfoAnchor/hpLabel") == (10000 - attack) + "/10000"), Commands.Show());
     }
 
     [Fact]

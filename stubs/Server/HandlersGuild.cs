@@ -369,11 +369,7 @@ namespace StandIn
                 foreach (Guild g in Room(room))
                     rep.cities.Add(CityOf(g));
                 foreach (Row r in Tables.Rows("GroupFightResPointTable"))
-                {
-                    int monster;
-                    int.TryParse(r.S("monsterId"), out monster);
-                    rep.resPoint.Add(new ResPointInfo { pointId = "P" + (++i), monsterId = monster, hp = PointHp(room, "P" + i, r), resType = r.I("resId"), resCnt = r.I("allResCount") });
-                }
+                    rep.resPoint.Add(PointOf(room, "P" + (++i), r));
                 return rep;
             }));
         }

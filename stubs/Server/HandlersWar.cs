@@ -81,6 +81,20 @@ namespace StandIn
             return pointHp.TryGetValue(room + "/" + id, out hp) ? hp : r.I("allHp");
         }
 
+        /// <summary>Resource point "P&lt;n&gt;" is GroupFightResPointTable's n-th row (null if none).</summary>
+        static Row PointRow(string id)
+        {
+            int n;
+            return id != null && id.StartsWith("P") && int.TryParse(id.Substring(1), out n) && n > 0 ? Tables.Rows("GroupFightResPointTable").ElementAtOrDefault(n - 1) : null;
+        }
+
+        static ResPointInfo PointOf(int room, string id, Row r)
+        {
+            int monster;
+            int.TryParse(r.S("monsterId"), out monster);
+            return new ResPointInfo { pointId = id, monsterId = monster, hp = PointHp(room, id, r), resType = r.I("resId"), resCnt = r.I("allResCount") };
+        }
+
         static Fighter FighterOf(Guild g, string pid)
         {
             Fighter f;
@@ -231,10 +245,7 @@ namespace StandIn
                 if (f.Marching) throw new Refused(Marching);
                 if (g.War.Garrison.Contains(ctx.Pid)) throw new Refused(Garrisoned);
                 Guild city = Room(g.War.Room).FirstOrDefault(x => Pos(x) == req.destPositionId);
-                Row point = null;
-                int n;
-                if (city == null && req.destPositionId != null && req.destPositionId.StartsWith("P") && int.TryParse(req.destPositionId.Substring(1), out n))
-                    point = Tables.Rows("GroupFightResPointTable").ElementAtOrDefault(n - 1);
+                Row point = city == null ? PointRow(req.destPositionId) : null;
                 if ((city == null && point == null) || city == g) throw new Refused(Err.NoTarget);
                 if (city != null && StateOf(city) == 3) throw new Refused(Protected);
                 long now = Clock.NowMs, arrive = now + W.marchSeconds * 1000L;
@@ -250,6 +261,13 @@ namespace StandIn
                 string pid = ctx.Pid, target = req.destPositionId;
                 System.Threading.Tasks.Task.Delay(W.marchSeconds * 1000).ContinueWith(_ => Guilds(x => { Fight(pid, g, city, target, point); return 0; }));
                 return new GVGFightResponse { success = true };
+            }));
+
+            On<ResPointRequest>(C.C2S_RES_POINT_REQUEST, (ctx, req) => Guilds(all =>
+            {
+                Row r = PointRow(req.pointId);
+                if (r == null) throw new Refused(Err.NoTarget);
+                return new ResPointResponse { success = true, resPointInfo = PointOf(MyGuild(ctx.Pid).War.Room, req.pointId, r) };
             }));
 
             On<QueryArmiesByPointRequest>(C.C2S_QUERY_ARMIES_BY_POINT_REQUEST, (ctx, req) =>
@@ -464,6 +482,7 @@ namespace StandIn
                 g.War.PointAttacks++;
                 pointHp[key] = win ? point.I("allHp") : hp;
                 if (win) Store.Update(pid, p => { p.Add(point.I("resId"), got = point.I("allResCount")); return 0; });
+                ToRoom(g.War.Room, C.S2C_GVG_MONSTER_POINT_NOTIFY, new GVGResPointNotify { success = true, state = 2, mpInfo = PointOf(g.War.Room, target, point) });
             }
             if (win)
             {
