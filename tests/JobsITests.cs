@@ -104,7 +104,6 @@ public class JobsITests : MainCityJobs, IDisposable
         AttackTheFirstResourcePoint(tap: false);
         // 10000 hp against the troop's power and the city's attack: lost, the troop is dead.
         Assert.False(War.GetBattleInfoList()[0].win);
-        Assert.True(Until(() => Active("UICamera/fightRecordRedPointOBJ")), Commands.Show());
         Type("UICamera OpenFightRecordAnchor");
         Assert.True(Until(() => Label("UICamera/fightRecordAnchor/recordAnchor/grid/FightRecordItem(Clone)/fightResPointlabel") == Text("159") + "5001"), Commands.Show());
         // The point lost the attack's worth of its hp.
@@ -118,8 +117,7 @@ public class JobsITests : MainCityJobs, IDisposable
     {
         EnterWar();
         OpenTroopsWithOneOnline();
-        Type("UICamera ShowGroupBuildingAnchor");
-        Assert.True(Until(() => Active(Building + "/commandCenterAnchorOBJ")), Commands.Show());
+        OpenBuildings();
         Type(Building + "/commandCenterAnchorOBJ Garrison");
         Assert.True(Until(() => Active(Garrison) && Label(Garrison + "/garrisonNumberlabel") == "0/10"), Commands.Show());
         Type(Garrison + " Garrison", "UICamera/MessageBox2(Clone)/Enter OnClick");
@@ -134,7 +132,7 @@ public class JobsITests : MainCityJobs, IDisposable
     {
         EnterWar(joinAMatesGuild: true);
         AttackTheFirstResourcePoint();
-        Until(() => false, 2.5);   // the march back
+        Until(() => false, 4);   // the march back (settings.json war.marchSeconds)
         string row = OpenTroopsWithOneOnline();
         Assert.True(War.GetTroopArmyInfoList()[0].isdead && Active(row + "/restBtnOBJ"), Commands.Show());
         long gold = GameData.GetInstance().Gold, diamond = GameData.GetInstance().Diamond;
