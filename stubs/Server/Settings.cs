@@ -62,8 +62,8 @@ namespace StandIn
 
         /// <summary>
         /// The guild war's rules (no client table holds them): a member's metal at the start, march and cooldown
-        /// seconds, the city's base stats, per building level (types 1 city .. 5 radar) the exp a level takes
-        /// (expPerLevel * level) and what a level adds (prop: 2 max HP, 3 attack, 4 defence, 5 crit), the donation
+        /// seconds, the city's base stats, per building (types 1 city .. 5 radar) the exp each level takes
+        /// (expPerLevel, up to level 10) and what a level adds (prop: 2 max HP, 3 attack, 4 defence, 5 crit), the donation
         /// prices with the exp and feat they give, repair prices per 100 HP, and a won battle's metal, feat and glory.
         /// </summary>
         public sealed class War
