@@ -116,6 +116,7 @@ namespace StandInHost
                     typeof(BulletManager), typeof(HurtCalculate), typeof(SkillSystem), typeof(BornUnitManager));
                 level.GetComponent<FightLevel>().levelType = type;
                 foreach (Type t in modeScripts) level.AddComponent(t);
+                if (type == FightLevel.LevelType.PVEPATA) Child(level.GetComponent<DiDangQianXian>().caption, "BloodbarPos");   // the commander's bar anchor
             });
         }
 
