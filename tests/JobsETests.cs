@@ -126,4 +126,33 @@ public class JobsETests : MainCityJobs
         Type("UICamera/PaTaAnchor(Clone) ResetFloor");
         Assert.True(Until(() => Shows(GameLangrage.GetCharactor("1200"))), Commands.Show());
     }
+
+    // Opens the battlefield menu's other modes and presses one of them.
+    static void OpenMorePlay(string mode)
+    {
+        if (Active("UICamera/NewChongZhiAnchor(Clone)")) Type("UICamera/NewChongZhiAnchor(Clone) CloseUI");
+        Until(() => false, 1.1);
+        Type("UICamera ShowZhanChang", "UICamera/ZhanChangAnchor(Clone) OpenMorePlayModelPanel");
+        Assert.True(Until(() => Active("UICamera/MorePlayModelAnchor(Clone)")), Commands.Show());
+        Type("UICamera/MorePlayModelAnchor(Clone) " + mode);
+    }
+
+    // The weekly battle, easy then hard: through the skill screen to its win panel with the score; the reward reaches the city.
+    [Fact]
+    public void E8_AWeeklyBattleIsWonEasyAndHard()
+    {
+        int score = 0;
+        foreach (string mode in new[] { "OpenZhouChangEasy", "OpenZhouChangHard" })
+        {
+            int token = GameData.GetInstance().Token;
+            OpenMorePlay(mode);
+            Assert.True(Until(() => Active("UICamera/ZhouChangAnchor(Clone)")), Commands.Show());
+            Type("UICamera/ZhouChangAnchor(Clone) Fight", "UICamera/SkillAnchor(Clone) Fight");
+            Assert.True(Until(() => Active("UICamera/fightWin"), 30), Commands.Show());
+            score += mode.EndsWith("Easy") ? 100 : 200;
+            Assert.True(Shows(string.Format(GameLangrage.GetCharactor("675"), score)), Commands.Show());
+            BackToCity();
+            Assert.Equal(token + 20, GameData.GetInstance().Token);
+        }
+    }
 }

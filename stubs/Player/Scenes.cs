@@ -116,7 +116,15 @@ namespace StandInHost
                     typeof(BulletManager), typeof(HurtCalculate), typeof(SkillSystem), typeof(BornUnitManager));
                 level.GetComponent<FightLevel>().levelType = type;
                 foreach (Type t in modeScripts) level.AddComponent(t);
-                if (type == FightLevel.LevelType.PVEPATA) Child(level.GetComponent<DiDangQianXian>().caption, "BloodbarPos");   // the commander's bar anchor
+                if (type == FightLevel.LevelType.PVEPATA)   // the commander (its bar anchor), the four spawners and five deploy points
+                {
+                    DiDangQianXian tower = level.GetComponent<DiDangQianXian>();
+                    Child(tower.caption, "BloodbarPos");
+                    tower.fightWin = ui.fightWin.transform; tower.fightFall = ui.fightFall.transform;
+                    tower.bornUnitList = new BornUnit[4];
+                    for (int i = 0; i < 4; i++) tower.bornUnitList[i] = Child(level, "BornUnit" + i, typeof(BornUnit)).GetComponent<BornUnit>();
+                    for (int i = 0; i < 5; i++) tower.bornPoints.Add(Child(level, "BornPoint" + i).transform);
+                }
             });
         }
 
