@@ -218,7 +218,7 @@ public enum ReflectMessageType
     boardcast = (int)MessageCmdConstant.S2CNOTICENOTIFY,
     skill = 30001,
     shop = Common.OpenShopUIMsgID,
-    abandOnMultInvite = 30002,
+    abandOnMultInvite = (int)MessageCmdConstant.S2CGETRESCUEFRIENDSRESPONSE,
     clear = 30003,
     serviceRegister = 30004,
     vipUpdate = (int)MessageCmdConstant.S2CVIPINFOCHANGENOTIFY,

@@ -155,4 +155,34 @@ public class JobsETests : MainCityJobs
             Assert.Equal(token + 20, GameData.GetInstance().Token);
         }
     }
+
+    // A rescue: Fight with no friend chosen is refused; a friend (another player, asked and agreed) is chosen and the fight
+    // runs to its result; the reward reaches the city.
+    [Fact]
+    public void E7_AFriendIsChosenAndTheRescueFought()
+    {
+        string first = Game.GetInstance().Pid;
+        const string Friends = "UICamera/FriendsAnchor(Clone)", Rescue = "UICamera/CrowdCooperationAnchor(Clone)";
+        JobsGHTests.EnterAsAnotherPlayer();
+        Type("UICamera/friendsBtn OnClick");
+        Assert.True(Until(() => Active(Friends + "/inputLabel")), Commands.Show());
+        Type(Friends + "/inputLabel=" + first, Friends + " SendAddFriend");
+        Until(() => false, 1);
+        string second = Game.GetInstance().Pid;
+        JobsGHTests.EnterAsAnotherPlayer(name);
+        Type("UICamera/friendsBtn OnClick");
+        Assert.True(Until(() => Active(Friends + "/inputLabel")), Commands.Show());
+        Type(Friends + " ShowAODFirends", Friends + "/aOrDObj AgreeAll");
+        Assert.True(Until(() => FriendsData.GetInstance().GetFriendsList().Exists(f => f.id == second)), Commands.Show());
+        JobsGHTests.EnterAsAnotherPlayer(name);
+        int gold = GameData.GetInstance().Gold;
+        OpenMorePlay("OpencrowdCooperationEasy");
+        Assert.True(Until(() => Active(Rescue)), Commands.Show());
+        Type(Rescue + " Fight");
+        Assert.True(Until(() => Shows(GameLangrage.GetCharactor("724"))), Commands.Show());
+        Type(Rescue + "/fieldFriendItemsGrid/FieldFriendItem(Clone) Select", Rescue + " Fight");
+        Assert.True(Until(() => Active("UICamera/fightWin"), 40), Commands.Show());
+        BackToCity();
+        Assert.Equal(gold + 3000, GameData.GetInstance().Gold);
+    }
 }

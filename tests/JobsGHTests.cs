@@ -144,7 +144,7 @@ public class JobsGHTests : MainCityJobs
 
     // A second player on the same server: the client restarts and registers another account, as a second person would
     // (or, given an account, logs in to it).
-    static string EnterAsAnotherPlayer(string account = null)
+    internal static string EnterAsAnotherPlayer(string account = null)
     {
         GameServerNetProcess.GetInstance().ClearSocket();
         StandInPlayer.Reset();

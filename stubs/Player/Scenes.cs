@@ -116,6 +116,8 @@ namespace StandInHost
                     typeof(BulletManager), typeof(HurtCalculate), typeof(SkillSystem), typeof(BornUnitManager));
                 level.GetComponent<FightLevel>().levelType = type;
                 foreach (Type t in modeScripts) level.AddComponent(t);
+                if (type == FightLevel.LevelType.CROWDCOOPERATION)   // where the friend's team comes in
+                    level.GetComponent<CrowdCooperationFight>().friendArmyBornPosList.Add(Child(level, "FriendArmyBornPos").transform);
                 if (type == FightLevel.LevelType.PVEPATA)   // the commander (its bar anchor), the four spawners and five deploy points
                 {
                     DiDangQianXian tower = level.GetComponent<DiDangQianXian>();

@@ -629,7 +629,7 @@ namespace StandIn
             On<GetRescueFriendsRequest>(C.C2SGETRESCUEFRIENDSREQUEST, (ctx, req) => ctx.Read(p =>
             {
                 var rep = new GetRescueFriendsResponse { success = true };
-                rep.friends.AddRange(p.Friends);
+                rep.friends.AddRange(p.Today().RescuedFriends);
                 return rep;
             }));
 
@@ -638,6 +638,8 @@ namespace StandIn
                 if (p.Today().Rescues >= Daily.RescueTimes) throw new Refused(Err.NoTimesToday);
                 Player friend = Store.Peek(req.friendId);
                 if (friend == null || !p.Friends.Contains(friend.Pid)) throw new Refused(Err.NoTarget);
+                if (p.Today().RescuedFriends.Contains(friend.Pid)) throw new Refused(Err.NoTimesToday);
+                p.Today().RescuedFriends.Add(friend.Pid);
                 p.TokenDiff = req.difficulty;
                 var rep = new StartRescueResponse { success = true, battleId = Token(p, "rescue") };
                 TeamState t = friend.Teams5.FirstOrDefault(x => x.Selected) ?? friend.Teams5.FirstOrDefault();

@@ -93,6 +93,8 @@ namespace StandIn
         public Dictionary<int, int> MallBought = new Dictionary<int, int>();
         public int Rescues, Transports, WeekBattles, Ladder, Resist, GrabFlag, GrabFlagBought, FactoryCollects;
         public List<string> OilGivenTo = new List<string>();
+        /// <summary>Friends rescued today (each once a day).</summary>
+        public List<string> RescuedFriends = new List<string>();
         public int OilReceived;
         /// <summary>Level id -> fights today; levels reset today (one entry per reset).</summary>
         public Dictionary<int, int> LevelFights = new Dictionary<int, int>();
