@@ -185,4 +185,20 @@ public class JobsETests : MainCityJobs
         BackToCity();
         Assert.Equal(gold + 3000, GameData.GetInstance().Gold);
     }
+
+    // A transport, easy then hard: the trucks drive to the goal on the frame loop, the win panel shows the gold and the city has it.
+    [Fact]
+    public void E6_ATransportRunsToItsGoalEasyAndHard()
+    {
+        foreach (var run in new[] { ("OpenGoldEasy", 5000), ("OpenGoldHard", 8000) })
+        {
+            int gold = GameData.GetInstance().Gold;
+            OpenMorePlay(run.Item1);
+            Type("UICamera/MorePlayModelAnchor(Clone) TransformFight");
+            Assert.True(Until(() => Active("UICamera/fightWin"), 30), Commands.Show());
+            Assert.Equal(run.Item2.ToString(), Label("UICamera/fightWin/gold"));
+            BackToCity();
+            Assert.Equal(gold + run.Item2, GameData.GetInstance().Gold);
+        }
+    }
 }

@@ -116,6 +116,23 @@ namespace StandInHost
                     typeof(BulletManager), typeof(HurtCalculate), typeof(SkillSystem), typeof(BornUnitManager));
                 level.GetComponent<FightLevel>().levelType = type;
                 foreach (Type t in modeScripts) level.AddComponent(t);
+                if (type == FightLevel.LevelType.YUNSHU)   // the three trucks (with their bar anchors) and the goal they drive to
+                {
+                    GameObject ground = Root("Terrain", typeof(BoxCollider));   // the road they drive on (Common.GetTerrainSurfacePoint)
+                    ground.layer = LayerMask.NameToLayer("Terrain");
+                    ground.GetComponent<BoxCollider>().size = new Vector3(100, 1, 100);
+                    ground.transform.position = new Vector3(0, -0.5f, 0);
+                    GameObject goal = Root("TransportGoal");
+                    goal.transform.position = new Vector3(0, 0, 15);
+                    for (int i = 1; i <= 3; i++)
+                    {
+                        GameObject truck = Root("Truck" + i);
+                        Child(truck, "BloodbarPos");
+                        Transport t = truck.AddComponent<Transport>();
+                        t.pathPoints.Add(goal.transform);
+                        level.GetComponent<TransformFight>().truckList.Add(t);
+                    }
+                }
                 if (type == FightLevel.LevelType.CROWDCOOPERATION)   // where the friend's team comes in
                     level.GetComponent<CrowdCooperationFight>().friendArmyBornPosList.Add(Child(level, "FriendArmyBornPos").transform);
                 if (type == FightLevel.LevelType.PVEPATA)   // the commander (its bar anchor), the four spawners and five deploy points

@@ -610,6 +610,11 @@ namespace StandIn
             On<EndTransportRequest>(C.C2S_END_TRANSPORT_REQUEST, (ctx, req) => ctx.Change(p =>
             {
                 UseToken(p, req.battleToken, "transport");
+                foreach (FightUnitInfo f in req.units)   // the transport's end tells only which units died; the others keep their number
+                {
+                    UnitState u = p.Units.FirstOrDefault(x => x.Id == f.unitId);
+                    if (u != null && !f.dead) f.remainNumber = u.Number;
+                }
                 Wear(p, req.units);
                 p.Today().Transports++;
                 var rep = new EndTransportResponse { success = true, win = req.win };
