@@ -114,9 +114,9 @@ public class JobsETests : MainCityJobs
             && Shows(GameLangrage.GetCharactor("253") + " 10 " + GameLangrage.GetCharactor("312"))), Commands.Show());
     }
 
-    // The tower screen from the battlefield menu (its info request and reply); a reset at the first floor is refused.
+    // The tower screen from the battlefield menu (its info request and reply); a reset at the first floor is refused; the first floor's fight starts.
     [Fact]
-    public void E5_TheTowerOpensAndRefusesAResetAtItsFirstFloor()
+    public void E5_TheTowerRefusesAResetAtItsFirstFloorAndStartsItsFight()
     {
         if (Active("UICamera/NewChongZhiAnchor(Clone)")) Type("UICamera/NewChongZhiAnchor(Clone) CloseUI");
         Until(() => false, 1.1);
@@ -125,6 +125,8 @@ public class JobsETests : MainCityJobs
         Until(() => false, 0.5);
         Type("UICamera/PaTaAnchor(Clone) ResetFloor");
         Assert.True(Until(() => Shows(GameLangrage.GetCharactor("1200"))), Commands.Show());
+        Type("UICamera/PaTaAnchor(Clone) Fight");   // the first floor's wave comes on at the spawners after the countdown
+        Assert.True(Until(() => Application.loadedLevelName == "tiebizhan" && Active("90001_0/90001_0_0")), Commands.Show());
     }
 
     // Opens the battlefield menu's other modes and presses one of them.

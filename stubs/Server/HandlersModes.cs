@@ -542,16 +542,18 @@ namespace StandIn
 
             On<ResistFightResultRequest>(C.C2SRESISTFIGHTRESULTREQUEST, (ctx, req) => ctx.Change(p =>
             {
-                if (p.Fighting != "resist" || req.wid != p.ResistCurrent + 1) throw new Refused(Err.NotExist);
+                // A cleared wave is reported as the next one's number (DiDangQianXian.EndingRound), a lost one as its own.
+                int fought = req.win ? req.wid - 1 : req.wid;
+                if (p.Fighting != "resist" || fought != p.ResistCurrent + 1) throw new Refused(Err.NotExist);
                 var rep = new ResistFightResultResponse { success = true, win = req.win };
                 if (req.win)
                 {
-                    ResistWaveInfo w = Wave(req.wid);
-                    p.ResistCurrent = req.wid;
-                    p.ResistMaxWave = Math.Max(p.ResistMaxWave, req.wid);
+                    ResistWaveInfo w = Wave(fought);
+                    p.ResistCurrent = fought;
+                    p.ResistMaxWave = Math.Max(p.ResistMaxWave, fought);
                     p.Add(Res.Token, w.token);
                     rep.token = w.token;
-                    rep.wave = Wave(req.wid + 1);
+                    rep.wave = Wave(fought + 1);
                 }
                 else
                 {
@@ -589,7 +591,7 @@ namespace StandIn
                 Row box = Tables.Find("DiKangQianXianAwardTreasureTable", "boxId", req.id);
                 if (box == null) throw new Refused(Err.NotExist);
                 if (p.ResistBoxes.Contains(req.id)) throw new Refused(Err.Claimed);
-                if (p.ResistCurrent < req.id) throw new Refused(Err.Locked);
+                if (p.ResistMaxWave < req.id * 5) throw new Refused(Err.Locked);   // chest n sits on floor 5n (PaTa: open once the best floor reaches it)
                 p.ResistBoxes.Add(req.id);
                 return new RecvResistBoxResponse { success = true, id = req.id, rewardInfo = Grant(p, Rew(box.I("itemId"), 1)) };
             }));
