@@ -139,22 +139,24 @@ public class JobsETests : MainCityJobs
         Type("UICamera/MorePlayModelAnchor(Clone) " + mode);
     }
 
-    // The weekly battle, easy then hard: through the skill screen to its win panel with the score; the reward reaches the city.
+    // The weekly battle, easy then hard: through the skill screen to its win panel with the score and the weekly table's reward, which reaches the city.
     [Fact]
     public void E8_AWeeklyBattleIsWonEasyAndHard()
     {
         int score = 0;
         foreach (string mode in new[] { "OpenZhouChangEasy", "OpenZhouChangHard" })
         {
-            int token = GameData.GetInstance().Token;
+            int gold = GameData.GetInstance().Gold;
             OpenMorePlay(mode);
             Assert.True(Until(() => Active("UICamera/ZhouChangAnchor(Clone)")), Commands.Show());
             Type("UICamera/ZhouChangAnchor(Clone) Fight", "UICamera/SkillAnchor(Clone) Fight");
             Assert.True(Until(() => Active("UICamera/fightWin"), 30), Commands.Show());
-            score += mode.EndsWith("Easy") ? 100 : 200;
+            int diff = mode.EndsWith("Easy") ? 1 : 2;
+            score += 100 * diff;
             Assert.True(Shows(string.Format(GameLangrage.GetCharactor("675"), score)), Commands.Show());
+            Assert.Equal((1000 * diff).ToString(), Label("UICamera/fightWin/gold"));   // the weekly table's reward for the difficulty
             BackToCity();
-            Assert.Equal(token + 20, GameData.GetInstance().Token);
+            Assert.Equal(gold + 1000 * diff, GameData.GetInstance().Gold);
         }
     }
 

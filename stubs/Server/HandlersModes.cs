@@ -525,6 +525,24 @@ namespace StandIn
             return Settings.Current.modeRewards.TryGetValue(mode + diff, out r) || Settings.Current.modeRewards.TryGetValue(mode, out r) ? r : new Settings.Reward();
         }
 
+        /// <summary>The weekly battle's day as ZhouChangTable counts them: 1 (Monday) to 7 (Sunday).</summary>
+        static int WeekDay()
+        {
+            return DateTime.Now.DayOfWeek == DayOfWeek.Sunday ? 7 : (int)DateTime.Now.DayOfWeek;
+        }
+
+        /// <summary>A weekly battle's reward: its ZhouChangTable row for the difficulty and day (what ZhouChangUI shows).</summary>
+        static Settings.Reward WeekReward(int diff)
+        {
+            var r = new Settings.Reward();
+            Row row = Tables.Rows("ZhouChangTable").FirstOrDefault(x => x.I("difficulty") == diff && x.I("day") == WeekDay());
+            if (row == null) return r;
+            List<int> res = row.List("resIds"), resN = row.List("resCounts"), items = row.List("itemIds"), itemN = row.List("itemCounts");
+            for (int i = 0; i < res.Count && i < resN.Count; i++) r.Res[res[i]] = resN[i];
+            for (int i = 0; i < items.Count && i < itemN.Count; i++) r.Items[items[i]] = itemN[i];
+            return r;
+        }
+
         static void InstallArenas()
         {
             On<ResistInfoRequest>(C.C2SRESISTINFOREQUEST, (ctx, req) => ctx.Read(p =>
@@ -679,7 +697,7 @@ namespace StandIn
             On<GetWeekInfoRequest>(C.C2S_GET_WEEK_INFO_REQUEST, (ctx, req) => ctx.Read(p =>
             {
                 int rank = Store.Query(all => all.Count(x => x.WeekScore > p.WeekScore)) + 1;
-                var rep = new GetWeekInfoResponse { success = true, day = (int)DateTime.Now.DayOfWeek, numb = Math.Max(0, Daily.WeekTimes - p.Today().WeekBattles), score = p.WeekScore, rank = rank, battleDays = p.WeekDays };
+                var rep = new GetWeekInfoResponse { success = true, day = WeekDay(), numb = Math.Max(0, Daily.WeekTimes - p.Today().WeekBattles), score = p.WeekScore, rank = rank, battleDays = p.WeekDays };
                 rep.recevedBoxes.AddRange(p.WeekBoxes);
                 return rep;
             }));
@@ -688,7 +706,7 @@ namespace StandIn
             {
                 if (p.Today().WeekBattles >= Daily.WeekTimes) throw new Refused(Err.NoTimesToday);
                 p.TokenDiff = req.diff;
-                var rep = new WeekBattleStartResponse { success = true, day = (int)DateTime.Now.DayOfWeek, token = Token(p, "week") };
+                var rep = new WeekBattleStartResponse { success = true, day = WeekDay(), token = Token(p, "week") };
                 rep.monsters.AddRange(Monsters());
                 return rep;
             }));
@@ -703,7 +721,7 @@ namespace StandIn
                 if (req.win)
                 {
                     p.WeekScore += 100 * Math.Max(1, p.TokenDiff);
-                    rep.reward = Grant(p, ModeReward("week", p.TokenDiff));
+                    rep.reward = Grant(p, WeekReward(p.TokenDiff));
                 }
                 rep.score = p.WeekScore;
                 return rep;
