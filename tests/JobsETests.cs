@@ -179,7 +179,7 @@ public class JobsETests : MainCityJobs
         Type(Friends + " ShowAODFirends", Friends + "/aOrDObj AgreeAll");
         Assert.True(Until(() => FriendsData.GetInstance().GetFriendsList().Exists(f => f.id == second)), Commands.Show());
         JobsGHTests.EnterAsAnotherPlayer(name);
-        int gold = GameData.GetInstance().Gold;
+        int parts = ItemData.GetInstance().GetItem(42010002)?.Count ?? 0;
         OpenMorePlay("OpencrowdCooperationEasy");
         Assert.True(Until(() => Active(Rescue)), Commands.Show());
         Type(Rescue + " Fight");
@@ -187,14 +187,14 @@ public class JobsETests : MainCityJobs
         Type(Rescue + "/fieldFriendItemsGrid/FieldFriendItem(Clone) Select", Rescue + " Fight");
         Assert.True(Until(() => Active("UICamera/fightWin"), 40), Commands.Show());
         BackToCity();
-        Assert.Equal(gold + 3000, GameData.GetInstance().Gold);
+        Assert.Equal(parts + 1, ItemData.GetInstance().GetItem(42010002)?.Count);   // one of each item the rescue screen shows
     }
 
     // A transport, easy then hard: the trucks drive to the goal on the frame loop, the win panel shows the gold and the city has it.
     [Fact]
     public void E6_ATransportRunsToItsGoalEasyAndHard()
     {
-        foreach (var run in new[] { ("OpenGoldEasy", 5000), ("OpenGoldHard", 8000) })
+        foreach (var run in new[] { ("OpenGoldEasy", 1000), ("OpenGoldHard", 2000) })   // the transport table's gold
         {
             int gold = GameData.GetInstance().Gold;
             OpenMorePlay(run.Item1);

@@ -543,6 +543,22 @@ namespace StandIn
             return r;
         }
 
+        /// <summary>A transport's reward: TransformTable's resource count for the difficulty (the total MorePlayModelUI shows).</summary>
+        static Settings.Reward TransportReward(int diff)
+        {
+            Row row = Tables.Find("TransformTable", "difficulty", diff);
+            return row == null ? new Settings.Reward() : Res2(row.I("resType"), row.I("count"));
+        }
+
+        /// <summary>A rescue's reward: one of each of CrowdCooperationTable's items for the difficulty (the icons CrowdCooperationUI shows).</summary>
+        static Settings.Reward RescueReward(int diff)
+        {
+            var r = new Settings.Reward();
+            Row row = Tables.Find("CrowdCooperationTable", "difficulty", diff);
+            if (row != null) foreach (int id in row.List("rewardItems")) r.Items[id] = 1;
+            return r;
+        }
+
         static void InstallArenas()
         {
             On<ResistInfoRequest>(C.C2SRESISTINFOREQUEST, (ctx, req) => ctx.Read(p =>
@@ -639,7 +655,7 @@ namespace StandIn
                 p.Today().Transports++;
                 var rep = new EndTransportResponse { success = true, win = req.win };
                 rep.units.AddRange(req.units);
-                if (req.win) rep.rewardInfo = Grant(p, ModeReward("transport", p.TokenDiff));
+                if (req.win) rep.rewardInfo = Grant(p, TransportReward(p.TokenDiff));
                 return rep;
             }));
 
@@ -648,7 +664,7 @@ namespace StandIn
                 if (p.Vip < 5) throw new Refused(Err.LowLevel);
                 if (p.Today().Transports >= Daily.TransportTimes) throw new Refused(Err.NoTimesToday);
                 p.Today().Transports++;
-                return new SweepTransportResponse { success = true, rewardInfo = Grant(p, ModeReward("transport", req.difficultDegree)) };
+                return new SweepTransportResponse { success = true, rewardInfo = Grant(p, TransportReward(req.difficultDegree)) };
             }));
 
             On<GetRescueFriendsRequest>(C.C2SGETRESCUEFRIENDSREQUEST, (ctx, req) => ctx.Read(p =>
@@ -682,7 +698,7 @@ namespace StandIn
                 p.Today().Rescues++;
                 var rep = new EndRescueResponse { success = true, win = req.win };
                 rep.units.AddRange(req.units);
-                if (req.win) rep.reward = Grant(p, ModeReward("rescue", p.TokenDiff));
+                if (req.win) rep.reward = Grant(p, RescueReward(p.TokenDiff));
                 return rep;
             }));
 
@@ -691,7 +707,7 @@ namespace StandIn
                 if (p.Vip < 6) throw new Refused(Err.LowLevel);
                 if (p.Today().Rescues >= Daily.RescueTimes) throw new Refused(Err.NoTimesToday);
                 p.Today().Rescues++;
-                return new SweepRescueResponse { success = true, reward = Grant(p, ModeReward("rescue", req.difficulty)) };
+                return new SweepRescueResponse { success = true, reward = Grant(p, RescueReward(req.difficulty)) };
             }));
 
             On<GetWeekInfoRequest>(C.C2S_GET_WEEK_INFO_REQUEST, (ctx, req) => ctx.Read(p =>
