@@ -135,7 +135,7 @@ namespace StandInHost
                 }
                 if (type == FightLevel.LevelType.CROWDCOOPERATION)   // where the friend's team comes in
                     level.GetComponent<CrowdCooperationFight>().friendArmyBornPosList.Add(Child(level, "FriendArmyBornPos").transform);
-                if (type == FightLevel.LevelType.PVEPATA)   // the commander (its bar anchor), the four spawners and five deploy points
+                if (type == FightLevel.LevelType.PVEPATA)   // the commander (its bar anchor), the result panels, the four spawners and five deploy points
                 {
                     DiDangQianXian tower = level.GetComponent<DiDangQianXian>();
                     Child(tower.caption, "BloodbarPos");
