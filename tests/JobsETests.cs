@@ -116,9 +116,9 @@ public class JobsETests : MainCityJobs
             && Shows(GameLangrage.GetCharactor("253") + " 10 " + GameLangrage.GetCharactor("312"))), Commands.Show());
     }
 
-    // The tower screen from the battlefield menu (its info request and reply); a reset at the first floor is refused.
+    // The tower screen from the battlefield menu (its info request and reply); a reset at the first floor is refused; the first floor's fight starts.
     [Fact]
-    public void E5_TheTowerOpensAndRefusesAResetAtItsFirstFloor()
+    public void E5_TheTowerRefusesAResetAtItsFirstFloorAndStartsItsFight()
     {
         if (Active("UICamera/NewChongZhiAnchor(Clone)")) Type("UICamera/NewChongZhiAnchor(Clone) CloseUI");
         Until(() => false, 1.1);
@@ -127,5 +127,84 @@ public class JobsETests : MainCityJobs
         Until(() => false, 0.5);
         Type("UICamera/PaTaAnchor(Clone) ResetFloor");
         Assert.True(Until(() => Shows(GameLangrage.GetCharactor("1200"))), Commands.Show());
+        Type("UICamera/PaTaAnchor(Clone) Fight");   // the first floor's wave comes on at the spawners after the countdown
+        Assert.True(Until(() => Application.loadedLevelName == "tiebizhan" && Active("90001_0/90001_0_0")), Commands.Show());
+    }
+
+    // Opens the battlefield menu's other modes and presses one of them.
+    static void OpenMorePlay(string mode)
+    {
+        if (Active("UICamera/NewChongZhiAnchor(Clone)")) Type("UICamera/NewChongZhiAnchor(Clone) CloseUI");
+        Until(() => false, 1.1);
+        Type("UICamera ShowZhanChang", "UICamera/ZhanChangAnchor(Clone) OpenMorePlayModelPanel");
+        Assert.True(Until(() => Active("UICamera/MorePlayModelAnchor(Clone)")), Commands.Show());
+        Type("UICamera/MorePlayModelAnchor(Clone) " + mode);
+    }
+
+    // The weekly battle, easy then hard: through the skill screen to its win panel with the score and the weekly table's reward, which reaches the city.
+    [Fact]
+    public void E8_AWeeklyBattleIsWonEasyAndHard()
+    {
+        int score = 0;
+        foreach (string mode in new[] { "OpenZhouChangEasy", "OpenZhouChangHard" })
+        {
+            int gold = GameData.GetInstance().Gold;
+            OpenMorePlay(mode);
+            Assert.True(Until(() => Active("UICamera/ZhouChangAnchor(Clone)")), Commands.Show());
+            Type("UICamera/ZhouChangAnchor(Clone) Fight", "UICamera/SkillAnchor(Clone) Fight");
+            Assert.True(Until(() => Active("UICamera/fightWin"), 30), Commands.Show());
+            int diff = mode.EndsWith("Easy") ? 1 : 2;
+            score += 100 * diff;
+            Assert.True(Shows(string.Format(GameLangrage.GetCharactor("675"), score)), Commands.Show());
+            Assert.Equal((1000 * diff).ToString(), Label("UICamera/fightWin/gold"));   // the weekly table's reward for the difficulty
+            BackToCity();
+            Assert.Equal(gold + 1000 * diff, GameData.GetInstance().Gold);
+        }
+    }
+
+    // A rescue: Fight with no friend chosen is refused; a friend (another player, asked and agreed) is chosen and the fight
+    // runs to its result; the reward reaches the city.
+    [Fact]
+    public void E7_AFriendIsChosenAndTheRescueFought()
+    {
+        string first = Game.GetInstance().Pid;
+        const string Friends = "UICamera/FriendsAnchor(Clone)", Rescue = "UICamera/CrowdCooperationAnchor(Clone)";
+        JobsGHTests.EnterAsAnotherPlayer();
+        Type("UICamera/friendsBtn OnClick");
+        Assert.True(Until(() => Active(Friends + "/inputLabel")), Commands.Show());
+        Type(Friends + "/inputLabel=" + first, Friends + " SendAddFriend");
+        Until(() => false, 1);
+        string second = Game.GetInstance().Pid;
+        JobsGHTests.EnterAsAnotherPlayer(name);
+        Type("UICamera/friendsBtn OnClick");
+        Assert.True(Until(() => Active(Friends + "/inputLabel")), Commands.Show());
+        Type(Friends + " ShowAODFirends", Friends + "/aOrDObj AgreeAll");
+        Assert.True(Until(() => FriendsData.GetInstance().GetFriendsList().Exists(f => f.id == second)), Commands.Show());
+        JobsGHTests.EnterAsAnotherPlayer(name);
+        int parts = ItemData.GetInstance().GetItem(42010002)?.Count ?? 0;
+        OpenMorePlay("OpencrowdCooperationEasy");
+        Assert.True(Until(() => Active(Rescue)), Commands.Show());
+        Type(Rescue + " Fight");
+        Assert.True(Until(() => Shows(GameLangrage.GetCharactor("724"))), Commands.Show());
+        Type(Rescue + "/fieldFriendItemsGrid/FieldFriendItem(Clone) Select", Rescue + " Fight");
+        Assert.True(Until(() => Active("UICamera/fightWin"), 40), Commands.Show());
+        BackToCity();
+        Assert.Equal(parts + 1, ItemData.GetInstance().GetItem(42010002)?.Count);   // one of each item the rescue screen shows
+    }
+
+    // A transport, easy then hard: the trucks drive to the goal on the frame loop, the win panel shows the gold and the city has it.
+    [Fact]
+    public void E6_ATransportRunsToItsGoalEasyAndHard()
+    {
+        foreach (var run in new[] { ("OpenGoldEasy", 1000), ("OpenGoldHard", 2000) })   // the transport table's gold
+        {
+            int gold = GameData.GetInstance().Gold;
+            OpenMorePlay(run.Item1);
+            Type("UICamera/MorePlayModelAnchor(Clone) TransformFight");
+            Assert.True(Until(() => Active("UICamera/fightWin"), 30), Commands.Show());
+            Assert.Equal(run.Item2.ToString(), Label("UICamera/fightWin/gold"));
+            BackToCity();
+            Assert.Equal(gold + run.Item2, GameData.GetInstance().Gold);
+        }
     }
 }

@@ -116,6 +116,34 @@ namespace StandInHost
                     typeof(BulletManager), typeof(HurtCalculate), typeof(SkillSystem), typeof(BornUnitManager));
                 level.GetComponent<FightLevel>().levelType = type;
                 foreach (Type t in modeScripts) level.AddComponent(t);
+                if (type == FightLevel.LevelType.YUNSHU)   // the three trucks (with their bar anchors) and the goal they drive to
+                {
+                    GameObject ground = Root("Terrain", typeof(BoxCollider));   // the road they drive on (Common.GetTerrainSurfacePoint)
+                    ground.layer = LayerMask.NameToLayer("Terrain");
+                    ground.GetComponent<BoxCollider>().size = new Vector3(100, 1, 100);
+                    ground.transform.position = new Vector3(0, -0.5f, 0);
+                    GameObject goal = Root("TransportGoal");
+                    goal.transform.position = new Vector3(0, 0, 15);
+                    for (int i = 1; i <= 3; i++)
+                    {
+                        GameObject truck = Root("Truck" + i);
+                        Child(truck, "BloodbarPos");
+                        Transport t = truck.AddComponent<Transport>();
+                        t.pathPoints.Add(goal.transform);
+                        level.GetComponent<TransformFight>().truckList.Add(t);
+                    }
+                }
+                if (type == FightLevel.LevelType.CROWDCOOPERATION)   // where the friend's team comes in
+                    level.GetComponent<CrowdCooperationFight>().friendArmyBornPosList.Add(Child(level, "FriendArmyBornPos").transform);
+                if (type == FightLevel.LevelType.PVEPATA)   // the commander (its bar anchor), the result panels, the four spawners and five deploy points
+                {
+                    DiDangQianXian tower = level.GetComponent<DiDangQianXian>();
+                    Child(tower.caption, "BloodbarPos");
+                    tower.fightWin = ui.fightWin.transform; tower.fightFall = ui.fightFall.transform;
+                    tower.bornUnitList = new BornUnit[4];
+                    for (int i = 0; i < 4; i++) tower.bornUnitList[i] = Child(level, "BornUnit" + i, typeof(BornUnit)).GetComponent<BornUnit>();
+                    for (int i = 0; i < 5; i++) tower.bornPoints.Add(Child(level, "BornPoint" + i).transform);
+                }
             });
         }
 

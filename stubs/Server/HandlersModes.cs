@@ -533,6 +533,40 @@ namespace StandIn
             return Settings.Current.modeRewards.TryGetValue(mode + diff, out r) || Settings.Current.modeRewards.TryGetValue(mode, out r) ? r : new Settings.Reward();
         }
 
+        /// <summary>The weekly battle's day as ZhouChangTable counts them: 1 (Monday) to 7 (Sunday).</summary>
+        static int WeekDay()
+        {
+            return DateTime.Now.DayOfWeek == DayOfWeek.Sunday ? 7 : (int)DateTime.Now.DayOfWeek;
+        }
+
+        /// <summary>A weekly battle's reward: its ZhouChangTable row for the difficulty and day (what ZhouChangUI shows).</summary>
+        static Settings.Reward WeekReward(int diff)
+        {
+            var r = new Settings.Reward();
+            Row row = Tables.Rows("ZhouChangTable").FirstOrDefault(x => x.I("difficulty") == diff && x.I("day") == WeekDay());
+            if (row == null) return r;
+            List<int> res = row.List("resIds"), resN = row.List("resCounts"), items = row.List("itemIds"), itemN = row.List("itemCounts");
+            for (int i = 0; i < res.Count && i < resN.Count; i++) r.Res[res[i]] = resN[i];
+            for (int i = 0; i < items.Count && i < itemN.Count; i++) r.Items[items[i]] = itemN[i];
+            return r;
+        }
+
+        /// <summary>A transport's reward: TransformTable's resource count for the difficulty (the total MorePlayModelUI shows).</summary>
+        static Settings.Reward TransportReward(int diff)
+        {
+            Row row = Tables.Find("TransformTable", "difficulty", diff);
+            return row == null ? new Settings.Reward() : Res2(row.I("resType"), row.I("count"));
+        }
+
+        /// <summary>A rescue's reward: one of each of CrowdCooperationTable's items for the difficulty (the icons CrowdCooperationUI shows).</summary>
+        static Settings.Reward RescueReward(int diff)
+        {
+            var r = new Settings.Reward();
+            Row row = Tables.Find("CrowdCooperationTable", "difficulty", diff);
+            if (row != null) foreach (int id in row.List("rewardItems")) r.Items[id] = 1;
+            return r;
+        }
+
         static void InstallArenas()
         {
             On<ResistInfoRequest>(C.C2SRESISTINFOREQUEST, (ctx, req) => ctx.Read(p =>
@@ -550,16 +584,18 @@ namespace StandIn
 
             On<ResistFightResultRequest>(C.C2SRESISTFIGHTRESULTREQUEST, (ctx, req) => ctx.Change(p =>
             {
-                if (p.Fighting != "resist" || req.wid != p.ResistCurrent + 1) throw new Refused(Err.NotExist);
+                // A cleared wave is reported as the next one's number (DiDangQianXian.EndingRound), a lost one as its own.
+                int fought = req.win ? req.wid - 1 : req.wid;
+                if (p.Fighting != "resist" || fought != p.ResistCurrent + 1) throw new Refused(Err.NotExist);
                 var rep = new ResistFightResultResponse { success = true, win = req.win };
                 if (req.win)
                 {
-                    ResistWaveInfo w = Wave(req.wid);
-                    p.ResistCurrent = req.wid;
-                    p.ResistMaxWave = Math.Max(p.ResistMaxWave, req.wid);
+                    ResistWaveInfo w = Wave(fought);
+                    p.ResistCurrent = fought;
+                    p.ResistMaxWave = Math.Max(p.ResistMaxWave, fought);
                     p.Add(Res.Token, w.token);
                     rep.token = w.token;
-                    rep.wave = Wave(req.wid + 1);
+                    rep.wave = Wave(fought + 1);
                 }
                 else
                 {
@@ -597,7 +633,7 @@ namespace StandIn
                 Row box = Tables.Find("DiKangQianXianAwardTreasureTable", "boxId", req.id);
                 if (box == null) throw new Refused(Err.NotExist);
                 if (p.ResistBoxes.Contains(req.id)) throw new Refused(Err.Claimed);
-                if (p.ResistCurrent < req.id) throw new Refused(Err.Locked);
+                if (p.ResistMaxWave < req.id * 5) throw new Refused(Err.Locked);   // chest n sits on floor 5n (PaTa: open once the best floor reaches it)
                 p.ResistBoxes.Add(req.id);
                 return new RecvResistBoxResponse { success = true, id = req.id, rewardInfo = Grant(p, Rew(box.I("itemId"), 1)) };
             }));
@@ -618,11 +654,16 @@ namespace StandIn
             On<EndTransportRequest>(C.C2S_END_TRANSPORT_REQUEST, (ctx, req) => ctx.Change(p =>
             {
                 UseToken(p, req.battleToken, "transport");
+                foreach (FightUnitInfo f in req.units)   // the transport's end tells only which units died; the others keep their number
+                {
+                    UnitState u = p.Units.FirstOrDefault(x => x.Id == f.unitId);
+                    if (u != null && !f.dead) f.remainNumber = u.Number;
+                }
                 Wear(p, req.units);
                 p.Today().Transports++;
                 var rep = new EndTransportResponse { success = true, win = req.win };
                 rep.units.AddRange(req.units);
-                if (req.win) rep.rewardInfo = Grant(p, ModeReward("transport", p.TokenDiff));
+                if (req.win) rep.rewardInfo = Grant(p, TransportReward(p.TokenDiff));
                 return rep;
             }));
 
@@ -631,13 +672,13 @@ namespace StandIn
                 if (p.Vip < 5) throw new Refused(Err.LowLevel);
                 if (p.Today().Transports >= Daily.TransportTimes) throw new Refused(Err.NoTimesToday);
                 p.Today().Transports++;
-                return new SweepTransportResponse { success = true, rewardInfo = Grant(p, ModeReward("transport", req.difficultDegree)) };
+                return new SweepTransportResponse { success = true, rewardInfo = Grant(p, TransportReward(req.difficultDegree)) };
             }));
 
             On<GetRescueFriendsRequest>(C.C2SGETRESCUEFRIENDSREQUEST, (ctx, req) => ctx.Read(p =>
             {
                 var rep = new GetRescueFriendsResponse { success = true };
-                rep.friends.AddRange(p.Friends);
+                rep.friends.AddRange(p.Today().RescuedFriends);
                 return rep;
             }));
 
@@ -646,6 +687,8 @@ namespace StandIn
                 if (p.Today().Rescues >= Daily.RescueTimes) throw new Refused(Err.NoTimesToday);
                 Player friend = Store.Peek(req.friendId);
                 if (friend == null || !p.Friends.Contains(friend.Pid)) throw new Refused(Err.NoTarget);
+                if (p.Today().RescuedFriends.Contains(friend.Pid)) throw new Refused(Err.NoTimesToday);
+                p.Today().RescuedFriends.Add(friend.Pid);
                 p.TokenDiff = req.difficulty;
                 var rep = new StartRescueResponse { success = true, battleId = Token(p, "rescue") };
                 TeamState t = friend.Teams5.FirstOrDefault(x => x.Selected) ?? friend.Teams5.FirstOrDefault();
@@ -663,7 +706,7 @@ namespace StandIn
                 p.Today().Rescues++;
                 var rep = new EndRescueResponse { success = true, win = req.win };
                 rep.units.AddRange(req.units);
-                if (req.win) rep.reward = Grant(p, ModeReward("rescue", p.TokenDiff));
+                if (req.win) rep.reward = Grant(p, RescueReward(p.TokenDiff));
                 return rep;
             }));
 
@@ -672,13 +715,13 @@ namespace StandIn
                 if (p.Vip < 6) throw new Refused(Err.LowLevel);
                 if (p.Today().Rescues >= Daily.RescueTimes) throw new Refused(Err.NoTimesToday);
                 p.Today().Rescues++;
-                return new SweepRescueResponse { success = true, reward = Grant(p, ModeReward("rescue", req.difficulty)) };
+                return new SweepRescueResponse { success = true, reward = Grant(p, RescueReward(req.difficulty)) };
             }));
 
             On<GetWeekInfoRequest>(C.C2S_GET_WEEK_INFO_REQUEST, (ctx, req) => ctx.Read(p =>
             {
                 int rank = Store.Query(all => all.Count(x => x.WeekScore > p.WeekScore)) + 1;
-                var rep = new GetWeekInfoResponse { success = true, day = (int)DateTime.Now.DayOfWeek, numb = Math.Max(0, Daily.WeekTimes - p.Today().WeekBattles), score = p.WeekScore, rank = rank, battleDays = p.WeekDays };
+                var rep = new GetWeekInfoResponse { success = true, day = WeekDay(), numb = Math.Max(0, Daily.WeekTimes - p.Today().WeekBattles), score = p.WeekScore, rank = rank, battleDays = p.WeekDays };
                 rep.recevedBoxes.AddRange(p.WeekBoxes);
                 return rep;
             }));
@@ -687,7 +730,7 @@ namespace StandIn
             {
                 if (p.Today().WeekBattles >= Daily.WeekTimes) throw new Refused(Err.NoTimesToday);
                 p.TokenDiff = req.diff;
-                var rep = new WeekBattleStartResponse { success = true, day = (int)DateTime.Now.DayOfWeek, token = Token(p, "week") };
+                var rep = new WeekBattleStartResponse { success = true, day = WeekDay(), token = Token(p, "week") };
                 rep.monsters.AddRange(Monsters());
                 return rep;
             }));
@@ -702,7 +745,7 @@ namespace StandIn
                 if (req.win)
                 {
                     p.WeekScore += 100 * Math.Max(1, p.TokenDiff);
-                    rep.reward = Grant(p, ModeReward("week", p.TokenDiff));
+                    rep.reward = Grant(p, WeekReward(p.TokenDiff));
                 }
                 rep.score = p.WeekScore;
                 return rep;
