@@ -117,7 +117,51 @@ namespace StandInHost
                 level.GetComponent<FightLevel>().levelType = type;
                 foreach (Type t in modeScripts) level.AddComponent(t);
                 if (type == FightLevel.LevelType.PVEPATA) Child(level.GetComponent<DiDangQianXian>().caption, "BloodbarPos");   // the commander's bar anchor
+                if (scene == "battle_duizhan" || scene == "duoqi01" || scene == "PVP_dazuozhan") PVPPoints(level, scene);
             });
+        }
+
+        // The PVP scenes' points (blank): the arena's spawn points, target and three flags; the 1v1's two sides' five spawn points
+        // and three flags; the beach head's flag. The real-time scenes carry PVPSystem on the level.
+        static void PVPPoints(GameObject level, string scene)
+        {
+            List<Transform> Points(string name, int count)
+            {
+                var list = new List<Transform>();
+                for (int i = 1; i <= count; i++) list.Add(Child(level, name + i).transform);
+                return list;
+            }
+            List<StrongPoint> Flags(List<Transform> points)
+            {
+                var list = new List<StrongPoint>();
+                for (int i = 0; i < points.Count; i++)
+                {
+                    StrongPoint p = points[i].gameObject.AddComponent<StrongPoint>();
+                    p.StrongPointID = p.pvpStrongPointID = i + 1;
+                    p.isPVP = scene != "battle_duizhan";
+                    list.Add(p);
+                }
+                return list;
+            }
+            if (scene == "battle_duizhan")
+            {
+                Stadium stadium = level.GetComponent<Stadium>();
+                stadium.actorBornPoslist = Points("ActorBorn", 5);
+                stadium.enemyBornPosList = Points("EnemyBorn", 5);
+                Flags(level.GetComponent<DuoQi>().flagsList = Points("Flag", 3));
+                return;
+            }
+            level.AddComponent<PVPSystem>();
+            if (scene == "duoqi01")
+            {
+                PVPChallenge1v1 pvp = level.GetComponent<PVPChallenge1v1>();
+                pvp.subBornPoints1 = Points("BornA", 5);
+                pvp.subBornPoints2 = Points("BornB", 5);
+                pvp.flagsStrongPointList = Flags(pvp.flagList = Points("Flag", 3));
+                return;
+            }
+            PVPBeachHead beach = level.GetComponent<PVPBeachHead>();
+            beach.flagsStrongPointList = Flags(beach.flagList = Points("Flag", 1));
         }
 
         // The barracks and the unit screen: the barracks' link to the city, the unit screen's two star rows (ArmyInfo.ShowArmyStars:
