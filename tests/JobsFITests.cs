@@ -119,7 +119,7 @@ public class JobsFITests : MainCityJobs
     }
 
     [Fact]
-    public void F3_TwoPlayersMatchedEnterTheFlagBattle()
+    public void F3_TwoPlayersMatchedFightUntilOneLeavesAndBothSeeTheResult()
     {
         using var other = new OtherPlayer(server.Url);
         string rival = other.Ask<ResResponse>(C.C2SGETRESREQUEST, new ResRequest()).nickyName;
@@ -129,6 +129,11 @@ public class JobsFITests : MainCityJobs
         other.JoinBattle(other.Read<MatchSuccessNotify>(C.S2CMATCHSUCCESSNOTIFY));
         Assert.True(Until(() => Application.loadedLevelName == "duoqi01", 30), Commands.Show());
         Assert.True(Until(() => Label("FightLevel/emenyNameLbale") == rival && Label("FightLevel/playerNameLabel") == GameData.GetInstance().NickName), Commands.Show());
+        // Both loaded: the battle starts; the rival leaves it, the battle server ends it for both.
+        other.ReadBattle<BattleStartNotify>(PVPMessageCmd.ON_BATTLE_START_NOTIFY);
+        other.LeaveBattle();
+        Assert.False(other.Read<BattleEndNotify>(C.S2CBATTLEENDNOTIFY).resultInfo.win);
+        Assert.True(Until(() => Active("FightLevel/fightWin")), Commands.Show());
     }
 
     [Fact]
@@ -261,6 +266,10 @@ sealed class OtherPlayer : IDisposable
         Send(battle.GetStream(), (short)C.C2S_MATCH_BATTLE_CONFIRM, new MatchBattleConfirmRequest());
         Send(battle.GetStream(), (short)C.C2S_MATCH_BATTLE_LOADING, new MatchBattleLoadingRequest { progress = 100 });
     }
+
+    public T ReadBattle<T>(PVPMessageCmd cmd) => Read<T>(battle.GetStream(), (C)(int)cmd);
+
+    public void LeaveBattle() => battle.Dispose();
 
     static void Send(Stream to, short cmd, object request)
     {

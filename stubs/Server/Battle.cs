@@ -2,8 +2,9 @@
 // player in a queue: the 1v1 kinds (type 0 normal, 1 ladder) start when two players wait, the
 // beach head (type 2, against the computer) starts at once. Each player then opens the battle
 // connection with the conv and token of the match notice; the stand-in relays the battle
-// messages between the players, keeps the flags and scores, and ends the battle when a side takes
-// three flags or a player leaves. Not the real battle server.
+// messages between the players, keeps the flags and scores, and ends the battle when a side's score
+// is drained by the flags the other holds, when a side has no units left, when the time is up or a
+// player leaves; the beach head ends after its last wave. Not the real battle server.
 using System;
 using System.Collections.Generic;
 using System.IO;
@@ -30,11 +31,18 @@ namespace StandIn
         public Dictionary<int, int> Flags = new Dictionary<int, int>();
         public bool Started, Over;
         public int Wave;
+        public long StartMs, WaveMs;
+        /// <summary>Pid -> names of its units alive on the field (from the builds and the relayed damage).</summary>
+        public Dictionary<string, HashSet<string>> Units = new Dictionary<string, HashSet<string>>();
+        public Dictionary<string, int> Hp = new Dictionary<string, int>();
     }
 
     static class Battle
     {
-        const int FlagsToWin = 3, StartPoints = 100;
+        // A side's score starts as the client's InitScore and loses 1, 2 or 4 a second while the other holds 1, 2 or 3+ flags
+        // (PVPChallenge1v1.ChangeScore); a battle lasts at most BattleSeconds; the beach head sends its Waves WaveSeconds apart.
+        const int StartPoints = 100, InitScore = 300, BattleSeconds = 300, Waves = 3, WaveSeconds = 20;
+        static readonly System.Threading.Timer ticker = new System.Threading.Timer(_ => Tick(), null, 1000, 1000);
         static readonly object gate = new object();
         static readonly List<KeyValuePair<string, MatchRequest>> queue = new List<KeyValuePair<string, MatchRequest>>();
         static readonly Dictionary<uint, Fight> fights = new Dictionary<uint, Fight>();
@@ -93,8 +101,9 @@ namespace StandIn
                 {
                     f.Pids.Add(pid);
                     f.Tokens[pid] = Guid.NewGuid().ToString("N");
-                    f.Scores[pid] = 0;
+                    f.Scores[pid] = InitScore;
                     f.Points[pid] = StartPoints;
+                    f.Units[pid] = new HashSet<string>();
                 }
             }
             foreach (string pid in pids)
@@ -176,6 +185,7 @@ namespace StandIn
                     if (!f.Started && f.Loaded.Count == f.Pids.Count)
                     {
                         f.Started = true;
+                        f.StartMs = Clock.NowMs;
                         All(f, (int)B.ON_BATTLE_HOST, new BattleHostNotify { pid = f.Pids[0] });
                         All(f, (int)B.ON_BATTLE_START_NOTIFY, new BattleStartNotify { serverTime = Clock.NowMs });
                     }
@@ -184,10 +194,23 @@ namespace StandIn
                     Send(c, cmd, new BattleStateResponse { success = true, fighting = f.Started && !f.Over, serverTime = Clock.NowMs });
                     break;
                 case (int)C.C2S_BATTLE_ACTION:
-                case (int)B.ON_C2B_DAMAGE:
-                    // Orders and hits are the players' own: passed on as sent.
-                    All(f, cmd, Serializer.NonGeneric.Deserialize(cmd == (int)B.ON_C2B_DAMAGE ? typeof(C2BDamage) : typeof(BattleActionRequest), new MemoryStream(body)));
+                    // Orders are the players' own: passed on as sent.
+                    All(f, cmd, Read<BattleActionRequest>(body));
                     break;
+                case (int)B.ON_C2B_DAMAGE:
+                    {
+                        // A hit is passed on; a unit whose hit points run out leaves its side, and a 1v1 side with none left loses.
+                        C2BDamage d = Read<C2BDamage>(body);
+                        All(f, cmd, d);
+                        int hp;
+                        if (!f.Hp.TryGetValue(d.hurtGoId ?? string.Empty, out hp)) break;
+                        f.Hp[d.hurtGoId] = hp -= d.damage;
+                        string owner = f.Units.Keys.FirstOrDefault(pid => f.Units[pid].Contains(d.hurtGoId));
+                        if (hp > 0 || owner == null) break;
+                        f.Units[owner].Remove(d.hurtGoId);
+                        if (f.Type != 2 && f.Units[owner].Count == 0) End(f, f.Pids.FirstOrDefault(p => p != owner), 0);
+                        break;
+                    }
                 case (int)B.ON_C2B_PUSH_ALL_BATTLE_DATA:
                     All(f, cmd, Read<C2BPushAllBattleData>(body), c);
                     break;
@@ -199,6 +222,11 @@ namespace StandIn
                         int cost = unit == null ? 0 : Math.Max(1, unit.pvp_point);
                         if (unit == null || f.Points[c.Pid] < cost) break;
                         f.Points[c.Pid] -= cost;
+                        for (int i = 0; i < Math.Max(1, unit.count); i++)   // the clients name a unit "<pid>_<tid>_<n>" (PVPSystem.CreatePVPPlayerActor)
+                        {
+                            f.Units[c.Pid].Add(c.Pid + "_" + unit.tid + "_" + i);
+                            f.Hp[c.Pid + "_" + unit.tid + "_" + i] = unit.hp;
+                        }
                         All(f, cmd, new B2CCreateArmy { bornPlace = a.bornPlace, pid = c.Pid, unitInfo = unit, createPoint = f.Points[c.Pid] });
                         break;
                     }
@@ -226,11 +254,9 @@ namespace StandIn
                         int owner;
                         if (f.Flags.TryGetValue(e.flagId, out owner) && owner == group) break;
                         f.Flags[e.flagId] = group;
-                        f.Scores[c.Pid]++;
                         All(f, (int)B.ON_B2C_UPDATE_FLAGSTATUS, new B2CUpdateFlagStatus { flagId = e.flagId, group = group, progress = 100 });
                         All(f, (int)B.ON_B2C_CAPTURE_FLAG, new B2CCaptureFlag { flagId = e.flagId, group = group });
-                        All(f, (int)B.ON_B2C_SETSCORE, ScoreOf(f, c.Pid));
-                        if (f.Type != 2 && f.Flags.Values.Count(g => g == group) >= FlagsToWin) End(f, c.Pid);
+                        foreach (string pid in f.Pids) All(f, (int)B.ON_B2C_SETSCORE, ScoreOf(f, pid));
                         break;
                     }
                 case (int)B.ON_C2B_EXIT_FLAGAREA:
@@ -254,18 +280,56 @@ namespace StandIn
                     }
                 case (int)C.C2S_MULTI_DEFENCE_READY_REQUEST:
                     {
-                        // The computer's next wave against the beach head.
-                        f.Wave++;
-                        All(f, (int)C.B2C_MULTI_DEFENCE_ENEMY_WAVE_NOTIFY, new MultiDefenceEnemyWaveNotify { wave = f.Wave });
-                        var n = new MultiDefenceEnemyCreatedNotify();
-                        n.monsters.AddRange(Tables.Rows("LevelMonsterTable").Select(m => new BattleMonsterInfo { tid = m.I("id") }));
-                        All(f, (int)C.B2C_MULTI_DEFENCE_ENEMY_CREATED_NOTIFY, n);
+                        if (f.Wave == 0) NextWave(f);   // the host is ready: the first wave; the next ones follow on the clock
                         break;
                     }
                 default:
                     Log.Line("battle cmd " + cmd + " not handled");
                     break;
             }
+        }
+
+        /// <summary>The computer's next wave against the beach head.</summary>
+        static void NextWave(Fight f)
+        {
+            f.Wave++;
+            f.WaveMs = Clock.NowMs;
+            All(f, (int)C.B2C_MULTI_DEFENCE_ENEMY_WAVE_NOTIFY, new MultiDefenceEnemyWaveNotify { wave = f.Wave });
+            var n = new MultiDefenceEnemyCreatedNotify();
+            n.monsters.AddRange(Tables.Rows("LevelMonsterTable").Select(m => new BattleMonsterInfo { tid = m.I("id") }));
+            All(f, (int)C.B2C_MULTI_DEFENCE_ENEMY_CREATED_NOTIFY, n);
+        }
+
+        /// <summary>
+        /// Once a second: flags drain the other side's score (a score at 0 loses); at the time limit the higher score wins; the
+        /// beach head's next wave, and its end after the last one, held (no flag in the computer's hands) or lost.
+        /// </summary>
+        static void Tick()
+        {
+            List<Fight> running;
+            lock (gate) running = fights.Values.Where(x => x.Started && !x.Over).ToList();
+            foreach (Fight f in running)
+                lock (f)
+                {
+                    if (f.Over) continue;
+                    long now = Clock.NowMs;
+                    if (f.Type == 2)
+                    {
+                        if (f.Wave == 0 || now - f.WaveMs < WaveSeconds * 1000L) continue;
+                        if (f.Wave < Waves) NextWave(f);
+                        else End(f, f.Flags.Values.Any(g => g > f.Pids.Count) ? null : f.Pids[0], 0);
+                        continue;
+                    }
+                    foreach (string pid in f.Pids)
+                    {
+                        int held = f.Flags.Values.Count(g => g != 0 && g != f.Pids.IndexOf(pid) + 1);
+                        f.Scores[pid] = Math.Max(0, f.Scores[pid] - (held == 0 ? 0 : held == 1 ? 1 : held == 2 ? 2 : 4));
+                    }
+                    string loser = f.Pids.FirstOrDefault(pid => f.Scores[pid] == 0);
+                    if (loser != null) End(f, f.Pids.FirstOrDefault(p => p != loser), 0);
+                    else if (now - f.StartMs >= BattleSeconds * 1000L)
+                        End(f, f.Scores[f.Pids[0]] == f.Scores[f.Pids[1]] ? null : f.Pids.OrderByDescending(p => f.Scores[p]).First(), 0);
+                }
         }
 
         static B2CSetScore ScoreOf(Fight f, string pid)
@@ -284,31 +348,59 @@ namespace StandIn
                 f.Conns.Remove(c.Pid);
                 if (f.Over) return;
                 string other = f.Pids.FirstOrDefault(p => p != c.Pid);
-                if (f.Type != 2 && f.Started && other != null) End(f, other);
-                else if (f.Conns.Count == 0) End(f, null);
+                if (f.Type != 2 && f.Started && other != null) End(f, other, 1);
+                else if (f.Conns.Count == 0) End(f, null, 1);
             }
         }
 
-        /// <summary>The result on each player's main connection; the ladder moves the score.</summary>
-        static void End(Fight f, string winner)
+        /// <summary>
+        /// The result on each player's main connection (reason 0 the field, 1 the other left): the ladder moves the scores and
+        /// keeps the battle in both histories; the beach head is won or lost by all its players together.
+        /// </summary>
+        static void End(Fight f, string winner, int reason)
         {
             f.Over = true;
             lock (gate) fights.Remove(f.Conv);
+            var ladder = new LadderBattleOverNotify { success = true };
+            var beach = new MultiDefenceBattleOverNotify { win = winner != null };
             foreach (string pid in f.Pids)
             {
-                bool win = pid == winner;
-                var result = new BattleResultInfo { win = win, reason = 1 };
+                bool win = f.Type == 2 ? winner != null : pid == winner;
+                var result = new BattleResultInfo { win = win, reason = reason };
                 Store.Update(pid, p =>
                 {
+                    RewardInfo reward = win ? GameServer.Grant(p, Settings.Current.modeRewards.GetValueOrDefault("pvp" + f.Type) ?? new Settings.Reward()) : null;
+                    result.rewardInfo = reward;
                     if (f.Type == 1)
                     {
+                        int before = p.LadderScore;
                         p.Today().Ladder++;
                         p.LadderScore = Math.Max(0, p.LadderScore + (win ? 20 : -10));
+                        ladder.players.Add(new LadderPlayerBattleInfo { pid = p.Pid, name = p.Name, icon = p.Icon, level = p.Level, ladderScore = p.LadderScore,
+                            deltaScore = p.LadderScore - before, militaryRank = p.LadderRank, win = win, units = new List<int>() });
+                        if (win) ladder.rewardInfo = reward;
                     }
-                    if (win) result.rewardInfo = GameServer.Grant(p, Settings.Current.modeRewards.GetValueOrDefault("pvp" + f.Type) ?? new Settings.Reward());
+                    if (f.Type == 2)
+                        beach.players.Add(new MultiDefencePlayerInfo { pid = p.Pid, name = p.Name, icon = p.Icon, lv = p.Level, recvScore = f.Wave, reward = reward, deadUnits = new List<string>() });
                 });
-                GameServer.Push(pid, C.S2CBATTLEENDNOTIFY, new BattleEndNotify { resultInfo = result });
+                if (f.Type != 2) GameServer.Push(pid, C.S2CBATTLEENDNOTIFY, new BattleEndNotify { resultInfo = result });
             }
+            if (f.Type == 1)
+                foreach (LadderPlayerBattleInfo me in ladder.players)
+                {
+                    LadderPlayerBattleInfo foe = ladder.players.FirstOrDefault(x => x != me) ?? me;
+                    Store.Update(me.pid, p =>
+                    {
+                        p.LadderLog.Insert(0, new LadderBattleInfo { battleOverTime = Clock.NowMs, win = me.win, myLevel = me.level,
+                            myLadderScoreAfter = me.ladderScore, myLadderScoreBefore = me.ladderScore - me.deltaScore, enemyName = foe.name, enemyIcon = foe.icon,
+                            enemyLevel = foe.level, enemyLadderScoreAfter = foe.ladderScore, enemyLadderScoreBefore = foe.ladderScore - foe.deltaScore });
+                        if (p.LadderLog.Count > 20) p.LadderLog.RemoveAt(20);
+                        return 0;
+                    });
+                    GameServer.Push(me.pid, C.S2C_LADDER_BATTLE_OVER_NOTIFY, ladder);
+                }
+            if (f.Type == 2)
+                foreach (string pid in f.Pids) GameServer.Push(pid, C.S2C_MULTI_DEFENCE_BATTLE_OVER_NOTIFY, beach);
             foreach (Conn c in f.Conns.Values.ToList()) c.Close();
         }
     }

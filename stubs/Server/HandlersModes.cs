@@ -597,6 +597,13 @@ namespace StandIn
             On<GetLadderInfoRequest>(C.C2S_GET_LADDER_INFO_REQUEST, (ctx, req) => ctx.Read(p =>
                 new GetLadderInfoResponse { success = true, ladderScore = p.LadderScore, militaryRank = p.LadderRank, remainTimes = Math.Max(0, Daily.LadderTimes - p.Today().Ladder) }));
 
+            On<GetLadderHistoryRequest>(C.C2S_GET_LADDER_HISTORY_REQUEST, (ctx, req) => ctx.Read(p =>
+            {
+                var rep = new GetLadderHistoryResponse { success = true };
+                rep.battles.AddRange(p.LadderLog);
+                return rep;
+            }));
+
             On<GetTransportInfoRequest>(C.C2S_GET_TRANSPORT_INFO_REQUEST, (ctx, req) => ctx.Read(p =>
                 new GetTransportInfoResponse { success = true, totalTimes = Daily.TransportTimes, remainTimes = Math.Max(0, Daily.TransportTimes - p.Today().Transports) }));
 

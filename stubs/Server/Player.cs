@@ -168,6 +168,7 @@ namespace StandIn
         public long ArenaNext;
         public string ArenaFoe;
         public List<ArenaLog> ArenaLog = new List<ArenaLog>();
+        public List<LadderBattleInfo> LadderLog = new List<LadderBattleInfo>();
         public List<int> ArenaScoreRewards = new List<int>();
         /// <summary>Activity rewards taken ("tag/id", or "tag/id/date" for daily sign-in).</summary>
         public List<string> ActivityClaims = new List<string>();
