@@ -60,10 +60,12 @@ public class JobsFITests : MainCityJobs
         Assert.Equal("5/5", Label(Arena + "/fightNumberLabel"));
         Type(Arena + " ReflashFighter");
         Assert.True(Until(() => Slot(rival) != null), Commands.Show());
+        // The board's ten rows (computer opponents below the accounts), the rules with a row for each rank reward.
+        Assert.True(Until(() => Label(Arena + "/grid/row10/nameLabel") != ""), Commands.Show());
         DuoQiData.GetInstance().grabFlagBattleHistoryResponse = null;   // the singletons outlive a test
-        DuoQiData.GetInstance().grabFlagRankRewardResponse = null;
         Type(Arena + " ShowFightList", Arena + " ShowRule");
-        Assert.True(Until(() => DuoQiData.GetInstance().grabFlagBattleHistoryResponse != null && DuoQiData.GetInstance().grabFlagRankRewardResponse != null));
+        Assert.True(Until(() => DuoQiData.GetInstance().grabFlagBattleHistoryResponse != null && Label(Arena + "/ruleGridTrans/DuoQiAwardItem(Clone)/rankLabel") != ""), Commands.Show());
+        Assert.Equal(3, GameObject.Find(Arena + "/ruleGridTrans").transform.childCount);
         // No cooldown runs: the server refuses the reset and the dialog says why.
         Type(Arena + " ResetTime");
         Assert.True(Until(() => Active("UICamera/MessageBox1(Clone)")), Commands.Show());

@@ -229,6 +229,20 @@ namespace StandIn
                 return rep;
             }));
 
+            On<GrabFlagRankRewardRequest>(C.C2SGETGRABFLAGRANKREWARDREQUEST, (ctx, req) =>
+            {
+                var rep = new GrabFlagRankRewardResponse { success = true };
+                foreach (Settings.RankReward r in Settings.Current.arenaRankRewards)
+                {
+                    var row = new GrabFlagRankRewardInfo();
+                    row.rank_area.AddRange(new[] { r.from, r.to });
+                    row.items_id.Add(r.itemId);
+                    row.items_cnt.Add(r.count);
+                    rep.rewardInfos.Add(row);
+                }
+                return rep;
+            });
+
             On<ReceiveGrabFlagScoreRewardRequest>(C.C2SRECEIVEGRABFLAGSCOREREWARDREQUEST, (ctx, req) => ctx.Change(p =>
             {
                 Settings.PointReward r = Settings.Current.arenaScoreRewards.FirstOrDefault(x => x.id == req.rewardId);

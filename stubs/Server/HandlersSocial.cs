@@ -254,6 +254,10 @@ namespace StandIn
                 List<Player> order = all.OrderByDescending(score).ThenBy(p => p.Pid).ToList();
                 var rep = new GetRankingListResponse { success = true, type = req.type, myRank = order.FindIndex(p => p.Pid == ctx.Pid) + 1 };
                 rep.rankInfos.AddRange(order.Take(50).Select((p, i) => new RankInfo { pid = p.Pid, name = p.Name, icon = p.Icon, level = p.Level, power = p.Power(), rank = i + 1, score = (int)score(p), legionName = string.Empty }));
+                // The arena board shows ten rows: below the accounts, computer opponents of the player levels (PlayerLevelTable) with no score.
+                List<Row> levels = Tables.Rows("PlayerLevelTable");
+                for (int i = rep.rankInfos.Count; req.type == 3 && i < 10 && levels.Count > 0; i++)
+                    rep.rankInfos.Add(new RankInfo { pid = "npc" + (i + 1), name = "NPC" + (i + 1), icon = Settings.NewPlayer().Icon, level = levels[(10 - i - 1) % levels.Count].I("level"), rank = i + 1, legionName = string.Empty });
                 return rep;
             }));
         }

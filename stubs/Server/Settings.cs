@@ -40,6 +40,11 @@ namespace StandIn
             public int id, points, itemId;
         }
 
+        public sealed class RankReward
+        {
+            public int from, to, itemId, count;
+        }
+
         /// <summary>An activity tab: its entries, each with a reward taken once (type 1, sign-in: one entry a day in turn).</summary>
         public sealed class Activity
         {
@@ -75,6 +80,8 @@ namespace StandIn
         /// <summary>The guild donations offered once a day each (type is the resource paid).</summary>
         public List<ContriItemInfo> donations = new List<ContriItemInfo>();
         public List<PointReward> arenaScoreRewards = new List<PointReward>();
+        /// <summary>The arena's rank rewards by rank range (the rules panel's rows).</summary>
+        public List<RankReward> arenaRankRewards = new List<RankReward>();
         public List<Activity> activities = new List<Activity>();
         /// <summary>The recharge screen's tabs (tag 2 month card, tag 5 first-pay gift); item "product" is a ChongZhiTable product id.</summary>
         public List<Activity> recharge = new List<Activity>();
