@@ -132,21 +132,46 @@ public class JobsFITests : MainCityJobs
         Assert.True(Until(() => Application.loadedLevelName == "duoqi01", 30), Commands.Show());
         Assert.True(Until(() => Label("FightLevel/emenyNameLbale") == rival && Label("FightLevel/playerNameLabel") == GameData.GetInstance().NickName), Commands.Show());
         // Both loaded: the battle starts; the rival leaves it, the battle server ends it for both.
-        other.ReadBattle<BattleStartNotify>(PVPMessageCmd.ON_BATTLE_START_NOTIFY);
+        Assert.True(Until(() => other.BattleGot(PVPMessageCmd.ON_BATTLE_START_NOTIFY)), Commands.Show());   // both loaded
         other.LeaveBattle();
         Assert.False(other.Read<BattleEndNotify>(C.S2CBATTLEENDNOTIFY).resultInfo.win);
         Assert.True(Until(() => Active("FightLevel/fightWin")), Commands.Show());
     }
 
-    [Fact]
-    public void F4_TheLadderShowsTheRankAndItsHistory()
+    void OpenLadder()
     {
         OpenZhenBa();
         Type("UICamera/ZhenBaAnchor(Clone) OpenTianTiModel");
         Assert.True(Until(() => Active("UICamera/TianTiAnchor(Clone)/mainPanel") && !Active("UICamera/TianTiAnchor(Clone)/historyPanel")), Commands.Show());
         Assert.Equal(string.Format(Text("675"), GameData.GetInstance().TianTiPoint), Label("UICamera/TianTiAnchor(Clone)/pointLabel"));
+    }
+
+    [Fact]
+    public void F4_ALadderMatchMovesTheScoreAndShowsInTheHistory()
+    {
+        using var other = new OtherPlayer(server.Url);
+        string rival = other.Ask<ResResponse>(C.C2SGETRESREQUEST, new ResRequest()).nickyName;
+        Assert.True(other.Ask<MatchResponse>(C.C2S_MATCH_REQUEST, new MatchRequest { type = 1, difficult = 0 }).success);
+        OpenLadder();
+        int score = GameData.GetInstance().TianTiPoint;
+        Type("UICamera/TianTiAnchor(Clone) Fight");
+        Assert.True(Until(() => Shows(Text("1373"))), Commands.Show());   // the lineup is not full: fight anyway
+        Type("UICamera/MessageBox5(Clone)/Func2Btn OnClick");
+        Assert.True(Until(() => Active("UICamera/PVPAnchor(Clone)/pipeiBtn")), Commands.Show());
+        Type("UICamera/PVPAnchor(Clone) StartPiPei");
+        other.JoinBattle(other.Read<MatchSuccessNotify>(C.S2CMATCHSUCCESSNOTIFY));
+        Assert.True(Until(() => Application.loadedLevelName == "duoqi01", 30), Commands.Show());
+        Assert.True(Until(() => other.BattleGot(PVPMessageCmd.ON_BATTLE_START_NOTIFY)), Commands.Show());   // both loaded
+        other.LeaveBattle();
+        Assert.Contains(other.Read<LadderBattleOverNotify>(C.S2C_LADDER_BATTLE_OVER_NOTIFY).players, x => !x.win && x.name == rival);
+        Assert.True(Until(() => Active("FightLevel/tiantiFightWinPanel")), Commands.Show());
+        Assert.Equal(score + 20, GameData.GetInstance().TianTiPoint);
+        Type("FightLevel/tiantiFightWinPanel Close");
+        Assert.True(Until(() => Application.loadedLevelName == "MainScene2" && Active("UICamera/userName"), 20), Commands.Show());
+        Until(() => false, 1.1);
+        OpenLadder();
         Type("UICamera/TianTiAnchor(Clone) OpenHistoryPanel");
-        Assert.True(Until(() => Active("UICamera/TianTiAnchor(Clone)/historyPanel")), Commands.Show());
+        Assert.True(Until(() => Active("UICamera/TianTiAnchor(Clone)/historyGrid/TianTiResItem(Clone)")), Commands.Show());
     }
 
     [Fact]
@@ -244,7 +269,7 @@ sealed class OtherPlayer : IDisposable
         string Post(string path) => http.PostAsync(url + path, new StringContent(string.Empty)).Result.Content.ReadAsStringAsync().Result;
         string loginId = JsonDocument.Parse(Post("/ocean/login.pf")).RootElement.GetProperty("loginId").GetString();
         string[] address = JsonDocument.Parse(Post("/ocean/serverlist.pf")).RootElement.GetProperty("totalList")[0].GetProperty("address").GetString().Split(':');
-        tcp = new TcpClient(address[0], int.Parse(address[1]));
+        tcp = new TcpClient(address[0], int.Parse(address[1])) { ReceiveTimeout = 30000 };
         stream = tcp.GetStream();
         Assert.True(Ask<CreatePlayerResponse>(C.CCREATEPLAYER, new CreatePlayerRequest { loginid = loginId }).success);
     }
@@ -260,7 +285,7 @@ sealed class OtherPlayer : IDisposable
     // The battle connection of a match: the greeting (command 0, conv and token), the confirmation and a finished loading.
     public void JoinBattle(MatchSuccessNotify match)
     {
-        battle = new TcpClient(match.ip, match.port);
+        battle = new TcpClient(match.ip, match.port) { ReceiveTimeout = 30000 };
         var greeting = new MemoryStream();
         greeting.Write(new[] { (byte)(match.conv >> 24), (byte)(match.conv >> 16), (byte)(match.conv >> 8), (byte)match.conv });
         greeting.Write(System.Text.Encoding.UTF8.GetBytes(match.token));
@@ -269,7 +294,19 @@ sealed class OtherPlayer : IDisposable
         Send(battle.GetStream(), (short)C.C2S_MATCH_BATTLE_LOADING, new MatchBattleLoadingRequest { progress = 100 });
     }
 
-    public T ReadBattle<T>(PVPMessageCmd cmd) => Read<T>(battle.GetStream(), (C)(int)cmd);
+    // Whether the battle connection brought that message (reads what has come, without waiting: the player's frames go on).
+    public bool BattleGot(PVPMessageCmd cmd)
+    {
+        while (battle.Available > 0)
+        {
+            int length = 0;
+            for (int shift = 0, b = 0x80; (b & 0x80) != 0; shift += 7) length |= ((b = battle.GetStream().ReadByte()) & 0x7f) << shift;
+            var data = new byte[length];
+            for (int read = 0; read < length;) read += battle.GetStream().Read(data, read, length - read);
+            if ((short)(data[0] << 8 | data[1]) == -(short)cmd) return true;
+        }
+        return false;
+    }
 
     public void LeaveBattle() => battle.Dispose();
 

@@ -122,7 +122,7 @@ namespace StandInHost
         }
 
         // The PVP scenes' points (blank): the arena's spawn points, target and three flags; the 1v1's two sides' five spawn points
-        // and three flags; the beach head's flag. The real-time scenes carry PVPSystem on the level.
+        // and three flags; the beach head's flag. The real-time scenes carry PVPSystem on the level; their result panels wait for the result.
         static void PVPPoints(GameObject level, string scene)
         {
             List<Transform> Points(string name, int count)
@@ -158,10 +158,20 @@ namespace StandInHost
                 pvp.subBornPoints1 = Points("BornA", 5);
                 pvp.subBornPoints2 = Points("BornB", 5);
                 pvp.flagsStrongPointList = Flags(pvp.flagList = Points("Flag", 3));
+                Hide(pvp.fightWin.gameObject, pvp.fightFall.gameObject, pvp.tiantiFightWinPanel, pvp.rankLevelUpgradePanel, pvp.resetDataPanelControl);
+                TianTiFightWin ladder = pvp.tiantiFightWinPanel.GetComponent<TianTiFightWin>();   // the ladder result's three reward slots
+                ladder.fightAwardItemSpriteList = new List<UISprite>();
+                ladder.fightAwardItemNumberList = new List<UILabel>();
+                for (int i = 1; i <= 3; i++)
+                {
+                    ladder.fightAwardItemSpriteList.Add(Child(ladder.gameObject, "award" + i, typeof(UISprite)).GetComponent<UISprite>());
+                    ladder.fightAwardItemNumberList.Add(Child(ladder.gameObject, "count" + i, typeof(UILabel)).GetComponent<UILabel>());
+                }
                 return;
             }
             PVPBeachHead beach = level.GetComponent<PVPBeachHead>();
             beach.flagsStrongPointList = Flags(beach.flagList = Points("Flag", 1));
+            Hide(beach.fightWin, beach.fightFall, beach.resetDataPanelControl);
         }
 
         // The barracks and the unit screen: the barracks' link to the city, the unit screen's two star rows (ArmyInfo.ShowArmyStars:

@@ -376,6 +376,7 @@ namespace StandIn
                         int before = p.LadderScore;
                         p.Today().Ladder++;
                         p.LadderScore = Math.Max(0, p.LadderScore + (win ? 20 : -10));
+                        p.LadderRank = Tables.Rows("TianTiTable").Where(r => r.I("rankExp") <= p.LadderScore).Select(r => r.I("rankLevel")).DefaultIfEmpty(1).Max();
                         ladder.players.Add(new LadderPlayerBattleInfo { pid = p.Pid, name = p.Name, icon = p.Icon, level = p.Level, ladderScore = p.LadderScore,
                             deltaScore = p.LadderScore - before, militaryRank = p.LadderRank, win = win, units = new List<int>() });
                         if (win) ladder.rewardInfo = reward;
