@@ -182,13 +182,15 @@ public class JobsFITests : MainCityJobs
         Assert.True(Until(() => Label(Hall + "/hallInTheRoom/memberGrid/member1/nameLabel") == GameData.GetInstance().NickName), Commands.Show());
         Type(Hall + " StartGame");
         Assert.True(Until(() => Shows(Text("1474"))), Commands.Show());
+        Until(() => false, 10);   // PVPCenterUI.OnCreateRoom: one create in ten seconds
         Type(Hall + " OnCreateRoom");
+        Assert.True(Until(() => Shows(Text("1473"))), Commands.Show());   // already in a room
         Type(Hall + " OnExitRoom");
         Assert.True(Until(() => Active(Hall + "/hallMainRoom") && PVPCenterData.GetInstance().myRoom == null), Commands.Show());
     }
 
     [Fact]
-    public void F6_EnterAnotherPlayersRoomWithItsPassword()
+    public void F6_EnterAnotherPlayersRoomWithItsPasswordAndItsBattleStarts()
     {
         using var other = new OtherPlayer(server.Url);
         string owner = other.Ask<ResResponse>(C.C2SGETRESREQUEST, new ResRequest()).nickyName;
@@ -201,6 +203,11 @@ public class JobsFITests : MainCityJobs
         Type(Hall + "/pwdInput=abc", Hall + " SetPwdEnterRoom");
         Assert.True(Until(() => Label(Hall + "/hallInTheRoom/memberGrid/member2/nameLabel") == GameData.GetInstance().NickName), Commands.Show());
         Assert.Equal(owner, Label(Hall + "/hallInTheRoom/memberGrid/member1/nameLabel"));
+        // The owner starts: both go to the beach head's battle, which starts when both have loaded.
+        var start = other.Ask<MultiPlayerBattleResponse>(C.C2S_MULTI_PLAYER_BATTLE_REQUEST, new MultiPlayerBattleRequest());
+        other.JoinBattle(new MatchSuccessNotify { ip = start.ip, port = start.port, conv = (uint)start.type, token = start.token });
+        Assert.True(Until(() => Application.loadedLevelName == "PVP_dazuozhan", 30), Commands.Show());
+        Assert.True(Until(() => other.BattleGot(PVPMessageCmd.ON_BATTLE_START_NOTIFY)), Commands.Show());
     }
 
     // The guild the war jobs need, made through the guild job's own request (H2); then the member list is in.

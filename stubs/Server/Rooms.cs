@@ -60,7 +60,7 @@ namespace StandIn
 
         static object Enter(Ctx ctx, Room r, string password)
         {
-            if (RoomWith(ctx.Pid) != null) throw new Refused(Err.Claimed);
+            if (RoomWith(ctx.Pid) != null) throw new Refused(Err.InRoom);
             if (!string.IsNullOrEmpty(r.Password) && r.Password != password && !r.Invited.Contains(ctx.Pid)) throw new Refused(Err.BadPassword);
             if (r.Pids.Count >= r.Places) throw new Refused(Err.RoomFull);
             r.Pids.Add(ctx.Pid);
@@ -94,7 +94,7 @@ namespace StandIn
                 if (req.type != 2 && req.type != 3) throw new Refused(Err.NotExist);
                 lock (rooms)
                 {
-                    if (RoomWith(ctx.Pid) != null) throw new Refused(Err.Claimed);
+                    if (RoomWith(ctx.Pid) != null) throw new Refused(Err.InRoom);
                     var r = new Room { Id = (++roomNo).ToString(), Type = req.type, Diff = req.diff };
                     r.Pids.Add(ctx.Pid);
                     rooms[r.Id] = r;
