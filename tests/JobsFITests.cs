@@ -175,6 +175,27 @@ public class JobsFITests : MainCityJobs
     }
 
     [Fact]
+    public void F5_ABeachHeadBattleRunsItsWavesToItsResult()
+    {
+        OpenZhenBa();
+        Type("UICamera/ZhenBaAnchor(Clone) OpenCrowdModel");
+        Assert.True(Until(() => Active("UICamera/PVPCrwodModelAnchor(Clone)")), Commands.Show());
+        Until(() => false, 1.1);
+        Type("UICamera/PVPCrwodModelAnchor(Clone) OpenBeachHeadEasy");
+        Assert.True(Until(() => Active("UICamera/BeachHeadAnchor(Clone)/items")), Commands.Show());
+        Until(() => false, 1.1);
+        Type("UICamera/BeachHeadAnchor(Clone) Fight");
+        Assert.True(Until(() => Shows(Text("1373"))), Commands.Show());   // the lineup is not full: fight anyway
+        Type("UICamera/MessageBox5(Clone)/Func2Btn OnClick");
+        Assert.True(Until(() => Active("UICamera/PVPBeachHeadAnchor(Clone)/pipeiBtn")), Commands.Show());
+        Type("UICamera/PVPBeachHeadAnchor(Clone) StartPiPei");
+        Assert.True(Until(() => Application.loadedLevelName == "PVP_dazuozhan", 30), Commands.Show());
+        // Three waves ten seconds apart; the flag is still held after the last: won.
+        Assert.True(Until(() => Active("FightLevel/fightWin"), 60), Commands.Show());
+        Assert.Equal(3, PVPData.GetInstance().multiDefenceBattleOverNotify.players[0].recvScore);
+    }
+
+    [Fact]
     public void F6_CreateARoomStartAloneIsRefusedThenLeave()
     {
         OpenHall();

@@ -159,19 +159,33 @@ namespace StandInHost
                 pvp.subBornPoints2 = Points("BornB", 5);
                 pvp.flagsStrongPointList = Flags(pvp.flagList = Points("Flag", 3));
                 Hide(pvp.fightWin.gameObject, pvp.fightFall.gameObject, pvp.tiantiFightWinPanel, pvp.rankLevelUpgradePanel, pvp.resetDataPanelControl);
-                TianTiFightWin ladder = pvp.tiantiFightWinPanel.GetComponent<TianTiFightWin>();   // the ladder result's three reward slots
-                ladder.fightAwardItemSpriteList = new List<UISprite>();
-                ladder.fightAwardItemNumberList = new List<UILabel>();
-                for (int i = 1; i <= 3; i++)
-                {
-                    ladder.fightAwardItemSpriteList.Add(Child(ladder.gameObject, "award" + i, typeof(UISprite)).GetComponent<UISprite>());
-                    ladder.fightAwardItemNumberList.Add(Child(ladder.gameObject, "count" + i, typeof(UILabel)).GetComponent<UILabel>());
-                }
+                Slots(pvp.tiantiFightWinPanel.GetComponent<TianTiFightWin>(), 3, "fightAwardItemSpriteList", "fightAwardItemNumberList");   // the ladder result's rewards
                 return;
             }
             PVPBeachHead beach = level.GetComponent<PVPBeachHead>();
             beach.flagsStrongPointList = Flags(beach.flagList = Points("Flag", 1));
             Hide(beach.fightWin, beach.fightFall, beach.resetDataPanelControl);
+            // The four players' loading bars and icons; on the result panel their rows with four reward slots each.
+            Slots(beach, 4, "playerLoadingList", "playerIconList");
+            Slots(beach.fightWin.GetComponent<BeachHeadWin>(), 4, "playerList", "firstLabelItems", "firstSpriteItems", "secondLabelItems", "secondSpriteItems",
+                "thirdLabelItems", "thirdSpriteItems", "fouthLabelItems", "fouthSpriteItems");
+        }
+
+        // Fills the named list fields of a script with that many blank children (the inspector's lists).
+        static void Slots(Component owner, int count, params string[] fields)
+        {
+            foreach (string field in fields)
+            {
+                var f = owner.GetType().GetField(field);
+                Type e = f.FieldType.GetGenericArguments()[0];
+                var list = (System.Collections.IList)Activator.CreateInstance(f.FieldType);
+                for (int i = 1; i <= count; i++)
+                {
+                    GameObject c = Child(owner.gameObject, field + i);
+                    list.Add(e == typeof(GameObject) ? c : (object)c.AddComponent(e));
+                }
+                f.SetValue(owner, list);
+            }
         }
 
         // The barracks and the unit screen: the barracks' link to the city, the unit screen's two star rows (ArmyInfo.ShowArmyStars:

@@ -41,7 +41,7 @@ namespace StandIn
     {
         // A side's score starts as the client's InitScore and loses 1, 2 or 4 a second while the other holds 1, 2 or 3+ flags
         // (PVPChallenge1v1.ChangeScore); a battle lasts at most BattleSeconds; the beach head sends its Waves WaveSeconds apart.
-        const int StartPoints = 100, InitScore = 300, BattleSeconds = 300, Waves = 3, WaveSeconds = 20;
+        const int StartPoints = 100, InitScore = 300, BattleSeconds = 300, Waves = 3, WaveSeconds = 10;
         static readonly System.Threading.Timer ticker = new System.Threading.Timer(_ => Tick(), null, 1000, 1000);
         static readonly object gate = new object();
         static readonly List<KeyValuePair<string, MatchRequest>> queue = new List<KeyValuePair<string, MatchRequest>>();
