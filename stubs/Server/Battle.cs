@@ -323,7 +323,9 @@ namespace StandIn
                     foreach (string pid in f.Pids)
                     {
                         int held = f.Flags.Values.Count(g => g != 0 && g != f.Pids.IndexOf(pid) + 1);
-                        f.Scores[pid] = Math.Max(0, f.Scores[pid] - (held == 0 ? 0 : held == 1 ? 1 : held == 2 ? 2 : 4));
+                        if (held == 0) continue;
+                        f.Scores[pid] = Math.Max(0, f.Scores[pid] - (held == 1 ? 1 : held == 2 ? 2 : 4));
+                        All(f, (int)B.ON_B2C_SETSCORE, ScoreOf(f, pid));
                     }
                     string loser = f.Pids.FirstOrDefault(pid => f.Scores[pid] == 0);
                     if (loser != null) End(f, f.Pids.FirstOrDefault(p => p != loser), 0);
