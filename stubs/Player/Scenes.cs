@@ -121,8 +121,8 @@ namespace StandInHost
             });
         }
 
-        // The PVP scenes' points (blank): the arena's spawn points, target and three flags; the 1v1's two sides' five spawn points
-        // and three flags; the beach head's flag. The real-time scenes carry PVPSystem on the level; their result panels wait for the result.
+        // The PVP scenes' points (blank): the arena's spawn points and three flags; the 1v1's two sides' five spawn points and three
+        // flags; the beach head's flag; the held-flag icons. The real-time scenes carry PVPSystem on the level; their result panels wait for the result.
         static void PVPPoints(GameObject level, string scene)
         {
             List<Transform> Points(string name, int count)
@@ -149,6 +149,7 @@ namespace StandInHost
                 stadium.actorBornPoslist = Points("ActorBorn", 5);
                 stadium.enemyBornPosList = Points("EnemyBorn", 5);
                 Flags(level.GetComponent<DuoQi>().flagsList = Points("Flag", 3));
+                Slots(level.GetComponent<DuoQi>(), 3, "actorFlagSprites", "emenyFlagSprites");
                 return;
             }
             level.AddComponent<PVPSystem>();
@@ -158,6 +159,7 @@ namespace StandInHost
                 pvp.subBornPoints1 = Points("BornA", 5);
                 pvp.subBornPoints2 = Points("BornB", 5);
                 pvp.flagsStrongPointList = Flags(pvp.flagList = Points("Flag", 3));
+                Slots(pvp, 3, "actorFlagSprites", "emenyFlagSprites");
                 Hide(pvp.fightWin.gameObject, pvp.fightFall.gameObject, pvp.tiantiFightWinPanel, pvp.rankLevelUpgradePanel, pvp.resetDataPanelControl);
                 Slots(pvp.tiantiFightWinPanel.GetComponent<TianTiFightWin>(), 3, "fightAwardItemSpriteList", "fightAwardItemNumberList");   // the ladder result's rewards
                 return;
