@@ -60,10 +60,12 @@ public class JobsFITests : MainCityJobs
         Assert.Equal("5/5", Label(Arena + "/fightNumberLabel"));
         Type(Arena + " ReflashFighter");
         Assert.True(Until(() => Slot(rival) != null), Commands.Show());
+        // The board's ten rows (computer opponents below the accounts), the rules with a row for each rank reward.
+        Assert.True(Until(() => Label(Arena + "/grid/row10/nameLabel") != ""), Commands.Show());
         DuoQiData.GetInstance().grabFlagBattleHistoryResponse = null;   // the singletons outlive a test
-        DuoQiData.GetInstance().grabFlagRankRewardResponse = null;
         Type(Arena + " ShowFightList", Arena + " ShowRule");
-        Assert.True(Until(() => DuoQiData.GetInstance().grabFlagBattleHistoryResponse != null && DuoQiData.GetInstance().grabFlagRankRewardResponse != null));
+        Assert.True(Until(() => DuoQiData.GetInstance().grabFlagBattleHistoryResponse != null && Label(Arena + "/ruleGridTrans/DuoQiAwardItem(Clone)/rankLabel") != ""), Commands.Show());
+        Assert.Equal(3, GameObject.Find(Arena + "/ruleGridTrans").transform.childCount);
         // No cooldown runs: the server refuses the reset and the dialog says why.
         Type(Arena + " ResetTime");
         Assert.True(Until(() => Active("UICamera/MessageBox1(Clone)")), Commands.Show());
@@ -119,7 +121,7 @@ public class JobsFITests : MainCityJobs
     }
 
     [Fact]
-    public void F3_TwoPlayersMatchedEnterTheFlagBattle()
+    public void F3_TwoPlayersMatchedFightUntilOneLeavesAndBothSeeTheResult()
     {
         using var other = new OtherPlayer(server.Url);
         string rival = other.Ask<ResResponse>(C.C2SGETRESREQUEST, new ResRequest()).nickyName;
@@ -129,17 +131,68 @@ public class JobsFITests : MainCityJobs
         other.JoinBattle(other.Read<MatchSuccessNotify>(C.S2CMATCHSUCCESSNOTIFY));
         Assert.True(Until(() => Application.loadedLevelName == "duoqi01", 30), Commands.Show());
         Assert.True(Until(() => Label("FightLevel/emenyNameLbale") == rival && Label("FightLevel/playerNameLabel") == GameData.GetInstance().NickName), Commands.Show());
+        // Both loaded: the battle starts; the rival leaves it, the battle server ends it for both.
+        Assert.True(Until(() => other.BattleGot(PVPMessageCmd.ON_BATTLE_START_NOTIFY)), Commands.Show());   // both loaded
+        other.LeaveBattle();
+        Assert.False(other.Read<BattleEndNotify>(C.S2CBATTLEENDNOTIFY).resultInfo.win);
+        Assert.True(Until(() => Active("FightLevel/fightWin")), Commands.Show());
     }
 
-    [Fact]
-    public void F4_TheLadderShowsTheRankAndItsHistory()
+    void OpenLadder()
     {
         OpenZhenBa();
         Type("UICamera/ZhenBaAnchor(Clone) OpenTianTiModel");
         Assert.True(Until(() => Active("UICamera/TianTiAnchor(Clone)/mainPanel") && !Active("UICamera/TianTiAnchor(Clone)/historyPanel")), Commands.Show());
         Assert.Equal(string.Format(Text("675"), GameData.GetInstance().TianTiPoint), Label("UICamera/TianTiAnchor(Clone)/pointLabel"));
+    }
+
+    [Fact]
+    public void F4_ALadderMatchMovesTheScoreAndShowsInTheHistory()
+    {
+        using var other = new OtherPlayer(server.Url);
+        string rival = other.Ask<ResResponse>(C.C2SGETRESREQUEST, new ResRequest()).nickyName;
+        Assert.True(other.Ask<MatchResponse>(C.C2S_MATCH_REQUEST, new MatchRequest { type = 1, difficult = 0 }).success);
+        OpenLadder();
+        int score = GameData.GetInstance().TianTiPoint;
+        Type("UICamera/TianTiAnchor(Clone) Fight");
+        Assert.True(Until(() => Shows(Text("1373"))), Commands.Show());   // the lineup is not full: fight anyway
+        Type("UICamera/MessageBox5(Clone)/Func2Btn OnClick");
+        Assert.True(Until(() => Active("UICamera/PVPAnchor(Clone)/pipeiBtn")), Commands.Show());
+        Type("UICamera/PVPAnchor(Clone) StartPiPei");
+        other.JoinBattle(other.Read<MatchSuccessNotify>(C.S2CMATCHSUCCESSNOTIFY));
+        Assert.True(Until(() => Application.loadedLevelName == "duoqi01", 30), Commands.Show());
+        Assert.True(Until(() => other.BattleGot(PVPMessageCmd.ON_BATTLE_START_NOTIFY)), Commands.Show());   // both loaded
+        other.LeaveBattle();
+        Assert.Contains(other.Read<LadderBattleOverNotify>(C.S2C_LADDER_BATTLE_OVER_NOTIFY).players, x => !x.win && x.name == rival);
+        Assert.True(Until(() => Active("FightLevel/tiantiFightWinPanel")), Commands.Show());
+        Assert.Equal(score + 20, GameData.GetInstance().TianTiPoint);
+        Type("FightLevel/tiantiFightWinPanel Close");
+        Assert.True(Until(() => Application.loadedLevelName == "MainScene2" && Active("UICamera/userName"), 20), Commands.Show());
+        Until(() => false, 1.1);
+        OpenLadder();
         Type("UICamera/TianTiAnchor(Clone) OpenHistoryPanel");
-        Assert.True(Until(() => Active("UICamera/TianTiAnchor(Clone)/historyPanel")), Commands.Show());
+        Assert.True(Until(() => Active("UICamera/TianTiAnchor(Clone)/historyGrid/TianTiResItem(Clone)")), Commands.Show());
+    }
+
+    [Fact]
+    public void F5_ABeachHeadBattleRunsItsWavesToItsResult()
+    {
+        OpenZhenBa();
+        Type("UICamera/ZhenBaAnchor(Clone) OpenCrowdModel");
+        Assert.True(Until(() => Active("UICamera/PVPCrwodModelAnchor(Clone)")), Commands.Show());
+        Until(() => false, 1.1);
+        Type("UICamera/PVPCrwodModelAnchor(Clone) OpenBeachHeadEasy");
+        Assert.True(Until(() => Active("UICamera/BeachHeadAnchor(Clone)/items")), Commands.Show());
+        Until(() => false, 1.1);
+        Type("UICamera/BeachHeadAnchor(Clone) Fight");
+        Assert.True(Until(() => Shows(Text("1373"))), Commands.Show());   // the lineup is not full: fight anyway
+        Type("UICamera/MessageBox5(Clone)/Func2Btn OnClick");
+        Assert.True(Until(() => Active("UICamera/PVPBeachHeadAnchor(Clone)/pipeiBtn")), Commands.Show());
+        Type("UICamera/PVPBeachHeadAnchor(Clone) StartPiPei");
+        Assert.True(Until(() => Application.loadedLevelName == "PVP_dazuozhan", 30), Commands.Show());
+        // Three waves ten seconds apart; the flag is still held after the last: won.
+        Assert.True(Until(() => Active("FightLevel/fightWin"), 60), Commands.Show());
+        Assert.Equal(3, PVPData.GetInstance().multiDefenceBattleOverNotify.players[0].recvScore);
     }
 
     [Fact]
@@ -150,13 +203,15 @@ public class JobsFITests : MainCityJobs
         Assert.True(Until(() => Label(Hall + "/hallInTheRoom/memberGrid/member1/nameLabel") == GameData.GetInstance().NickName), Commands.Show());
         Type(Hall + " StartGame");
         Assert.True(Until(() => Shows(Text("1474"))), Commands.Show());
+        Until(() => false, 10);   // PVPCenterUI.OnCreateRoom: one create in ten seconds
         Type(Hall + " OnCreateRoom");
+        Assert.True(Until(() => Shows(Text("1473"))), Commands.Show());   // already in a room
         Type(Hall + " OnExitRoom");
         Assert.True(Until(() => Active(Hall + "/hallMainRoom") && PVPCenterData.GetInstance().myRoom == null), Commands.Show());
     }
 
     [Fact]
-    public void F6_EnterAnotherPlayersRoomWithItsPassword()
+    public void F6_EnterAnotherPlayersRoomWithItsPasswordAndItsBattleStarts()
     {
         using var other = new OtherPlayer(server.Url);
         string owner = other.Ask<ResResponse>(C.C2SGETRESREQUEST, new ResRequest()).nickyName;
@@ -169,6 +224,11 @@ public class JobsFITests : MainCityJobs
         Type(Hall + "/pwdInput=abc", Hall + " SetPwdEnterRoom");
         Assert.True(Until(() => Label(Hall + "/hallInTheRoom/memberGrid/member2/nameLabel") == GameData.GetInstance().NickName), Commands.Show());
         Assert.Equal(owner, Label(Hall + "/hallInTheRoom/memberGrid/member1/nameLabel"));
+        // The owner starts: both go to the beach head's battle, which starts when both have loaded.
+        var start = other.Ask<MultiPlayerBattleResponse>(C.C2S_MULTI_PLAYER_BATTLE_REQUEST, new MultiPlayerBattleRequest());
+        other.JoinBattle(new MatchSuccessNotify { ip = start.ip, port = start.port, conv = (uint)start.type, token = start.token });
+        Assert.True(Until(() => Application.loadedLevelName == "PVP_dazuozhan", 30), Commands.Show());
+        Assert.True(Until(() => other.BattleGot(PVPMessageCmd.ON_BATTLE_START_NOTIFY)), Commands.Show());
     }
 
     // The guild the war jobs need, made through the guild job's own request (H2); then the member list is in.
@@ -238,7 +298,7 @@ sealed class OtherPlayer : IDisposable
         string Post(string path) => http.PostAsync(url + path, new StringContent(string.Empty)).Result.Content.ReadAsStringAsync().Result;
         string loginId = JsonDocument.Parse(Post("/ocean/login.pf")).RootElement.GetProperty("loginId").GetString();
         string[] address = JsonDocument.Parse(Post("/ocean/serverlist.pf")).RootElement.GetProperty("totalList")[0].GetProperty("address").GetString().Split(':');
-        tcp = new TcpClient(address[0], int.Parse(address[1]));
+        tcp = new TcpClient(address[0], int.Parse(address[1])) { ReceiveTimeout = 30000 };
         stream = tcp.GetStream();
         pid = Ask<CreatePlayerResponse>(C.CCREATEPLAYER, new CreatePlayerRequest { loginid = loginId }).pid;
         Assert.NotNull(pid);
@@ -269,7 +329,7 @@ sealed class OtherPlayer : IDisposable
     // The battle connection of a match: the greeting (command 0, conv and token), the confirmation and a finished loading.
     public void JoinBattle(MatchSuccessNotify match)
     {
-        battle = new TcpClient(match.ip, match.port);
+        battle = new TcpClient(match.ip, match.port) { ReceiveTimeout = 30000 };
         var greeting = new MemoryStream();
         greeting.Write(new[] { (byte)(match.conv >> 24), (byte)(match.conv >> 16), (byte)(match.conv >> 8), (byte)match.conv });
         greeting.Write(System.Text.Encoding.UTF8.GetBytes(match.token));
@@ -277,6 +337,22 @@ sealed class OtherPlayer : IDisposable
         Send(battle.GetStream(), (short)C.C2S_MATCH_BATTLE_CONFIRM, new MatchBattleConfirmRequest());
         Send(battle.GetStream(), (short)C.C2S_MATCH_BATTLE_LOADING, new MatchBattleLoadingRequest { progress = 100 });
     }
+
+    // Whether the battle connection brought that message (reads what has come, without waiting: the player's frames go on).
+    public bool BattleGot(PVPMessageCmd cmd)
+    {
+        while (battle.Available > 0)
+        {
+            int length = 0;
+            for (int shift = 0, b = 0x80; (b & 0x80) != 0; shift += 7) length |= ((b = battle.GetStream().ReadByte()) & 0x7f) << shift;
+            var data = new byte[length];
+            for (int read = 0; read < length;) read += battle.GetStream().Read(data, read, length - read);
+            if ((short)(data[0] << 8 | data[1]) == -(short)cmd) return true;
+        }
+        return false;
+    }
+
+    public void LeaveBattle() => battle.Dispose();
 
     static void Send(Stream to, short cmd, object request)
     {

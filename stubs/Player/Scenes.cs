@@ -144,7 +144,77 @@ namespace StandInHost
                     for (int i = 0; i < 4; i++) tower.bornUnitList[i] = Child(level, "BornUnit" + i, typeof(BornUnit)).GetComponent<BornUnit>();
                     for (int i = 0; i < 5; i++) tower.bornPoints.Add(Child(level, "BornPoint" + i).transform);
                 }
+                if (scene == "battle_duizhan" || scene == "duoqi01" || scene == "PVP_dazuozhan") PVPPoints(level, scene);
             });
+        }
+
+        // The PVP scenes' points (blank): the arena's spawn points and three flags; the 1v1's two sides' five spawn points and three
+        // flags; the beach head's flag; the held-flag icons. The real-time scenes carry PVPSystem on the level; their result panels wait for the result.
+        static void PVPPoints(GameObject level, string scene)
+        {
+            List<Transform> Points(string name, int count)
+            {
+                var list = new List<Transform>();
+                for (int i = 1; i <= count; i++) list.Add(Child(level, name + i).transform);
+                return list;
+            }
+            List<StrongPoint> Flags(List<Transform> points)
+            {
+                var list = new List<StrongPoint>();
+                for (int i = 0; i < points.Count; i++)
+                {
+                    StrongPoint p = points[i].gameObject.AddComponent<StrongPoint>();
+                    p.StrongPointID = p.pvpStrongPointID = i + 1;
+                    p.isPVP = scene != "battle_duizhan";
+                    list.Add(p);
+                }
+                return list;
+            }
+            if (scene == "battle_duizhan")
+            {
+                Stadium stadium = level.GetComponent<Stadium>();
+                stadium.actorBornPoslist = Points("ActorBorn", 5);
+                stadium.enemyBornPosList = Points("EnemyBorn", 5);
+                Flags(level.GetComponent<DuoQi>().flagsList = Points("Flag", 3));
+                Slots(level.GetComponent<DuoQi>(), 3, "actorFlagSprites", "emenyFlagSprites");
+                return;
+            }
+            level.AddComponent<PVPSystem>();
+            if (scene == "duoqi01")
+            {
+                PVPChallenge1v1 pvp = level.GetComponent<PVPChallenge1v1>();
+                pvp.subBornPoints1 = Points("BornA", 5);
+                pvp.subBornPoints2 = Points("BornB", 5);
+                pvp.flagsStrongPointList = Flags(pvp.flagList = Points("Flag", 3));
+                Slots(pvp, 3, "actorFlagSprites", "emenyFlagSprites");
+                Hide(pvp.fightWin.gameObject, pvp.fightFall.gameObject, pvp.tiantiFightWinPanel, pvp.rankLevelUpgradePanel, pvp.resetDataPanelControl);
+                Slots(pvp.tiantiFightWinPanel.GetComponent<TianTiFightWin>(), 3, "fightAwardItemSpriteList", "fightAwardItemNumberList");   // the ladder result's rewards
+                return;
+            }
+            PVPBeachHead beach = level.GetComponent<PVPBeachHead>();
+            beach.flagsStrongPointList = Flags(beach.flagList = Points("Flag", 1));
+            Hide(beach.fightWin, beach.fightFall, beach.resetDataPanelControl);
+            // The four players' loading bars and icons; on the result panel their rows with four reward slots each.
+            Slots(beach, 4, "playerLoadingList", "playerIconList");
+            Slots(beach.fightWin.GetComponent<BeachHeadWin>(), 4, "playerList", "firstLabelItems", "firstSpriteItems", "secondLabelItems", "secondSpriteItems",
+                "thirdLabelItems", "thirdSpriteItems", "fouthLabelItems", "fouthSpriteItems");
+        }
+
+        // Fills the named list fields of a script with that many blank children (the inspector's lists).
+        static void Slots(Component owner, int count, params string[] fields)
+        {
+            foreach (string field in fields)
+            {
+                var f = owner.GetType().GetField(field);
+                Type e = f.FieldType.GetGenericArguments()[0];
+                var list = (System.Collections.IList)Activator.CreateInstance(f.FieldType);
+                for (int i = 1; i <= count; i++)
+                {
+                    GameObject c = Child(owner.gameObject, field + i);
+                    list.Add(e == typeof(GameObject) ? c : (object)c.AddComponent(e));
+                }
+                f.SetValue(owner, list);
+            }
         }
 
         // The barracks and the unit screen: the barracks' link to the city, the unit screen's two star rows (ArmyInfo.ShowArmyStars:

@@ -176,6 +176,7 @@ namespace StandIn
         public long ArenaNext;
         public string ArenaFoe;
         public List<ArenaLog> ArenaLog = new List<ArenaLog>();
+        public List<LadderBattleInfo> LadderLog = new List<LadderBattleInfo>();
         public List<int> ArenaScoreRewards = new List<int>();
         /// <summary>Activity rewards taken ("tag/id", "tag/id/month" for the monthly sign-in, whose signs and make-ups are "tag/sign|makeup/date/id").</summary>
         public List<string> ActivityClaims = new List<string>();
