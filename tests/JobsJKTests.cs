@@ -114,6 +114,23 @@ public class JobsJKTests : MainCityJobs
         Type("UICamera/NewActAnchor(Clone)/uigrid/2 GetFightPower");
         Until(() => false, 1);
         Assert.Equal(gold + 500, GameData.GetInstance().Gold);
+        // The growth fund needs VIP 3 (791); a purchase the test makes paid raises VIP to 4, then it is bought and its level-5 gift taken.
+        Type("UICamera/NewActAnchor(Clone)/btnGrid/6 OnClick");
+        Assert.True(Until(() => Active("UICamera/NewActAnchor(Clone)/growUpGrid/1")), Commands.Show());
+        Type("UICamera/NewActAnchor(Clone) ChongZHi");
+        Assert.True(Until(() => Shows(Text("791"))), Commands.Show());
+        Until(() => false, 1.5);   // panels open a second apart
+        Type("UICamera ShowChongzhi");
+        Assert.True(Until(() => Active("UICamera/NewChongZhiAnchor(Clone)/dimonBuuObj/pack2")), Commands.Show());
+        int diamond = GameData.GetInstance().Diamond + 600;
+        PlatformSdk.Platform.PayNextPurchaseForTest();
+        Type("UICamera/NewChongZhiAnchor(Clone)/dimonBuuObj/pack2 ChongZhi");
+        Assert.True(Until(() => GameData.GetInstance().VipLevel == 4 && GameData.GetInstance().Diamond == diamond), Commands.Show());
+        Until(() => false, 1.5);
+        Type("UICamera OpenActiveAnchor", "UICamera/NewActAnchor(Clone)/btnGrid/6 OnClick", "UICamera/NewActAnchor(Clone) ChongZHi");
+        Assert.True(Until(() => Shows(Text("434")) && GameData.GetInstance().Diamond == diamond - 998), Commands.Show());
+        Type("UICamera/NewActAnchor(Clone)/growUpGrid/1 ReceiveGet");
+        Assert.True(Until(() => GameData.GetInstance().Diamond == diamond - 498), Commands.Show());
     }
 
     [Fact]
@@ -123,7 +140,7 @@ public class JobsJKTests : MainCityJobs
         Assert.Equal(System.DateTime.DaysInMonth(System.DateTime.Today.Year, System.DateTime.Today.Month), ActivityData.GetInstance().GetLoadShowList(1).activities.Count);
         ActivityData.GetInstance().activityList.Clear();
         Type("UICamera ShowSendActiveAchor");
-        Assert.True(Until(() => ActivityData.GetInstance().activityList.Count == 6), Commands.Show());
+        Assert.True(Until(() => ActivityData.GetInstance().activityList.Count == 9), Commands.Show());
     }
 
     [Fact]

@@ -66,7 +66,7 @@ namespace StandIn
             // ---- real-money purchases: the billing stand-in answers unpaid ----
             // (receipts, paid gifts, month card and first-pay rewards); so are the offers the stand-in
             // does not make (growth fund, welfare buys, extra rescues) and the guild war's donations and repairs.
-            foreach (C cmd in new[] { C.C2S_BUY_GIFT_REQUEST, C.C2SACTIVITYBUYCZREQUEST,
+            foreach (C cmd in new[] { C.C2S_BUY_GIFT_REQUEST,
                 C.C2SBUYRESCUEREQUEST, C.C2S_GVG_DONATE_REQUEST, C.C2S_GUILD_CITY_FIX_REQUEST })
                 handlers[(int)cmd] = (ctx, req) => { throw new Refused(Err.NotExist); };
 
@@ -242,7 +242,7 @@ namespace StandIn
             On<ActivityListRequest>(C.C2SACTIVITYLISTREQUEST, (ctx, req) => ctx.Read(p =>
             {
                 var rep = new ActivityListResponse { success = true, now_maxPower = p.Power() };
-                rep.tagInfos.AddRange(Settings.Current.activities.Where(a => a.type != 14 || DayOf(p) <= 7).Select(a => new ActivityTagInfo { tag = a.tag, type = a.type, desc = a.desc, label = a.tag, vip = 0 }));
+                rep.tagInfos.AddRange(Settings.Current.activities.Where(a => a.type != 14 || DayOf(p) <= 7).Select(a => new ActivityTagInfo { tag = a.tag, type = a.type, desc = a.desc, label = a.tag, vip = a.vip, diamond = a.diamond }));
                 return rep;
             }));
 
@@ -281,6 +281,8 @@ namespace StandIn
                 }
                 if (a.type == 11 && p.Power() < item.power) throw new Refused(Err.NotExist);
                 if (a.type == 15 && Clock.NowMs < Opens(p, a, item)) throw new Refused(Err.NotExist);
+                if (a.type == 6 && (!p.ActivityClaims.Contains(a.tag + "/bought") || p.Level < item.level)) throw new Refused(Err.NotExist);
+                if ((a.type == 9 && p.Recharged < item.recharge) || (a.type == 10 && p.DiamondsSpent < item.consume)) throw new Refused(Err.NotExist);
                 if (a.type == 5 && (Clock.NowMs < HourMs(item.from) || Clock.NowMs >= HourMs(item.to))) throw new Refused(Err.NotExist);
                 // The seven-day gift (type 8): one day's item a day, in order.
                 if (a.type == 8 && p.ActivityClaims.Contains(a.tag + "/day/" + p.Today().Date)) throw new Refused(Err.ClaimedToday);
@@ -291,6 +293,18 @@ namespace StandIn
             }));
 
             // ---- the seven-day carnival (settings.json "carnival"): day N's tasks and goal on the account's day N ----
+            On<ActivityBuyCZRequest>(C.C2SACTIVITYBUYCZREQUEST, (ctx, req) => ctx.Change(p =>
+            {
+                // The growth fund (type 6): bought once, with its VIP level and diamonds; its level gifts open then.
+                Settings.Activity a = Settings.Current.activities.FirstOrDefault(x => x.tag == req.tag && x.type == 6);
+                if (a == null) throw new Refused(Err.NotExist);
+                if (p.Vip < a.vip) throw new Refused(Err.LowLevel);
+                if (p.ActivityClaims.Contains(a.tag + "/bought")) throw new Refused(Err.Claimed);
+                p.Pay(Res.Diamond, a.diamond);
+                p.ActivityClaims.Add(a.tag + "/bought");
+                return new ActivityBuyCZResponse { success = true, tag = a.tag };
+            }));
+
             On<QiRiInfoRequest>(C.C2SQIRIINFOREQUEST, (ctx, req) =>
             {
                 bool joined = GuildName(ctx.Pid).Length > 0;
@@ -397,7 +411,7 @@ namespace StandIn
 
         static ActivityTagDetail DetailOf(Player p, Settings.Activity a)
         {
-            var d = new ActivityTagDetail { tag = a.tag, type = a.type, actually_day = DayOf(p), activities = new List<CSProtoData.ActivityInfo>() };
+            var d = new ActivityTagDetail { tag = a.tag, type = a.type, actually_day = DayOf(p), activities = new List<CSProtoData.ActivityInfo>(), boughtCZ = p.ActivityClaims.Contains(a.tag + "/bought") };
             if (a.type == 1)
             {
                 d.actually_day = DateTime.Today.Day;
@@ -415,6 +429,7 @@ namespace StandIn
                 {
                     id = item.id, title = item.title, content = item.title, day = item.id, received = Claimed(p, a, item),
                     reward = Grant(new Player(), item.reward), startTime = a.type == 5 ? HourMs(item.from) : 0, twentyFourRecvTime = a.type == 15 ? Opens(p, a, item) : 0, endTime = a.type == 5 ? HourMs(item.to) : 0, power = item.power,
+                    level = item.level, consumeDiamond = item.consume, now_consumeDiamond = (int)p.DiamondsSpent, rechargeDiamond = item.recharge,
                 });
             return d;
         }

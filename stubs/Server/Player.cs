@@ -148,6 +148,7 @@ namespace StandIn
         /// <summary>Paid orders by ChongZhiTable product id; the price total; the month card's end and last daily claim (ms).</summary>
         public Dictionary<int, int> Orders = new Dictionary<int, int>();
         public float Recharged;
+        public long DiamondsSpent;
         public long CardEnd, CardClaimed;
         public List<int> StarRewards = new List<int>();
         public List<int> ResistBoxes = new List<int>();
@@ -196,6 +197,7 @@ namespace StandIn
             if (amount <= 0) return;
             if (Get(type) < amount) throw new Refused(StandIn.Res.Shortage(type));
             Add(type, -amount);
+            if (type == StandIn.Res.Diamond) DiamondsSpent += amount;
         }
 
         public int ItemCount(int id)

@@ -45,6 +45,8 @@ namespace StandIn
         {
             public int tag, type;
             public string desc;
+            /// <summary>Growth fund (type 6): the VIP level and diamonds its buy needs.</summary>
+            public int vip, diamond;
             public List<ActivityItem> items = new List<ActivityItem>();
         }
 
@@ -58,6 +60,8 @@ namespace StandIn
             public int product;
             /// <summary>Fight-power milestone (type 11): the power it needs.</summary>
             public int power;
+            /// <summary>The player level (growth fund, type 6), diamonds spent (type 10) or recharged (type 9, in the price's currency) it needs.</summary>
+            public int level, consume, recharge;
         }
 
         /// <summary>
