@@ -265,6 +265,7 @@ public partial class MainScene : MonoBehaviour
         GameServerNetProcess.GetInstance().SendGetLotteryInfoRequest();
         
         GameServerNetProcess.GetInstance().RebateInfoRequest();
+        GameServerNetProcess.GetInstance().SendLimitGiftRequest();
 		GameServerNetProcess.GetInstance().SendQiRiInfoRequest();
 		GameServerNetProcess.GetInstance().SendResRequestMessage();
         GameServerNetProcess.GetInstance().SendCampInfoMessage();

@@ -14,10 +14,10 @@ public class GiftsItem
     public long time;
     public int buyTiems;
     public int funcType;
-    public List<int> itemid;
-    public List<int> item_cnt;
-    public List<int> res_type;
-    public List<int> res_cnt;
+    public List<int> itemid = new List<int>();
+    public List<int> item_cnt = new List<int>();
+    public List<int> res_type = new List<int>();
+    public List<int> res_cnt = new List<int>();
     public float dimonPrice;
     public string label;
     public int position;

@@ -217,10 +217,17 @@ public class JobsJKTests : MainCityJobs
     }
 
     [Fact]
-    public void K3_GiftPackScreenOpens()
+    public void K3_GiftPacksListedAndABuyGoesToBillingUnpaid()
     {
+        int diamond = GameData.GetInstance().Diamond, gold = GameData.GetInstance().Gold;
         Type("UICamera ShowKinGiftAnchor");
         Assert.True(Until(() => Label("UICamera/KingActAnchor(Clone)/titleLabel") == Text("1158")), Commands.Show());
+        Assert.True(Label("UICamera/KingActAnchor(Clone)/grid/4/priceLabel") == "USD1.99", Commands.Show());
+        Type("UICamera/KingActAnchor(Clone)/grid/4 BuyItems");
+        Until(() => false, 1);
+        Assert.False(Common.connectAnchorIsShow);
+        Assert.Equal(diamond, GameData.GetInstance().Diamond);
+        Assert.Equal(gold, GameData.GetInstance().Gold);
     }
 
     [Fact]

@@ -1,4 +1,4 @@
-// Stand-in for the game server's recharge side (settings.json "recharge"): the month card and the first-pay gift, the
+// Stand-in for the game server's recharge side (settings.json "recharge", "gifts"): the month card, the first-pay gift, gift packs, the
 // receipts of paid purchases (the billing stand-in pays only when a test says so) and the rewards they open.
 using System;
 using System.Collections.Generic;
@@ -42,6 +42,24 @@ namespace StandIn
                 return rep;
             }));
 
+            On<LimitGiftRequest>(C.C2SLIMITGIFTREQUEST, (ctx, req) => ctx.Read(p =>
+            {
+                // The gift packs, each with the times it can still be bought.
+                var rep = new LimitGiftResponse { success = true };
+                foreach (Settings.Gift g in Settings.Current.gifts)
+                {
+                    int bought;
+                    p.Orders.TryGetValue(g.id, out bought);
+                    var info = new LimitGiftInfo { id = g.id, cnt = Math.Max(0, g.cnt - bought), position = g.position, type = 3 };
+                    info.item_id.AddRange(g.reward.Items.Keys);
+                    info.item_cnt.AddRange(g.reward.Items.Values);
+                    info.res_type.AddRange(g.reward.Res.Keys);
+                    info.res_cnt.AddRange(g.reward.Res.Values.Select(v => (int)v));
+                    rep.giftInfos.Add(info);
+                }
+                return rep;
+            }));
+
             On<Recharge>(C.C2SREQUESTCHARGE, (ctx, req) =>
             {
                 // The receipt as the billing platform hands it over after a paid purchase: "orderId|product id".
@@ -62,6 +80,8 @@ namespace StandIn
                     while ((next = Tables.Find("VIPDescTable", "vipLevel", p.Vip + 1)) != null && next.List("values")[0] <= p.VipExp) p.Vip++;
                     Row card = CardRow(id);
                     if (card != null) p.CardEnd = Math.Max(p.CardEnd, Clock.NowMs) + card.I("days") * 86400000L;
+                    Settings.Gift gift = Settings.Current.gifts.FirstOrDefault(g => g.id == id);
+                    if (gift != null) p.Give(gift.reward);
                     vip.newVipLv = p.Vip;
                     vip.newVipExp = p.VipExp;
                     return new RechargeResponse { success = true, cnt = cnt };

@@ -74,6 +74,13 @@ namespace StandIn
             public Reward reward = new Reward();
         }
 
+        /// <summary>A gift pack (ChongZhiTable product id, bought with real money): times it can be bought, list position, contents.</summary>
+        public sealed class Gift
+        {
+            public int id, cnt = 1, position;
+            public Reward reward = new Reward();
+        }
+
         public string serverName = "Local";
         public int serverId = 1;
         public Player start = new Player();
@@ -93,6 +100,7 @@ namespace StandIn
         public List<Welfare> carnival = new List<Welfare>();
         /// <summary>The recharge screen's tabs (tag 2 month card, tag 5 first-pay gift); item "product" is a ChongZhiTable product id.</summary>
         public List<Activity> recharge = new List<Activity>();
+        public List<Gift> gifts = new List<Gift>();
         public List<PointReward> questPointRewards = new List<PointReward>();
         /// <summary>Rewards of a won mode battle by "mode" or "mode&lt;difficulty&gt;" (transport, rescue, week, weekbox, online).</summary>
         public Dictionary<string, Reward> modeRewards = new Dictionary<string, Reward>();
