@@ -246,10 +246,17 @@ public class JobsJKTests : MainCityJobs
         int diamond = GameData.GetInstance().Diamond;
         Type("UICamera ShowVipAnchor2");
         Assert.True(Until(() => Label("UICamera/VipAnchor(Clone)/indexLabel") == string.Format(Text("1400"), 1)), Commands.Show());
+        Assert.Equal("x1", Label("UICamera/VipAnchor(Clone)/42010002/count"));
         Type("UICamera/VipAnchor(Clone) OnGetAward");
         Until(() => false, 1);
         Assert.DoesNotContain("MessageBox", Commands.Show());
         Assert.Equal(diamond, GameData.GetInstance().Diamond);
+        // The next page shows VIP 2's gift; Back closes the screen.
+        Type("UICamera/VipAnchor(Clone) RightBtnClick");
+        Assert.True(Until(() => Label("UICamera/VipAnchor(Clone)/indexLabel") == string.Format(Text("1400"), 2)), Commands.Show());
+        Until(() => false, 1.5);   // panels open a second apart
+        Type("UICamera Back");
+        Assert.True(Until(() => !Active("UICamera/VipAnchor(Clone)")), Commands.Show());
     }
 
     [Fact]
