@@ -55,7 +55,7 @@ public class JobsJKTests : MainCityJobs
         Type("UICamera/NewActAnchor(Clone)/btnGrid/14 OnClick");
         Assert.True(Until(() => Active(day + "/dengluObj")), Commands.Show());
         Type(day + "/dengluObj GetDengluFuli");
-        Assert.True(Until(() => GameData.GetInstance().Gold == gold + 1000), Commands.Show());
+        Assert.True(Until(() => GameData.GetInstance().Gold == gold + 1000 && Label(day + "/dengluObj/btnLabel1") == Text("608")), Commands.Show());
         Type(day + " ClickBtn2", day + "/meiriObj GoFinisTask", day + "/meiriObj GetReaward");
         Assert.True(Until(() => GameData.GetInstance().Oil == oil + 20), Commands.Show());
         Type(day + " ClickBtn3", day + "/dimonBuyObj Buy");
@@ -223,6 +223,7 @@ public class JobsJKTests : MainCityJobs
         Type("UICamera ShowKinGiftAnchor");
         Assert.True(Until(() => Label("UICamera/KingActAnchor(Clone)/titleLabel") == Text("1158")), Commands.Show());
         Assert.True(Label("UICamera/KingActAnchor(Clone)/grid/4/priceLabel") == "USD1.99", Commands.Show());
+        Assert.Equal("x5", Label("UICamera/KingActAnchor(Clone)/grid/4/42050001/count"));
         Type("UICamera/KingActAnchor(Clone)/grid/4 BuyItems");
         Until(() => false, 1);
         Assert.False(Common.connectAnchorIsShow);
