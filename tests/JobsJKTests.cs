@@ -140,7 +140,7 @@ public class JobsJKTests : MainCityJobs
         Assert.Equal(System.DateTime.DaysInMonth(System.DateTime.Today.Year, System.DateTime.Today.Month), ActivityData.GetInstance().GetLoadShowList(1).activities.Count);
         ActivityData.GetInstance().activityList.Clear();
         Type("UICamera ShowSendActiveAchor");
-        Assert.True(Until(() => ActivityData.GetInstance().activityList.Count == 9), Commands.Show());
+        Assert.True(Until(() => ActivityData.GetInstance().activityList.Count == 10), Commands.Show());
     }
 
     [Fact]
@@ -213,6 +213,18 @@ public class JobsJKTests : MainCityJobs
         Assert.True(Until(() => GameData.GetInstance().Diamond == diamond + 400), Commands.Show());
         Type("UICamera/NewChongZhiAnchor(Clone)/cardObj/1 GetOrBuy");
         Assert.True(Until(() => Shows(Text("608")) && Active("UICamera/MessageBox1(Clone)")), Commands.Show());
+        Assert.Equal(diamond + 400, GameData.GetInstance().Diamond);
+        // The activity screen's month card is the same running card, and today's reward is taken.
+        Type("UICamera/MessageBox1(Clone)/Enter OnClick", "UICamera/NewChongZhiAnchor(Clone) CloseUI");
+        Until(() => false, 1.5);   // panels open a second apart
+        Type("UICamera OpenActiveAnchor");
+        Assert.True(Until(() => Active("UICamera/NewActAnchor(Clone)/btnGrid/12")), Commands.Show());
+        Type("UICamera/NewActAnchor(Clone)/btnGrid/12 OnClick");
+        Assert.True(Until(() => Label("UICamera/NewActAnchor(Clone)/cardObj/1/btnLable") == Text("768")), Commands.Show());
+        Assert.False(Active("UICamera/MessageBox1(Clone)"));
+        Type("UICamera/NewActAnchor(Clone)/cardObj/1 GetOrBuy");
+        Until(() => false, 1);
+        Assert.True(Shows(Text("608")) && Active("UICamera/MessageBox1(Clone)"), Commands.Show());
         Assert.Equal(diamond + 400, GameData.GetInstance().Diamond);
     }
 

@@ -288,11 +288,12 @@ namespace StandIn
                 if (a.type == 8 && p.ActivityClaims.Contains(a.tag + "/day/" + p.Today().Date)) throw new Refused(Err.ClaimedToday);
                 if (a.type == 8 && item.id != a.items.Where(x => !Claimed(p, a, x)).Select(x => x.id).FirstOrDefault()) throw new Refused(Err.NotExist);
                 if (a.type == 8) p.ActivityClaims.Add(a.tag + "/day/" + p.Today().Date);
+                // The month card (type 12) is the recharge screen's card: its day's reward once a day while it runs.
+                Settings.Reward reward = a.type == 12 ? CardDay(p, item.product) : item.reward;
                 p.ActivityClaims.Add(ClaimKey(p, a, item));
-                return new ReceiveActivityRewardResponse { success = true, id = item.id, tag = a.tag, type = a.type, reward = Grant(p, item.reward) };
+                return new ReceiveActivityRewardResponse { success = true, id = item.id, tag = a.tag, type = a.type, reward = Grant(p, reward) };
             }));
 
-            // ---- the seven-day carnival (settings.json "carnival"): day N's tasks and goal on the account's day N ----
             On<ActivityBuyCZRequest>(C.C2SACTIVITYBUYCZREQUEST, (ctx, req) => ctx.Change(p =>
             {
                 // The growth fund (type 6): bought once, with its VIP level and diamonds; its level gifts open then.
@@ -305,6 +306,7 @@ namespace StandIn
                 return new ActivityBuyCZResponse { success = true, tag = a.tag };
             }));
 
+            // ---- the seven-day carnival (settings.json "carnival"): day N's tasks and goal on the account's day N ----
             On<QiRiInfoRequest>(C.C2SQIRIINFOREQUEST, (ctx, req) =>
             {
                 bool joined = GuildName(ctx.Pid).Length > 0;
@@ -395,7 +397,7 @@ namespace StandIn
 
         static string ClaimKey(Player p, Settings.Activity a, Settings.ActivityItem item)
         {
-            return a.tag + "/" + item.id + (a.type == 1 ? "/" + DateTime.Now.ToString("yyyy-MM") : a.type == 5 ? "/" + p.Today().Date : string.Empty);
+            return a.tag + "/" + item.id + (a.type == 1 ? "/" + DateTime.Now.ToString("yyyy-MM") : a.type == 5 || a.type == 12 ? "/" + p.Today().Date : string.Empty);
         }
 
         /// <summary>Today's hour h (local time) in milliseconds since 1970.</summary>
@@ -428,8 +430,8 @@ namespace StandIn
                 d.activities.Add(new CSProtoData.ActivityInfo
                 {
                     id = item.id, title = item.title, content = item.title, day = item.id, received = Claimed(p, a, item),
-                    reward = Grant(new Player(), item.reward), startTime = a.type == 5 ? HourMs(item.from) : 0, twentyFourRecvTime = a.type == 15 ? Opens(p, a, item) : 0, endTime = a.type == 5 ? HourMs(item.to) : 0, power = item.power,
-                    level = item.level, consumeDiamond = item.consume, now_consumeDiamond = (int)p.DiamondsSpent, rechargeDiamond = item.recharge,
+                    reward = Grant(new Player(), a.type == 12 ? CardReward(CardRow(item.product)) : item.reward), startTime = a.type == 5 ? HourMs(item.from) : 0, twentyFourRecvTime = a.type == 15 ? Opens(p, a, item) : 0, endTime = a.type == 5 ? HourMs(item.to) : 0, power = item.power, product_id = item.product,
+                    cardEndTime = a.type == 12 ? p.CardEnd : 0, cardLastRecvTime = a.type == 12 ? p.CardClaimed : 0, level = item.level, consumeDiamond = item.consume, now_consumeDiamond = (int)p.DiamondsSpent, rechargeDiamond = item.recharge,
                 });
             return d;
         }

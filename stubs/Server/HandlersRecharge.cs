@@ -16,6 +16,26 @@ namespace StandIn
             return Tables.Rows("RechargeCardTable").LastOrDefault(r => r.I("productId") == product);
         }
 
+        static Settings.Reward CardReward(Row card)
+        {
+            var reward = new Settings.Reward();
+            if (card == null) return reward;
+            List<int> res = card.List("resTypes"), counts = card.List("resCounts"), items = card.List("itemIds"), itemCounts = card.List("itemCounts");
+            for (int i = 0; i < res.Count && i < counts.Count; i++) reward.Res[res[i]] = counts[i];
+            for (int i = 0; i < items.Count && i < itemCounts.Count; i++) reward.Items[items[i]] = itemCounts[i];
+            return reward;
+        }
+
+        /// <summary>The month card's reward for today, refused when the card doesn't run or today's was taken.</summary>
+        static Settings.Reward CardDay(Player p, int product)
+        {
+            Row card = CardRow(product);
+            if (card == null || p.CardEnd <= Clock.NowMs) throw new Refused(Err.NotExist);
+            if (DateTimeOffset.FromUnixTimeMilliseconds(p.CardClaimed).LocalDateTime.Date == DateTime.Today) throw new Refused(Err.Claimed);
+            p.CardClaimed = Clock.NowMs;
+            return CardReward(card);
+        }
+
         static void InstallRecharge()
         {
             On<RechargeAllRequest>(C.C2S_RECHARGE_ALL_REQUEST, (ctx, req) => ctx.Read(p =>
@@ -100,14 +120,7 @@ namespace StandIn
                 string key = "recharge/" + a.tag + "/" + item.id;
                 if (a.tag == 2)
                 {
-                    Row card = CardRow(item.product);
-                    if (card == null || p.CardEnd <= Clock.NowMs) throw new Refused(Err.NotExist);
-                    if (DateTimeOffset.FromUnixTimeMilliseconds(p.CardClaimed).LocalDateTime.Date == DateTime.Today) throw new Refused(Err.Claimed);
-                    p.CardClaimed = Clock.NowMs;
-                    reward = new Settings.Reward();
-                    List<int> res = card.List("resTypes"), counts = card.List("resCounts"), items = card.List("itemIds"), itemCounts = card.List("itemCounts");
-                    for (int i = 0; i < res.Count && i < counts.Count; i++) reward.Res[res[i]] = counts[i];
-                    for (int i = 0; i < items.Count && i < itemCounts.Count; i++) reward.Items[items[i]] = itemCounts[i];
+                    reward = CardDay(p, item.product);
                 }
                 else
                 {
