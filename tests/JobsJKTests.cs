@@ -155,7 +155,7 @@ public class JobsJKTests : MainCityJobs
     }
 
     [Fact]
-    public void K1_RechargeAnswersUnpaidAndCreditsNothing()
+    public void K1_RechargeUnpaidCreditsNothingAndAPaidReceiptCredits()
     {
         int diamond = GameData.GetInstance().Diamond;
         Type("UICamera ShowChongzhi");

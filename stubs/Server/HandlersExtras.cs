@@ -1,6 +1,6 @@
 // Stand-in for the game server's remaining systems: research (ScienceCenTable), the arena
 // (grab-flag challenges against the other players kept here), activities and welfare from
-// settings.json, and purchases with real money, which the stand-in answers unpaid.
+// settings.json (sign-in, carnival, growth fund, milestones, 24-hour reward).
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -63,9 +63,8 @@ namespace StandIn
 
         static void InstallExtras()
         {
-            // ---- real-money purchases: the billing stand-in answers unpaid ----
-            // (receipts, paid gifts, month card and first-pay rewards); so are the offers the stand-in
-            // does not make (growth fund, welfare buys, extra rescues) and the guild war's donations and repairs.
+            // ---- refused: a gift bought outside billing (paid gifts come with their receipt, HandlersRecharge), and the offers
+            // the stand-in does not make (extra rescues) and the guild war's donations and repairs.
             foreach (C cmd in new[] { C.C2S_BUY_GIFT_REQUEST,
                 C.C2SBUYRESCUEREQUEST, C.C2S_GVG_DONATE_REQUEST, C.C2S_GUILD_CITY_FIX_REQUEST })
                 handlers[(int)cmd] = (ctx, req) => { throw new Refused(Err.NotExist); };
@@ -430,8 +429,10 @@ namespace StandIn
                 d.activities.Add(new CSProtoData.ActivityInfo
                 {
                     id = item.id, title = item.title, content = item.title, day = item.id, received = Claimed(p, a, item),
-                    reward = Grant(new Player(), a.type == 12 ? CardReward(CardRow(item.product)) : item.reward), startTime = a.type == 5 ? HourMs(item.from) : 0, twentyFourRecvTime = a.type == 15 ? Opens(p, a, item) : 0, endTime = a.type == 5 ? HourMs(item.to) : 0, power = item.power, product_id = item.product,
-                    cardEndTime = a.type == 12 ? p.CardEnd : 0, cardLastRecvTime = a.type == 12 ? p.CardClaimed : 0, level = item.level, consumeDiamond = item.consume, now_consumeDiamond = (int)p.DiamondsSpent, rechargeDiamond = item.recharge,
+                    reward = Grant(new Player(), a.type == 12 ? CardReward(CardRow(item.product)) : item.reward), startTime = a.type == 5 ? HourMs(item.from) : 0,
+                    endTime = a.type == 5 ? HourMs(item.to) : 0, twentyFourRecvTime = a.type == 15 ? Opens(p, a, item) : 0, power = item.power, product_id = item.product,
+                    cardEndTime = a.type == 12 ? p.CardEnd : 0, cardLastRecvTime = a.type == 12 ? p.CardClaimed : 0, level = item.level,
+                    consumeDiamond = item.consume, now_consumeDiamond = (int)p.DiamondsSpent, rechargeDiamond = item.recharge,
                 });
             return d;
         }
