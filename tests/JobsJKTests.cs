@@ -260,6 +260,7 @@ public class JobsJKTests : MainCityJobs
         Type("UICamera ShowVipAnchor2");
         Assert.True(Until(() => Label("UICamera/VipAnchor(Clone)/indexLabel") == string.Format(Text("1400"), 1)), Commands.Show());
         Assert.Equal("x1", Label("UICamera/VipAnchor(Clone)/42010002/count"));
+        Assert.Equal("0/10", Label("UICamera/VipAnchor(Clone)/vExpLabel"));   // VIP 1 needs 10 recharged
         Type("UICamera/VipAnchor(Clone) OnGetAward");
         Until(() => false, 1);
         Assert.DoesNotContain("MessageBox", Commands.Show());

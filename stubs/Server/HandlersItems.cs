@@ -257,7 +257,7 @@ namespace StandIn
             On<VIPInfoRequest>(C.C2SVIPINFOREQUEST, (ctx, req) => ctx.Read(p =>
             {
                 Row next = Tables.Find("VIPDescTable", "vipLevel", p.Vip + 1);
-                var rep = new VIPInfoResponse { success = true, vipLevel = p.Vip, vipExp = p.VipExp, nextLvExp = next == null ? p.VipExp : next.I("price") };
+                var rep = new VIPInfoResponse { success = true, vipLevel = p.Vip, vipExp = p.VipExp, nextLvExp = next == null ? p.VipExp : next.List("values")[0] };
                 rep.receivedGifts.AddRange(p.VipGifts);
                 return rep;
             }));
