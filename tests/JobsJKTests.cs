@@ -15,7 +15,7 @@ public class JobsJKTests : MainCityJobs
     }
 
     [Fact]
-    public void J1_DailySignInOnceADay()
+    public void J1_SignInOnceADayAndAMissedDayMadeUp()
     {
         int gold = GameData.GetInstance().Gold;
         Type("UICamera OpenActiveAnchor");
@@ -38,7 +38,7 @@ public class JobsJKTests : MainCityJobs
     }
 
     [Fact]
-    public void J2_SevenDayGiftOneDayAtATime()
+    public void J2_SevenDayGiftAndCarnivalOneDayAtATime()
     {
         int diamond = GameData.GetInstance().Diamond;
         Type("UICamera OpenActiveAnchor");
@@ -71,7 +71,7 @@ public class JobsJKTests : MainCityJobs
     }
 
     [Fact]
-    public void J4_FreeOilInItsTimeWindowOnly()
+    public void J4_FreeOilInItsWindowAndThe24HourRewardWhenDue()
     {
         int oil = GameData.GetInstance().Oil;
         Type("UICamera OpenActiveAnchor");
@@ -101,7 +101,7 @@ public class JobsJKTests : MainCityJobs
     }
 
     [Fact]
-    public void J5_FightPowerMilestoneClaimedWhenReached()
+    public void J5_MilestoneWhenReachedAndGrowthFundFromVip3()
     {
         int gold = GameData.GetInstance().Gold;
         Type("UICamera OpenActiveAnchor");
