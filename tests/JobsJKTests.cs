@@ -15,7 +15,7 @@ public class JobsJKTests : MainCityJobs
     }
 
     [Fact]
-    public void J1_DailySignInOnceADay()
+    public void J1_SignInOnceADayAndAMissedDayMadeUp()
     {
         int gold = GameData.GetInstance().Gold;
         Type("UICamera OpenActiveAnchor");
@@ -38,7 +38,7 @@ public class JobsJKTests : MainCityJobs
     }
 
     [Fact]
-    public void J2_SevenDayGiftOneDayAtATime()
+    public void J2_SevenDayGiftAndCarnivalOneDayAtATime()
     {
         int diamond = GameData.GetInstance().Diamond;
         Type("UICamera OpenActiveAnchor");
@@ -55,7 +55,7 @@ public class JobsJKTests : MainCityJobs
         Type("UICamera/NewActAnchor(Clone)/btnGrid/14 OnClick");
         Assert.True(Until(() => Active(day + "/dengluObj")), Commands.Show());
         Type(day + "/dengluObj GetDengluFuli");
-        Assert.True(Until(() => GameData.GetInstance().Gold == gold + 1000), Commands.Show());
+        Assert.True(Until(() => GameData.GetInstance().Gold == gold + 1000 && Label(day + "/dengluObj/btnLabel1") == Text("608")), Commands.Show());
         Type(day + " ClickBtn2", day + "/meiriObj GoFinisTask", day + "/meiriObj GetReaward");
         Assert.True(Until(() => GameData.GetInstance().Oil == oil + 20), Commands.Show());
         Type(day + " ClickBtn3", day + "/dimonBuyObj Buy");
@@ -71,7 +71,7 @@ public class JobsJKTests : MainCityJobs
     }
 
     [Fact]
-    public void J4_FreeOilInItsTimeWindowOnly()
+    public void J4_FreeOilInItsWindowAndThe24HourRewardWhenDue()
     {
         int oil = GameData.GetInstance().Oil;
         Type("UICamera OpenActiveAnchor");
@@ -101,7 +101,7 @@ public class JobsJKTests : MainCityJobs
     }
 
     [Fact]
-    public void J5_FightPowerMilestoneClaimedWhenReached()
+    public void J5_MilestoneWhenReachedAndGrowthFundFromVip3()
     {
         int gold = GameData.GetInstance().Gold;
         Type("UICamera OpenActiveAnchor");
@@ -114,6 +114,23 @@ public class JobsJKTests : MainCityJobs
         Type("UICamera/NewActAnchor(Clone)/uigrid/2 GetFightPower");
         Until(() => false, 1);
         Assert.Equal(gold + 500, GameData.GetInstance().Gold);
+        // The growth fund needs VIP 3 (791); a purchase the test makes paid raises VIP to 4, then it is bought and its level-5 gift taken.
+        Type("UICamera/NewActAnchor(Clone)/btnGrid/6 OnClick");
+        Assert.True(Until(() => Active("UICamera/NewActAnchor(Clone)/growUpGrid/1")), Commands.Show());
+        Type("UICamera/NewActAnchor(Clone) ChongZHi");
+        Assert.True(Until(() => Shows(Text("791"))), Commands.Show());
+        Until(() => false, 1.5);   // panels open a second apart
+        Type("UICamera ShowChongzhi");
+        Assert.True(Until(() => Active("UICamera/NewChongZhiAnchor(Clone)/dimonBuuObj/pack2")), Commands.Show());
+        int diamond = GameData.GetInstance().Diamond + 600;
+        PlatformSdk.Platform.PayNextPurchaseForTest();
+        Type("UICamera/NewChongZhiAnchor(Clone)/dimonBuuObj/pack2 ChongZhi");
+        Assert.True(Until(() => GameData.GetInstance().VipLevel == 4 && GameData.GetInstance().Diamond == diamond), Commands.Show());
+        Until(() => false, 1.5);
+        Type("UICamera OpenActiveAnchor", "UICamera/NewActAnchor(Clone)/btnGrid/6 OnClick", "UICamera/NewActAnchor(Clone) ChongZHi");
+        Assert.True(Until(() => Shows(Text("434")) && GameData.GetInstance().Diamond == diamond - 998), Commands.Show());
+        Type("UICamera/NewActAnchor(Clone)/growUpGrid/1 ReceiveGet");
+        Assert.True(Until(() => GameData.GetInstance().Diamond == diamond - 498), Commands.Show());
     }
 
     [Fact]
@@ -123,7 +140,7 @@ public class JobsJKTests : MainCityJobs
         Assert.Equal(System.DateTime.DaysInMonth(System.DateTime.Today.Year, System.DateTime.Today.Month), ActivityData.GetInstance().GetLoadShowList(1).activities.Count);
         ActivityData.GetInstance().activityList.Clear();
         Type("UICamera ShowSendActiveAchor");
-        Assert.True(Until(() => ActivityData.GetInstance().activityList.Count == 6), Commands.Show());
+        Assert.True(Until(() => ActivityData.GetInstance().activityList.Count == 10), Commands.Show());
     }
 
     [Fact]
@@ -138,7 +155,7 @@ public class JobsJKTests : MainCityJobs
     }
 
     [Fact]
-    public void K1_RechargeAnswersUnpaidAndCreditsNothing()
+    public void K1_RechargeUnpaidCreditsNothingAndAPaidReceiptCredits()
     {
         int diamond = GameData.GetInstance().Diamond;
         Type("UICamera ShowChongzhi");
@@ -197,13 +214,33 @@ public class JobsJKTests : MainCityJobs
         Type("UICamera/NewChongZhiAnchor(Clone)/cardObj/1 GetOrBuy");
         Assert.True(Until(() => Shows(Text("608")) && Active("UICamera/MessageBox1(Clone)")), Commands.Show());
         Assert.Equal(diamond + 400, GameData.GetInstance().Diamond);
+        // The activity screen's month card is the same running card, and today's reward is taken.
+        Type("UICamera/MessageBox1(Clone)/Enter OnClick", "UICamera/NewChongZhiAnchor(Clone) CloseUI");
+        Until(() => false, 1.5);   // panels open a second apart
+        Type("UICamera OpenActiveAnchor");
+        Assert.True(Until(() => Active("UICamera/NewActAnchor(Clone)/btnGrid/12")), Commands.Show());
+        Type("UICamera/NewActAnchor(Clone)/btnGrid/12 OnClick");
+        Assert.True(Until(() => Label("UICamera/NewActAnchor(Clone)/cardObj/1/btnLable") == Text("768")), Commands.Show());
+        Assert.False(Active("UICamera/MessageBox1(Clone)"));
+        Type("UICamera/NewActAnchor(Clone)/cardObj/1 GetOrBuy");
+        Until(() => false, 1);
+        Assert.True(Shows(Text("608")) && Active("UICamera/MessageBox1(Clone)"), Commands.Show());
+        Assert.Equal(diamond + 400, GameData.GetInstance().Diamond);
     }
 
     [Fact]
-    public void K3_GiftPackScreenOpens()
+    public void K3_GiftPacksListedAndABuyGoesToBillingUnpaid()
     {
+        int diamond = GameData.GetInstance().Diamond, gold = GameData.GetInstance().Gold;
         Type("UICamera ShowKinGiftAnchor");
         Assert.True(Until(() => Label("UICamera/KingActAnchor(Clone)/titleLabel") == Text("1158")), Commands.Show());
+        Assert.True(Label("UICamera/KingActAnchor(Clone)/grid/4/priceLabel") == "USD1.99", Commands.Show());
+        Assert.Equal("x5", Label("UICamera/KingActAnchor(Clone)/grid/4/42050001/count"));
+        Type("UICamera/KingActAnchor(Clone)/grid/4 BuyItems");
+        Until(() => false, 1);
+        Assert.False(Common.connectAnchorIsShow);
+        Assert.Equal(diamond, GameData.GetInstance().Diamond);
+        Assert.Equal(gold, GameData.GetInstance().Gold);
     }
 
     [Fact]
@@ -222,10 +259,18 @@ public class JobsJKTests : MainCityJobs
         int diamond = GameData.GetInstance().Diamond;
         Type("UICamera ShowVipAnchor2");
         Assert.True(Until(() => Label("UICamera/VipAnchor(Clone)/indexLabel") == string.Format(Text("1400"), 1)), Commands.Show());
+        Assert.Equal("x1", Label("UICamera/VipAnchor(Clone)/42010002/count"));
+        Assert.Equal("0/10", Label("UICamera/VipAnchor(Clone)/vExpLabel"));   // VIP 1 needs 10 recharged
         Type("UICamera/VipAnchor(Clone) OnGetAward");
         Until(() => false, 1);
         Assert.DoesNotContain("MessageBox", Commands.Show());
         Assert.Equal(diamond, GameData.GetInstance().Diamond);
+        // The next page shows VIP 2's gift; Back closes the screen.
+        Type("UICamera/VipAnchor(Clone) RightBtnClick");
+        Assert.True(Until(() => Label("UICamera/VipAnchor(Clone)/indexLabel") == string.Format(Text("1400"), 2)), Commands.Show());
+        Until(() => false, 1.5);   // panels open a second apart
+        Type("UICamera Back");
+        Assert.True(Until(() => !Active("UICamera/VipAnchor(Clone)")), Commands.Show());
     }
 
     [Fact]

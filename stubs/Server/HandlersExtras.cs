@@ -1,6 +1,6 @@
 // Stand-in for the game server's remaining systems: research (ScienceCenTable), the arena
 // (grab-flag challenges against the other players kept here), activities and welfare from
-// settings.json, and purchases with real money, which the stand-in answers unpaid.
+// settings.json (sign-in, carnival, growth fund, milestones, 24-hour reward).
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -63,10 +63,9 @@ namespace StandIn
 
         static void InstallExtras()
         {
-            // ---- real-money purchases: the billing stand-in answers unpaid ----
-            // (receipts, paid gifts, month card and first-pay rewards); so are the offers the stand-in
-            // does not make (growth fund, welfare buys, extra rescues).
-            foreach (C cmd in new[] { C.C2S_BUY_GIFT_REQUEST, C.C2SACTIVITYBUYCZREQUEST,
+            // ---- refused: a gift bought outside billing (paid gifts come with their receipt, HandlersRecharge), and the offers
+            // the stand-in does not make (extra rescues).
+            foreach (C cmd in new[] { C.C2S_BUY_GIFT_REQUEST,
                 C.C2SBUYRESCUEREQUEST })
                 handlers[(int)cmd] = (ctx, req) => { throw new Refused(Err.NotExist); };
 
@@ -268,7 +267,7 @@ namespace StandIn
             On<ActivityListRequest>(C.C2SACTIVITYLISTREQUEST, (ctx, req) => ctx.Read(p =>
             {
                 var rep = new ActivityListResponse { success = true, now_maxPower = p.Power() };
-                rep.tagInfos.AddRange(Settings.Current.activities.Where(a => a.type != 14 || DayOf(p) <= 7).Select(a => new ActivityTagInfo { tag = a.tag, type = a.type, desc = a.desc, label = a.tag, vip = 0 }));
+                rep.tagInfos.AddRange(Settings.Current.activities.Where(a => a.type != 14 || DayOf(p) <= 7).Select(a => new ActivityTagInfo { tag = a.tag, type = a.type, desc = a.desc, label = a.tag, vip = a.vip, diamond = a.diamond }));
                 return rep;
             }));
 
@@ -307,13 +306,29 @@ namespace StandIn
                 }
                 if (a.type == 11 && p.Power() < item.power) throw new Refused(Err.NotExist);
                 if (a.type == 15 && Clock.NowMs < Opens(p, a, item)) throw new Refused(Err.NotExist);
+                if (a.type == 6 && (!p.ActivityClaims.Contains(a.tag + "/bought") || p.Level < item.level)) throw new Refused(Err.NotExist);
+                if ((a.type == 9 && p.Recharged < item.recharge) || (a.type == 10 && p.DiamondsSpent < item.consume)) throw new Refused(Err.NotExist);
                 if (a.type == 5 && (Clock.NowMs < HourMs(item.from) || Clock.NowMs >= HourMs(item.to))) throw new Refused(Err.NotExist);
                 // The seven-day gift (type 8): one day's item a day, in order.
                 if (a.type == 8 && p.ActivityClaims.Contains(a.tag + "/day/" + p.Today().Date)) throw new Refused(Err.ClaimedToday);
                 if (a.type == 8 && item.id != a.items.Where(x => !Claimed(p, a, x)).Select(x => x.id).FirstOrDefault()) throw new Refused(Err.NotExist);
                 if (a.type == 8) p.ActivityClaims.Add(a.tag + "/day/" + p.Today().Date);
+                // The month card (type 12) is the recharge screen's card: its day's reward once a day while it runs.
+                Settings.Reward reward = a.type == 12 ? CardDay(p, item.product) : item.reward;
                 p.ActivityClaims.Add(ClaimKey(p, a, item));
-                return new ReceiveActivityRewardResponse { success = true, id = item.id, tag = a.tag, type = a.type, reward = Grant(p, item.reward) };
+                return new ReceiveActivityRewardResponse { success = true, id = item.id, tag = a.tag, type = a.type, reward = Grant(p, reward) };
+            }));
+
+            On<ActivityBuyCZRequest>(C.C2SACTIVITYBUYCZREQUEST, (ctx, req) => ctx.Change(p =>
+            {
+                // The growth fund (type 6): bought once, with its VIP level and diamonds; its level gifts open then.
+                Settings.Activity a = Settings.Current.activities.FirstOrDefault(x => x.tag == req.tag && x.type == 6);
+                if (a == null) throw new Refused(Err.NotExist);
+                if (p.Vip < a.vip) throw new Refused(Err.LowLevel);
+                if (p.ActivityClaims.Contains(a.tag + "/bought")) throw new Refused(Err.Claimed);
+                p.Pay(Res.Diamond, a.diamond);
+                p.ActivityClaims.Add(a.tag + "/bought");
+                return new ActivityBuyCZResponse { success = true, tag = a.tag };
             }));
 
             // ---- the seven-day carnival (settings.json "carnival"): day N's tasks and goal on the account's day N ----
@@ -407,7 +422,7 @@ namespace StandIn
 
         static string ClaimKey(Player p, Settings.Activity a, Settings.ActivityItem item)
         {
-            return a.tag + "/" + item.id + (a.type == 1 ? "/" + DateTime.Now.ToString("yyyy-MM") : a.type == 5 ? "/" + p.Today().Date : string.Empty);
+            return a.tag + "/" + item.id + (a.type == 1 ? "/" + DateTime.Now.ToString("yyyy-MM") : a.type == 5 || a.type == 12 ? "/" + p.Today().Date : string.Empty);
         }
 
         /// <summary>Today's hour h (local time) in milliseconds since 1970.</summary>
@@ -423,7 +438,7 @@ namespace StandIn
 
         static ActivityTagDetail DetailOf(Player p, Settings.Activity a)
         {
-            var d = new ActivityTagDetail { tag = a.tag, type = a.type, actually_day = DayOf(p), activities = new List<CSProtoData.ActivityInfo>() };
+            var d = new ActivityTagDetail { tag = a.tag, type = a.type, actually_day = DayOf(p), activities = new List<CSProtoData.ActivityInfo>(), boughtCZ = p.ActivityClaims.Contains(a.tag + "/bought") };
             if (a.type == 1)
             {
                 d.actually_day = DateTime.Today.Day;
@@ -440,7 +455,10 @@ namespace StandIn
                 d.activities.Add(new CSProtoData.ActivityInfo
                 {
                     id = item.id, title = item.title, content = item.title, day = item.id, received = Claimed(p, a, item),
-                    reward = Grant(new Player(), item.reward), startTime = a.type == 5 ? HourMs(item.from) : 0, twentyFourRecvTime = a.type == 15 ? Opens(p, a, item) : 0, endTime = a.type == 5 ? HourMs(item.to) : 0, power = item.power,
+                    reward = Grant(new Player(), a.type == 12 ? CardReward(CardRow(item.product)) : item.reward), startTime = a.type == 5 ? HourMs(item.from) : 0,
+                    endTime = a.type == 5 ? HourMs(item.to) : 0, twentyFourRecvTime = a.type == 15 ? Opens(p, a, item) : 0, power = item.power, product_id = item.product,
+                    cardEndTime = a.type == 12 ? p.CardEnd : 0, cardLastRecvTime = a.type == 12 ? p.CardClaimed : 0, level = item.level,
+                    consumeDiamond = item.consume, now_consumeDiamond = (int)p.DiamondsSpent, rechargeDiamond = item.recharge,
                 });
             return d;
         }

@@ -1,4 +1,4 @@
-// Stand-in for the game server's recharge side (settings.json "recharge"): the month card and the first-pay gift, the
+// Stand-in for the game server's recharge side (settings.json "recharge", "gifts"): the month card, the first-pay gift, gift packs, the
 // receipts of paid purchases (the billing stand-in pays only when a test says so) and the rewards they open.
 using System;
 using System.Collections.Generic;
@@ -14,6 +14,26 @@ namespace StandIn
         static Row CardRow(int product)
         {
             return Tables.Rows("RechargeCardTable").LastOrDefault(r => r.I("productId") == product);
+        }
+
+        static Settings.Reward CardReward(Row card)
+        {
+            var reward = new Settings.Reward();
+            if (card == null) return reward;
+            List<int> res = card.List("resTypes"), counts = card.List("resCounts"), items = card.List("itemIds"), itemCounts = card.List("itemCounts");
+            for (int i = 0; i < res.Count && i < counts.Count; i++) reward.Res[res[i]] = counts[i];
+            for (int i = 0; i < items.Count && i < itemCounts.Count; i++) reward.Items[items[i]] = itemCounts[i];
+            return reward;
+        }
+
+        /// <summary>The month card's reward for today, refused when the card doesn't run or today's was taken.</summary>
+        static Settings.Reward CardDay(Player p, int product)
+        {
+            Row card = CardRow(product);
+            if (card == null || p.CardEnd <= Clock.NowMs) throw new Refused(Err.NotExist);
+            if (DateTimeOffset.FromUnixTimeMilliseconds(p.CardClaimed).LocalDateTime.Date == DateTime.Today) throw new Refused(Err.Claimed);
+            p.CardClaimed = Clock.NowMs;
+            return CardReward(card);
         }
 
         static void InstallRecharge()
@@ -42,6 +62,24 @@ namespace StandIn
                 return rep;
             }));
 
+            On<LimitGiftRequest>(C.C2SLIMITGIFTREQUEST, (ctx, req) => ctx.Read(p =>
+            {
+                // The gift packs, each with the times it can still be bought.
+                var rep = new LimitGiftResponse { success = true };
+                foreach (Settings.Gift g in Settings.Current.gifts)
+                {
+                    int bought;
+                    p.Orders.TryGetValue(g.id, out bought);
+                    var info = new LimitGiftInfo { id = g.id, cnt = Math.Max(0, g.cnt - bought), position = g.position, type = 3 };
+                    info.item_id.AddRange(g.reward.Items.Keys);
+                    info.item_cnt.AddRange(g.reward.Items.Values);
+                    info.res_type.AddRange(g.reward.Res.Keys);
+                    info.res_cnt.AddRange(g.reward.Res.Values.Select(v => (int)v));
+                    rep.giftInfos.Add(info);
+                }
+                return rep;
+            }));
+
             On<Recharge>(C.C2SREQUESTCHARGE, (ctx, req) =>
             {
                 // The receipt as the billing platform hands it over after a paid purchase: "orderId|product id".
@@ -62,6 +100,8 @@ namespace StandIn
                     while ((next = Tables.Find("VIPDescTable", "vipLevel", p.Vip + 1)) != null && next.List("values")[0] <= p.VipExp) p.Vip++;
                     Row card = CardRow(id);
                     if (card != null) p.CardEnd = Math.Max(p.CardEnd, Clock.NowMs) + card.I("days") * 86400000L;
+                    Settings.Gift gift = Settings.Current.gifts.FirstOrDefault(g => g.id == id);
+                    if (gift != null) p.Give(gift.reward);
                     vip.newVipLv = p.Vip;
                     vip.newVipExp = p.VipExp;
                     return new RechargeResponse { success = true, cnt = cnt };
@@ -80,14 +120,7 @@ namespace StandIn
                 string key = "recharge/" + a.tag + "/" + item.id;
                 if (a.tag == 2)
                 {
-                    Row card = CardRow(item.product);
-                    if (card == null || p.CardEnd <= Clock.NowMs) throw new Refused(Err.NotExist);
-                    if (DateTimeOffset.FromUnixTimeMilliseconds(p.CardClaimed).LocalDateTime.Date == DateTime.Today) throw new Refused(Err.Claimed);
-                    p.CardClaimed = Clock.NowMs;
-                    reward = new Settings.Reward();
-                    List<int> res = card.List("resTypes"), counts = card.List("resCounts"), items = card.List("itemIds"), itemCounts = card.List("itemCounts");
-                    for (int i = 0; i < res.Count && i < counts.Count; i++) reward.Res[res[i]] = counts[i];
-                    for (int i = 0; i < items.Count && i < itemCounts.Count; i++) reward.Items[items[i]] = itemCounts[i];
+                    reward = CardDay(p, item.product);
                 }
                 else
                 {

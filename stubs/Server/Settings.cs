@@ -50,6 +50,8 @@ namespace StandIn
         {
             public int tag, type;
             public string desc;
+            /// <summary>Growth fund (type 6): the VIP level and diamonds its buy needs.</summary>
+            public int vip, diamond;
             public List<ActivityItem> items = new List<ActivityItem>();
         }
 
@@ -63,6 +65,8 @@ namespace StandIn
             public int product;
             /// <summary>Fight-power milestone (type 11): the power it needs.</summary>
             public int power;
+            /// <summary>The player level (growth fund, type 6), diamonds spent (type 10) or recharged (type 9, in the price's currency) it needs.</summary>
+            public int level, consume, recharge;
         }
 
         /// <summary>
@@ -91,6 +95,13 @@ namespace StandIn
             public int fixMetal = 10, fixDiamond = 1, winMetal = 100, winFeat = 50, winGlory = 10, loseFeat = 10;
         }
 
+        /// <summary>A gift pack (ChongZhiTable product id, bought with real money): times it can be bought, list position, contents.</summary>
+        public sealed class Gift
+        {
+            public int id, cnt = 1, position;
+            public Reward reward = new Reward();
+        }
+
         public string serverName = "Local";
         public int serverId = 1;
         public Player start = new Player();
@@ -112,6 +123,7 @@ namespace StandIn
         public List<Welfare> carnival = new List<Welfare>();
         /// <summary>The recharge screen's tabs (tag 2 month card, tag 5 first-pay gift); item "product" is a ChongZhiTable product id.</summary>
         public List<Activity> recharge = new List<Activity>();
+        public List<Gift> gifts = new List<Gift>();
         public List<PointReward> questPointRewards = new List<PointReward>();
         /// <summary>Rewards of a won mode battle by "mode" or "mode&lt;difficulty&gt;" (transport, rescue, week, weekbox, online).</summary>
         public Dictionary<string, Reward> modeRewards = new Dictionary<string, Reward>();
