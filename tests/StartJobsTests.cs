@@ -91,6 +91,7 @@ public class StartJobsTests : IClassFixture<StandInServer>, IDisposable
     {
         GameServerNetProcess gsnp = GameServerNetProcess.GetInstance();
         if (gsnp != null) gsnp.ClearSocket();
+        PlatformSdk.Platform.SetDeviceAccount(null, null);
         StandInPlayer.Reset();
         StandInPlayer.RealTime = false;
         try { Directory.Delete(dataRoot, true); } catch (IOException) { }
@@ -217,6 +218,24 @@ public class StartJobsTests : IClassFixture<StandInServer>, IDisposable
         Assert.Equal(data.Diamond.ToString("N0"), Label("userDiamond"));
         Assert.Equal(data.Iron.ToString("N0"), Label("userIron"));
         Assert.Equal(data.Oil + "/200", Label("userOil"));
+    }
+
+    [Fact]
+    public void A8_SdkLoginEntersTheCityWithTheDeviceAccountAndAsksOnceForAnUpdate()
+    {
+        Registered();
+        SDKManager.CanUpdate = false;   // as in a new program
+        Type("UICamera FreeLand");
+        Assert.True(Active("UICamera/FreeLandBtn") && string.IsNullOrEmpty(Game.GetInstance().loginID), Commands.Show());
+        PlatformSdk.Platform.SetDeviceAccount(name, "secret1");   // what stubs/Player's --device-account sets
+        GameData.GetInstance().Camp = -1;
+        Type("UICamera FreeLand");
+        Assert.True(Until(() => Application.loadedLevelName == "MainScene2" && Label("userMoney").Length > 0, 30), Commands.Show());
+        GameServerNetProcess.GetInstance().ClearSocket();
+        PlayerPrefs.SetString("Version", "0");   // the stand-in's version now differs from the one this device last saw
+        Launch();
+        Type("UICamera FreeLand");
+        Assert.True(Until(() => Shows(GameLangrage.GetCharactor("1165"))), Commands.Show());
     }
 
     static string Label(string path)

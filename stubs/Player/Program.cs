@@ -1,7 +1,8 @@
 // Stand-in for the Unity player (the host program): sets where data and resources live, registers the scenes (Scenes.cs),
 // reads the screen-and-mouse lines from standard input (Commands.cs) and runs the engine stand-in's frame loop from "Loading"
 // until Application.Quit. Arguments: --data <folder> (default ./run/player), --resources <folder> (default the repo's
-// src/Resources); -loginhost=<url> is read by the game itself (Game.Awake) and passes through.
+// src/Resources), --device-account <uid>:<token> (the platform account signed in on the device, for the SDK login;
+// none: sign-in is cancelled); -loginhost=<url> is read by the game itself (Game.Awake) and passes through.
 using System;
 using System.Collections.Concurrent;
 using System.IO;
@@ -19,6 +20,11 @@ namespace StandInHost
             {
                 if (args[i] == "--data" && i + 1 < args.Length) data = args[++i];
                 else if (args[i] == "--resources" && i + 1 < args.Length) resources = args[++i];
+                else if (args[i] == "--device-account" && i + 1 < args.Length)
+                {
+                    string[] account = args[++i].Split(new[] { ':' }, 2);
+                    PlatformSdk.Platform.SetDeviceAccount(account[0], account.Length > 1 ? account[1] : string.Empty);
+                }
             }
             StandInPlayer.DataRoot = Path.GetFullPath(data);
             StandInPlayer.ResourcesRoot = Path.GetFullPath(resources ?? FindResources());
