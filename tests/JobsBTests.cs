@@ -31,7 +31,7 @@ public class JobsBTests : MainCityJobs
     }
 
     [Fact]
-    public void B3_ViewAnotherPlayersCard()
+    public void B3_ViewAnotherPlayersCardAndLineup()
     {
         string other = GameData.GetInstance().NickName;
         EnterAsAnotherPlayer();
@@ -39,6 +39,12 @@ public class JobsBTests : MainCityJobs
         Assert.True(Until(() => Row(other) != null), Commands.Show());
         Type(Row(other) + " ShowPlayerInfoPanel");
         Assert.True(Until(() => Label("UICamera/PlayerInfoAnchor(Clone)/nameLabel").EndsWith(other)), Commands.Show());
+        Until(() => false, 1.1);
+        Type("UICamera/PlayerInfoAnchor(Clone) ShowLineup");   // the card's lineup button
+        string lineup = "UICamera/TeamAnchor(Clone)/otherLineUp";
+        Assert.True(Until(() => Label(lineup + "/fightPower").Length > 0 && Label(lineup + "/armyName").Length > 0), Commands.Show());
+        string unit = lineup + "/slot1/" + GameObject.Find(lineup + "/slot1").transform.GetChild(1).name;   // the card is named after its unit
+        Assert.Equal(Label(unit + "/ArmyName"), Label(lineup + "/armyName"));   // the first unit is the one shown
     }
 
     [Fact]
