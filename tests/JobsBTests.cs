@@ -111,8 +111,9 @@ public class JobsBTests : MainCityJobs
         WinFirstLevel();
         Type("UICamera ShowMainGuideAnchor");
         Assert.True(Until(() => Label(row + "/descLabel").EndsWith("(1/1)")), Commands.Show());
-        Type(row + " SendMainlineSubmit");
-        Assert.True(Until(() => MainGuideData.Progress == 1 && MainGuideData.GetInstance().Tasks[0].finish), Commands.Show());
+        Type(row + " SendMainlineSubmit", row + " SendMainlineSubmit");   // tapped twice: the second claim is refused
+        Assert.True(Until(() => MainGuideData.GetInstance().Tasks[0].finish && Active("UICamera/MessageBox1(Clone)")), Commands.Show());
+        Assert.Equal(1, MainGuideData.Progress);
     }
 
     [Fact]

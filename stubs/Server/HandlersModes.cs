@@ -312,6 +312,7 @@ namespace StandIn
                 int chapter = rows.Where(r => !p.MainlineDone.Contains(r.I("section") * 100 + r.I("id"))).Select(r => r.I("section")).DefaultIfEmpty(0).Min();
                 Row row = rows.FirstOrDefault(r => r.I("section") == chapter && r.I("id") == req.id);
                 if (row == null) throw new Refused(Err.NotExist);
+                if (p.MainlineDone.Contains(chapter * 100 + req.id)) throw new Refused(Err.Claimed);
                 if (MainlineProgress(p, row) < row.I("progress")) throw new Refused(Err.NotExist);
                 p.MainlineDone.Add(chapter * 100 + req.id);
                 var prize = new Settings.Reward();
