@@ -117,22 +117,33 @@ public class JobsBTests : MainCityJobs
     }
 
     [Fact]
-    public void B9_ATaskRewardIsTakenAndAChestWaitsForPoints()
+    public void B9_TaskRewardsRefreshTheOpenPanelAndTwentyPointsOpenTheFirstChest()
     {
+        const string Tasks = "UICamera/TaskAnchor(Clone)";
         Type("UICamera OpenTaskAnchor");
-        Assert.True(Until(() => Label("UICamera/TaskAnchor(Clone)/grid/1001/taskProgress") == "0/1"), Commands.Show());
-        Type("UICamera/TaskAnchor(Clone) OpenBox1");   // no activity points yet: the server refuses
+        Assert.True(Until(() => Label(Tasks + "/grid/1001/taskProgress") == "0/1"), Commands.Show());
+        Type(Tasks + " OpenBox1");   // no activity points yet: the server refuses
         Assert.True(Until(() => Active("UICamera/MessageBox1(Clone)")), Commands.Show());
         Assert.False(TaskData.GetInstance().questPointRewards[0].recved);
         Type("UICamera/MessageBox1(Clone)/Enter OnClick");
         Until(() => false, 1.1);
         Type("UICamera ShowFight");
-        WinFirstLevel();   // the task "win level 1-1"
+        for (int i = 0; i < 3; i++) WinFirstLevel();   // the tasks "win level 1-1" (1001 once, daily 2001 three times)
         int gold = GameData.GetInstance().Gold;
         Type("UICamera OpenTaskAnchor");
-        Assert.True(Until(() => Active("UICamera/TaskAnchor(Clone)/grid/1001/getAwardBtn")), Commands.Show());   // done: its reward can be taken
-        Type("UICamera/TaskAnchor(Clone)/grid/1001 GetReward");
-        Assert.True(Until(() => GameData.GetInstance().Gold == gold + 100), Commands.Show());
+        Assert.True(Until(() => Active(Tasks + "/grid/1001/getAwardBtn")), Commands.Show());   // done: its reward can be taken
+        Type(Tasks + "/grid/1001 GetReward");
+        Assert.True(Until(() => GameData.GetInstance().Gold == gold + 100 && !Active(Tasks + "/grid/1001")), Commands.Show());   // the open panel drops the row
+        Type(Tasks + " ShowDayTask", Tasks + "/dayTaskGrid/2001 GetReward");
+        Assert.True(Until(() => TaskData.GetInstance().ActiveValue == 10 && !Active(Tasks + "/dayTaskGrid/2001")), Commands.Show());
+        Type(Tasks + "/dayTaskGrid/2002 RuningTask");   // daily 2002's jump: buy gold
+        Assert.True(Until(() => Active("UICamera/BuyGoldAnchor(Clone)")), Commands.Show());
+        Type("UICamera/BuyGoldAnchor(Clone) Buy");
+        Assert.True(Until(() => Active(Tasks + "/dayTaskGrid/2002/getAwardBtn")), Commands.Show());   // the open panel shows it done
+        Type("UICamera/BuyGoldAnchor(Clone) Close", Tasks + "/dayTaskGrid/2002 GetReward");
+        Assert.True(Until(() => TaskData.GetInstance().ActiveValue == 20 && !Active(Tasks + "/dayTaskGrid/2002")), Commands.Show());
+        Type(Tasks + " OpenBox1");   // chest 1 takes 20 points
+        Assert.True(Until(() => TaskData.GetInstance().questPointRewards[0].recved && Active(Tasks + "/chest1/opened")), Commands.Show());
     }
 
     // From the open level screen: level 1-1 is fought and won, and the player comes back to the city.

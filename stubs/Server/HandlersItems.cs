@@ -123,6 +123,7 @@ namespace StandIn
                     throw new Refused(Err.NotExist);
                 }
                 p.TakeItem(tid, cnt);
+                Progress(ctx, p, 10, 0);
                 return new UseItemResponse { success = true, id = req.id, lap = p.ItemCount(tid), rewardInfo = Grant(p, gift, cnt) };
             }));
 
@@ -185,6 +186,7 @@ namespace StandIn
                 p.Pay(Res.Diamond, now.cost);
                 p.Add(req.type, now.count);
                 p.Today().Purchases[req.type] = now.times + 1;
+                if (req.type == Res.Gold) Progress(ctx, p, 5, 0);
                 return new BuyResResponse { success = true, type = req.type, remain = (int)p.Get(req.type), diamond = (int)p.Get(Res.Diamond), purchaseInfo = PurchaseOf(p, req.type) };
             }));
 

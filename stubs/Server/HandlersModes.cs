@@ -218,7 +218,8 @@ namespace StandIn
 
         // ---- tasks and main line ----
 
-        /// <summary>Task progress: kind 1 counts campaign wins (tasks whose jump starts with 1, or names that level).
+        /// <summary>Task progress: a task counts the action of the screen its jump opens (its first number): 1 campaign wins
+        /// (of the level it names, if any), 5 gold bought, 10 items used, 13 oil given to friends, 14 factory output collected.
         /// The client is told each new count (QuestProgressChanged).</summary>
         static void Progress(Ctx ctx, Player p, int kind, int level)
         {
@@ -469,6 +470,7 @@ namespace StandIn
                 f.Stored -= cnt;
                 p.Add(f.Type, cnt);
                 p.Today().FactoryCollects++;
+                Progress(ctx, p, 14, 0);
                 p.FactoryNext = Clock.NowMs + 10 * 60000;
                 // The client adds cnt to its total itself; the later resource sync carries the same total.
                 return new RecvFactoryResResponse

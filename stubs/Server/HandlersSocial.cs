@@ -225,6 +225,7 @@ namespace StandIn
                     List<string> list = req.all ? p.Friends.Where(f => !p.Today().OilGivenTo.Contains(f)).ToList() : new List<string> { req.id };
                     if (list.Count == 0 || list.Any(f => !p.Friends.Contains(f) || p.Today().OilGivenTo.Contains(f))) throw new Refused(Err.Claimed);
                     p.Today().OilGivenTo.AddRange(list);
+                    Progress(ctx, p, 13, 0);
                     return list;
                 });
                 foreach (string f in to)
