@@ -160,6 +160,25 @@ public class JobsBTests : MainCityJobs
     }
 
     [Fact]
+    public void B10_TheTutorialRunsOnANewAccountsFirstEntryOnly()
+    {
+        // The first entry ran the tutorial step by step (MainCityJobs.FollowTheTutorial); the stand-in kept its last step.
+        Assert.True(Until(() => UserGride.GetInstance().GuideProgress == 4), Commands.Show());
+        GameServerNetProcess.GetInstance().ClearSocket();
+        StandInPlayer.Reset();
+        Scenes.Register();
+        StandInPlayer.Start("Loading");
+        Assert.True(Until(() => Active("UICamera/EnterAnchor")), Commands.Show());   // the saved account
+        Type("UICamera Land2");
+        Assert.True(Until(() => Active("UICamera/ServerEnterAnchor")), Commands.Show());
+        GameData.GetInstance().Camp = -1;
+        Type("UICamera ConnectGameServer");
+        Assert.True(Until(() => Application.loadedLevelName == "MainScene2"), Commands.Show());
+        Until(() => false, 5);   // the city's loading ends (MainScene.LoadingOver)
+        Assert.False(UserGride.GetInstance().IsStart || Active("UICamera/GuidePanel"));
+    }
+
+    [Fact]
     public void B12_BeStrongJumpsToTheLevels()
     {
         Type("UICamera OpenBeStrongAnchor");
@@ -204,6 +223,7 @@ public class JobsBTests : MainCityJobs
         GameData.GetInstance().Camp = -1;
         Type("UICamera ConnectGameServer");
         Assert.True(Until(() => Application.loadedLevelName == "MainScene2" && GameData.GetInstance().Init, 30), Commands.Show());
+        FollowTheTutorial();
         Until(() => false, 1.1);
     }
 }

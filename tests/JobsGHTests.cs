@@ -159,6 +159,7 @@ public class JobsGHTests : MainCityJobs
         GameData.GetInstance().Camp = -1;
         Type("UICamera ConnectGameServer");
         Assert.True(Until(() => Application.loadedLevelName == "MainScene2" && GameData.GetInstance().Init, 30), Commands.Show());
+        if (account == null) FollowTheTutorial();
         Until(() => false, 1);
         return account ?? other;
     }

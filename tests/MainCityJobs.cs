@@ -33,7 +33,20 @@ public abstract class MainCityJobs : IClassFixture<StandInServer>, IDisposable
         GameData.GetInstance().Camp = -1;   // as in a new program: GameData outlives StandInPlayer.Reset
         Type("UICamera ConnectGameServer");
         Assert.True(Until(() => Application.loadedLevelName == "MainScene2" && GameData.GetInstance().Init, 30), Commands.Show());
+        FollowTheTutorial();
         Until(() => false, 1);   // the main city's replies settle
+    }
+
+    // A new account's first entry runs the city's tutorial (UserGride): the player taps what its finger points at, step by step.
+    protected static void FollowTheTutorial()
+    {
+        Assert.True(Until(() => UserGride.GetInstance().IsStart), Commands.Show());
+        foreach (Guide step in Table.GetGrideList(GameData.GetInstance().Level))
+        {
+            Assert.True(Until(() => Active("UICamera/GuidePanel/GuideSprite") && Label("UICamera/GuidePanel/GuideAnchor/Text") == step.grideText), Commands.Show());
+            Type(step.parentName + "/" + step.name + " OnClick");
+        }
+        Assert.False(UserGride.GetInstance().IsStart);
     }
 
     public void Dispose()
