@@ -31,7 +31,7 @@ public class JobsBTests : MainCityJobs
     }
 
     [Fact]
-    public void B3_ViewAnotherPlayersCard()
+    public void B3_ViewAnotherPlayersCardAndLineup()
     {
         string other = GameData.GetInstance().NickName;
         EnterAsAnotherPlayer();
@@ -39,6 +39,12 @@ public class JobsBTests : MainCityJobs
         Assert.True(Until(() => Row(other) != null), Commands.Show());
         Type(Row(other) + " ShowPlayerInfoPanel");
         Assert.True(Until(() => Label("UICamera/PlayerInfoAnchor(Clone)/nameLabel").EndsWith(other)), Commands.Show());
+        Until(() => false, 1.1);
+        Type("UICamera/PlayerInfoAnchor(Clone) ShowLineup");   // the card's lineup button
+        string lineup = "UICamera/TeamAnchor(Clone)/otherLineUp";
+        Assert.True(Until(() => Label(lineup + "/fightPower").Length > 0 && Label(lineup + "/armyName").Length > 0), Commands.Show());
+        string unit = lineup + "/slot1/" + GameObject.Find(lineup + "/slot1").transform.GetChild(1).name;   // the card is named after its unit
+        Assert.Equal(Label(unit + "/ArmyName"), Label(lineup + "/armyName"));   // the first unit is the one shown
     }
 
     [Fact]
@@ -105,27 +111,39 @@ public class JobsBTests : MainCityJobs
         WinFirstLevel();
         Type("UICamera ShowMainGuideAnchor");
         Assert.True(Until(() => Label(row + "/descLabel").EndsWith("(1/1)")), Commands.Show());
-        Type(row + " SendMainlineSubmit");
-        Assert.True(Until(() => MainGuideData.Progress == 1 && MainGuideData.GetInstance().Tasks[0].finish), Commands.Show());
+        Type(row + " SendMainlineSubmit", row + " SendMainlineSubmit");   // tapped twice: the second claim is refused
+        Assert.True(Until(() => MainGuideData.GetInstance().Tasks[0].finish && Active("UICamera/MessageBox1(Clone)")), Commands.Show());
+        Assert.Equal(1, MainGuideData.Progress);
     }
 
     [Fact]
-    public void B9_ATaskRewardIsTakenAndAChestWaitsForPoints()
+    public void B9_TaskRewardsRefreshTheOpenPanelAndTwentyPointsOpenTheFirstChest()
     {
+        const string Tasks = "UICamera/TaskAnchor(Clone)";
         Type("UICamera OpenTaskAnchor");
-        Assert.True(Until(() => Label("UICamera/TaskAnchor(Clone)/grid/1001/taskProgress") == "0/1"), Commands.Show());
-        Type("UICamera/TaskAnchor(Clone) OpenBox1");   // no activity points yet: the server refuses
+        Assert.True(Until(() => Label(Tasks + "/grid/1001/taskProgress") == "0/1"), Commands.Show());
+        Type(Tasks + " OpenBox1");   // no activity points yet: the server refuses
         Assert.True(Until(() => Active("UICamera/MessageBox1(Clone)")), Commands.Show());
         Assert.False(TaskData.GetInstance().questPointRewards[0].recved);
         Type("UICamera/MessageBox1(Clone)/Enter OnClick");
         Until(() => false, 1.1);
         Type("UICamera ShowFight");
-        WinFirstLevel();   // the task "win level 1-1"
+        for (int i = 0; i < 3; i++) WinFirstLevel();   // the tasks "win level 1-1" (1001 once, daily 2001 three times)
         int gold = GameData.GetInstance().Gold;
         Type("UICamera OpenTaskAnchor");
-        Assert.True(Until(() => Active("UICamera/TaskAnchor(Clone)/grid/1001/getAwardBtn")), Commands.Show());   // done: its reward can be taken
-        Type("UICamera/TaskAnchor(Clone)/grid/1001 GetReward");
-        Assert.True(Until(() => GameData.GetInstance().Gold == gold + 100), Commands.Show());
+        Assert.True(Until(() => Active(Tasks + "/grid/1001/getAwardBtn")), Commands.Show());   // done: its reward can be taken
+        Type(Tasks + "/grid/1001 GetReward");
+        Assert.True(Until(() => GameData.GetInstance().Gold == gold + 100 && !Active(Tasks + "/grid/1001")), Commands.Show());   // the open panel drops the row
+        Type(Tasks + " ShowDayTask", Tasks + "/dayTaskGrid/2001 GetReward");
+        Assert.True(Until(() => TaskData.GetInstance().ActiveValue == 10 && !Active(Tasks + "/dayTaskGrid/2001")), Commands.Show());
+        Type(Tasks + "/dayTaskGrid/2002 RuningTask");   // daily 2002's jump: buy gold
+        Assert.True(Until(() => Active("UICamera/BuyGoldAnchor(Clone)")), Commands.Show());
+        Type("UICamera/BuyGoldAnchor(Clone) Buy");
+        Assert.True(Until(() => Active(Tasks + "/dayTaskGrid/2002/getAwardBtn")), Commands.Show());   // the open panel shows it done
+        Type("UICamera/BuyGoldAnchor(Clone) Close", Tasks + "/dayTaskGrid/2002 GetReward");
+        Assert.True(Until(() => TaskData.GetInstance().ActiveValue == 20 && !Active(Tasks + "/dayTaskGrid/2002")), Commands.Show());
+        Type(Tasks + " OpenBox1");   // chest 1 takes 20 points
+        Assert.True(Until(() => TaskData.GetInstance().questPointRewards[0].recved && Active(Tasks + "/chest1/opened")), Commands.Show());
     }
 
     // From the open level screen: level 1-1 is fought and won, and the player comes back to the city.
@@ -139,6 +157,25 @@ public class JobsBTests : MainCityJobs
         // Back in the city, which reopens the level screen.
         Assert.True(Until(() => Application.loadedLevelName == "MainScene2" && Active("UICamera/fightAnchor/grid/101001"), 30), Commands.Show());
         Until(() => false, 3);   // the city's loading bar ends and its replies settle
+    }
+
+    [Fact]
+    public void B10_TheTutorialRunsOnANewAccountsFirstEntryOnly()
+    {
+        // The first entry ran the tutorial step by step (MainCityJobs.FollowTheTutorial); the stand-in kept its last step.
+        Assert.True(Until(() => UserGride.GetInstance().GuideProgress == 4), Commands.Show());
+        GameServerNetProcess.GetInstance().ClearSocket();
+        StandInPlayer.Reset();
+        Scenes.Register();
+        StandInPlayer.Start("Loading");
+        Assert.True(Until(() => Active("UICamera/EnterAnchor")), Commands.Show());   // the saved account
+        Type("UICamera Land2");
+        Assert.True(Until(() => Active("UICamera/ServerEnterAnchor")), Commands.Show());
+        GameData.GetInstance().Camp = -1;
+        Type("UICamera ConnectGameServer");
+        Assert.True(Until(() => Application.loadedLevelName == "MainScene2"), Commands.Show());
+        Until(() => false, 5);   // the city's loading ends (MainScene.LoadingOver)
+        Assert.False(UserGride.GetInstance().IsStart || Active("UICamera/GuidePanel"));
     }
 
     [Fact]
@@ -186,6 +223,7 @@ public class JobsBTests : MainCityJobs
         GameData.GetInstance().Camp = -1;
         Type("UICamera ConnectGameServer");
         Assert.True(Until(() => Application.loadedLevelName == "MainScene2" && GameData.GetInstance().Init, 30), Commands.Show());
+        FollowTheTutorial();
         Until(() => false, 1.1);
     }
 }

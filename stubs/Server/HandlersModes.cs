@@ -226,7 +226,8 @@ namespace StandIn
 
         // ---- tasks and main line ----
 
-        /// <summary>Task progress: kind 1 counts campaign wins (tasks whose jump starts with 1, or names that level).
+        /// <summary>Task progress: a task counts the action of the screen its jump opens (its first number): 1 campaign wins
+        /// (of the level it names, if any), 5 gold bought, 10 items used, 13 oil given to friends, 14 factory output collected.
         /// The client is told each new count (QuestProgressChanged).</summary>
         static void Progress(Ctx ctx, Player p, int kind, int level)
         {
@@ -320,6 +321,7 @@ namespace StandIn
                 int chapter = rows.Where(r => !p.MainlineDone.Contains(r.I("section") * 100 + r.I("id"))).Select(r => r.I("section")).DefaultIfEmpty(0).Min();
                 Row row = rows.FirstOrDefault(r => r.I("section") == chapter && r.I("id") == req.id);
                 if (row == null) throw new Refused(Err.NotExist);
+                if (p.MainlineDone.Contains(chapter * 100 + req.id)) throw new Refused(Err.Claimed);
                 if (MainlineProgress(p, row) < row.I("progress")) throw new Refused(Err.NotExist);
                 p.MainlineDone.Add(chapter * 100 + req.id);
                 var prize = new Settings.Reward();
@@ -476,6 +478,7 @@ namespace StandIn
                 f.Stored -= cnt;
                 p.Add(f.Type, cnt);
                 p.Today().FactoryCollects++;
+                Progress(ctx, p, 14, 0);
                 p.FactoryNext = Clock.NowMs + 10 * 60000;
                 // The client adds cnt to its total itself; the later resource sync carries the same total.
                 return new RecvFactoryResResponse
