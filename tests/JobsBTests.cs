@@ -117,7 +117,7 @@ public class JobsBTests : MainCityJobs
     }
 
     [Fact]
-    public void B9_TaskRewardsRefreshTheOpenPanelAndTwentyPointsOpenTheFirstChest()
+    public void B9_TaskRewardsRefreshTheOpenPanelAndFortyPointsOpenTheFirstChest()
     {
         const string Tasks = "UICamera/TaskAnchor(Clone)";
         Type("UICamera OpenTaskAnchor");
@@ -135,14 +135,14 @@ public class JobsBTests : MainCityJobs
         Type(Tasks + "/grid/1001 GetReward");
         Assert.True(Until(() => GameData.GetInstance().Gold == gold + 100 && !Active(Tasks + "/grid/1001")), Commands.Show());   // the open panel drops the row
         Type(Tasks + " ShowDayTask", Tasks + "/dayTaskGrid/2001 GetReward");
-        Assert.True(Until(() => TaskData.GetInstance().ActiveValue == 10 && !Active(Tasks + "/dayTaskGrid/2001")), Commands.Show());
+        Assert.True(Until(() => TaskData.GetInstance().ActiveValue == 20 && !Active(Tasks + "/dayTaskGrid/2001")), Commands.Show());
         Type(Tasks + "/dayTaskGrid/2002 RuningTask");   // daily 2002's jump: buy gold
         Assert.True(Until(() => Active("UICamera/BuyGoldAnchor(Clone)")), Commands.Show());
         Type("UICamera/BuyGoldAnchor(Clone) Buy");
         Assert.True(Until(() => Active(Tasks + "/dayTaskGrid/2002/getAwardBtn")), Commands.Show());   // the open panel shows it done
         Type("UICamera/BuyGoldAnchor(Clone) Close", Tasks + "/dayTaskGrid/2002 GetReward");
-        Assert.True(Until(() => TaskData.GetInstance().ActiveValue == 20 && !Active(Tasks + "/dayTaskGrid/2002")), Commands.Show());
-        Type(Tasks + " OpenBox1");   // chest 1 takes 20 points
+        Assert.True(Until(() => TaskData.GetInstance().ActiveValue == 40 && !Active(Tasks + "/dayTaskGrid/2002")), Commands.Show());
+        Type(Tasks + " OpenBox1");   // chest 1 takes 40 points (TaskUI.openBoxValue)
         Assert.True(Until(() => TaskData.GetInstance().questPointRewards[0].recved && Active(Tasks + "/chest1/opened")), Commands.Show());
     }
 
