@@ -193,6 +193,7 @@ public class DiDangQianXian : MonoBehaviour
 		UIEventListener.Get(continueBtn).onClick = Continue;
 		BornUnitManager.GetInstance().SetBoCount(1);
 		caption.GetComponent<ArmyData>().hitEvent = ShowHitEffect;
+		CreateArmyProtrait();
 		MainUI.GetInstance().fightUI.SetWinConditionText(GameLangrage.GetCharactor("321"));
 		SetBKTextureAspect();
 	}

@@ -116,9 +116,10 @@ public class JobsETests : MainCityJobs
             && Shows(GameLangrage.GetCharactor("253") + " 10 " + GameLangrage.GetCharactor("312"))), Commands.Show());
     }
 
-    // The tower screen from the battlefield menu (its info request and reply); a reset at the first floor is refused; the first floor's fight starts.
+    // The tower screen from the battlefield menu (its info request and reply); a reset at the first floor is refused; the first floor's fight
+    // starts and the player deploys a heavy tank from its card.
     [Fact]
-    public void E5_TheTowerRefusesAResetAtItsFirstFloorAndStartsItsFight()
+    public void E5_TheTowerRefusesAResetAtItsFirstFloorAndATankIsDeployedInItsFight()
     {
         if (Active("UICamera/NewChongZhiAnchor(Clone)")) Type("UICamera/NewChongZhiAnchor(Clone) CloseUI");
         Until(() => false, 1.1);
@@ -129,6 +130,10 @@ public class JobsETests : MainCityJobs
         Assert.True(Until(() => Shows(GameLangrage.GetCharactor("1200"))), Commands.Show());
         Type("UICamera/PaTaAnchor(Clone) Fight");   // the first floor's wave comes on at the spawners after the countdown
         Assert.True(Until(() => Application.loadedLevelName == "tiebizhan" && Active("90001_0/90001_0_0")), Commands.Show());
+        Type("FightLevel ShowTankHeavy");   // the heavy tanks' deploy cards: the player's tank at its point cost
+        Assert.Equal("0", Label("FightLevel/THGrid/10002/Point"));
+        Type("FightLevel/THGrid/10002 OnClick");
+        Assert.Contains(GameObject.Find("ActorGroup").GetComponentsInChildren<ArmyData>(), a => a.id == 10002 && a.CompareTag("Player"));
     }
 
     // Opens the battlefield menu's other modes and presses one of them.
