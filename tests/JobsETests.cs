@@ -116,10 +116,10 @@ public class JobsETests : MainCityJobs
             && Shows(GameLangrage.GetCharactor("253") + " 10 " + GameLangrage.GetCharactor("312"))), Commands.Show());
     }
 
-    // The tower screen from the battlefield menu (its info request and reply); a reset at the first floor is refused; the first floor's fight
-    // starts and the player deploys a heavy tank from its card.
+    // The tower screen from the battlefield menu (its info request and reply); a reset and a sweep at the first floor are refused; the first
+    // floor's fight starts and the player deploys a heavy tank from its card.
     [Fact]
-    public void E5_TheTowerRefusesAResetAtItsFirstFloorAndATankIsDeployedInItsFight()
+    public void E5_TheTowerRefusesAResetAndASweepAtItsFirstFloorAndATankIsDeployedInItsFight()
     {
         if (Active("UICamera/NewChongZhiAnchor(Clone)")) Type("UICamera/NewChongZhiAnchor(Clone) CloseUI");
         Until(() => false, 1.1);
@@ -128,6 +128,8 @@ public class JobsETests : MainCityJobs
         Until(() => false, 0.5);
         Type("UICamera/PaTaAnchor(Clone) ResetFloor");
         Assert.True(Until(() => Shows(GameLangrage.GetCharactor("1200"))), Commands.Show());
+        Type("UICamera/PaTaAnchor(Clone) SaoDang");   // no floor won yet: the best floor allows no sweep
+        Assert.True(Until(() => Shows(GameLangrage.GetCharactor("1198"))), Commands.Show());
         Type("UICamera/PaTaAnchor(Clone) Fight");   // the first floor's wave comes on at the spawners after the countdown
         Assert.True(Until(() => Application.loadedLevelName == "tiebizhan" && Active("90001_0/90001_0_0")), Commands.Show());
         Type("FightLevel ShowTankHeavy");   // the heavy tanks' deploy cards: the player's tank at its point cost
