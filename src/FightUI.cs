@@ -162,6 +162,7 @@ public class FightUI : MonoBehaviour
             Stadium.GetInstance().CreatePlayerActor();
             Stadium.GetInstance().CreateEnemy();
             Stadium.GetInstance().StartGame();
+            DuoQi.GetInstance().Init();
         }
         else if (levelType != FightLevel.LevelType.PVP)
         {
@@ -577,7 +578,8 @@ public class FightUI : MonoBehaviour
 
     private List<GameObject> CreateGroup(int tid, int count, Vector3 position, Quaternion rotation, int side, System.Action<ArmyData> setData)
     {
-        return CreateGroup(tid, count, tid + "_" + (groupCount++), null, position, rotation, side, setData);
+        // A player's group is known by its unit type (ArmyData.id), as the selection and the units look it up.
+        return CreateGroup(tid, count, side == 1 ? tid.ToString() : tid + "_" + (groupCount++), null, position, rotation, side, setData);
     }
 
     /// <summary>
@@ -757,6 +759,14 @@ public class FightUI : MonoBehaviour
             return position;
         }
         return position + Quaternion.AngleAxis(index * 60f, Vector3.up) * Vector3.left * (GroupSpace * ((index + 5) / 6));
+    }
+
+    /// <summary>
+    /// The HUD's select-all button: every group of the player's takes the next order.
+    /// </summary>
+    public void SelectAllArmy()
+    {
+        ActorManager.GetInstance().ShowAllSelectDecal(fightMode);
     }
 
     public void AddSelectSoliderGroupID(string groupID)

@@ -91,6 +91,32 @@ public class JobsFITests : MainCityJobs
         Assert.True(Until(() => Application.loadedLevelName == "MainScene2" && Active("UICamera/userName"), 20), Commands.Show());
     }
 
+    [Fact]
+    public void F1_TheRivalsFlagsTakenByTapsDrainItsScoreToAWin()
+    {
+        string rival;
+        using (var other = new OtherPlayer(server.Url))
+        {
+            rival = other.Ask<ResResponse>(C.C2SGETRESREQUEST, new ResRequest()).nickyName;
+            other.Ask<GrabFlagAdversariesResponse>(C.C2SGRABFLAGADVERSARIESREQUEST, new GrabFlagAdversariesRequest());
+        }
+        OpenArena();
+        Assert.True(Until(() => Slot(rival) != null), Commands.Show());
+        Type(Slot(rival) + "/fightBtn OnClick");
+        Assert.True(Until(() => Application.loadedLevelName == "battle_duizhan", 20), Commands.Show());
+        // After the countdown: all the groups go to each flag in turn (a tap on it); the rival's score runs out.
+        Assert.True(Until(() => !Active("UICamera/uiControlPanel"), 20), Commands.Show());
+        Type("UICamera SelectAllArmy");
+        for (int i = 1; i <= 3; i++)
+        {
+            Type("FightLevel/Flag" + i + " tap");
+            Assert.True(Until(() => Active("FightLevel/actorFlagSprites" + i), 20), Commands.Show());
+        }
+        Assert.True(Until(() => Active("UICamera/fightWin"), 40), Commands.Show());
+        var over = DuoQiData.GetInstance().grabFlagBattleChallengeOverResponse;
+        Assert.True(over.win && over.currentRank < over.orginalRank && over.remainChallengeTimes == 4);
+    }
+
     void OpenZhenBa()
     {
         Type("UICamera ShowZhenBaAnchor");

@@ -111,17 +111,22 @@ namespace StandInHost
                 ui.fightMode = fightMode;
                 ui.fightInfoFileName = ui.sceneModelName = scene;
                 ui.fightCamera = camera.GetComponent<FightCamera>();
+                UnityEngine.Object.DestroyImmediate(ui.UIhoverObject);   // set while a finger is on the HUD, empty otherwise
+                ui.UIhoverObject = null;
                 Hide(ui.fightWin, ui.fightFall);   // the result panels wait for the result
                 GameObject level = Root("FightLevel", typeof(FightLevel), typeof(ActorManager), typeof(EmenyManager), typeof(FriendActorManager),
                     typeof(BulletManager), typeof(HurtCalculate), typeof(SkillSystem), typeof(BornUnitManager));
                 level.GetComponent<FightLevel>().levelType = type;
                 foreach (Type t in modeScripts) level.AddComponent(t);
-                if (type == FightLevel.LevelType.YUNSHU)   // the three trucks (with their bar anchors) and the goal they drive to
+                if (type == FightLevel.LevelType.YUNSHU || type == FightLevel.LevelType.STADIUM)   // the ground units stand on (Common.GetTerrainSurfacePoint)
                 {
-                    GameObject ground = Root("Terrain", typeof(BoxCollider));   // the road they drive on (Common.GetTerrainSurfacePoint)
+                    GameObject ground = Root("Terrain", typeof(BoxCollider));
                     ground.layer = LayerMask.NameToLayer("Terrain");
                     ground.GetComponent<BoxCollider>().size = new Vector3(100, 1, 100);
                     ground.transform.position = new Vector3(0, -0.5f, 0);
+                }
+                if (type == FightLevel.LevelType.YUNSHU)   // the three trucks (with their bar anchors) and the goal they drive to
+                {
                     GameObject goal = Root("TransportGoal");
                     goal.transform.position = new Vector3(0, 0, 15);
                     for (int i = 1; i <= 3; i++)
@@ -175,8 +180,22 @@ namespace StandInHost
                 Stadium stadium = level.GetComponent<Stadium>();
                 stadium.actorBornPoslist = Points("ActorBorn", 5);
                 stadium.enemyBornPosList = Points("EnemyBorn", 5);
-                Flags(level.GetComponent<DuoQi>().flagsList = Points("Flag", 3));
+                // The ground plan: the player's side in the south, the rival's in the north, the three flags between them, each
+                // with its trigger sphere (StrongPoint.colliderRadius).
+                List<StrongPoint> flags = Flags(level.GetComponent<DuoQi>().flagsList = Points("Flag", 3));
+                for (int i = 0; i < 5; i++)
+                {
+                    stadium.actorBornPoslist[i].position = new Vector3(i * 4 - 8, 0, -20);
+                    stadium.enemyBornPosList[i].position = new Vector3(i * 4 - 8, 0, 20);
+                }
+                for (int i = 0; i < 3; i++)
+                {
+                    flags[i].transform.position = new Vector3(i * 12 - 12, 0, 0);
+                    (flags[i].colliderRadius = flags[i].gameObject.AddComponent<SphereCollider>()).isTrigger = true;
+                }
                 Slots(level.GetComponent<DuoQi>(), 3, "actorFlagSprites", "emenyFlagSprites");
+                Hide(level.GetComponent<DuoQi>().actorFlagSprites.ToArray());
+                Hide(level.GetComponent<DuoQi>().emenyFlagSprites.ToArray());
                 return;
             }
             level.AddComponent<PVPSystem>();

@@ -1,6 +1,7 @@
 // Stand-in for the Unity engine (UnityEngine physics: Collider, BoxCollider, SphereCollider, Rigidbody, RaycastHit,
 // Physics; navigation: NavMeshAgent, NavMesh, NavMeshHit - in UnityEngine as in 5.4). No simulation: queries test rays and spheres
-// against the enabled box/sphere colliders the code placed; a NavMeshAgent moves straight to its destination.
+// against the enabled box/sphere colliders the code placed; each frame's trigger pass sends OnTriggerEnter/OnTriggerExit; a
+// NavMeshAgent moves straight to its destination.
 using System;
 using System.Collections.Generic;
 
@@ -118,6 +119,28 @@ namespace UnityEngine
         public static bool Raycast(Ray ray, float maxDistance = Mathf.Infinity, int layerMask = DefaultRaycastLayers) => Raycast(ray, out _, maxDistance, layerMask);
         public static bool Raycast(Vector3 origin, Vector3 direction, out RaycastHit hitInfo, float maxDistance = Mathf.Infinity, int layerMask = DefaultRaycastLayers) => Raycast(new Ray(origin, direction), out hitInfo, maxDistance, layerMask);
         public static bool Raycast(Vector3 origin, Vector3 direction, float maxDistance = Mathf.Infinity, int layerMask = DefaultRaycastLayers) => Raycast(new Ray(origin, direction), out _, maxDistance, layerMask);
+
+        static HashSet<(Collider, Collider)> s_Touching = new HashSet<(Collider, Collider)>();
+
+        // The physics step's trigger pass (after FixedUpdate): a collider that comes to overlap an enabled trigger collider, one of the
+        // two with a Rigidbody on its object or above, sends OnTriggerEnter to both objects; when they part, OnTriggerExit.
+        internal static void StepTriggers()
+        {
+            var live = new List<Collider>();
+            foreach (var o in World.FindAll(typeof(Collider))) if (((Collider)o).enabled && ((Collider)o).gameObject.IsLive) live.Add((Collider)o);
+            var now = new HashSet<(Collider, Collider)>();
+            foreach (var t in live)
+                if (t.isTrigger)
+                    foreach (var c in live)
+                        if (c.gameObject != t.gameObject && (c.GetComponentInParent<Rigidbody>() != null || t.GetComponentInParent<Rigidbody>() != null)
+                            && (t is SphereCollider s ? c.bounds.SqrDistance(s.bounds.center) <= s.bounds.extents.x * s.bounds.extents.x : t.bounds.Intersects(c.bounds)))
+                            now.Add((t, c));
+            foreach (var p in now)
+                if (!s_Touching.Contains(p)) { p.Item1.gameObject.SendMessage("OnTriggerEnter", p.Item2, SendMessageOptions.DontRequireReceiver); p.Item2.gameObject.SendMessage("OnTriggerEnter", p.Item1, SendMessageOptions.DontRequireReceiver); }
+            foreach (var p in s_Touching)
+                if (!now.Contains(p) && live.Contains(p.Item1) && live.Contains(p.Item2)) { p.Item1.gameObject.SendMessage("OnTriggerExit", p.Item2, SendMessageOptions.DontRequireReceiver); p.Item2.gameObject.SendMessage("OnTriggerExit", p.Item1, SendMessageOptions.DontRequireReceiver); }
+            s_Touching = now;
+        }
 
         public static Collider[] OverlapSphere(Vector3 position, float radius, int layerMask = AllLayers)
         {

@@ -44,7 +44,7 @@ namespace UnityEngine
             if (firstScene != null) LoadNow(firstScene);
         }
 
-        /// <summary>One frame: BetweenFrames (a finger it puts down is down from this frame), Start, FixedUpdate, Update, Invoke, coroutines, LateUpdate, end-of-frame coroutines,
+        /// <summary>One frame: BetweenFrames (a finger it puts down is down from this frame), Start, FixedUpdate, the trigger pass, Update, Invoke, coroutines, LateUpdate, end-of-frame coroutines,
         /// due Destroy calls, then a pending LoadLevel.</summary>
         public static void Step()
         {
@@ -63,6 +63,7 @@ namespace UnityEngine
             Input.NextFrame();
             World.RunStarts();
             World.CallAll("FixedUpdate");
+            Physics.StepTriggers();
             World.CallAll("Update");
             Coroutines.TickInvokes();
             Coroutines.Tick(false);
