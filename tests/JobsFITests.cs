@@ -91,20 +91,22 @@ public class JobsFITests : MainCityJobs
         Assert.True(Until(() => Application.loadedLevelName == "MainScene2" && Active("UICamera/userName"), 20), Commands.Show());
     }
 
-    [Fact]
-    public void F1_TheRivalsFlagsTakenByTapsDrainItsScoreToAWin()
+    // A rival for the arena: another account that has been to the arena (so it has a rank).
+    string ArenaRival()
     {
-        string rival;
-        using (var other = new OtherPlayer(server.Url))
-        {
-            rival = other.Ask<ResResponse>(C.C2SGETRESREQUEST, new ResRequest()).nickyName;
-            other.Ask<GrabFlagAdversariesResponse>(C.C2SGRABFLAGADVERSARIESREQUEST, new GrabFlagAdversariesRequest());
-        }
-        OpenArena();
+        using var other = new OtherPlayer(server.Url);
+        string rival = other.Ask<ResResponse>(C.C2SGETRESREQUEST, new ResRequest()).nickyName;
+        Assert.True(other.Ask<GrabFlagAdversariesResponse>(C.C2SGRABFLAGADVERSARIESREQUEST, new GrabFlagAdversariesRequest()).success);
+        return rival;
+    }
+
+    // The rival challenged and beaten: after the countdown all the groups (the HUD's select-all) go to each flag in turn (a tap on
+    // it) and hold it; three held flags drain the rival's score in twenty seconds. Then back to the city and the arena.
+    void WinArenaFight(string rival)
+    {
         Assert.True(Until(() => Slot(rival) != null), Commands.Show());
         Type(Slot(rival) + "/fightBtn OnClick");
         Assert.True(Until(() => Application.loadedLevelName == "battle_duizhan", 20), Commands.Show());
-        // After the countdown: all the groups go to each flag in turn (a tap on it); the rival's score runs out.
         Assert.True(Until(() => !Active("UICamera/uiControlPanel"), 20), Commands.Show());
         Type("UICamera SelectAllArmy");
         for (int i = 1; i <= 3; i++)
@@ -113,8 +115,43 @@ public class JobsFITests : MainCityJobs
             Assert.True(Until(() => Active("FightLevel/actorFlagSprites" + i), 20), Commands.Show());
         }
         Assert.True(Until(() => Active("UICamera/fightWin"), 40), Commands.Show());
+    }
+
+    [Fact]
+    public void F1_TheRivalsFlagsTakenByTapsDrainItsScoreToAWin()
+    {
+        string rival = ArenaRival();
+        OpenArena();
+        WinArenaFight(rival);
         var over = DuoQiData.GetInstance().grabFlagBattleChallengeOverResponse;
         Assert.True(over.win && over.currentRank < over.orginalRank && over.remainChallengeTimes == 4);
+    }
+
+    [Fact]
+    public void F2_TwoWinsShowInTheHistoryAndOpenTheFirstScoreChest()
+    {
+        string rival = ArenaRival();
+        OpenArena();
+        WinArenaFight(rival);
+        Type("UICamera Close");
+        Assert.True(Until(() => Application.loadedLevelName == "MainScene2" && Active("UICamera/userName"), 20), Commands.Show());
+        Until(() => false, 1.1);
+        OpenArena();
+        Assert.Equal("4/5", Label(Arena + "/fightNumberLabel"));
+        // The wait after a fight is bought off; a second win brings the score (ten a win) to the first chest's twenty.
+        Type(Arena + " ResetTime");
+        Assert.True(Until(() => DuoQiData.GetInstance().NextFightTime == 0), Commands.Show());
+        WinArenaFight(rival);
+        Type("UICamera Close");
+        Assert.True(Until(() => Application.loadedLevelName == "MainScene2" && Active("UICamera/userName"), 20), Commands.Show());
+        Until(() => false, 1.1);
+        OpenArena();
+        Type(Arena + " ShowFightList");
+        Assert.True(Until(() => Label(Arena + "/fightlistGridTrans/DuoQiFightResItem(Clone)/nameLabel") == rival), Commands.Show());
+        // The chests' open buttons are named after their ids (DuoQiUI.UpdateFightedContainer): the first (20) opens, the second (50) not.
+        Assert.True(Active(Arena + "/chests/1") && !Active(Arena + "/chests/2"), Commands.Show());
+        Type(Arena + "/chests/1 OnClick");
+        Assert.True(Until(() => !Active(Arena + "/chests/1") && Active("UICamera/getAwardAnchor")), Commands.Show());
     }
 
     void OpenZhenBa()

@@ -383,6 +383,7 @@ namespace StandIn
                             deltaScore = p.LadderScore - before, militaryRank = p.LadderRank, win = win, units = new List<int>() });
                         if (win) ladder.rewardInfo = reward;
                     }
+                    if (f.Type == 2) p.BeachScore += f.Wave;
                     if (f.Type == 2)
                         beach.players.Add(new MultiDefencePlayerInfo { pid = p.Pid, name = p.Name, icon = p.Icon, lv = p.Level, recvScore = f.Wave, reward = reward, deadUnits = new List<string>() });
                 });

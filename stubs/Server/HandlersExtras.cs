@@ -229,7 +229,7 @@ namespace StandIn
                 foreach (ArenaLog l in p.ArenaLog)
                 {
                     Player foe = Store.Peek(l.Pid) ?? new Player { Pid = l.Pid };
-                    rep.histories.Add(new GrabFlagHistoryInfo { adversaryPid = l.Pid, adversaryName = foe.Name, icon = foe.Icon, power = foe.Power(), battleResult = l.Win ? 1 : 0, rankChange = l.RankChange, battleTime = l.Time });
+                    rep.histories.Add(new GrabFlagHistoryInfo { adversaryPid = l.Pid, adversaryName = foe.Name, icon = foe.Icon, power = foe.Power(), battleResult = l.Win ? 1 : -1, rankChange = l.RankChange, battleTime = l.Time });
                 }
                 return rep;
             }));

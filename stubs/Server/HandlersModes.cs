@@ -648,6 +648,10 @@ namespace StandIn
                 return rep;
             }));
 
+            // The beach head's points (each battle's waves held, Battle.End) count towards its unit unlocks; none is redeemed here.
+            On<GetMultiDefenceInfoRequest>(C.C2S_GET_MULTI_DEFENCE_INFO_REQUEST, (ctx, req) => ctx.Read(p =>
+                new GetMultiDefenceInfoResponse { success = true, score = p.BeachScore }));
+
             On<GetTransportInfoRequest>(C.C2S_GET_TRANSPORT_INFO_REQUEST, (ctx, req) => ctx.Read(p =>
                 new GetTransportInfoResponse { success = true, totalTimes = Daily.TransportTimes, remainTimes = Math.Max(0, Daily.TransportTimes - p.Today().Transports) }));
 

@@ -129,6 +129,7 @@ namespace StandIn
         public float Guide;
         public int LadderScore;
         public int LadderRank = 1;
+        public int BeachScore;
         public long GrabFlagScore;
         public int WeekScore;
         public int NextId = 1;
