@@ -120,6 +120,7 @@ public class DuoQi : MonoBehaviour {
                 emenyScoreProgressBar.value = 0.0f;
                 emenySocre = Common.Encrypt(num2.ToString(), Game.GetInstance().key, Game.GetInstance().IV);
                 FightLevel.GetInstance().FightRes(true);
+                fightOver = true;
                 UpdateScore();
             }
             else {
@@ -143,6 +144,7 @@ public class DuoQi : MonoBehaviour {
                 actorScoreProgressBar.value = 0.0f;
                 actorScore = Common.Encrypt(num2.ToString(), Game.GetInstance().key, Game.GetInstance().IV);
                 FightLevel.GetInstance().FightRes(false);
+                fightOver = true;
                 UpdateScore();
                 return;
             }

@@ -125,6 +125,8 @@ public class JobsFITests : MainCityJobs
         WinArenaFight(rival);
         var over = DuoQiData.GetInstance().grabFlagBattleChallengeOverResponse;
         Assert.True(over.win && over.currentRank < over.orginalRank && over.remainChallengeTimes == 4);
+        Until(() => false, 2.5);   // the score loop stops with the result: no second end request, which the server refuses
+        Assert.False(Active("UICamera/MessageBox1(Clone)"), Commands.Show());
     }
 
     [Fact]
