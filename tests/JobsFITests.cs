@@ -258,6 +258,13 @@ public class JobsFITests : MainCityJobs
         // Three waves ten seconds apart; the flag is still held after the last: won.
         Assert.True(Until(() => Active("FightLevel/fightWin"), 60), Commands.Show());
         Assert.Equal(3, PVPData.GetInstance().multiDefenceBattleOverNotify.players[0].recvScore);
+        // The points are the account's: the beach head's screen has them next time (towards its unit unlocks).
+        BeachHeadData.GetInstance().Score = 0;   // the singletons outlive a test
+        Type("FightLevel/fightWin Close");
+        Assert.True(Until(() => Application.loadedLevelName == "MainScene2" && Active("UICamera/PVPCrwodModelAnchor(Clone)"), 20), Commands.Show());   // back where it was left
+        Until(() => false, 1.1);
+        Type("UICamera/PVPCrwodModelAnchor(Clone) OpenBeachHeadEasy");
+        Assert.True(Until(() => BeachHeadData.GetInstance().Score == 3), Commands.Show());
     }
 
     [Fact]
