@@ -111,6 +111,7 @@ public class JobsBTests : MainCityJobs
         WinFirstLevel();
         Type("UICamera ShowMainGuideAnchor");
         Assert.True(Until(() => Label(row + "/descLabel").EndsWith("(1/1)")), Commands.Show());
+        Assert.EndsWith("(1/1)", Label("mainTaskTipsContentLabel"));   // the city's main-task hint follows the mainline reply
         Type(row + " SendMainlineSubmit", row + " SendMainlineSubmit");   // tapped twice: the second claim is refused
         Assert.True(Until(() => MainGuideData.GetInstance().Tasks[0].finish && Active("UICamera/MessageBox1(Clone)")), Commands.Show());
         Assert.Equal(1, MainGuideData.Progress);
