@@ -227,7 +227,7 @@ public enum ReflectMessageType
     exp = (int)MessageCmdConstant.S2CMAINLINESUBMITRESPONSE,
     taskTip = (int)MessageCmdConstant.S2CQUESTINFORESPONSE,
     gold = 30006,
-    diamond = 30007,
+    diamond = (int)MessageCmdConstant.S2CREQUESTCHARGE,
     oil = 30008,
     armyUpgrade = (int)MessageCmdConstant.S2CLEVELUPUNITRESPONSE,
     Item = (int)MessageCmdConstant.S2CITEMNUMCHANGERESPONSE,
