@@ -383,9 +383,11 @@ namespace StandIn
                             deltaScore = p.LadderScore - before, militaryRank = p.LadderRank, win = win, units = new List<int>() });
                         if (win) ladder.rewardInfo = reward;
                     }
-                    if (f.Type == 2) p.BeachScore += f.Wave;
                     if (f.Type == 2)
+                    {
+                        p.BeachScore += f.Wave;
                         beach.players.Add(new MultiDefencePlayerInfo { pid = p.Pid, name = p.Name, icon = p.Icon, lv = p.Level, recvScore = f.Wave, reward = reward, deadUnits = new List<string>() });
+                    }
                 });
                 if (f.Type != 2) GameServer.Push(pid, C.S2CBATTLEENDNOTIFY, new BattleEndNotify { resultInfo = result });
             }

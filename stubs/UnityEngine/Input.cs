@@ -38,7 +38,6 @@ namespace UnityEngine
         public static bool GetKey(string name) => false;
         public static bool GetKeyDown(KeyCode key) => false;
         public static bool GetKeyDown(string name) => false;
-        public static bool GetMouseButton(int button) => button == 0 && Down && Time.frameCount < s_Up;
         public static bool GetMouseButtonDown(int button) => button == 0 && Time.frameCount == s_Down;
         public static bool GetMouseButtonUp(int button) => button == 0 && Time.frameCount == s_Up;
     }
