@@ -19,6 +19,7 @@ namespace UnityEngine
         /// On it and its descendants, Transform.Find creates missing children, GetComponent adds missing components, and scripts added to it
         /// get their null serialized fields filled with placeholders, as the inspector would have wired them.</summary>
         public bool isPlaceholder;
+        internal bool m_ViewScriptsOnly;  // its prefab's view lists all the scripts it carries
         public int layer;
         public string tag = "Untagged";
         public bool isStatic;
@@ -89,11 +90,13 @@ namespace UnityEngine
             foreach (var c in m_Components) if (type.IsInstanceOfType(c) && !c.m_Destroyed) return c;
             return null;
         }
-        // Under placeholders, a component asked for and not there is added (as a wired prefab would have carried it).
+        // Under placeholders, a component asked for and not there is added (as a wired prefab would have carried it), but for a script
+        // on an object whose view lists the scripts it carries.
         public Component GetComponent(Type type)
         {
             var c = GetComponentNoAdd(type);
-            if (c == null && InPlaceholder && World.IsAddable(type)) c = AddComponent(type);
+            if (c == null && InPlaceholder && World.IsAddable(type) && !(m_ViewScriptsOnly && typeof(MonoBehaviour).IsAssignableFrom(type) && type.Assembly != typeof(GameObject).Assembly))
+                c = AddComponent(type);
             return c;
         }
         public T GetComponent<T>() => (T)(object)GetComponent(typeof(T));

@@ -97,7 +97,7 @@ namespace UnityEngine
         static GameObject CloneTree(GameObject src, Dictionary<Object, Object> map)
         {
             var go = new GameObject(src.name, true);
-            go.m_ActiveSelf = src.m_ActiveSelf; go.layer = src.layer; go.tag = src.tag; go.isStatic = src.isStatic; go.isPlaceholder = src.isPlaceholder;
+            go.m_ActiveSelf = src.m_ActiveSelf; go.layer = src.layer; go.tag = src.tag; go.isStatic = src.isStatic; go.isPlaceholder = src.isPlaceholder; go.m_ViewScriptsOnly = src.m_ViewScriptsOnly;
             map[src] = go; map[src.transform] = go.transform;
             Transform s = src.transform, d = go.transform;
             d.m_LocalPosition = s.m_LocalPosition; d.m_LocalRotation = s.m_LocalRotation; d.m_LocalScale = s.m_LocalScale;

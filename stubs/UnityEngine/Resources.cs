@@ -37,7 +37,7 @@ namespace UnityEngine
         }
         static Object Cached(string path, Type type)
         {
-            string key = type.FullName + ":" + path;
+            string key = type.FullName + ":" + path + ":" + StandInPlayer.ViewVariant;
             if (s_Cache.TryGetValue(key, out var hit) && hit != null) return hit;
             Object o = type == typeof(TextAsset) ? LoadFile(path) : Blank(path, type);
             if (o != null) s_Cache[key] = o;
@@ -77,6 +77,8 @@ namespace UnityEngine
 
         // A prefab's view: ResourcesRoot/<path>.prefab, one line per object, "<child path> <Component> ...",
         // "." for the root, '#' for a comment, "+<field>" adds the object to a list of a script above it, "=<field>" links it to a field of a script elsewhere in it, "-" saves the object switched off, "@<layer>" puts it on that layer. Children are made in the order given; the rest stays blank.
+        // "<Component>:<path>" also sets the component's `asset` field (a behaviour's tree); "!" makes the object carry only the scripts its view gives it
+        // (an ask for another finds none); a line that starts "?<variant>" applies only while StandInPlayer.ViewVariant is that variant.
         static GameObject View(string path, GameObject root)
         {
             string file = Path.Combine(StandInPlayer.ResourcesRoot, path + ".prefab");
@@ -85,6 +87,11 @@ namespace UnityEngine
             {
                 string[] parts = raw.Split((char[])null, StringSplitOptions.RemoveEmptyEntries);
                 if (parts.Length == 0 || parts[0].StartsWith("#")) continue;
+                if (parts[0].StartsWith("?"))
+                {
+                    if (parts[0].Substring(1) != StandInPlayer.ViewVariant || parts.Length == 1) continue;
+                    parts = parts[1..];
+                }
                 Transform t = parts[0] == "." ? root.transform : root.transform.Find(parts[0]);
                 for (int i = 1; i < parts.Length; i++)
                 {
@@ -92,9 +99,12 @@ namespace UnityEngine
                     if (parts[i].StartsWith("=")) { Link(root.transform, parts[i].Substring(1), t.gameObject); continue; }
                     if (parts[i] == "-") { t.gameObject.SetActive(false); continue; }
                     if (parts[i].StartsWith("@")) { t.gameObject.layer = LayerMask.NameToLayer(parts[i].Substring(1)); continue; }
-                    Type c = ComponentType(parts[i]);
-                    if (c == null) Debug.LogError("prefab view " + path + ": no component " + parts[i]);
-                    else if (t.gameObject.GetComponents(c).Length == 0) t.gameObject.AddComponent(c);
+                    if (parts[i] == "!") { t.gameObject.m_ViewScriptsOnly = true; continue; }
+                    string[] named = parts[i].Split(':', 2);
+                    Type c = ComponentType(named[0]);
+                    if (c == null) { Debug.LogError("prefab view " + path + ": no component " + parts[i]); continue; }
+                    Component added = t.gameObject.GetComponentNoAdd(c) ?? t.gameObject.AddComponent(c);
+                    if (named.Length == 2) added.GetType().GetField("asset")?.SetValue(added, named[1]);
                 }
             }
             return root;

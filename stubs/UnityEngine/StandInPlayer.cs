@@ -21,6 +21,9 @@ namespace UnityEngine
         public static string Version { get; set; } = "1.0.0";
         /// <summary>Raised at the start of every frame, before any script runs: the player's own work between frames.</summary>
         public static event Action BetweenFrames;
+        /// <summary>Which of a prefab view's variant lines ("?<variant> ...") apply: set by a scene's builder for the objects made in
+        /// that scene (the PVP battles' units carry the PVP scripts), none on each scene load.</summary>
+        public static string ViewVariant { get; set; }
         /// <summary>True once Application.Quit was called.</summary>
         public static bool QuitRequested { get; private set; }
 
@@ -120,6 +123,7 @@ namespace UnityEngine
             s_LoadedScene = name; s_LoadedIndex = index;
             Time.s_LevelLoadTime = Time.s_Time;
             World.LoadingScene = true;
+            ViewVariant = null;
             try { s_Scenes[index].Value(); }
             catch (Exception e) { Debug.LogException(e); }
             finally { World.LoadingScene = false; }

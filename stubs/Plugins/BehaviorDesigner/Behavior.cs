@@ -1,5 +1,8 @@
-// Stand-in for the Behavior Designer runtime (BehaviorDesigner.Runtime.Behavior, BehaviorTree): the tree assets are editor data
-// and are not loaded; a behaviour runs the tasks put in `tasks` as one sequence, one step per frame while it is enabled and active.
+// Stand-in for the Behavior Designer runtime (BehaviorDesigner.Runtime.Behavior, BehaviorTree): a behaviour runs the tree its
+// prefab's view names (`BehaviorTree:<Resources path>`): a text asset, one task per line by its class name, the children of a
+// Sequence or Selector indented under it, '#' for a comment. The tree is ticked once per frame while it is enabled and active;
+// a task that answers Running is resumed on the next frame, a finished tree starts over on the next frame.
+using System;
 using System.Collections.Generic;
 using BehaviorDesigner.Runtime.Tasks;
 using UnityEngine;
@@ -8,13 +11,11 @@ namespace BehaviorDesigner.Runtime
 {
     public abstract class Behavior : MonoBehaviour
     {
-        // Run in order: a Success goes on to the next task, Running resumes the same task next frame, a Failure or the end of
-        // the list starts the sequence over on the next frame. Each task gets OnAwake once, then OnStart ... OnUpdate ... OnEnd.
-        public List<Task> tasks = new List<Task>();
+        /// <summary>Stand-in field (the inspector's tree): the Resources path of the tree's text, set by the prefab's view.</summary>
+        public string asset;
 
+        Task mRoot;
         bool mRunning;
-        int mIndex;
-        Task mStarted;
 
         void OnEnable() { EnableBehavior(); }
         void OnDisable() { DisableBehavior(true); }
@@ -27,32 +28,71 @@ namespace BehaviorDesigner.Runtime
 
         public void DisableBehavior() { DisableBehavior(false); }
 
-        // pause keeps the place in the sequence for the next EnableBehavior; otherwise it starts over.
+        // Stops the running tasks (their OnEnd); the tree starts over when enabled again.
         public void DisableBehavior(bool pause)
         {
             mRunning = false;
-            if (mStarted != null) { Task t = mStarted; mStarted = null; t.OnEnd(); }
-            if (!pause) mIndex = 0;
+            if (mRoot != null) mRoot.Abort();
         }
 
         void Update()
         {
-            for (int steps = 0; mRunning && steps < tasks.Count; steps++)
+            if (!mRunning) return;
+            if (mRoot == null)
             {
-                if (mIndex >= tasks.Count) mIndex = 0;
-                Task t = tasks[mIndex];
-                if (t == null) { mIndex++; continue; }
-                if (mStarted != t)
+                if (string.IsNullOrEmpty(asset)) return;
+                mRoot = Load(asset);
+                if (mRoot == null) { asset = null; return; }
+            }
+            mRoot.Tick();
+        }
+
+        Task Load(string path)
+        {
+            TextAsset text = Resources.Load<TextAsset>(path);
+            if (text == null) { Debug.LogError("behaviour tree " + path + " not found"); return null; }
+            var stack = new List<KeyValuePair<int, Task>>();
+            Task root = null;
+            foreach (string raw in text.text.Split('\n'))
+            {
+                string line = raw.TrimEnd('\r');
+                string name = line.Trim();
+                if (name.Length == 0 || name.StartsWith("#")) continue;
+                int indent = line.Length - line.TrimStart().Length;
+                Type type = TaskType(name);
+                if (type == null) { Debug.LogError("behaviour tree " + path + ": no task " + name); return null; }
+                var task = (Task)Activator.CreateInstance(type);
+                task.gameObject = gameObject; task.transform = transform; task.Owner = this;
+                while (stack.Count > 0 && stack[stack.Count - 1].Key >= indent) stack.RemoveAt(stack.Count - 1);
+                if (stack.Count == 0) root = task;
+                else if (stack[stack.Count - 1].Value is ParentTask parent) parent.children.Add(task);
+                else { Debug.LogError("behaviour tree " + path + ": " + name + " under a task"); return null; }
+                stack.Add(new KeyValuePair<int, Task>(indent, task));
+            }
+            if (root != null) Awake(root);
+            return root;
+        }
+
+        static void Awake(Task task)
+        {
+            task.OnAwake();
+            if (task is ParentTask parent) foreach (Task child in parent.children) Awake(child);
+        }
+
+        static readonly Dictionary<string, Type> s_Types = new Dictionary<string, Type>();
+        static Type TaskType(string name)
+        {
+            lock (s_Types)
+            {
+                if (s_Types.TryGetValue(name, out Type hit)) return hit;
+                foreach (var a in AppDomain.CurrentDomain.GetAssemblies())
                 {
-                    if (!t.awoken) { t.gameObject = gameObject; t.transform = transform; t.Owner = this; t.awoken = true; t.OnAwake(); }
-                    mStarted = t;
-                    t.OnStart();
+                    Type[] types;
+                    try { types = a.GetTypes(); } catch (System.Reflection.ReflectionTypeLoadException e) { types = e.Types; }
+                    foreach (Type t in types)
+                        if (t != null && t.Name == name && typeof(Task).IsAssignableFrom(t) && !t.IsAbstract) return s_Types[name] = t;
                 }
-                TaskStatus s = t.OnUpdate();
-                if (s == TaskStatus.Running) return;
-                mStarted = null;
-                t.OnEnd();
-                if (s == TaskStatus.Failure || ++mIndex >= tasks.Count) { mIndex = 0; return; }
+                return null;
             }
         }
     }
