@@ -42,15 +42,27 @@ public class JobsDTests : MainCityJobs
     }
 
     [Fact]
-    public void D2_RestAWornUnit()
+    public void D2_RestAWornUnitLessItsDetailTypesDiscount()
     {
+        // The rest discount of 10002's detail type (51030002: 5% at level 1) is researched at once for diamonds.
+        const string Sci = "UICamera/SciCenterAnthor(Clone)", Detail = Sci + "/itemDetailObj";
+        Type("UICamera ShowSceneKeyan");
+        Assert.True(Until(() => Active(Sci)), StandInHost.Commands.Show());
+        Type(Sci + " ShowMonSciece", Sci + "/monGrid/51030002 ShowGoOpenScienceIn");
+        Assert.True(Until(() => Active(Detail)), StandInHost.Commands.Show());
+        Until(() => false, 1.1);   // one press a second
+        Type(Detail + " SendFinishOrCancel");
+        Assert.True(Until(() => Active("UICamera/MessageBox2(Clone)/Enter")), StandInHost.Commands.Show());
+        Type("UICamera/MessageBox2(Clone)/Enter OnClick");
+        Assert.True(Until(() => Label(Sci + "/monGrid/51030002/barLabel").StartsWith("1/")), StandInHost.Commands.Show());
+        Until(() => false, 1.1);
         Type("UICamera ShowTrim");
         Assert.True(Until(() => Active("UICamera/RestAnchor(Clone)/grid/10002")), StandInHost.Commands.Show());
         long gold = GameData.GetInstance().Gold;
-        Assert.Equal("[ffffff]200", Label("UICamera/RestAnchor(Clone)/grid/10002/needMoneyCount"));   // two steps of 100
+        Assert.Equal("[ffffff]190", Label("UICamera/RestAnchor(Clone)/grid/10002/needMoneyCount"));   // two steps of 100, 5% off
         Type("UICamera/RestAnchor(Clone)/grid/10002 Build");
         Assert.True(Until(() => GameTimerManager.GetInstance().HasTimer("10002")), StandInHost.Commands.Show());   // resting till full
-        Assert.Equal(gold - 200, GameData.GetInstance().Gold);   // what the card said
+        Assert.Equal(gold - 190, GameData.GetInstance().Gold);   // what the card said
     }
 
     [Fact]

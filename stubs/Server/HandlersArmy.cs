@@ -221,12 +221,12 @@ namespace StandIn
             On<BuildUnitRequest>(C.C2SCAMPUNITTINGREQUST, (ctx, req) => ctx.Change(p =>
             {
                 // Resting refills the unit (number 99) after buildTime per 9 missing, paid with NatureTable buildRes per 9 missing,
-                // less the unitRes share of the research for the unit's army type (as UnitInfoItemUI shows it).
+                // less the unitRes share of the research for the unit's detail type (as UnitInfoItemUI shows it).
                 UnitState u = p.Unit(req.id);
                 if (u.Number >= 99 || u.RestEnd > Clock.NowMs) throw new Refused(Err.NotExist);
                 Row n = Army.Nature(u.Tid);
                 List<int> res = n.List("buildRes"), counts = n.List("buildResCount");
-                Row sci = Tables.Rows("ScienceCenTable").FirstOrDefault(r => r.List("unitResType").FirstOrDefault(-1) == n.I("armyType"));
+                Row sci = Tables.Rows("ScienceCenTable").FirstOrDefault(r => r.List("unitResType").FirstOrDefault(-1) == n.I("detailType"));
                 Row lv = sci == null ? null : ScienceRow(sci.I("id"), (p.Sciences.FirstOrDefault(x => x.Tid == sci.I("id")) ?? new ScienceState()).Level);
                 Func<int, int> cost = i => (int)Math.Ceiling((99 - u.Number) / 9 * (i < counts.Count ? counts[i] : 0) * (1 - (lv == null ? 0 : lv.F("unitRes"))));
                 for (int i = 0; i < res.Count; i++)
