@@ -166,7 +166,7 @@ public class JobsITests : MainCityJobs, IDisposable
     }
 
     [Fact]
-    public void I7_ARivalDamagesTheCityWhichIsRepairedWithMetalThenIsFull()
+    public void I7_ARivalDamagesTheCityTheDefenceIsRecordedLostAndItIsRepairedWithMetalThenIsFull()
     {
         const string Repair = Building + "/repireAnchorOBJ";
         using var rival = new OtherPlayer(server.Url);
@@ -179,6 +179,8 @@ public class JobsITests : MainCityJobs, IDisposable
             Assert.True(rival.AskWar<GVGSetTeamResponse>(C.C2S_GVG_SET_TEAM_REQUEST, new GVGSetTeamRequest { uid = u.id }).selected);
         Assert.True(rival.AskWar<GVGFightResponse>(C.C2S_GVG_FIGHT_REQUEST, new GVGFightRequest { destPositionId = War.OwnGroupBaseinfo.posID }).success);
         Assert.True(Until(() => War.GetBattleInfoList().Count > 0 && War.OwnGroupBaseinfo.status == 3, 15), Commands.Show());
+        Type("UICamera OpenFightRecordAnchor");   // the player's record of the lost defence shows the fail icon
+        Assert.True(Until(() => Active("UICamera/fightRecordAnchor/recordAnchor/grid/FightRecordItem(Clone)/fightFailOBJ")), Commands.Show());
         OpenBuildings();
         Type(Building + "/commandCenterAnchorOBJ Repire");
         Assert.True(Until(() => Active(Repair) && Label(Repair + "/durabilityLabel") == "9,650/10,000" && Label(Repair + "/metalLabel") == "40"), Commands.Show());
@@ -189,7 +191,7 @@ public class JobsITests : MainCityJobs, IDisposable
     }
 
     [Fact]
-    public void I8_TapTheOwnCityPostOnItsBoardReadItsMembersAndSeeTheRank()
+    public void I8_TapTheOwnCityPostOnItsBoardReadItsMembersAtHomeAndSeeTheRank()
     {
         EnterWar();
         Type("GroupFight/groupBaseManger/bigmap_city(Clone) tap");
@@ -200,6 +202,7 @@ public class JobsITests : MainCityJobs, IDisposable
         Assert.True(Until(() => Active("UICamera/groupInfoAnchor")), Commands.Show());
         Type("UICamera/groupInfoAnchor GetMemberInfo");
         Assert.True(Until(() => War.gvgGGuildMembersResponse != null && War.gvgGGuildMembersResponse.members.Any(m => m.name == GameData.GetInstance().NickName)), Commands.Show());
+        Assert.True(Until(() => Shows(Text("594") + ":" + Text("691"))), Commands.Show());   // at home: "normal"
         Type("UICamera SendOpenGroupFightRankMsg");
         Assert.True(Until(() => Label("UICamera/groupFightRankAnchor/grid/GroupFightRankItem(Clone)/groupNameLabel").Contains("War" + name)), Commands.Show());
     }
