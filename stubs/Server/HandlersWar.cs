@@ -431,7 +431,7 @@ namespace StandIn
 
             On<GVGBattleHistoyFullInfoRequest>(C.C2S_GVG_BATTLE_HISTORY_FULL_INFO_REQUEST, (ctx, req) => Guilds(all =>
             {
-                WarRecord r = all.Values.SelectMany(g => g.War.Records).FirstOrDefault(x => x.Info.battleId == req.battleId);
+                WarRecord r = all.Values.OrderBy(g => !g.Members.ContainsKey(ctx.Pid)).SelectMany(g => g.War.Records).FirstOrDefault(x => x.Info.battleId == req.battleId);   // the player's side first
                 if (r == null) throw new Refused(Err.NotExist);
                 return r.Full;
             }));
@@ -496,14 +496,18 @@ namespace StandIn
                 f.Dead.AddRange(Troops(pid, f).Select(u => u.Id));
             }
             Player me = Store.Peek(pid);
-            var info = new GVGBattleInfo { battleId = Guid.NewGuid().ToString("N"), attackerGid = g.Id, attackerName = me.Name, defenderId = city != null ? city.Id : point.S("monsterId"), time = Clock.NowMs, win = win };
-            var full = new GVGBattleHistoyFullInfoResponse
-            {
-                attackerGid = g.Id, attackerName = me.Name, defenderId = info.defenderId, time = info.time, win = win, feat = win ? W.winFeat : W.loseFeat,
-                glory = win ? W.winGlory : 0, metal = win ? W.winMetal : 0, supply = point != null && point.I("resId") == Res.Supply ? got : 0, iron = point != null && point.I("resId") == Res.Iron ? got : 0,
-            };
+            string battleId = Guid.NewGuid().ToString("N");
+            long time = Clock.NowMs;
             foreach (Guild x in new[] { g, city }.Where(x => x != null))
             {
+                // Each side's record says its own result: the defending guild's is the attack's opposite.
+                bool won = x == g ? win : !win;
+                var info = new GVGBattleInfo { battleId = battleId, attackerGid = g.Id, attackerName = me.Name, defenderId = city != null ? city.Id : point.S("monsterId"), time = time, win = won };
+                var full = new GVGBattleHistoyFullInfoResponse
+                {
+                    attackerGid = g.Id, attackerName = me.Name, defenderId = info.defenderId, time = time, win = won, feat = win ? W.winFeat : W.loseFeat,
+                    glory = win ? W.winGlory : 0, metal = win ? W.winMetal : 0, supply = point != null && point.I("resId") == Res.Supply ? got : 0, iron = point != null && point.I("resId") == Res.Iron ? got : 0,
+                };
                 x.War.Records.Add(new WarRecord { Info = info, Full = full });
                 foreach (string m in x.Members.Keys)
                 {
