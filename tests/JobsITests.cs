@@ -30,6 +30,9 @@ public class JobsITests : MainCityJobs, IDisposable
 
     static GroupFightData War => GroupFightData.GetInstance();
 
+    // The map's top bar.
+    static GroupFightSceneUI Bar => UnityEngine.Object.FindObjectOfType<GroupFightSceneUI>();
+
     // The player's guild made (H2's request) and signed up (I1), or - where the player must keep a new player's diamonds - made
     // and signed up by a mate and joined by name (H3); then the map (I2).
     void EnterWar(bool joinAMatesGuild = false)
@@ -128,7 +131,7 @@ public class JobsITests : MainCityJobs, IDisposable
     }
 
     [Fact]
-    public void I5_ATroopLostInBattleRestsAndFinishesTheRestWithDiamonds()
+    public void I5_ATroopLostInBattleRestsAndFinishesTheRestWithDiamondsWhichTheRowAndTopBarShow()
     {
         EnterWar(joinAMatesGuild: true);
         AttackTheFirstResourcePoint();
@@ -140,6 +143,8 @@ public class JobsITests : MainCityJobs, IDisposable
         Assert.True(Until(() => Active(row + "/finishRestBtnOBJ") && GameData.GetInstance().Gold < gold), Commands.Show());
         Type(row + " FinishRest", "UICamera/MessageBox2(Clone)/Enter OnClick");
         Assert.True(Until(() => !War.GetTroopArmyInfoList()[0].isHealing && GameData.GetInstance().Diamond < diamond && !Active(row + "/finishRestBtnOBJ")), Commands.Show());
+        // The row no longer says it rests, and the top bar shows the diamonds left.
+        Assert.True(Until(() => !Shows(Text("970")) && Bar.diomondLabel.text == GameData.GetInstance().Diamond.ToString("N0")), Commands.Show());
     }
 
     void OpenBuildings()
@@ -149,7 +154,7 @@ public class JobsITests : MainCityJobs, IDisposable
     }
 
     [Fact]
-    public void I6_DonateToTheFireBuildingWithMetalThenTooLittleMetalThenDiamonds()
+    public void I6_DonateToTheFireBuildingWithMetalShownOnTheTopBarThenTooLittleMetalThenDiamonds()
     {
         const string Donate = Building + "/ContributeBuildingAnchorOBJ/contributeAnchor";
         EnterWar(joinAMatesGuild: true);
@@ -158,6 +163,7 @@ public class JobsITests : MainCityJobs, IDisposable
         Assert.True(Until(() => Label(Donate + "/normalContributeMetalNumberLabel") == "600"), Commands.Show());
         Type(Donate + " NormalContribute");
         Assert.True(Until(() => War.Metal == 400 && Shows(string.Format(Text("1061"), Text("972"), 10))), Commands.Show());
+        Assert.True(Until(() => Bar.metalLabel.text == Common.GetNumberText(400, true, false)), Commands.Show());   // the top bar too
         Type(Donate + " NormalContribute");
         Assert.True(Until(() => Shows(Text("1038"))), Commands.Show());
         int diamond = GameData.GetInstance().Diamond;
@@ -166,7 +172,7 @@ public class JobsITests : MainCityJobs, IDisposable
     }
 
     [Fact]
-    public void I7_ARivalDamagesTheCityTheDefenceIsRecordedLostAndItIsRepairedWithMetalThenIsFull()
+    public void I7_ARivalDamagesTheCityTheDefenceIsRecordedLostAndItIsRepairedWithMetalShownOnTheTopBarThenIsFull()
     {
         const string Repair = Building + "/repireAnchorOBJ";
         using var rival = new OtherPlayer(server.Url);
@@ -186,6 +192,7 @@ public class JobsITests : MainCityJobs, IDisposable
         Assert.True(Until(() => Active(Repair) && Label(Repair + "/durabilityLabel") == "9,650/10,000" && Label(Repair + "/metalLabel") == "40"), Commands.Show());
         Type(Repair + " Repire");
         Assert.True(Until(() => Label(Repair + "/durabilityLabel") == "10,000/10,000" && War.Metal == 960), Commands.Show());
+        Assert.True(Until(() => Bar.metalLabel.text == Common.GetNumberText(960, true, false)), Commands.Show());   // the top bar too
         Type(Repair + " Repire");
         Assert.True(Until(() => Shows(Text("1039"))), Commands.Show());
     }

@@ -40,6 +40,8 @@ namespace StandIn
         public Conn Conn;
         public Route Route;
         public object Request;
+        /// <summary>Runs once the reply is sent.</summary>
+        public Action After;
 
         public string Pid { get { return Conn.Pid; } }
 
@@ -147,6 +149,7 @@ namespace StandIn
             }
             Log.Line(c.Link + " " + (c.Pid ?? "-") + " " + r.Cmd + (rep == null ? "" : " -> " + Describe(rep)));
             if (rep != null) Send(c, r.Cmd, rep);
+            ctx.After?.Invoke();
             if (r.Cmd != C.C2SGETRESREQUEST) Sync(c, before);
         }
 

@@ -144,6 +144,23 @@ namespace StandIn
             Send(c, cmd, msg);
         }
 
+        /// <summary>
+        /// After a charge on the map, once its reply is sent: the player's main connection gets the new resources, then the
+        /// attribute notice the map's top bar redraws on.
+        /// </summary>
+        static void Charged(Ctx ctx)
+        {
+            string pid = ctx.Pid;
+            ctx.After = () =>
+            {
+                Conn c;
+                lock (mains)
+                    if (!mains.TryGetValue(pid, out c)) return;
+                Send(c, C.S2CGETRESRESPONSE, Store.Read(pid, ResOf));
+                Send(c, C.S2CPLAYERATTRIBUTECHANGENOTIFY, Store.Read(pid, p => new PlayerAttributeChangeNotify { success = true, level = p.Level, exp = p.Exp }));
+            };
+        }
+
         static void ToGuild(Guild g, C cmd, object msg) { foreach (string pid in g.Members.Keys) ToWar(pid, cmd, msg); }
 
         static void ToRoom(int room, C cmd, object msg) { foreach (Guild g in Room(room).ToList()) ToGuild(g, cmd, msg); }
@@ -216,6 +233,7 @@ namespace StandIn
                 });
                 f.RestFrom[u.Id] = Clock.NowMs;
                 f.RestEnd[u.Id] = Clock.NowMs + W.restSeconds * 1000L;
+                Charged(ctx);
                 return new GVGRestResponse { success = true, unit = TroopOf(f, u) };
             }));
 
@@ -232,6 +250,7 @@ namespace StandIn
                 f.Dead.Remove(u.Id);
                 f.RestFrom.Remove(u.Id);
                 f.RestEnd.Remove(u.Id);
+                Charged(ctx);
                 return new GVGRestFinishResponse { success = true, unit = TroopOf(f, u) };
             }));
 
@@ -325,6 +344,7 @@ namespace StandIn
                 if (!req.useDiamond) f.Metal -= W.donateMetal;
                 f.Feat += req.useDiamond ? W.diamondFeat : W.metalFeat;
                 foreach (int type in new[] { 1, req.type }) g.War.Exp[type] = g.War.Exp.GetValueOrDefault(type) + exp;
+                Charged(ctx);
                 return new GVGDonateResponse
                 {
                     success = true, type = req.type, isUseDiamond = req.useDiamond, diamond = diamond, metal = f.Metal, addExp = exp,
@@ -348,6 +368,7 @@ namespace StandIn
                 });
                 if (!req.useDiamond) f.Metal -= FixUnits(g) * W.fixMetal;
                 g.War.Damage = 0;
+                Charged(ctx);
                 return new GuildCityFixResponse { success = true, useDiamond = req.useDiamond, hp = MaxHp(g), metal = f.Metal, diamond = diamond, feat = f.Feat };
             }));
 
