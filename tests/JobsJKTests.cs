@@ -229,13 +229,15 @@ public class JobsJKTests : MainCityJobs
     }
 
     [Fact]
-    public void K3_GiftPacksListedAndABuyGoesToBillingUnpaid()
+    public void K3_GiftPacksListedTheirDetailOpensAndABuyGoesToBillingUnpaid()
     {
         int diamond = GameData.GetInstance().Diamond, gold = GameData.GetInstance().Gold;
         Type("UICamera ShowKinGiftAnchor");
         Assert.True(Until(() => Label("UICamera/KingActAnchor(Clone)/titleLabel") == Text("1158")), Commands.Show());
         Assert.True(Label("UICamera/KingActAnchor(Clone)/grid/4/priceLabel") == "USD1.99", Commands.Show());
         Assert.Equal("x5", Label("UICamera/KingActAnchor(Clone)/grid/4/42050001/count"));
+        Type("UICamera/KingActAnchor(Clone)/grid/4 ShowMoreInfor");   // its "more" detail opens on it
+        Assert.True(Until(() => Label("UICamera/KingActAnchor(Clone)/itemObj/priceLabel") == "USD1.99"), Commands.Show());
         Type("UICamera/KingActAnchor(Clone)/grid/4 BuyItems");
         Until(() => false, 1);
         Assert.False(Common.connectAnchorIsShow);
