@@ -48,7 +48,7 @@ public class JobsFITests : MainCityJobs
     }
 
     [Fact]
-    public void F2_TheArenaShowsAttemptsRivalsHistoryAndRulesAndRefusesAResetWithNoCooldown()
+    public void F2_TheArenaShowsAttemptsRivalsItsRankOnTheBoardHistoryAndRulesAndRefusesAResetWithNoCooldown()
     {
         string rival;
         using (var other = new OtherPlayer(server.Url))
@@ -62,6 +62,7 @@ public class JobsFITests : MainCityJobs
         Assert.True(Until(() => Slot(rival) != null), Commands.Show());
         // The board's ten rows (computer opponents below the accounts), the rules with a row for each rank reward.
         Assert.True(Until(() => Label(Arena + "/grid/row10/nameLabel") != ""), Commands.Show());
+        Assert.True(Until(() => RankData.GetInstance().GetRank(RankType.DUOQI)?.myRank == DuoQiData.GetInstance().grabFlagAdversariesResponse.currentRank), Commands.Show());   // the board's "my rank" is the arena's
         DuoQiData.GetInstance().grabFlagBattleHistoryResponse = null;   // the singletons outlive a test
         Type(Arena + " ShowFightList", Arena + " ShowRule");
         Assert.True(Until(() => DuoQiData.GetInstance().grabFlagBattleHistoryResponse != null && Label(Arena + "/ruleGridTrans/DuoQiAwardItem(Clone)/rankLabel") != ""), Commands.Show());

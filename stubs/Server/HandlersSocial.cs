@@ -254,7 +254,8 @@ namespace StandIn
             {
                 // 1 fight power, 2 tower best wave, 3 arena score, 4 unlock score, 5 weekly score.
                 Func<Player, long> score = p => req.type == 2 ? p.ResistMaxWave : req.type == 3 ? p.GrabFlagScore : req.type == 5 ? p.WeekScore : req.type == 4 ? p.Units.Count : p.Power();
-                List<Player> order = all.OrderByDescending(score).ThenBy(p => p.Pid).ToList();
+                // The arena's board goes by the arena's own rank (accounts never in the arena last).
+                List<Player> order = (req.type == 3 ? all.OrderBy(p => p.ArenaRank == 0 ? int.MaxValue : p.ArenaRank) : all.OrderByDescending(score)).ThenBy(p => p.Pid).ToList();
                 var rep = new GetRankingListResponse { success = true, type = req.type, myRank = order.FindIndex(p => p.Pid == ctx.Pid) + 1 };
                 rep.rankInfos.AddRange(order.Take(50).Select((p, i) => new RankInfo { pid = p.Pid, name = p.Name, icon = p.Icon, level = p.Level, power = p.Power(), rank = i + 1, score = (int)score(p), legionName = string.Empty }));
                 // The arena board shows ten rows: below the accounts, computer opponents of the player levels (PlayerLevelTable) with no score.
