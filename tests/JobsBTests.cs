@@ -123,8 +123,8 @@ public class JobsBTests : MainCityJobs
         const string Tasks = "UICamera/TaskAnchor(Clone)";
         Type("UICamera OpenTaskAnchor");
         Assert.True(Until(() => Label(Tasks + "/grid/1001/taskProgress") == "0/1"), Commands.Show());
-        Type(Tasks + " OpenBox1");   // no activity points yet: the server refuses
-        Assert.True(Until(() => Active("UICamera/MessageBox1(Clone)")), Commands.Show());
+        Type(Tasks + " OpenBox1");   // no activity points yet: the server refuses, saying so
+        Assert.True(Until(() => Active("UICamera/MessageBox1(Clone)") && Shows(GameLangrage.GetCharactor("384"))), Commands.Show());
         Assert.False(TaskData.GetInstance().questPointRewards[0].recved);
         Type("UICamera/MessageBox1(Clone)/Enter OnClick");
         Until(() => false, 1.1);

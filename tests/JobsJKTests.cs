@@ -150,7 +150,7 @@ public class JobsJKTests : MainCityJobs
         Assert.True(Until(() => Label("UICamera/OnlineAwardAnchor(Clone)/infoLabel").Contains(":")), Commands.Show());
         int gold = GameData.GetInstance().Gold;
         Type("UICamera/OnlineAwardAnchor(Clone) GetAward");
-        Assert.True(Until(() => Active("UICamera/MessageBox1(Clone)")), Commands.Show());
+        Assert.True(Until(() => Active("UICamera/MessageBox1(Clone)") && Shows(Text("789"))), Commands.Show());   // not at this time
         Assert.Equal(gold, GameData.GetInstance().Gold);
     }
 

@@ -31,7 +31,8 @@ namespace StandIn
     {
         public const int NoRes = 230, NoTimes = 263, NoItem = 313, TooFew = 314, Locked = 329, Claimed = 608,
             NotExist = 656, NoCurrency = 1019, NoTimesToday = 1021, NoTarget = 1052, ClaimedToday = 1080,
-            NoDiamond = 1332, LevelNoTimes = 258, GroupFull = 1422, LowLevel = 1428, BadPassword = 1463, RoomFull = 1466, InRoom = 1473;
+            NoDiamond = 1332, LevelNoTimes = 258, GroupFull = 1422, LowLevel = 1428, BadPassword = 1463, RoomFull = 1466, InRoom = 1473,
+            NotDone = 1279, FewPoints = 384, NotThisTime = 789, NotOpen = 456, Resting = 970;
     }
 
     /// <summary>One request being handled.</summary>

@@ -223,7 +223,8 @@ namespace StandIn
                 // Resting refills the unit (number 99) after buildTime per 9 missing, paid with NatureTable buildRes per 9 missing,
                 // less the unitRes share of the research for the unit's detail type (as UnitInfoItemUI shows it).
                 UnitState u = p.Unit(req.id);
-                if (u.Number >= 99 || u.RestEnd > Clock.NowMs) throw new Refused(Err.NotExist);
+                if (u.RestEnd > Clock.NowMs) throw new Refused(Err.Resting);
+                if (u.Number >= 99) throw new Refused(Err.NotExist);
                 Row n = Army.Nature(u.Tid);
                 List<int> res = n.List("buildRes"), counts = n.List("buildResCount");
                 Row sci = Tables.Rows("ScienceCenTable").FirstOrDefault(r => r.List("unitResType").FirstOrDefault(-1) == n.I("detailType"));

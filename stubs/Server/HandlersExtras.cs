@@ -305,10 +305,11 @@ namespace StandIn
                     p.ActivityClaims.Add(a.tag + (SignedToday(p, a) ? "/makeup/" : "/sign/") + p.Today().Date + "/" + item.id);
                 }
                 if (a.type == 11 && p.Power() < item.power) throw new Refused(Err.NotExist);
-                if (a.type == 15 && Clock.NowMs < Opens(p, a, item)) throw new Refused(Err.NotExist);
-                if (a.type == 6 && (!p.ActivityClaims.Contains(a.tag + "/bought") || p.Level < item.level)) throw new Refused(Err.NotExist);
+                if (a.type == 15 && Clock.NowMs < Opens(p, a, item)) throw new Refused(Err.NotThisTime);
+                if (a.type == 6 && !p.ActivityClaims.Contains(a.tag + "/bought")) throw new Refused(Err.NotOpen);
+                if (a.type == 6 && p.Level < item.level) throw new Refused(Err.LowLevel);
                 if ((a.type == 9 && p.Recharged < item.recharge) || (a.type == 10 && p.DiamondsSpent < item.consume)) throw new Refused(Err.NotExist);
-                if (a.type == 5 && (Clock.NowMs < HourMs(item.from) || Clock.NowMs >= HourMs(item.to))) throw new Refused(Err.NotExist);
+                if (a.type == 5 && (Clock.NowMs < HourMs(item.from) || Clock.NowMs >= HourMs(item.to))) throw new Refused(Err.NotThisTime);
                 // The seven-day gift (type 8): one day's item a day, in order.
                 if (a.type == 8 && p.ActivityClaims.Contains(a.tag + "/day/" + p.Today().Date)) throw new Refused(Err.ClaimedToday);
                 if (a.type == 8 && item.id != a.items.Where(x => !Claimed(p, a, x)).Select(x => x.id).FirstOrDefault()) throw new Refused(Err.NotExist);

@@ -275,7 +275,7 @@ namespace StandIn
                 if (t == null || done.Contains(qid)) throw new Refused(Err.Claimed);
                 int n;
                 (day ? p.Today().TaskProgress : p.TaskProgress).TryGetValue(qid, out n);
-                if (n < t.I("finishStep")) throw new Refused(Err.NotExist);
+                if (n < t.I("finishStep")) throw new Refused(Err.NotDone);
                 done.Add(qid);
                 var prize = new Settings.Reward();
                 if (day)
@@ -299,7 +299,7 @@ namespace StandIn
                 Settings.PointReward r = Settings.Current.questPointRewards.FirstOrDefault(x => x.id == req.rewardid);
                 if (r == null) throw new Refused(Err.NotExist);
                 if (p.Today().PointRewards.Contains(r.id)) throw new Refused(Err.Claimed);
-                if (p.Today().QuestPoint < r.points) throw new Refused(Err.NotExist);
+                if (p.Today().QuestPoint < r.points) throw new Refused(Err.FewPoints);
                 p.Today().PointRewards.Add(r.id);
                 return new QuestPointRewardResponse { success = true, rewardid = r.id, reward = Grant(p, Rew(r.itemId, 1)) };
             }));
@@ -322,7 +322,7 @@ namespace StandIn
                 Row row = rows.FirstOrDefault(r => r.I("section") == chapter && r.I("id") == req.id);
                 if (row == null) throw new Refused(Err.NotExist);
                 if (p.MainlineDone.Contains(chapter * 100 + req.id)) throw new Refused(Err.Claimed);
-                if (MainlineProgress(p, row) < row.I("progress")) throw new Refused(Err.NotExist);
+                if (MainlineProgress(p, row) < row.I("progress")) throw new Refused(Err.NotDone);
                 p.MainlineDone.Add(chapter * 100 + req.id);
                 var prize = new Settings.Reward();
                 List<int> res = row.List("res"), resCounts = row.List("resCounts"), items = row.List("items"), itemCounts = row.List("itemCounts");
@@ -781,7 +781,8 @@ namespace StandIn
 
             On<RecvOnlineRewardRequest>(C.C2S_RECV_ONLINE_REWARD_REQUEST, (ctx, req) => ctx.Change(p =>
             {
-                if (p.OnlineRewardAt == 0 || p.OnlineRewardAt > Clock.NowMs + 2000) throw new Refused(Err.NotExist);
+                if (p.OnlineRewardAt == 0) throw new Refused(Err.NotExist);
+                if (p.OnlineRewardAt > Clock.NowMs + 2000) throw new Refused(Err.NotThisTime);
                 p.OnlineRewardAt = Clock.NowMs + Daily.OnlineRewardMinutes * 60000L;
                 return new RecvOnlineRewardResponse
                 {

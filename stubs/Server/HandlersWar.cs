@@ -222,7 +222,8 @@ namespace StandIn
             {
                 // The rest's price: NatureTable buildRes with gvgRestResCount, times the unit's level.
                 Fighter f = FighterOf(MyGuild(ctx.Pid), ctx.Pid);
-                if (!f.Dead.Contains(req.unitId) || Resting(f, req.unitId)) throw new Refused(Err.NotExist);
+                if (Resting(f, req.unitId)) throw new Refused(Err.Resting);
+                if (!f.Dead.Contains(req.unitId)) throw new Refused(Err.NotExist);
                 UnitState u = ctx.Change(p =>
                 {
                     UnitState unit = p.Unit(req.unitId);
