@@ -144,6 +144,23 @@ namespace StandIn
             Send(c, cmd, msg);
         }
 
+        /// <summary>
+        /// After a charge on the map, once its reply is sent: the player's main connection gets the new resources, then the
+        /// attribute notice the map's top bar redraws on.
+        /// </summary>
+        static void Charged(Ctx ctx)
+        {
+            string pid = ctx.Pid;
+            ctx.After = () =>
+            {
+                Conn c;
+                lock (mains)
+                    if (!mains.TryGetValue(pid, out c)) return;
+                Send(c, C.S2CGETRESRESPONSE, Store.Read(pid, ResOf));
+                Send(c, C.S2CPLAYERATTRIBUTECHANGENOTIFY, Store.Read(pid, p => new PlayerAttributeChangeNotify { success = true, level = p.Level, exp = p.Exp }));
+            };
+        }
+
         static void ToGuild(Guild g, C cmd, object msg) { foreach (string pid in g.Members.Keys) ToWar(pid, cmd, msg); }
 
         static void ToRoom(int room, C cmd, object msg) { foreach (Guild g in Room(room).ToList()) ToGuild(g, cmd, msg); }
@@ -205,7 +222,8 @@ namespace StandIn
             {
                 // The rest's price: NatureTable buildRes with gvgRestResCount, times the unit's level.
                 Fighter f = FighterOf(MyGuild(ctx.Pid), ctx.Pid);
-                if (!f.Dead.Contains(req.unitId) || Resting(f, req.unitId)) throw new Refused(Err.NotExist);
+                if (Resting(f, req.unitId)) throw new Refused(Err.Resting);
+                if (!f.Dead.Contains(req.unitId)) throw new Refused(Err.NotExist);
                 UnitState u = ctx.Change(p =>
                 {
                     UnitState unit = p.Unit(req.unitId);
@@ -216,6 +234,7 @@ namespace StandIn
                 });
                 f.RestFrom[u.Id] = Clock.NowMs;
                 f.RestEnd[u.Id] = Clock.NowMs + W.restSeconds * 1000L;
+                Charged(ctx);
                 return new GVGRestResponse { success = true, unit = TroopOf(f, u) };
             }));
 
@@ -232,6 +251,7 @@ namespace StandIn
                 f.Dead.Remove(u.Id);
                 f.RestFrom.Remove(u.Id);
                 f.RestEnd.Remove(u.Id);
+                Charged(ctx);
                 return new GVGRestFinishResponse { success = true, unit = TroopOf(f, u) };
             }));
 
@@ -325,6 +345,7 @@ namespace StandIn
                 if (!req.useDiamond) f.Metal -= W.donateMetal;
                 f.Feat += req.useDiamond ? W.diamondFeat : W.metalFeat;
                 foreach (int type in new[] { 1, req.type }) g.War.Exp[type] = g.War.Exp.GetValueOrDefault(type) + exp;
+                Charged(ctx);
                 return new GVGDonateResponse
                 {
                     success = true, type = req.type, isUseDiamond = req.useDiamond, diamond = diamond, metal = f.Metal, addExp = exp,
@@ -348,6 +369,7 @@ namespace StandIn
                 });
                 if (!req.useDiamond) f.Metal -= FixUnits(g) * W.fixMetal;
                 g.War.Damage = 0;
+                Charged(ctx);
                 return new GuildCityFixResponse { success = true, useDiamond = req.useDiamond, hp = MaxHp(g), metal = f.Metal, diamond = diamond, feat = f.Feat };
             }));
 
@@ -431,7 +453,7 @@ namespace StandIn
 
             On<GVGBattleHistoyFullInfoRequest>(C.C2S_GVG_BATTLE_HISTORY_FULL_INFO_REQUEST, (ctx, req) => Guilds(all =>
             {
-                WarRecord r = all.Values.SelectMany(g => g.War.Records).FirstOrDefault(x => x.Info.battleId == req.battleId);
+                WarRecord r = all.Values.OrderBy(g => !g.Members.ContainsKey(ctx.Pid)).SelectMany(g => g.War.Records).FirstOrDefault(x => x.Info.battleId == req.battleId);   // the player's side first
                 if (r == null) throw new Refused(Err.NotExist);
                 return r.Full;
             }));
@@ -496,14 +518,18 @@ namespace StandIn
                 f.Dead.AddRange(Troops(pid, f).Select(u => u.Id));
             }
             Player me = Store.Peek(pid);
-            var info = new GVGBattleInfo { battleId = Guid.NewGuid().ToString("N"), attackerGid = g.Id, attackerName = me.Name, defenderId = city != null ? city.Id : point.S("monsterId"), time = Clock.NowMs, win = win };
-            var full = new GVGBattleHistoyFullInfoResponse
-            {
-                attackerGid = g.Id, attackerName = me.Name, defenderId = info.defenderId, time = info.time, win = win, feat = win ? W.winFeat : W.loseFeat,
-                glory = win ? W.winGlory : 0, metal = win ? W.winMetal : 0, supply = point != null && point.I("resId") == Res.Supply ? got : 0, iron = point != null && point.I("resId") == Res.Iron ? got : 0,
-            };
+            string battleId = Guid.NewGuid().ToString("N");
+            long time = Clock.NowMs;
             foreach (Guild x in new[] { g, city }.Where(x => x != null))
             {
+                // Each side's record says its own result: the defending guild's is the attack's opposite.
+                bool won = x == g ? win : !win;
+                var info = new GVGBattleInfo { battleId = battleId, attackerGid = g.Id, attackerName = me.Name, defenderId = city != null ? city.Id : point.S("monsterId"), time = time, win = won };
+                var full = new GVGBattleHistoyFullInfoResponse
+                {
+                    attackerGid = g.Id, attackerName = me.Name, defenderId = info.defenderId, time = time, win = won, feat = win ? W.winFeat : W.loseFeat,
+                    glory = win ? W.winGlory : 0, metal = win ? W.winMetal : 0, supply = point != null && point.I("resId") == Res.Supply ? got : 0, iron = point != null && point.I("resId") == Res.Iron ? got : 0,
+                };
                 x.War.Records.Add(new WarRecord { Info = info, Full = full });
                 foreach (string m in x.Members.Keys)
                 {
