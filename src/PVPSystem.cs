@@ -454,14 +454,14 @@ public class PVPSystem : MonoBehaviour
     }
 
     /// <summary>
-    /// Order of another player's unit, relayed by the battle server; the local player's own
-    /// orders come back too and are skipped.
+    /// Order of a unit, relayed by the battle server: the local player's own orders are sent, not
+    /// applied (its units move, pick targets and fire when the order comes back), as the others'.
     /// </summary>
     public void SetBattleActionRequest(int cmd, MemoryStream stream)
     {
         BattleActionRequest request = Serializer.Deserialize<BattleActionRequest>(stream);
         ArmyOperate operate = request.armyOperate;
-        if (request.pid == Game.GetInstance().Pid || operate == null)
+        if (operate == null)
         {
             return;
         }
@@ -545,7 +545,11 @@ public class PVPSystem : MonoBehaviour
         Transform targetTransform = target == null ? null : target.transform;
         for (int i = 0; i < operate.groupIDList.Count; i++)
         {
-            if (GetPidType(pid) == 1)
+            if (GetPidType(pid) == 0)
+            {
+                ActorManager.GetInstance().SetAttackTarget(targetTransform, operate.groupIDList[i], 2);
+            }
+            else if (GetPidType(pid) == 1)
             {
                 FriendActorManager.GetInstance().SetAttackTarget(targetTransform, pid + "_" + operate.groupIDList[i], 2);
             }

@@ -185,20 +185,40 @@ public class JobsFITests : MainCityJobs
         Assert.True(Until(() => Active("UICamera/PVPAnchor(Clone)/pipeiBtn")), Commands.Show());
     }
 
+    // Both loaded, the rival's tank comes on the field in the north, the player's from the HUD's heavy tanks in the south, out of
+    // each other's sight. The rival's shot goes through the battle server. Taps: all groups, then the middle flag: the player's
+    // tank drives there, sees the rival's, closes in and fires (through the battle server) until the rival has no unit left.
+    void FightTheRivalsTank(OtherPlayer other, string rivalPid)
+    {
+        string tank = other.Ask<UnitListResponse>(C.C2SCAMPREQUEST, new UnitListRequest()).units.Find(u => u.tid == 10002).id;
+        Assert.True(Until(() => other.BattleGot(PVPMessageCmd.ON_BATTLE_START_NOTIFY)), Commands.Show());   // both loaded
+        other.Battle(PVPMessageCmd.ON_C2B_CREATE_ARMY, new C2BCreateArmy { uid = tank, bornPlace = 2 });
+        string foe = "10002/" + rivalPid + "_10002_0", mine = "ActorGroup/10002/" + Game.GetInstance().Pid + "_10002_0";
+        Assert.True(Until(() => GameObject.Find(foe) != null), Commands.Show());
+        Type("FightLevel ShowTankHeavy", "FightLevel/THGrid/10002 OnClick");
+        Assert.True(Until(() => GameObject.Find(mine) != null), Commands.Show());
+        ArmyData me = GameObject.Find(mine).GetComponent<ArmyData>(), them = GameObject.Find(foe).GetComponent<ArmyData>();
+        other.Battle(PVPMessageCmd.ON_C2B_DAMAGE, new C2BDamage { attackGoId = rivalPid + "_10002_0", hurtGoId = me.name, damage = -100 });   // a hit takes hit points
+        Assert.True(Until(() => HurtCalculate.GetInstance().GetHp(me.name) == me.hp - 100), Commands.Show());
+        Vector3 start = me.transform.position;
+        Type("UICamera SelectAllArmy", "FightLevel/Flag2 tap");
+        Assert.True(Until(() => them.IsDie(), 20), Commands.Show());
+        Assert.True(Vector3.Distance(start, me.transform.position) > 1, Commands.Show());
+    }
+
     [Fact]
-    public void F3_TwoPlayersMatchedFightUntilOneLeavesAndBothSeeTheResult()
+    public void F3_TwoPlayersMatchedFightByTapsUntilOneHasNoUnitLeftAndEachSeesItsResult()
     {
         using var other = new OtherPlayer(server.Url);
-        string rival = other.Ask<ResResponse>(C.C2SGETRESREQUEST, new ResRequest()).nickyName;
-        Assert.True(other.Ask<MatchResponse>(C.C2S_MATCH_REQUEST, new MatchRequest { type = 0, difficult = 0 }).success);
+        var res = other.Ask<ResResponse>(C.C2SGETRESREQUEST, new ResRequest());
         OpenSingleChallenge();
-        Type("UICamera/PVPAnchor(Clone) StartPiPei");
+        Type("UICamera/PVPAnchor(Clone) StartPiPei");   // the first in the queue: the first side, in the south
+        Assert.True(Until(() => Active("UICamera/PVPAnchor(Clone)/cancelPipeiBtn")), Commands.Show());
+        Assert.True(other.Ask<MatchResponse>(C.C2S_MATCH_REQUEST, new MatchRequest { type = 0, difficult = 0 }).success);
         other.JoinBattle(other.Read<MatchSuccessNotify>(C.S2CMATCHSUCCESSNOTIFY));
         Assert.True(Until(() => Application.loadedLevelName == "duoqi01", 30), Commands.Show());
-        Assert.True(Until(() => Label("FightLevel/emenyNameLbale") == rival && Label("FightLevel/playerNameLabel") == GameData.GetInstance().NickName), Commands.Show());
-        // Both loaded: the battle starts; the rival leaves it, the battle server ends it for both.
-        Assert.True(Until(() => other.BattleGot(PVPMessageCmd.ON_BATTLE_START_NOTIFY)), Commands.Show());   // both loaded
-        other.LeaveBattle();
+        Assert.True(Until(() => Label("FightLevel/emenyNameLbale") == res.nickyName && Label("FightLevel/playerNameLabel") == GameData.GetInstance().NickName), Commands.Show());
+        FightTheRivalsTank(other, other.Pid);
         Assert.False(other.Read<BattleEndNotify>(C.S2CBATTLEENDNOTIFY).resultInfo.win);
         Assert.True(Until(() => Active("FightLevel/fightWin")), Commands.Show());
     }
@@ -212,11 +232,11 @@ public class JobsFITests : MainCityJobs
     }
 
     [Fact]
-    public void F4_ALadderMatchMovesTheScoreAndShowsInTheHistory()
+    public void F4_ALadderMatchWonByTapsMovesTheScoreAndShowsInTheHistory()
     {
         using var other = new OtherPlayer(server.Url);
-        string rival = other.Ask<ResResponse>(C.C2SGETRESREQUEST, new ResRequest()).nickyName;
-        Assert.True(other.Ask<MatchResponse>(C.C2S_MATCH_REQUEST, new MatchRequest { type = 1, difficult = 0 }).success);
+        var res = other.Ask<ResResponse>(C.C2SGETRESREQUEST, new ResRequest());
+        string rival = res.nickyName;
         OpenLadder();
         int score = GameData.GetInstance().TianTiPoint;
         Type("UICamera/TianTiAnchor(Clone) Fight");
@@ -224,10 +244,11 @@ public class JobsFITests : MainCityJobs
         Type("UICamera/MessageBox5(Clone)/Func2Btn OnClick");
         Assert.True(Until(() => Active("UICamera/PVPAnchor(Clone)/pipeiBtn")), Commands.Show());
         Type("UICamera/PVPAnchor(Clone) StartPiPei");
+        Assert.True(Until(() => Active("UICamera/PVPAnchor(Clone)/cancelPipeiBtn")), Commands.Show());
+        Assert.True(other.Ask<MatchResponse>(C.C2S_MATCH_REQUEST, new MatchRequest { type = 1, difficult = 0 }).success);
         other.JoinBattle(other.Read<MatchSuccessNotify>(C.S2CMATCHSUCCESSNOTIFY));
         Assert.True(Until(() => Application.loadedLevelName == "duoqi01", 30), Commands.Show());
-        Assert.True(Until(() => other.BattleGot(PVPMessageCmd.ON_BATTLE_START_NOTIFY)), Commands.Show());   // both loaded
-        other.LeaveBattle();
+        FightTheRivalsTank(other, other.Pid);
         Assert.Contains(other.Read<LadderBattleOverNotify>(C.S2C_LADDER_BATTLE_OVER_NOTIFY).players, x => !x.win && x.name == rival);
         Assert.True(Until(() => Active("FightLevel/tiantiFightWinPanel")), Commands.Show());
         Assert.Equal(score + 20, GameData.GetInstance().TianTiPoint);
@@ -363,6 +384,7 @@ sealed class OtherPlayer : IDisposable
     readonly NetworkStream stream;
     TcpClient battle, war;
     string pid;
+    public string Pid => pid;
 
     public OtherPlayer(string url)
     {
@@ -424,7 +446,7 @@ sealed class OtherPlayer : IDisposable
         return false;
     }
 
-    public void LeaveBattle() => battle.Dispose();
+    public void Battle(PVPMessageCmd cmd, object message) => Send(battle.GetStream(), (short)cmd, message);
 
     static void Send(Stream to, short cmd, object request)
     {

@@ -114,12 +114,12 @@ namespace StandInHost
                 ui.fightCamera = camera.GetComponent<FightCamera>();
                 UnityEngine.Object.DestroyImmediate(ui.UIhoverObject);   // set while a finger is on the HUD, empty otherwise
                 ui.UIhoverObject = null;
-                Hide(ui.fightWin, ui.fightFall);   // the result panels wait for the result
+                Hide(ui.fightWin, ui.fightFall, ui.uiControlPanel);   // the result panels wait for the result; the blocking panel for a countdown or plot
                 GameObject level = Root("FightLevel", typeof(FightLevel), typeof(ActorManager), typeof(EmenyManager), typeof(FriendActorManager),
                     typeof(BulletManager), typeof(HurtCalculate), typeof(SkillSystem), typeof(BornUnitManager));
                 level.GetComponent<FightLevel>().levelType = type;
                 foreach (Type t in modeScripts) level.AddComponent(t);
-                if (type == FightLevel.LevelType.YUNSHU || type == FightLevel.LevelType.STADIUM)   // the ground units stand on (Common.GetTerrainSurfacePoint)
+                if (type == FightLevel.LevelType.YUNSHU || type == FightLevel.LevelType.STADIUM || type == FightLevel.LevelType.PVP)   // the ground units stand on (Common.GetTerrainSurfacePoint)
                 {
                     GameObject ground = Root("Terrain", typeof(BoxCollider));
                     ground.layer = LayerMask.NameToLayer("Terrain");
@@ -206,6 +206,17 @@ namespace StandInHost
                 pvp.subBornPoints1 = Points("BornA", 5);
                 pvp.subBornPoints2 = Points("BornB", 5);
                 pvp.flagsStrongPointList = Flags(pvp.flagList = Points("Flag", 3));
+                // The ground plan: the first player's side in the south, the second's in the north (out of a tank's sight), the three flags between.
+                for (int i = 0; i < 5; i++)
+                {
+                    pvp.subBornPoints1[i].position = new Vector3(i * 4 - 8, 0, -25);
+                    pvp.subBornPoints2[i].position = new Vector3(i * 4 - 8, 0, 25);
+                }
+                for (int i = 0; i < 3; i++)
+                {
+                    pvp.flagList[i].position = new Vector3(i * 12 - 12, 0, 0);
+                    (pvp.flagsStrongPointList[i].colliderRadius = pvp.flagsStrongPointList[i].gameObject.AddComponent<SphereCollider>()).isTrigger = true;
+                }
                 Slots(pvp, 3, "actorFlagSprites", "emenyFlagSprites");
                 Hide(pvp.fightWin.gameObject, pvp.fightFall.gameObject, pvp.tiantiFightWinPanel, pvp.rankLevelUpgradePanel, pvp.resetDataPanelControl);
                 Slots(pvp.tiantiFightWinPanel.GetComponent<TianTiFightWin>(), 3, "fightAwardItemSpriteList", "fightAwardItemNumberList");   // the ladder result's rewards

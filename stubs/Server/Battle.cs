@@ -199,12 +199,13 @@ namespace StandIn
                     break;
                 case (int)B.ON_C2B_DAMAGE:
                     {
-                        // A hit is passed on; a unit whose hit points run out leaves its side, and a 1v1 side with none left loses.
+                        // A hit (its damage a change of hit points, less than 0) is passed on; a unit whose hit points run out leaves
+                        // its side, and a 1v1 side with none left loses.
                         C2BDamage d = Read<C2BDamage>(body);
                         All(f, cmd, d);
                         int hp;
                         if (!f.Hp.TryGetValue(d.hurtGoId ?? string.Empty, out hp)) break;
-                        f.Hp[d.hurtGoId] = hp -= d.damage;
+                        f.Hp[d.hurtGoId] = hp += d.damage;
                         string owner = f.Units.Keys.FirstOrDefault(pid => f.Units[pid].Contains(d.hurtGoId));
                         if (hp > 0 || owner == null) break;
                         f.Units[owner].Remove(d.hurtGoId);

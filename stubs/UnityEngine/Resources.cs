@@ -77,7 +77,8 @@ namespace UnityEngine
 
         // A prefab's view: ResourcesRoot/<path>.prefab, one line per object, "<child path> <Component> ...",
         // "." for the root, '#' for a comment, "+<field>" adds the object to a list of a script above it, "=<field>" links it to a field of a script elsewhere in it, "-" saves the object switched off, "@<layer>" puts it on that layer. Children are made in the order given; the rest stays blank.
-        // "<Component>:<path>" also sets the component's `asset` field (a behaviour's tree); "!" makes the object carry only the scripts its view gives it
+        // "<Component>:<path>" also sets the component's `asset` field (a behaviour's tree), on one without it turns that bool field on
+        // ("SphereCollider:isTrigger"); "@<number>" is a layer by its number (2 "Ignore Raycast"); "!" makes the object carry only the scripts its view gives it
         // (an ask for another finds none); a line that starts "?<variant>" applies only while StandInPlayer.ViewVariant is that variant.
         static GameObject View(string path, GameObject root)
         {
@@ -98,13 +99,14 @@ namespace UnityEngine
                     if (parts[i].StartsWith("+")) { AddToList(root, parts[i].Substring(1), t.gameObject); continue; }
                     if (parts[i].StartsWith("=")) { Link(root.transform, parts[i].Substring(1), t.gameObject); continue; }
                     if (parts[i] == "-") { t.gameObject.SetActive(false); continue; }
-                    if (parts[i].StartsWith("@")) { t.gameObject.layer = LayerMask.NameToLayer(parts[i].Substring(1)); continue; }
+                    if (parts[i].StartsWith("@")) { t.gameObject.layer = int.TryParse(parts[i].Substring(1), out int n) ? n : LayerMask.NameToLayer(parts[i].Substring(1)); continue; }
                     if (parts[i] == "!") { t.gameObject.m_ViewScriptsOnly = true; continue; }
                     string[] named = parts[i].Split(':', 2);
                     Type c = ComponentType(named[0]);
                     if (c == null) { Debug.LogError("prefab view " + path + ": no component " + parts[i]); continue; }
                     Component added = t.gameObject.GetComponentNoAdd(c) ?? t.gameObject.AddComponent(c);
-                    if (named.Length == 2) added.GetType().GetField("asset")?.SetValue(added, named[1]);
+                    if (named.Length == 2 && added.GetType().GetField("asset") != null) added.GetType().GetField("asset").SetValue(added, named[1]);
+                    else if (named.Length == 2) added.GetType().GetField(named[1])?.SetValue(added, true);
                 }
             }
             return root;
