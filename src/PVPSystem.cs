@@ -345,7 +345,8 @@ public class PVPSystem : MonoBehaviour
             {
                 names.Add(info.gos[j].name);
             }
-            MonsterAbility ability = FightLevel.GetInstance().GetMonsterInfo(info.tid);
+            // The beach head's monsters are the local monster table's (no level sends their abilities).
+            MonsterAbility ability = (MonsterAbility)Table.GetMonsterAbility()[info.tid];
             List<GameObject> units = MainUI.GetInstance().fightUI.CreateGroup(info.tid, names.Count, info.tid.ToString(), names,
                 Vector3.zero, Quaternion.identity, 2, delegate(ArmyData ad)
                 {

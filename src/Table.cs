@@ -1165,6 +1165,7 @@ public class Table
             List<byte[]> record = LevelMonsterTableDatas[i];
 
             MonsterAbility ma = new MonsterAbility();
+            ma.skillList = new List<int>();   // the table gives monsters no skills
             ma.MonsterID = BitConverter.ToInt32(record[0], 0);
             ma.MonsterName = Encoding.Unicode.GetString(record[1]);
             ma.MonsterType = BitConverter.ToInt32(record[2], 0);

@@ -107,6 +107,7 @@ public class JobsFITests : MainCityJobs
         Assert.True(Until(() => Slot(rival) != null), Commands.Show());
         Type(Slot(rival) + "/fightBtn OnClick");
         Assert.True(Until(() => Application.loadedLevelName == "battle_duizhan", 20), Commands.Show());
+        Assert.True(Until(() => Active("UICamera/uiControlPanel"), 20), Commands.Show());   // the countdown
         Assert.True(Until(() => !Active("UICamera/uiControlPanel"), 20), Commands.Show());
         Type("UICamera SelectAllArmy");
         for (int i = 1; i <= 3; i++)
@@ -261,7 +262,7 @@ public class JobsFITests : MainCityJobs
     }
 
     [Fact]
-    public void F5_ABeachHeadBattleRunsItsWavesToItsResult()
+    public void F5_ABeachHeadWithNoUnitBuiltIsLostWhenTheWaveTakesTheFlagAndABuildPointIsBought()
     {
         OpenZhenBa();
         Type("UICamera/ZhenBaAnchor(Clone) OpenCrowdModel");
@@ -276,16 +277,17 @@ public class JobsFITests : MainCityJobs
         Assert.True(Until(() => Active("UICamera/PVPBeachHeadAnchor(Clone)/pipeiBtn")), Commands.Show());
         Type("UICamera/PVPBeachHeadAnchor(Clone) StartPiPei");
         Assert.True(Until(() => Application.loadedLevelName == "PVP_dazuozhan", 30), Commands.Show());
-        // Three waves ten seconds apart; the flag is still held after the last: won.
-        Assert.True(Until(() => Active("FightLevel/fightWin"), 60), Commands.Show());
-        Assert.Equal(3, PVPData.GetInstance().multiDefenceBattleOverNotify.players[0].recvScore);
-        // The points are the account's: the beach head's screen has them next time (towards its unit unlocks).
-        BeachHeadData.GetInstance().Score = 0;   // the singletons outlive a test
-        Type("FightLevel/fightWin Close");
-        Assert.True(Until(() => Application.loadedLevelName == "MainScene2" && Active("UICamera/PVPCrwodModelAnchor(Clone)"), 20), Commands.Show());   // back where it was left
-        Until(() => false, 1.1);
-        Type("UICamera/PVPCrwodModelAnchor(Clone) OpenBeachHeadEasy");
-        Assert.True(Until(() => BeachHeadData.GetInstance().Score == 3), Commands.Show());
+        // Ten build points for the diamond the box asks.
+        int diamonds = GameData.GetInstance().Diamond, points = PVPBeachHead.GetInstance().PlayerPoint;
+        Type("UICamera BuyPoint");
+        Assert.True(Until(() => Shows(string.Format(Text("748"), 1, 10))), Commands.Show());
+        Type("UICamera/MessageBox2(Clone)/Enter OnClick");
+        Assert.True(Until(() => GameData.GetInstance().Diamond == diamonds - 1 && PVPBeachHead.GetInstance().PlayerPoint >= points + 10), Commands.Show());
+        // No unit built: the first wave walks onto the flag and takes it; the run is lost, with no enemy destroyed, no points.
+        Assert.True(Until(() => PVPData.GetInstance().multiDefenceBattleOverNotify != null, 40), Commands.Show());
+        Assert.False(PVPData.GetInstance().multiDefenceBattleOverNotify.win);
+        Assert.Equal(0, PVPData.GetInstance().multiDefenceBattleOverNotify.players[0].recvScore);
+        Assert.True(Until(() => Active("UICamera/fightFall")), Commands.Show());
     }
 
     [Fact]

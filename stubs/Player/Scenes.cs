@@ -72,7 +72,7 @@ namespace StandInHost
             Battle("tiebizhan", FightLevel.LevelType.PVEPATA, 1, typeof(DiDangQianXian));
             Battle("battle_duizhan", FightLevel.LevelType.STADIUM, 1, typeof(Stadium), typeof(DuoQi));
             Battle("duoqi01", FightLevel.LevelType.PVP, 2, typeof(PVPChallenge1v1));
-            Battle("PVP_dazuozhan", FightLevel.LevelType.PVP, 2, typeof(PVPBeachHead));
+            Battle("PVP_dazuozhan", FightLevel.LevelType.PVP, 2);   // its PVPBeachHead is on UICamera, where its buy box sends "Buy"
             Battle("battle_yunshu02", FightLevel.LevelType.YUNSHU, 1, typeof(TransformFight));
             Battle("jingong24", FightLevel.LevelType.CROWDCOOPERATION, 1, typeof(CrowdCooperationFight));
             Battle("qiangdian", FightLevel.LevelType.ZHOUCHANG, 1);
@@ -150,6 +150,7 @@ namespace StandInHost
                     for (int i = 0; i < 4; i++) tower.bornUnitList[i] = Child(level, "BornUnit" + i, typeof(BornUnit)).GetComponent<BornUnit>();
                     for (int i = 0; i < 5; i++) tower.bornPoints.Add(Child(level, "BornPoint" + i).transform);
                 }
+                if (scene == "PVP_dazuozhan") ui.gameObject.AddComponent<PVPBeachHead>();
                 if (scene == "battle_duizhan" || scene == "duoqi01" || scene == "PVP_dazuozhan") PVPPoints(level, scene);
             });
         }
@@ -222,8 +223,12 @@ namespace StandInHost
                 Slots(pvp.tiantiFightWinPanel.GetComponent<TianTiFightWin>(), 3, "fightAwardItemSpriteList", "fightAwardItemNumberList");   // the ladder result's rewards
                 return;
             }
-            PVPBeachHead beach = level.GetComponent<PVPBeachHead>();
+            PVPBeachHead beach = UnityEngine.Object.FindObjectOfType<PVPBeachHead>();
             beach.flagsStrongPointList = Flags(beach.flagList = Points("Flag", 1));
+            // The flag in the south, the players' deploy points by it (the computer's waves come from the north).
+            beach.flagList[0].position = new Vector3(0, 0, -10);
+            (beach.flagsStrongPointList[0].colliderRadius = beach.flagsStrongPointList[0].gameObject.AddComponent<SphereCollider>()).isTrigger = true;
+            for (int i = 1; i <= 4; i++) GameObject.Find("BornPoint" + i).transform.position = new Vector3(i * 4 - 10, 0, -14);
             Hide(beach.fightWin, beach.fightFall, beach.resetDataPanelControl);
             // The four players' loading bars and icons; on the result panel their rows with four reward slots each.
             Slots(beach, 4, "playerLoadingList", "playerIconList");

@@ -4,7 +4,7 @@
 // connection with the conv and token of the match notice; the stand-in relays the battle
 // messages between the players, keeps the flags and scores, and ends the battle when a side's score
 // is drained by the flags the other holds, when a side has no units left, when the time is up or a
-// player leaves; the beach head ends after its last wave. Not the real battle server.
+// player leaves; the beach head ends after its last wave, or lost when the computer's units take its flag. Not the real battle server.
 using System;
 using System.Collections.Generic;
 using System.IO;
@@ -35,13 +35,18 @@ namespace StandIn
         /// <summary>Pid -> names of its units alive on the field (from the builds and the relayed damage).</summary>
         public Dictionary<string, HashSet<string>> Units = new Dictionary<string, HashSet<string>>();
         public Dictionary<string, int> Hp = new Dictionary<string, int>();
+        /// <summary>Pid -> the computer's units its units destroyed (the beach head's points).</summary>
+        public Dictionary<string, int> Kills = new Dictionary<string, int>();
     }
 
     static class Battle
     {
         // A side's score starts as the client's InitScore and loses 1, 2 or 4 a second while the other holds 1, 2 or 3+ flags
         // (PVPChallenge1v1.ChangeScore); a battle lasts at most BattleSeconds; the beach head sends its Waves WaveSeconds apart.
-        const int StartPoints = 100, InitScore = 300, BattleSeconds = 300, Waves = 3, WaveSeconds = 10;
+        // The beach head's box sells PointsPerDiamond build points a diamond (PVPBeachHead.BuyPoint); its monsters come in Monster
+        // units ("npc" owns them), from the north towards the flag.
+        const int StartPoints = 100, InitScore = 300, BattleSeconds = 300, Waves = 3, WaveSeconds = 10, PointsPerDiamond = 10;
+        const string Monster = "npc";
         static readonly System.Threading.Timer ticker = new System.Threading.Timer(_ => Tick(), null, 1000, 1000);
         static readonly object gate = new object();
         static readonly List<KeyValuePair<string, MatchRequest>> queue = new List<KeyValuePair<string, MatchRequest>>();
@@ -104,7 +109,9 @@ namespace StandIn
                     f.Scores[pid] = InitScore;
                     f.Points[pid] = StartPoints;
                     f.Units[pid] = new HashSet<string>();
+                    f.Kills[pid] = 0;
                 }
+                f.Units[Monster] = new HashSet<string>();
             }
             foreach (string pid in pids)
             {
@@ -209,6 +216,8 @@ namespace StandIn
                         string owner = f.Units.Keys.FirstOrDefault(pid => f.Units[pid].Contains(d.hurtGoId));
                         if (hp > 0 || owner == null) break;
                         f.Units[owner].Remove(d.hurtGoId);
+                        string killer = f.Pids.FirstOrDefault(pid => f.Units[pid].Contains(d.attackGoId ?? string.Empty));
+                        if (owner == Monster && killer != null) f.Kills[killer]++;
                         if (f.Type != 2 && f.Units[owner].Count == 0) End(f, f.Pids.FirstOrDefault(p => p != owner), 0);
                         break;
                     }
@@ -250,14 +259,19 @@ namespace StandIn
                     break;
                 case (int)B.ON_C2B_ENTER_FLAGAREA:
                     {
-                        // A unit on a flag takes it for its side at once.
+                        // A unit on a flag takes it for its side at once (the computer's group follows the players'); the beach head
+                        // is lost when the computer takes its flag.
                         C2BEnterFlagArea e = Read<C2BEnterFlagArea>(body);
+                        string side = f.Units.Keys.FirstOrDefault(pid => f.Units[pid].Contains(e.goId ?? string.Empty));
+                        if (side == null) break;
+                        group = side == Monster ? f.Pids.Count + 1 : f.Pids.IndexOf(side) + 1;
                         int owner;
                         if (f.Flags.TryGetValue(e.flagId, out owner) && owner == group) break;
                         f.Flags[e.flagId] = group;
                         All(f, (int)B.ON_B2C_UPDATE_FLAGSTATUS, new B2CUpdateFlagStatus { flagId = e.flagId, group = group, progress = 100 });
                         All(f, (int)B.ON_B2C_CAPTURE_FLAG, new B2CCaptureFlag { flagId = e.flagId, group = group });
                         foreach (string pid in f.Pids) All(f, (int)B.ON_B2C_SETSCORE, ScoreOf(f, pid));
+                        if (f.Type == 2 && side == Monster) End(f, null, 0);
                         break;
                     }
                 case (int)B.ON_C2B_EXIT_FLAGAREA:
@@ -268,7 +282,7 @@ namespace StandIn
                         bool paid;
                         try
                         {
-                            Store.Update(c.Pid, p => p.Pay(Res.Diamond, buy));
+                            Store.Update(c.Pid, p => p.Pay(Res.Diamond, (buy + PointsPerDiamond - 1) / PointsPerDiamond));
                             paid = true;
                         }
                         catch (Refused)
@@ -297,7 +311,20 @@ namespace StandIn
             f.WaveMs = Clock.NowMs;
             All(f, (int)C.B2C_MULTI_DEFENCE_ENEMY_WAVE_NOTIFY, new MultiDefenceEnemyWaveNotify { wave = f.Wave });
             var n = new MultiDefenceEnemyCreatedNotify();
-            n.monsters.AddRange(Tables.Rows("LevelMonsterTable").Select(m => new BattleMonsterInfo { tid = m.I("id") }));
+            int x = 0;
+            foreach (var m in Tables.Rows("LevelMonsterTable"))
+            {
+                var info = new BattleMonsterInfo { tid = m.I("id") };
+                for (int i = 0; i < Math.Max(1, m.I("unitCount")); i++, x++)
+                {
+                    string name = Monster + "_" + info.tid + "_" + f.Wave + "_" + i;
+                    f.Units[Monster].Add(name);
+                    f.Hp[name] = m.I("hp");
+                    info.gos.Add(new PVPBattleUnitGameObject { name = name, hp = m.I("hp"), currAnimName = "Idle", pos = new V3 { x = x * 3 - 9, z = 30 },
+                        quat = new CSProtoData.Quaternion { w = 1 } });
+                }
+                n.monsters.Add(info);
+            }
             All(f, (int)C.B2C_MULTI_DEFENCE_ENEMY_CREATED_NOTIFY, n);
         }
 
@@ -386,8 +413,8 @@ namespace StandIn
                     }
                     if (f.Type == 2)
                     {
-                        p.BeachScore += f.Wave;
-                        beach.players.Add(new MultiDefencePlayerInfo { pid = p.Pid, name = p.Name, icon = p.Icon, lv = p.Level, recvScore = f.Wave, reward = reward, deadUnits = new List<string>() });
+                        p.BeachScore += f.Kills[pid];
+                        beach.players.Add(new MultiDefencePlayerInfo { pid = p.Pid, name = p.Name, icon = p.Icon, lv = p.Level, recvScore = f.Kills[pid], reward = reward, deadUnits = new List<string>() });
                     }
                 });
                 if (f.Type != 2) GameServer.Push(pid, C.S2CBATTLEENDNOTIFY, new BattleEndNotify { resultInfo = result });
