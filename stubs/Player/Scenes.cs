@@ -72,7 +72,7 @@ namespace StandInHost
             Battle("tiebizhan", FightLevel.LevelType.PVEPATA, 1, typeof(DiDangQianXian));
             Battle("battle_duizhan", FightLevel.LevelType.STADIUM, 1, typeof(Stadium), typeof(DuoQi));
             Battle("duoqi01", FightLevel.LevelType.PVP, 2, typeof(PVPChallenge1v1));
-            Battle("PVP_dazuozhan", FightLevel.LevelType.PVP, 2, typeof(PVPBeachHead));
+            Battle("PVP_dazuozhan", FightLevel.LevelType.PVP, 2);   // its PVPBeachHead is on UICamera, where its buy box sends "Buy"
             Battle("battle_yunshu02", FightLevel.LevelType.YUNSHU, 1, typeof(TransformFight));
             Battle("jingong24", FightLevel.LevelType.CROWDCOOPERATION, 1, typeof(CrowdCooperationFight));
             Battle("qiangdian", FightLevel.LevelType.ZHOUCHANG, 1);
@@ -114,12 +114,12 @@ namespace StandInHost
                 ui.fightCamera = camera.GetComponent<FightCamera>();
                 UnityEngine.Object.DestroyImmediate(ui.UIhoverObject);   // set while a finger is on the HUD, empty otherwise
                 ui.UIhoverObject = null;
-                Hide(ui.fightWin, ui.fightFall);   // the result panels wait for the result
+                Hide(ui.fightWin, ui.fightFall, ui.uiControlPanel);   // the result panels wait for the result; the blocking panel for a countdown or plot
                 GameObject level = Root("FightLevel", typeof(FightLevel), typeof(ActorManager), typeof(EmenyManager), typeof(FriendActorManager),
                     typeof(BulletManager), typeof(HurtCalculate), typeof(SkillSystem), typeof(BornUnitManager));
                 level.GetComponent<FightLevel>().levelType = type;
                 foreach (Type t in modeScripts) level.AddComponent(t);
-                if (type == FightLevel.LevelType.YUNSHU || type == FightLevel.LevelType.STADIUM)   // the ground units stand on (Common.GetTerrainSurfacePoint)
+                if (type == FightLevel.LevelType.YUNSHU || type == FightLevel.LevelType.STADIUM || type == FightLevel.LevelType.PVP)   // the ground units stand on (Common.GetTerrainSurfacePoint)
                 {
                     GameObject ground = Root("Terrain", typeof(BoxCollider));
                     ground.layer = LayerMask.NameToLayer("Terrain");
@@ -150,6 +150,7 @@ namespace StandInHost
                     for (int i = 0; i < 4; i++) tower.bornUnitList[i] = Child(level, "BornUnit" + i, typeof(BornUnit)).GetComponent<BornUnit>();
                     for (int i = 0; i < 5; i++) tower.bornPoints.Add(Child(level, "BornPoint" + i).transform);
                 }
+                if (scene == "PVP_dazuozhan") ui.gameObject.AddComponent<PVPBeachHead>();
                 if (scene == "battle_duizhan" || scene == "duoqi01" || scene == "PVP_dazuozhan") PVPPoints(level, scene);
             });
         }
@@ -206,13 +207,28 @@ namespace StandInHost
                 pvp.subBornPoints1 = Points("BornA", 5);
                 pvp.subBornPoints2 = Points("BornB", 5);
                 pvp.flagsStrongPointList = Flags(pvp.flagList = Points("Flag", 3));
+                // The ground plan: the first player's side in the south, the second's in the north (out of a tank's sight), the three flags between.
+                for (int i = 0; i < 5; i++)
+                {
+                    pvp.subBornPoints1[i].position = new Vector3(i * 4 - 8, 0, -25);
+                    pvp.subBornPoints2[i].position = new Vector3(i * 4 - 8, 0, 25);
+                }
+                for (int i = 0; i < 3; i++)
+                {
+                    pvp.flagList[i].position = new Vector3(i * 12 - 12, 0, 0);
+                    (pvp.flagsStrongPointList[i].colliderRadius = pvp.flagsStrongPointList[i].gameObject.AddComponent<SphereCollider>()).isTrigger = true;
+                }
                 Slots(pvp, 3, "actorFlagSprites", "emenyFlagSprites");
                 Hide(pvp.fightWin.gameObject, pvp.fightFall.gameObject, pvp.tiantiFightWinPanel, pvp.rankLevelUpgradePanel, pvp.resetDataPanelControl);
                 Slots(pvp.tiantiFightWinPanel.GetComponent<TianTiFightWin>(), 3, "fightAwardItemSpriteList", "fightAwardItemNumberList");   // the ladder result's rewards
                 return;
             }
-            PVPBeachHead beach = level.GetComponent<PVPBeachHead>();
+            PVPBeachHead beach = UnityEngine.Object.FindObjectOfType<PVPBeachHead>();
             beach.flagsStrongPointList = Flags(beach.flagList = Points("Flag", 1));
+            // The flag in the south, the players' deploy points by it (the computer's waves come from the north).
+            beach.flagList[0].position = new Vector3(0, 0, -10);
+            (beach.flagsStrongPointList[0].colliderRadius = beach.flagsStrongPointList[0].gameObject.AddComponent<SphereCollider>()).isTrigger = true;
+            for (int i = 1; i <= 4; i++) GameObject.Find("BornPoint" + i).transform.position = new Vector3(i * 4 - 10, 0, -14);
             Hide(beach.fightWin, beach.fightFall, beach.resetDataPanelControl);
             // The four players' loading bars and icons; on the result panel their rows with four reward slots each.
             Slots(beach, 4, "playerLoadingList", "playerIconList");
