@@ -49,7 +49,7 @@ public class JobsJKTests : MainCityJobs
         Type("UICamera/NewActAnchor(Clone)/signObj/seven/2 GetItem");
         Until(() => false, 1);
         Assert.Equal(diamond + 10, GameData.GetInstance().Diamond);
-        // The carnival (type 14), day 1: the login gift, the task (rate the game) and the discount buy, then the day's goal.
+        // The carnival (type 14), day 1: the login gift, the task (rate the game), the discount buy and the one-yuan buy, then the day's goal.
         const string day = "UICamera/NewActAnchor(Clone)/sevendayObj";
         int gold = GameData.GetInstance().Gold, oil = GameData.GetInstance().Oil, chests = Count(42030001);
         Type("UICamera/NewActAnchor(Clone)/btnGrid/14 OnClick");
@@ -62,7 +62,15 @@ public class JobsJKTests : MainCityJobs
         Assert.True(Until(() => Active("UICamera/MessageBox2(Clone)/Enter")), Commands.Show());
         Type("UICamera/MessageBox2(Clone)/Enter OnClick");
         Assert.True(Until(() => Count(42030001) == chests + 1 && GameData.GetInstance().Diamond == diamond - 40), Commands.Show());
-        Type(day + " ClickBtn1", day + "/dengluObj GetAllFuli");
+        Type(day + " ClickBtn1");
+        Assert.Equal(Text("1279"), Label(day + "/dengluObj/btnLabel2"));
+        // The one-yuan buy, paid by the test's own call: its receipt marks it done and the goal opens.
+        PlatformSdk.Platform.PayNextPurchaseForTest();
+        Type(day + " ClickBtn4", day + "/yiyuanObj Buy");
+        Assert.True(Until(() => Label(day + "/yiyuanObj/btnLabel") == Text("794")), Commands.Show());
+        Type(day + " ClickBtn1");
+        Assert.Equal(Text("233"), Label(day + "/dengluObj/btnLabel2"));
+        Type(day + "/dengluObj GetAllFuli");
         Assert.True(Until(() => GameData.GetInstance().Diamond == diamond - 30), Commands.Show());
         // Day 2's gift waits for day 2.
         Type("UICamera/NewActAnchor(Clone) ShowSevenDaysFuli_day2", day + "/dengluObj GetDengluFuli");

@@ -336,18 +336,7 @@ namespace StandIn
             On<QiRiInfoRequest>(C.C2SQIRIINFOREQUEST, (ctx, req) =>
             {
                 bool joined = GuildName(ctx.Pid).Length > 0;
-                return ctx.Read(p =>
-                {
-                    var rep = new QiRiInfoResponse { success = true, actually_day = DayOf(p), joined = joined };
-                    foreach (Settings.Welfare w in Settings.Current.carnival)
-                        (w.type == 0 ? rep.AimReward : rep.lists).Add(new QiRiWalfareInfo
-                        {
-                            id = w.day, day = w.day, type = w.type, mission_type = w.mission_type, process = w.process, diamond = w.diamond, discount = w.discount,
-                            received = p.ActivityClaims.Contains(CarnivalKey(w)), times = p.ActivityClaims.Contains(CarnivalKey(w)) ? 0 : 1,
-                            now_process = p.ActivityClaims.Contains(CarnivalKey(w)) || (w.mission_type == 29 && joined) ? w.process : 0, reward = Grant(new Player(), w.reward),
-                        });
-                    return rep;
-                });
+                return ctx.Read(p => Carnival(p, joined));
             });
 
             On<ReceiveWalfareRequest>(C.C2SRECEIVEWALFAREREQUEST, (ctx, req) =>
@@ -357,7 +346,7 @@ namespace StandIn
                 {
                     // Today's task once; the guild task needs a guild, the buy its diamonds. (The rating, mission 0, can't be checked here.)
                     Settings.Welfare w = Settings.Current.carnival.FirstOrDefault(x => x.day == req.id && x.type == req.type && x.type > 0);
-                    if (w == null || w.day != DayOf(p) || (w.mission_type == 29 && !joined)) throw new Refused(Err.NotExist);
+                    if (w == null || w.day != DayOf(p) || w.type == 4 || (w.mission_type == 29 && !joined)) throw new Refused(Err.NotExist);
                     if (p.ActivityClaims.Contains(CarnivalKey(w))) throw new Refused(Err.ClaimedToday);
                     if (w.type == 3) p.Pay(Res.Diamond, w.discount);
                     p.ActivityClaims.Add(CarnivalKey(w));
@@ -379,6 +368,20 @@ namespace StandIn
                 rep.diamond = (int)p.Get(Res.Diamond);
                 return rep;
             }));
+        }
+
+        /// <summary>The carnival's days as the account has them (the one-yuan buy, type 4, is done by its paid receipt).</summary>
+        static QiRiInfoResponse Carnival(Player p, bool joined)
+        {
+            var rep = new QiRiInfoResponse { success = true, actually_day = DayOf(p), joined = joined };
+            foreach (Settings.Welfare w in Settings.Current.carnival)
+                (w.type == 0 ? rep.AimReward : rep.lists).Add(new QiRiWalfareInfo
+                {
+                    id = w.day, day = w.day, type = w.type, mission_type = w.mission_type, process = w.process, diamond = w.diamond, discount = w.discount, product_id = w.product,
+                    received = p.ActivityClaims.Contains(CarnivalKey(w)), times = p.ActivityClaims.Contains(CarnivalKey(w)) ? 0 : 1,
+                    now_process = p.ActivityClaims.Contains(CarnivalKey(w)) || (w.mission_type == 29 && joined) ? w.process : 0, reward = Grant(new Player(), w.reward),
+                });
+            return rep;
         }
 
         static string CarnivalKey(Settings.Welfare w)

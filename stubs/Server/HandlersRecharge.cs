@@ -88,6 +88,8 @@ namespace StandIn
                 Row row = r.Length == 2 && int.TryParse(r[1], out id) ? Tables.Rows("ChongZhiTable").FirstOrDefault(x => x.I("id") == id && x.S("orderId") == r[0]) : null;
                 if (row == null) throw new Refused(Err.NotExist);
                 var vip = new VIPInfoChangedNotify { success = true };
+                bool joined = GuildName(ctx.Pid).Length > 0;
+                QiRiInfoResponse carnival = null;
                 var rep = ctx.Change(p =>
                 {
                     int cnt = row.I("goods") + (p.Orders.ContainsKey(id) ? row.I("present") : row.I("firstPresent"));
@@ -102,11 +104,25 @@ namespace StandIn
                     if (card != null) p.CardEnd = Math.Max(p.CardEnd, Clock.NowMs) + card.I("days") * 86400000L;
                     Settings.Gift gift = Settings.Current.gifts.FirstOrDefault(g => g.id == id);
                     if (gift != null) p.Give(gift.reward);
+                    // Today's carnival one-yuan buy (type 4) of this product is done by its receipt, with its reward.
+                    Settings.Welfare buy = Settings.Current.carnival.FirstOrDefault(w => w.type == 4 && w.product == id && w.day == DayOf(p));
+                    if (buy != null && !p.ActivityClaims.Contains(CarnivalKey(buy)))
+                    {
+                        p.ActivityClaims.Add(CarnivalKey(buy));
+                        p.Give(buy.reward);
+                        carnival = Carnival(p, joined);
+                    }
                     vip.newVipLv = p.Vip;
                     vip.newVipExp = p.VipExp;
                     return new RechargeResponse { success = true, cnt = cnt };
                 });
                 Send(ctx.Conn, C.S2CVIPINFOCHANGENOTIFY, vip);
+                if (carnival != null)
+                {
+                    // The carnival's state again, then the buy's times left (the notice the open carnival panel redraws on).
+                    Send(ctx.Conn, C.S2CQIRIINFORESPONSE, carnival);
+                    Send(ctx.Conn, C.S2CREMAINTIMENOTIFY, new RemainTimeNotify { success = true, id = carnival.actually_day, times = 0 });
+                }
                 return rep;
             });
 

@@ -71,11 +71,12 @@ namespace StandIn
 
         /// <summary>
         /// A task of the seven-day carnival (activity type 14) on the account's day "day": type 1 the login gift, 2 the day's task
-        /// (mission_type 0 rating the game, 29 joining a guild), 3 a diamond buy at "discount" (list price "diamond"); type 0 the day's goal.
+        /// (mission_type 0 rating the game, 29 joining a guild), 3 a diamond buy at "discount" (list price "diamond"), 4 the one-yuan buy
+        /// (ChongZhiTable "product", done by its paid receipt); type 0 the day's goal.
         /// </summary>
         public sealed class Welfare
         {
-            public int day, type, mission_type, process = 1, diamond, discount;
+            public int day, type, mission_type, process = 1, diamond, discount, product;
             public Reward reward = new Reward();
         }
 
