@@ -383,6 +383,8 @@ namespace StandIn
                 Send(old, C.SKICKOUTNOTIFY, new KickOutNotify { success = true });
                 old.Close();
             }
+            // The client's oil clock starts at login: the stand-in's refill counts from then too.
+            if (c.Link == Link.Main) Store.Update(c.Pid, p => { p.OilAt = Clock.Now; });
         }
 
         static ResResponse ResOf(Player p)

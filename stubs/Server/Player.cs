@@ -136,6 +136,8 @@ namespace StandIn
         public long GoldFreeNext;
         public long DiamondFreeNext;
         public long OnlineRewardAt;
+        /// <summary>When the oil last came back (s), see RefillOil.</summary>
+        public long OilAt;
         /// <summary>Resource type -> amount.</summary>
         public Dictionary<int, long> Res = new Dictionary<int, long>();
         /// <summary>Item id -> count.</summary>
@@ -204,6 +206,17 @@ namespace StandIn
             if (Get(type) < amount) throw new Refused(StandIn.Res.Shortage(type));
             Add(type, -amount);
             if (type == StandIn.Res.Diamond) DiamondsSpent += amount;
+        }
+
+        /// <summary>
+        /// Oil comes back one every 180 s while under 200, as the client counts it (GameData.RecoverOil on its "Oil" clock);
+        /// never above 200, and a full tank keeps no time.
+        /// </summary>
+        public void RefillOil(long now)
+        {
+            long oil = Get(StandIn.Res.Oil), n = OilAt == 0 ? 0 : Math.Max(0, (now - OilAt) / 180);
+            if (oil < 200 && n > 0) Res[StandIn.Res.Oil] = Math.Min(200, oil + n);
+            OilAt = OilAt == 0 || oil + n >= 200 ? now : OilAt + n * 180;
         }
 
         public int ItemCount(int id)

@@ -78,6 +78,7 @@ namespace StandIn
             {
                 Player p;
                 if (pid == null || !players.TryGetValue(pid, out p)) throw new Refused(Err.NotExist);
+                p.RefillOil(Clock.Now);
                 T r = change(p);
                 Save(p);
                 return r;
@@ -91,6 +92,7 @@ namespace StandIn
             {
                 Player p;
                 if (pid == null || !players.TryGetValue(pid, out p)) throw new Refused(Err.NotExist);
+                p.RefillOil(Clock.Now);
                 return look(p);
             }
         }
