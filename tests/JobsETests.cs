@@ -1,4 +1,5 @@
 // Jobs E1-E8 (PVE battles) from the main city: the level screen, its fight, sweep, reset and chapter chests.
+using System.Linq;
 using StandInHost;
 using UnityEngine;
 using Xunit;
@@ -26,7 +27,7 @@ public class JobsETests : MainCityJobs
         Assert.True(Until(() => Active("UICamera/fightAnchor/grid/" + level)), Commands.Show());
     }
 
-    // A level fought from the open level screen: its defence task runs out on the frame loop and the win panel shows.
+    // A level fought from the open level screen: the player's units destroy its enemies and the win panel shows.
     static void Win(string level)
     {
         Type("UICamera/fightAnchor/grid/" + level + " OnClick", "UICamera/fightAnchor Fight");
@@ -41,17 +42,38 @@ public class JobsETests : MainCityJobs
         Until(() => false, 1);
     }
 
+    // The units on the field once the level's enemies are in: the player's and the enemies' (by their side).
+    static ArmyData[] Units(bool enemies)
+    {
+        Assert.True(Until(() => System.Array.Exists(Object.FindObjectsOfType<ArmyData>(), a => a.isEmney)), Commands.Show());
+        return System.Array.FindAll(Object.FindObjectsOfType<ArmyData>(), a => a.gameObject.activeInHierarchy && a.isEmney == enemies && (a.CompareTag("Player") || a.CompareTag("Emeny")));
+    }
+
+    // A fight: each enemy is destroyed and an enemy's fire takes hp from one of the player's units before the result shows; the number
+    // of the player's unit kinds lost (all their units dead).
+    static int Fought(ArmyData[] own, ArmyData[] enemies, string result)
+    {
+        Assert.NotEmpty(own);
+        Assert.NotEmpty(enemies);
+        Assert.True(Until(() => Active(result), 30), Commands.Show());
+        Assert.All(enemies, e => Assert.True(e.isDie));
+        Assert.Contains(own, a => a.currentHP < a.hp);
+        return own.GroupBy(a => a.id).Count(g => g.All(a => a.isDie));
+    }
+
     [Fact]
     public void E1_ACampaignLevelIsFoughtAndWon()
     {
         int oil = GameData.GetInstance().Oil;
         OpenLevels();
-        Win("101001");
+        Type("UICamera/fightAnchor/grid/101001 OnClick", "UICamera/fightAnchor Fight");
+        int lost = Fought(Units(false), Units(true), "UICamera/fightWin");
         Assert.Equal(oil - 6, GameData.GetInstance().Oil);
         BackToCity();
         OpenLevels();
-        Assert.Equal(3, LevelData.GetInstance().GetChapterStarCount(1, 1));
-        Assert.StartsWith("3/", Label("UICamera/fightAnchor/starsInfo"));
+        int stars = lost == 0 ? 3 : lost == 1 ? 2 : 1;   // from the losses
+        Assert.Equal(stars, LevelData.GetInstance().GetChapterStarCount(1, 1));
+        Assert.StartsWith(stars + "/", Label("UICamera/fightAnchor/starsInfo"));
     }
 
     [Fact]

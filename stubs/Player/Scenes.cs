@@ -108,6 +108,7 @@ namespace StandInHost
                 if (scene == "PVP_dazuozhan") foreach (string name in new[] { "BornPoint1", "BornPoint2", "BornPoint3", "BornPoint4" }) Root(name);
                 GameObject camera = Root("Main Camera", typeof(Camera), typeof(FightCamera));
                 camera.tag = "MainCamera";
+                GameObject level = Root("FightLevel", typeof(FightLevel));   // it starts first: the level's monsters are in before FightUI builds the level
                 FightUI ui = UIScreen(typeof(FightUI), typeof(MiniMap)).GetComponent<FightUI>();
                 ui.fightMode = fightMode;
                 ui.fightInfoFileName = ui.sceneModelName = scene;
@@ -115,11 +116,11 @@ namespace StandInHost
                 UnityEngine.Object.DestroyImmediate(ui.UIhoverObject);   // set while a finger is on the HUD, empty otherwise
                 ui.UIhoverObject = null;
                 Hide(ui.fightWin, ui.fightFall);   // the result panels wait for the result
-                GameObject level = Root("FightLevel", typeof(FightLevel), typeof(ActorManager), typeof(EmenyManager), typeof(FriendActorManager),
-                    typeof(BulletManager), typeof(HurtCalculate), typeof(SkillSystem), typeof(BornUnitManager));
+                foreach (Type t in new[] { typeof(ActorManager), typeof(EmenyManager), typeof(FriendActorManager),
+                    typeof(BulletManager), typeof(HurtCalculate), typeof(SkillSystem), typeof(BornUnitManager) }) level.AddComponent(t);
                 level.GetComponent<FightLevel>().levelType = type;
                 foreach (Type t in modeScripts) level.AddComponent(t);
-                if (type == FightLevel.LevelType.YUNSHU || type == FightLevel.LevelType.STADIUM)   // the ground units stand on (Common.GetTerrainSurfacePoint)
+                if (fightMode == 1)   // the ground units stand on (Common.GetTerrainSurfacePoint)
                 {
                     GameObject ground = Root("Terrain", typeof(BoxCollider));
                     ground.layer = LayerMask.NameToLayer("Terrain");

@@ -1,5 +1,7 @@
 // Stand-in for the Unity engine (UnityEngine.Animation, AnimationState, AnimationClip, WrapMode, Animator, RuntimeAnimatorController,
-// AnimatorStateInfo, AnimatorClipInfo): plain state - which clip/state is playing and since when; nothing is animated.
+// AnimatorStateInfo, AnimatorClipInfo): plain state - which clip/state is playing and since when; nothing is animated. An animator
+// sends the events of a state's clip (its `asset`: one line "<state or trigger> <message>" per event at the clip's start) on the
+// frame after the state is played or its trigger set.
 using System;
 using System.Collections.Generic;
 
@@ -80,6 +82,7 @@ namespace UnityEngine
         public void Play(string stateName, int layer) => Play(stateName, layer, float.NegativeInfinity);
         public void Play(string stateName, int layer, float normalizedTime)
         {
+            Enter(stateName);
             m_State = stateName;
             float len = Clip(stateName)?.length ?? 1f;
             m_StateStart = Time.time - (float.IsNegativeInfinity(normalizedTime) ? 0f : normalizedTime * len);
@@ -96,7 +99,34 @@ namespace UnityEngine
             var c = Clip(m_State);
             return c == null ? new AnimatorClipInfo[0] : new[] { new AnimatorClipInfo { clip = c } };
         }
-        public void SetTrigger(string name) => m_Triggers.Add(name);
+        public void SetTrigger(string name) { m_Triggers.Add(name); Enter(name); }
+
+        /// <summary>Stand-in field (the controller's clips): the Resources path of the text naming each state's clip events.</summary>
+        public string asset;
+        string[] m_Events;
+        readonly List<string> m_Due = new List<string>();
+
+        void Enter(string state)
+        {
+            if (string.IsNullOrEmpty(asset)) return;
+            if (m_Events == null) m_Events = (Resources.Load<TextAsset>(asset)?.text ?? "").Split('\n');
+            foreach (string line in m_Events)
+            {
+                string[] e = line.Split((char[])null, StringSplitOptions.RemoveEmptyEntries);
+                if (e.Length == 2 && e[0] == state) m_Due.Add(e[1]);
+            }
+        }
+
+        // The animation step (after Update): each animator sends the events that came due to its object's scripts.
+        internal static void SendEvents()
+        {
+            foreach (Animator a in World.FindAll(typeof(Animator)))
+            {
+                if (a.m_Due.Count == 0 || !a.gameObject.IsLive) continue;
+                string[] due = a.m_Due.ToArray(); a.m_Due.Clear();
+                foreach (string m in due) a.gameObject.SendMessage(m, SendMessageOptions.DontRequireReceiver);
+            }
+        }
         public void ResetTrigger(string name) => m_Triggers.Remove(name);
     }
 }

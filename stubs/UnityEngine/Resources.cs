@@ -78,7 +78,7 @@ namespace UnityEngine
         // A prefab's view: ResourcesRoot/<path>.prefab, one line per object, "<child path> <Component> ...",
         // "." for the root, '#' for a comment, "+<field>" adds the object to a list of a script above it, "=<field>" links it to a field of a script elsewhere in it, "-" saves the object switched off, "@<layer>" puts it on that layer. Children are made in the order given; the rest stays blank.
         // "<Component>:<path>" also sets the component's `asset` field (a behaviour's tree); "!" makes the object carry only the scripts its view gives it
-        // (an ask for another finds none); a line that starts "?<variant>" applies only while StandInPlayer.ViewVariant is that variant.
+        // (an ask for another finds none); "~" makes its colliders triggers; a line that starts "?<variant>" applies only while StandInPlayer.ViewVariant is that variant.
         static GameObject View(string path, GameObject root)
         {
             string file = Path.Combine(StandInPlayer.ResourcesRoot, path + ".prefab");
@@ -100,6 +100,7 @@ namespace UnityEngine
                     if (parts[i] == "-") { t.gameObject.SetActive(false); continue; }
                     if (parts[i].StartsWith("@")) { t.gameObject.layer = LayerMask.NameToLayer(parts[i].Substring(1)); continue; }
                     if (parts[i] == "!") { t.gameObject.m_ViewScriptsOnly = true; continue; }
+                    if (parts[i] == "~") { foreach (Collider cl in t.gameObject.GetComponents<Collider>()) cl.isTrigger = true; continue; }
                     string[] named = parts[i].Split(':', 2);
                     Type c = ComponentType(named[0]);
                     if (c == null) { Debug.LogError("prefab view " + path + ": no component " + parts[i]); continue; }

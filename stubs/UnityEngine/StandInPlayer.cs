@@ -47,7 +47,7 @@ namespace UnityEngine
             if (firstScene != null) LoadNow(firstScene);
         }
 
-        /// <summary>One frame: BetweenFrames (a finger it puts down is down from this frame), Start, FixedUpdate, the trigger pass, Update, Invoke, coroutines, LateUpdate, end-of-frame coroutines,
+        /// <summary>One frame: BetweenFrames (a finger it puts down is down from this frame), Start, FixedUpdate, the trigger pass, Update, animation events, Invoke, coroutines, LateUpdate, end-of-frame coroutines,
         /// due Destroy calls, then a pending LoadLevel.</summary>
         public static void Step()
         {
@@ -68,6 +68,7 @@ namespace UnityEngine
             World.CallAll("FixedUpdate");
             Physics.StepTriggers();
             World.CallAll("Update");
+            Animator.SendEvents();
             Coroutines.TickInvokes();
             Coroutines.Tick(false);
             World.RunStarts();

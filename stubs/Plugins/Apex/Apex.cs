@@ -120,10 +120,12 @@ namespace Apex.Steering
 
 namespace Apex.Steering.Components
 {
-    // Drives the unit straight to its destination over the ground plane at `speed` and posts DestinationReached on arrival.
+    // Drives the unit straight to its destination over the ground plane at `speed` and posts DestinationReached on arrival, within
+    // `arrivalDistance` of it (a unit sent to another's place stops at its side).
     public class SteerForPathComponent : MonoBehaviour, Apex.Steering.IMovable
     {
         public float speed = 5f;
+        public float arrivalDistance = 6f;
         public AttributeMask attributes { get; set; }
 
         Vector3 _destination;
@@ -138,8 +140,8 @@ namespace Apex.Steering.Components
             if (!_moving) return;
             Vector3 to = UnityExtensions.AdjustAxis(_destination, transform.position.y, Axis.Y) - transform.position;
             float step = speed * Time.deltaTime;
-            if (to.magnitude > step) { transform.position += to.normalized * step; return; }
-            transform.position += to;
+            if (to.magnitude - arrivalDistance > step) { transform.position += to.normalized * step; return; }
+            if (to.magnitude > arrivalDistance) transform.position += to.normalized * (to.magnitude - arrivalDistance);
             _moving = false;
             GameServices.messageBus.Post(new UnitNavigationEventMessage { entity = gameObject, eventCode = UnitNavigationEventMessage.Event.DestinationReached });
         }
