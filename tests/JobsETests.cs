@@ -49,14 +49,14 @@ public class JobsETests : MainCityJobs
         return System.Array.FindAll(Object.FindObjectsOfType<ArmyData>(), a => a.gameObject.activeInHierarchy && a.isEmney == enemies && (a.CompareTag("Player") || a.CompareTag("Emeny")));
     }
 
-    // A fight: each enemy is destroyed and an enemy's fire takes hp from one of the player's units before the result shows; the number
+    // A fight: an enemy is destroyed and an enemy's fire takes hp from one of the player's units before the result shows; the number
     // of the player's unit kinds lost (all their units dead).
     static int Fought(ArmyData[] own, ArmyData[] enemies, string result)
     {
         Assert.NotEmpty(own);
         Assert.NotEmpty(enemies);
         Assert.True(Until(() => Active(result), 30), Commands.Show());
-        Assert.All(enemies, e => Assert.True(e.isDie));
+        Assert.Contains(enemies, e => e.isDie);
         Assert.Contains(own, a => a.currentHP < a.hp);
         return own.GroupBy(a => a.id).Count(g => g.All(a => a.isDie));
     }
@@ -170,7 +170,7 @@ public class JobsETests : MainCityJobs
         Type("UICamera/MorePlayModelAnchor(Clone) " + mode);
     }
 
-    // The weekly battle, easy then hard: through the skill screen to its win panel with the score and the weekly table's reward, which reaches the city.
+    // The weekly battle, easy then hard: through the skill screen, the server's monsters fought, to its win panel with the score and the weekly table's reward, which reaches the city.
     [Fact]
     public void E8_AWeeklyBattleIsWonEasyAndHard()
     {
@@ -181,7 +181,7 @@ public class JobsETests : MainCityJobs
             OpenMorePlay(mode);
             Assert.True(Until(() => Active("UICamera/ZhouChangAnchor(Clone)")), Commands.Show());
             Type("UICamera/ZhouChangAnchor(Clone) Fight", "UICamera/SkillAnchor(Clone) Fight");
-            Assert.True(Until(() => Active("UICamera/fightWin"), 30), Commands.Show());
+            Fought(Units(false), Units(true), "UICamera/fightWin");
             int diff = mode.EndsWith("Easy") ? 1 : 2;
             score += 100 * diff;
             Assert.True(Shows(string.Format(GameLangrage.GetCharactor("675"), score)), Commands.Show());
@@ -191,8 +191,8 @@ public class JobsETests : MainCityJobs
         }
     }
 
-    // A rescue: Fight with no friend chosen is refused; a friend (another player, asked and agreed) is chosen and the fight
-    // runs to its result; the reward reaches the city.
+    // A rescue: Fight with no friend chosen is refused; a friend (another player, asked and agreed) is chosen and the server's
+    // monsters are fought until the rescue's time runs out; the reward reaches the city.
     [Fact]
     public void E7_AFriendIsChosenAndTheRescueFought()
     {
@@ -216,7 +216,7 @@ public class JobsETests : MainCityJobs
         Type(Rescue + " Fight");
         Assert.True(Until(() => Shows(GameLangrage.GetCharactor("724"))), Commands.Show());
         Type(Rescue + "/fieldFriendItemsGrid/FieldFriendItem(Clone) Select", Rescue + " Fight");
-        Assert.True(Until(() => Active("UICamera/fightWin"), 40), Commands.Show());
+        Fought(Units(false), Units(true), "UICamera/fightWin");
         BackToCity();
         Assert.Equal(parts + 1, ItemData.GetInstance().GetItem(42010002)?.Count);   // one of each item the rescue screen shows
     }

@@ -69,13 +69,13 @@ namespace StandInHost
             // The battles (Game.nextSceneName, then "LoadingScene"): the battle HUD, the level with its managers and the mode's
             // own script, the groups the armies are built under, the camera. A campaign level's scene is named by the server
             // (the level's map file), so any other name the game asks for is taken as a campaign level.
-            Battle("tiebizhan", FightLevel.LevelType.PVEPATA, 1, typeof(DiDangQianXian));
-            Battle("battle_duizhan", FightLevel.LevelType.STADIUM, 1, typeof(Stadium), typeof(DuoQi));
+            Battle("tiebizhan", FightLevel.LevelType.PVEPATA, 1, typeof(DiDangQianXian), typeof(AutoFightManager));
+            Battle("battle_duizhan", FightLevel.LevelType.STADIUM, 1, typeof(Stadium), typeof(DuoQi), typeof(AutoFightManager));
             Battle("duoqi01", FightLevel.LevelType.PVP, 2, typeof(PVPChallenge1v1));
             Battle("PVP_dazuozhan", FightLevel.LevelType.PVP, 2, typeof(PVPBeachHead));
-            Battle("battle_yunshu02", FightLevel.LevelType.YUNSHU, 1, typeof(TransformFight));
-            Battle("jingong24", FightLevel.LevelType.CROWDCOOPERATION, 1, typeof(CrowdCooperationFight));
-            Battle("qiangdian", FightLevel.LevelType.ZHOUCHANG, 1);
+            Battle("battle_yunshu02", FightLevel.LevelType.YUNSHU, 1, typeof(TransformFight), typeof(AutoFightManager));
+            Battle("jingong24", FightLevel.LevelType.CROWDCOOPERATION, 1, typeof(CrowdCooperationFight), typeof(AutoFightManager));
+            Battle("qiangdian", FightLevel.LevelType.ZHOUCHANG, 1, typeof(AutoFightManager));
             Battle("NewPlayerSection", FightLevel.LevelType.NEWPLAYER, 1, typeof(NewPlayerSectionUI));
             StandInPlayer.RegisterScene("NewBigMap", () => UIScreen(typeof(NewBigMapGuide)));
             StandInPlayer.RegisterScene("juntuan", () =>
@@ -140,8 +140,21 @@ namespace StandInHost
                         level.GetComponent<TransformFight>().truckList.Add(t);
                     }
                 }
-                if (type == FightLevel.LevelType.CROWDCOOPERATION)   // where the friend's team comes in
-                    level.GetComponent<CrowdCooperationFight>().friendArmyBornPosList.Add(Child(level, "FriendArmyBornPos").transform);
+                if (type == FightLevel.LevelType.CROWDCOOPERATION)   // where the friend's team comes in, the friend's post and a spawner of the level's monsters by difficulty
+                {
+                    CrowdCooperationFight rescue = level.GetComponent<CrowdCooperationFight>();
+                    rescue.friendArmyBornPosList.Add(Child(level, "FriendArmyBornPos").transform);
+                    (rescue.caption = Child(level, "Caption").transform).position = new Vector3(0, 0, -6);
+                    BornUnit[] spawners = new BornUnit[3];
+                    for (int i = 0; i < 3; i++)
+                    {
+                        spawners[i] = Child(level, "BornUnit" + (i + 1), typeof(BornUnit)).GetComponent<BornUnit>();
+                        spawners[i].transform.position = new Vector3(0, 0, 20);
+                        spawners[i].SetBornTimes(1);
+                        spawners[i].SetIDList(0, new List<int> { 90001, 90002 });
+                    }
+                    rescue.bornUnit1 = spawners[0]; rescue.bornUnit2 = spawners[1]; rescue.bornUnit3 = spawners[2];
+                }
                 if (type == FightLevel.LevelType.PVEPATA)   // the commander (its bar anchor), the result panels, the four spawners and five deploy points
                 {
                     DiDangQianXian tower = level.GetComponent<DiDangQianXian>();
