@@ -1,4 +1,5 @@
 // Jobs E1-E8 (PVE battles) from the main city: the level screen, its fight, sweep, reset and chapter chests.
+using System.Linq;
 using StandInHost;
 using UnityEngine;
 using Xunit;
@@ -26,7 +27,7 @@ public class JobsETests : MainCityJobs
         Assert.True(Until(() => Active("UICamera/fightAnchor/grid/" + level)), Commands.Show());
     }
 
-    // A level fought from the open level screen: its defence task runs out on the frame loop and the win panel shows.
+    // A level fought from the open level screen: the player's units destroy its enemies and the win panel shows.
     static void Win(string level)
     {
         Type("UICamera/fightAnchor/grid/" + level + " OnClick", "UICamera/fightAnchor Fight");
@@ -41,17 +42,38 @@ public class JobsETests : MainCityJobs
         Until(() => false, 1);
     }
 
+    // The units on the field once the level's enemies are in: the player's and the enemies' (by their side).
+    static ArmyData[] Units(bool enemies)
+    {
+        Assert.True(Until(() => System.Array.Exists(Object.FindObjectsOfType<ArmyData>(), a => a.isEmney)), Commands.Show());
+        return System.Array.FindAll(Object.FindObjectsOfType<ArmyData>(), a => a.gameObject.activeInHierarchy && a.isEmney == enemies && (a.CompareTag("Player") || a.CompareTag("Emeny")));
+    }
+
+    // A fight: an enemy is destroyed and an enemy's fire takes hp from one of the player's units before the result shows; the number
+    // of the player's unit kinds lost (all their units dead).
+    static int Fought(ArmyData[] own, ArmyData[] enemies, string result)
+    {
+        Assert.NotEmpty(own);
+        Assert.NotEmpty(enemies);
+        Assert.True(Until(() => Active(result), 30), Commands.Show());
+        Assert.Contains(enemies, e => e.isDie);
+        Assert.Contains(own, a => a.currentHP < a.hp);
+        return own.GroupBy(a => a.id).Count(g => g.All(a => a.isDie));
+    }
+
     [Fact]
     public void E1_ACampaignLevelIsFoughtAndWon()
     {
         int oil = GameData.GetInstance().Oil;
         OpenLevels();
-        Win("101001");
+        Type("UICamera/fightAnchor/grid/101001 OnClick", "UICamera/fightAnchor Fight");
+        int lost = Fought(Units(false), Units(true), "UICamera/fightWin");
         Assert.Equal(oil - 6, GameData.GetInstance().Oil);
         BackToCity();
         OpenLevels();
-        Assert.Equal(3, LevelData.GetInstance().GetChapterStarCount(1, 1));
-        Assert.StartsWith("3/", Label("UICamera/fightAnchor/starsInfo"));
+        int stars = lost == 0 ? 3 : lost == 1 ? 2 : 1;   // from the losses
+        Assert.Equal(stars, LevelData.GetInstance().GetChapterStarCount(1, 1));
+        Assert.StartsWith(stars + "/", Label("UICamera/fightAnchor/starsInfo"));
     }
 
     [Fact]
@@ -148,7 +170,7 @@ public class JobsETests : MainCityJobs
         Type("UICamera/MorePlayModelAnchor(Clone) " + mode);
     }
 
-    // The weekly battle, easy then hard: through the skill screen to its win panel with the score and the weekly table's reward, which reaches the city.
+    // The weekly battle, easy then hard: through the skill screen, the server's monsters fought, to its win panel with the score and the weekly table's reward, which reaches the city.
     [Fact]
     public void E8_AWeeklyBattleIsWonEasyAndHard()
     {
@@ -159,7 +181,7 @@ public class JobsETests : MainCityJobs
             OpenMorePlay(mode);
             Assert.True(Until(() => Active("UICamera/ZhouChangAnchor(Clone)")), Commands.Show());
             Type("UICamera/ZhouChangAnchor(Clone) Fight", "UICamera/SkillAnchor(Clone) Fight");
-            Assert.True(Until(() => Active("UICamera/fightWin"), 30), Commands.Show());
+            Fought(Units(false), Units(true), "UICamera/fightWin");
             int diff = mode.EndsWith("Easy") ? 1 : 2;
             score += 100 * diff;
             Assert.True(Shows(string.Format(GameLangrage.GetCharactor("675"), score)), Commands.Show());
@@ -169,8 +191,8 @@ public class JobsETests : MainCityJobs
         }
     }
 
-    // A rescue: Fight with no friend chosen is refused; a friend (another player, asked and agreed) is chosen and the fight
-    // runs to its result; the reward reaches the city.
+    // A rescue: Fight with no friend chosen is refused; a friend (another player, asked and agreed) is chosen and the server's
+    // monsters are fought until the rescue's time runs out; the reward reaches the city.
     [Fact]
     public void E7_AFriendIsChosenAndTheRescueFought()
     {
@@ -194,7 +216,7 @@ public class JobsETests : MainCityJobs
         Type(Rescue + " Fight");
         Assert.True(Until(() => Shows(GameLangrage.GetCharactor("724"))), Commands.Show());
         Type(Rescue + "/fieldFriendItemsGrid/FieldFriendItem(Clone) Select", Rescue + " Fight");
-        Assert.True(Until(() => Active("UICamera/fightWin"), 40), Commands.Show());
+        Fought(Units(false), Units(true), "UICamera/fightWin");
         BackToCity();
         Assert.Equal(parts + 1, ItemData.GetInstance().GetItem(42010002)?.Count);   // one of each item the rescue screen shows
     }
