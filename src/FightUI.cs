@@ -528,7 +528,10 @@ public class FightUI : MonoBehaviour
         for (int i = 0; i < unitInfoList.Count && i < bornPosList.Count; i++)
         {
             CSProtoData.UnitInfo info = unitInfoList[i];
-            RegisterGroup(CreateGroup(info.tid, Mathf.Max(1, info.count), bornPosList[i].position, bornPosList[i].rotation, 2,
+            // a rival's group is known by its unit type (ArmyData.id), as FindFlag orders it; its units' names are not the player's
+            List<string> names = new List<string>();
+            for (int j = 0; j < Mathf.Max(1, info.count); j++) names.Add("Emeny" + info.tid + "_" + j);
+            RegisterGroup(CreateGroup(info.tid, Mathf.Max(1, info.count), info.tid.ToString(), names, bornPosList[i].position, bornPosList[i].rotation, 2,
                 delegate(ArmyData ad) { ad.SetArmyData(info); }));
         }
         EmenyManager.GetInstance().CheckLeader();

@@ -103,7 +103,7 @@ namespace StandInHost
             s_Known.Add(scene);
             StandInPlayer.RegisterScene(scene, () =>
             {
-                StandInPlayer.ViewVariant = fightMode == 2 ? "PVP" : "PVE";   // the units' views: the PVP battles' scripts or the others'
+                StandInPlayer.ViewVariant = fightMode == 2 ? "PVP" : type == FightLevel.LevelType.STADIUM ? "Arena" : "PVE";   // the units' views: the PVP battles' scripts, the arena's or the others'
                 foreach (string name in new[] { "ActorGroup", "EmenyGroup", "FriendGroup", "TaskManager" }) Root(name);
                 if (scene == "PVP_dazuozhan") foreach (string name in new[] { "BornPoint1", "BornPoint2", "BornPoint3", "BornPoint4" }) Root(name);
                 GameObject camera = Root("Main Camera", typeof(Camera), typeof(FightCamera));
