@@ -774,13 +774,13 @@ public class PVPActor : MonoBehaviour
 	{
 		if (armyData.isEmney)
 		{
-			EmenyManager.GetInstance().SetNeedMove(false, armyData.id.ToString());
-			EmenyManager.GetInstance().MoveToTarget(pos, false, armyData.id.ToString());
+			EmenyManager.GetInstance().SetNeedMove(false, armyData.id.ToString(), 2);
+			EmenyManager.GetInstance().MoveToTarget(pos, false, armyData.id.ToString(), 2);
 		}
 		else if (!isFriendArmy)
 		{
-			ActorManager.GetInstance().SetNeedMove(false, armyData.id.ToString());
-			ActorManager.GetInstance().MoveToTarget(pos, false, armyData.id.ToString());
+			ActorManager.GetInstance().SetNeedMove(false, armyData.id.ToString(), 2);
+			ActorManager.GetInstance().MoveToTarget(pos, false, armyData.id.ToString(), 2);
 		}
 	}
 
@@ -847,7 +847,7 @@ public class PVPActor : MonoBehaviour
 			if (!strongPointMovePos.Equals(Vector3.zero))
 			{
 				strongPointMovePos = Common.GetTerrainSurfacePoint(strongPointMovePos);
-				EmenyManager.GetInstance().MoveToTarget(strongPointMovePos, false, armyData.id.ToString());
+				EmenyManager.GetInstance().MoveToTarget(strongPointMovePos, false, armyData.id.ToString(), 2);
 				return true;
 			}
 		}
