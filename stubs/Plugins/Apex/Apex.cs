@@ -120,18 +120,22 @@ namespace Apex.Steering
 
 namespace Apex.Steering.Components
 {
-    // Drives the unit straight to its destination over the ground plane at `speed` and posts DestinationReached on arrival, within
-    // `arrivalDistance` of it (a unit sent to another's place stops at its side).
+    // Drives the unit straight to its destination over the ground plane at `speed` and posts DestinationReached on arrival; a unit
+    // sent to another's place (a body there) stops `arrivalDistance` short of it, at its side.
     public class SteerForPathComponent : MonoBehaviour, Apex.Steering.IMovable
     {
         public float speed = 5f;
-        public float arrivalDistance = 6f;
+        public float arrivalDistance = 2f;
         public AttributeMask attributes { get; set; }
 
         Vector3 _destination;
-        bool _moving;
+        bool _moving, _stopShort;
 
-        public void MoveTo(Vector3 position, bool append) { _destination = position; _moving = true; }
+        public void MoveTo(Vector3 position, bool append)
+        {
+            _destination = position; _moving = true;
+            _stopShort = System.Array.Exists(Physics.OverlapSphere(position, 0.1f), c => !c.isTrigger && c.gameObject.GetComponents<Rigidbody>().Length > 0 && c.gameObject != gameObject);
+        }
 
         public void Stop() { _moving = false; }
 
@@ -139,9 +143,9 @@ namespace Apex.Steering.Components
         {
             if (!_moving) return;
             Vector3 to = UnityExtensions.AdjustAxis(_destination, transform.position.y, Axis.Y) - transform.position;
-            float step = speed * Time.deltaTime;
-            if (to.magnitude - arrivalDistance > step) { transform.position += to.normalized * step; return; }
-            if (to.magnitude > arrivalDistance) transform.position += to.normalized * (to.magnitude - arrivalDistance);
+            float step = speed * Time.deltaTime, stop = _stopShort ? arrivalDistance : 0f;
+            if (to.magnitude - stop > step) { transform.position += to.normalized * step; return; }
+            if (to.magnitude > stop) transform.position += to.normalized * (to.magnitude - stop);
             _moving = false;
             GameServices.messageBus.Post(new UnitNavigationEventMessage { entity = gameObject, eventCode = UnitNavigationEventMessage.Event.DestinationReached });
         }
