@@ -47,8 +47,10 @@ public class Stadium : MonoBehaviour
 
 	public void FightRes(bool win)
 	{
-		// fightOver is set before the request goes out; the result panel is only shown once the
+		// fightOver is set before the request goes out, so a second end (the flags' score and the
+		// last rival unit's death) sends none; the result panel is only shown once the
 		// 0x8f reply comes back through UpdateProtocol.
+		if (this.fightOver) return;
 		this.fightOver = true;
 		Common.ShowConnectUI(true, false);
 		GameServerNetProcess.GetInstance().SendGrabFlagBattleChallengeOverRequest(win, ActorManager.GetInstance().GetOnFightArmyServerIDList(), ActorManager.GetInstance().GetOnFightArmyDeadList());
