@@ -3,7 +3,7 @@ using UnityEngine;
 /// <summary>
 /// Trigger in front of a soldier squad (child "DetectUnit"). While detection is on, the first
 /// unit or obstacle it meets yields a detour point beside it in Dir; the soldier steers to it once
-/// and clears Dir. Vector3.zero means no detour.
+/// and clears Dir. Vector3.zero means no detour; one he does not take in the frame it is found (he stands, to fire) is dropped.
 /// </summary>
 public class DetectUnit : MonoBehaviour
 {
@@ -20,6 +20,11 @@ public class DetectUnit : MonoBehaviour
         {
             Dir = Vector3.zero;
         }
+    }
+
+    void LateUpdate()
+    {
+        Dir = Vector3.zero;
     }
 
     void OnTriggerEnter(Collider other)

@@ -161,8 +161,19 @@ namespace StandInHost
                     Child(tower.caption, "BloodbarPos");
                     tower.fightWin = ui.fightWin.transform; tower.fightFall = ui.fightFall.transform;
                     tower.bornUnitList = new BornUnit[4];
-                    for (int i = 0; i < 4; i++) tower.bornUnitList[i] = Child(level, "BornUnit" + i, typeof(BornUnit)).GetComponent<BornUnit>();
+                    for (int i = 0; i < 4; i++) (tower.bornUnitList[i] = Child(level, "BornUnit" + i, typeof(BornUnit)).GetComponent<BornUnit>()).transform.position = new Vector3(i * 2 - 3, 0, 20);
                     for (int i = 0; i < 5; i++) tower.bornPoints.Add(Child(level, "BornPoint" + i).transform);
+                    for (int i = 0; i < 5; i++) tower.bornPoints[i].position = new Vector3(i * 3 - 6, 0, 4);
+                    // (the deploy points in the spawners' reach); the commander the wave comes for, behind them: a body its fire can hit (layer StaticEmeny); the post around it
+                    tower.caption.transform.position = new Vector3(0, 0, -8);
+                    tower.caption.AddComponent<SphereCollider>();
+                    tower.caption.AddComponent<Rigidbody>();
+                    tower.caption.layer = LayerMask.NameToLayer("StaticEmeny");
+                    StrongPoint post = Child(level, "StrongPoint", typeof(StrongPoint)).GetComponent<StrongPoint>();
+                    post.transform.position = tower.caption.transform.position;
+                    post.fieldShaodw = Child(post.gameObject, "Shadow").transform;
+                    (post.colliderRadius = post.gameObject.AddComponent<SphereCollider>()).isTrigger = true;
+                    level.GetComponent<FightLevel>().AddStrongPoint(post);
                 }
                 if (scene == "PVP_dazuozhan") ui.gameObject.AddComponent<PVPBeachHead>();
                 if (scene == "battle_duizhan" || scene == "duoqi01" || scene == "PVP_dazuozhan") PVPPoints(level, scene);
