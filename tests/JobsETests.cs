@@ -138,26 +138,60 @@ public class JobsETests : MainCityJobs
             && Shows(GameLangrage.GetCharactor("253") + " 10 " + GameLangrage.GetCharactor("312"))), Commands.Show());
     }
 
-    // The tower screen from the battlefield menu (its info request and reply); a reset and a sweep at the first floor are refused; the first
-    // floor's fight starts and the player deploys a heavy tank from its card.
-    [Fact]
-    public void E5_TheTowerRefusesAResetAndASweepAtItsFirstFloorAndATankIsDeployedInItsFight()
+    // Opens the tower screen from the battlefield menu (its info request and reply).
+    static void OpenTower()
     {
         if (Active("UICamera/NewChongZhiAnchor(Clone)")) Type("UICamera/NewChongZhiAnchor(Clone) CloseUI");
         Until(() => false, 1.1);
         Type("UICamera ShowZhanChang", "UICamera/ZhanChangAnchor(Clone) OpenPaTaPanel");
         Assert.True(Until(() => Active("UICamera/PaTaAnchor(Clone)")), Commands.Show());
         Until(() => false, 0.5);
+    }
+
+    // A tower floor: during the countdown the player deploys a heavy tank and the soldiers from their cards, which destroy the floor's
+    // wave while its fire takes their hp; the win panel shows.
+    static void TowerFloor()
+    {
+        Assert.True(Until(() => Application.loadedLevelName == "tiebizhan" && Active("FightLevel/THGrid/10002")), Commands.Show());
+        Type("FightLevel ShowTankHeavy");   // the heavy tanks' deploy cards: the player's tank at its point cost
+        Assert.Equal("0", Label("FightLevel/THGrid/10002/Point"));
+        Type("FightLevel/THGrid/10002 OnClick", "FightLevel ShowSolider", "FightLevel/SGrid/10001 OnClick");
+        ArmyData[] own = System.Array.FindAll(GameObject.Find("ActorGroup").GetComponentsInChildren<ArmyData>(), a => a.CompareTag("Player"));
+        Assert.Contains(own, a => a.id == 10002);
+        Assert.True(Until(() => Active("90001_0/90001_0_0")), Commands.Show());   // the wave at the spawners after the countdown
+        Fought(own, Units(true), "UICamera/fightWin");
+    }
+
+    // The tower: a reset and a sweep at the first floor are refused; the first floor is won by the deployed tank, and from its win
+    // panel the next floor is fought and won.
+    [Fact]
+    public void E5_TheTowerRefusesAResetAndASweepAtItsFirstFloorAndItsFloorsAreWonByADeployedTank()
+    {
+        OpenTower();
         Type("UICamera/PaTaAnchor(Clone) ResetFloor");
         Assert.True(Until(() => Shows(GameLangrage.GetCharactor("1200"))), Commands.Show());
         Type("UICamera/PaTaAnchor(Clone) SaoDang");   // no floor won yet: the best floor allows no sweep
         Assert.True(Until(() => Shows(GameLangrage.GetCharactor("1198"))), Commands.Show());
-        Type("UICamera/PaTaAnchor(Clone) Fight");   // the first floor's wave comes on at the spawners after the countdown
+        int tokens = GameData.GetInstance().Token;
+        Type("UICamera/PaTaAnchor(Clone) Fight");
+        TowerFloor();
+        Assert.Equal(2, LevelData.GetInstance().pataInfo.currBoTime);
+        Until(() => false, 0.5);
+        Type("UICamera/fightWin CloseALL");   // the next floor
+        TowerFloor();
+        Assert.Equal(3, LevelData.GetInstance().pataInfo.currBoTime);
+        Assert.True(Until(() => GameData.GetInstance().Token == tokens + 15 + 20), Commands.Show());   // the two floors' tokens
+    }
+
+    // A tower floor with no unit deployed: the wave destroys the commander and the floor is lost.
+    [Fact]
+    public void E5_ATowerFloorIsLostWhenNoUnitIsDeployed()
+    {
+        OpenTower();
+        Type("UICamera/PaTaAnchor(Clone) Fight");
         Assert.True(Until(() => Application.loadedLevelName == "tiebizhan" && Active("90001_0/90001_0_0")), Commands.Show());
-        Type("FightLevel ShowTankHeavy");   // the heavy tanks' deploy cards: the player's tank at its point cost
-        Assert.Equal("0", Label("FightLevel/THGrid/10002/Point"));
-        Type("FightLevel/THGrid/10002 OnClick");
-        Assert.Contains(GameObject.Find("ActorGroup").GetComponentsInChildren<ArmyData>(), a => a.id == 10002 && a.CompareTag("Player"));
+        Assert.True(Until(() => Active("UICamera/fightFall"), 30), Commands.Show());
+        Assert.False(Active("UICamera/fightWin"));
     }
 
     // Opens the battlefield menu's other modes and presses one of them.
