@@ -205,20 +205,26 @@ public class JobsETests : MainCityJobs
     }
 
     // The weekly battle, easy then hard: through the skill screen, the server's monsters fought, to its win panel with the score and the weekly table's reward, which reaches the city.
+    // One a day, as its screen shows: a second the same day is refused, so another player fights the hard one.
     [Fact]
-    public void E8_AWeeklyBattleIsWonEasyAndHard()
+    public void E8_AWeeklyBattleIsWonEasyAndHardOneADay()
     {
-        int score = 0;
         foreach (string mode in new[] { "OpenZhouChangEasy", "OpenZhouChangHard" })
         {
+            int diff = mode.EndsWith("Easy") ? 1 : 2;
+            if (diff == 2)
+            {
+                OpenMorePlay(mode);
+                Assert.True(Until(() => Shows(GameLangrage.GetCharactor("1021"))), Commands.Show());
+                Assert.False(Active("UICamera/ZhouChangAnchor(Clone)"));
+                JobsGHTests.EnterAsAnotherPlayer();
+            }
             int gold = GameData.GetInstance().Gold;
             OpenMorePlay(mode);
             Assert.True(Until(() => Active("UICamera/ZhouChangAnchor(Clone)")), Commands.Show());
             Type("UICamera/ZhouChangAnchor(Clone) Fight", "UICamera/SkillAnchor(Clone) Fight");
             Fought(Units(false), Units(true), "UICamera/fightWin");
-            int diff = mode.EndsWith("Easy") ? 1 : 2;
-            score += 100 * diff;
-            Assert.True(Shows(string.Format(GameLangrage.GetCharactor("675"), score)), Commands.Show());
+            Assert.True(Shows(string.Format(GameLangrage.GetCharactor("675"), 100 * diff)), Commands.Show());
             Assert.Equal((1000 * diff).ToString(), Label("UICamera/fightWin/gold"));   // the weekly table's reward for the difficulty
             BackToCity();
             Assert.Equal(gold + 1000 * diff, GameData.GetInstance().Gold);

@@ -15,7 +15,7 @@ namespace StandIn
     /// <summary>Daily attempt counts of the modes.</summary>
     static class Daily
     {
-        public const int RescueTimes = 3, TransportTimes = 3, WeekTimes = 3, LadderTimes = 3, ResistTimes = 3, GrabFlagTimes = 5,
+        public const int RescueTimes = 3, TransportTimes = 3, WeekTimes = 1, LadderTimes = 3, ResistTimes = 3, GrabFlagTimes = 5,
             FactoryCollects = 10, OnlineRewardMinutes = 30;
     }
 
