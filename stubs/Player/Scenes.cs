@@ -143,7 +143,8 @@ namespace StandInHost
                 if (type == FightLevel.LevelType.CROWDCOOPERATION)   // where the friend's team comes in, the friend's post and a spawner of the level's monsters by difficulty
                 {
                     CrowdCooperationFight rescue = level.GetComponent<CrowdCooperationFight>();
-                    rescue.friendArmyBornPosList.Add(Child(level, "FriendArmyBornPos").transform);
+                    rescue.friendArmyBornPosList.Add(Child(level, "FriendArmyBornPos").transform);   // the friend's team by his post, behind the player's
+                    rescue.friendArmyBornPosList[0].position = new Vector3(0, 0, -6);
                     (rescue.caption = Child(level, "Caption").transform).position = new Vector3(0, 0, -6);
                     BornUnit[] spawners = new BornUnit[3];
                     for (int i = 0; i < 3; i++)
