@@ -14,6 +14,9 @@ public class TransformFight : MonoBehaviour
 
     public List<Transport> truckList;
 
+    // The route's spawners: its one wave of the monster table's monsters.
+    public List<GameObject> bornUnitList;
+
     private bool sendEndingMsg;
 
     public static TransformFight GetInstance()
@@ -33,7 +36,11 @@ public class TransformFight : MonoBehaviour
         for (int i = 0; i < truckList.Count; i++)
         {
             FriendActorManager.GetInstance().AddActor(group.name, truckList[i].name, truckList[i].gameObject, General.TYPE_TANK, true);
+            HurtCalculate.GetInstance().AddHp(truckList[i].name, truckList[i].GetComponent<ArmyData>().hp);
         }
+        FightLevel.GetInstance().MonsterAbilityList = Table.GetMonsterAbility();
+        BornUnitManager.GetInstance().SetBoCount(1);
+        BornUnitManager.GetInstance().SetBoBornUnitList(0, bornUnitList);
         MiniMap.GetInstance().CreateTransportPosSprite(truckList.Count);
         Run();
     }

@@ -261,19 +261,23 @@ public class JobsETests : MainCityJobs
         Assert.Equal(parts + 1, ItemData.GetInstance().GetItem(42010002)?.Count);   // one of each item the rescue screen shows
     }
 
-    // A transport, easy then hard: the trucks drive to the goal on the frame loop, the win panel shows the gold and the city has it.
+    // A transport, easy then hard: the trucks drive to the goal on the frame loop while the route's enemies fire at them and are destroyed; the win panel shows the gold for the trucks that arrived (a third of the transport table's each) and the city has it.
     [Fact]
-    public void E6_ATransportRunsToItsGoalEasyAndHard()
+    public void E6_ATransportRunsToItsGoalUnderFireEasyAndHard()
     {
         foreach (var run in new[] { ("OpenGoldEasy", 1000), ("OpenGoldHard", 2000) })   // the transport table's gold
         {
             int gold = GameData.GetInstance().Gold;
             OpenMorePlay(run.Item1);
             Type("UICamera/MorePlayModelAnchor(Clone) TransformFight");
+            ArmyData[] enemies = Units(true), trucks = System.Array.ConvertAll(TransformFight.GetInstance().truckList.ToArray(), t => t.GetComponent<ArmyData>());
             Assert.True(Until(() => Active("UICamera/fightWin"), 30), Commands.Show());
-            Assert.Equal(run.Item2.ToString(), Label("UICamera/fightWin/gold"));
+            Assert.Contains(enemies, e => e.isDie);
+            Assert.Contains(trucks, t => t.currentHP < t.hp);   // the route's enemies fired at them
+            int arrived = TransformFight.GetInstance().truckList.Count(t => t.Reached && !t.IsDie);
+            Assert.Equal((run.Item2 * arrived / 3).ToString(), Label("UICamera/fightWin/gold"));
             BackToCity();
-            Assert.Equal(gold + run.Item2, GameData.GetInstance().Gold);
+            Assert.Equal(gold + run.Item2 * arrived / 3, GameData.GetInstance().Gold);
         }
     }
 }

@@ -127,18 +127,31 @@ namespace StandInHost
                     ground.GetComponent<BoxCollider>().size = new Vector3(100, 1, 100);
                     ground.transform.position = new Vector3(0, -0.5f, 0);
                 }
-                if (type == FightLevel.LevelType.YUNSHU)   // the three trucks (with their bar anchors) and the goal they drive to
+                if (type == FightLevel.LevelType.YUNSHU)   // the three trucks (with their bar anchors, bodies and hp) and the goal they drive to; a spawner beside the route
                 {
                     GameObject goal = Root("TransportGoal");
                     goal.transform.position = new Vector3(0, 0, 15);
                     for (int i = 1; i <= 3; i++)
                     {
-                        GameObject truck = Root("Truck" + i);
+                        GameObject truck = Root("Truck" + i, typeof(SphereCollider), typeof(Rigidbody));
+                        truck.transform.position = new Vector3(i * 3 - 6, 0, 0);
+                        truck.layer = LayerMask.NameToLayer("Tank");
+                        truck.tag = "Friend";
                         Child(truck, "BloodbarPos");
+                        ArmyData data = truck.AddComponent<ArmyData>();
+                        data.armyType = 2;
+                        data.SetTransportAbility(i, 2000, Common.Encrypt("0", Game.GetInstance().key, Game.GetInstance().IV));
+                        data.currentHP = data.hp;
                         Transport t = truck.AddComponent<Transport>();
                         t.pathPoints.Add(goal.transform);
                         level.GetComponent<TransformFight>().truckList.Add(t);
+                        truck.isPlaceholder = false;   // a truck, no fighting unit: it carries only these scripts
                     }
+                    GameObject spawner = Child(level, "BornUnit", typeof(BornUnit));
+                    spawner.transform.position = new Vector3(10, 0, 8);
+                    spawner.GetComponent<BornUnit>().SetBornTimes(1);
+                    spawner.GetComponent<BornUnit>().SetIDList(0, new List<int> { 90001, 90002 });
+                    level.GetComponent<TransformFight>().bornUnitList.Add(spawner);
                 }
                 if (type == FightLevel.LevelType.CROWDCOOPERATION)   // where the friend's team comes in, the friend's post and a spawner of the level's monsters by difficulty
                 {

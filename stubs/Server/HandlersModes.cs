@@ -554,11 +554,11 @@ namespace StandIn
             return r;
         }
 
-        /// <summary>A transport's reward: TransformTable's resource count for the difficulty (the total MorePlayModelUI shows).</summary>
-        static Settings.Reward TransportReward(int diff)
+        /// <summary>A transport's reward: TransformTable's resource count for the difficulty (the total MorePlayModelUI shows), a third for each of the three trucks that arrived.</summary>
+        static Settings.Reward TransportReward(int diff, int arrived = 3)
         {
             Row row = Tables.Find("TransformTable", "difficulty", diff);
-            return row == null ? new Settings.Reward() : Res2(row.I("resType"), row.I("count"));
+            return row == null ? new Settings.Reward() : Res2(row.I("resType"), row.I("count") * arrived / 3);
         }
 
         /// <summary>A rescue's reward: one of each of CrowdCooperationTable's items for the difficulty (the icons CrowdCooperationUI shows).</summary>
@@ -677,7 +677,7 @@ namespace StandIn
                 p.Today().Transports++;
                 var rep = new EndTransportResponse { success = true, win = req.win };
                 rep.units.AddRange(req.units);
-                if (req.win) rep.rewardInfo = Grant(p, TransportReward(p.TokenDiff));
+                if (req.win) rep.rewardInfo = Grant(p, TransportReward(p.TokenDiff, req.remainTruckHP.Count(hp => hp > 0)));   // the trucks that arrived (the others count 0)
                 return rep;
             }));
 
