@@ -31,6 +31,7 @@ public class JobsETests : MainCityJobs
     static void Win(string level)
     {
         Type("UICamera/fightAnchor/grid/" + level + " OnClick", "UICamera/fightAnchor Fight");
+        if (Until(() => Active("UICamera/MessageBox5(Clone)/Func2Btn"), 1)) Type("UICamera/MessageBox5(Clone)/Func2Btn OnClick");   // a kind lost earlier: on without it
         Assert.True(Until(() => Active("UICamera/fightWin"), 30), Commands.Show());
     }
 
