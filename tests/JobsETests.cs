@@ -31,6 +31,7 @@ public class JobsETests : MainCityJobs
     static void Win(string level)
     {
         Type("UICamera/fightAnchor/grid/" + level + " OnClick", "UICamera/fightAnchor Fight");
+        if (Until(() => Active("UICamera/MessageBox5(Clone)/Func2Btn"), 1)) Type("UICamera/MessageBox5(Clone)/Func2Btn OnClick");   // a kind lost earlier: on without it
         Assert.True(Until(() => Active("UICamera/fightWin"), 30), Commands.Show());
     }
 
@@ -138,26 +139,60 @@ public class JobsETests : MainCityJobs
             && Shows(GameLangrage.GetCharactor("253") + " 10 " + GameLangrage.GetCharactor("312"))), Commands.Show());
     }
 
-    // The tower screen from the battlefield menu (its info request and reply); a reset and a sweep at the first floor are refused; the first
-    // floor's fight starts and the player deploys a heavy tank from its card.
-    [Fact]
-    public void E5_TheTowerRefusesAResetAndASweepAtItsFirstFloorAndATankIsDeployedInItsFight()
+    // Opens the tower screen from the battlefield menu (its info request and reply).
+    static void OpenTower()
     {
         if (Active("UICamera/NewChongZhiAnchor(Clone)")) Type("UICamera/NewChongZhiAnchor(Clone) CloseUI");
         Until(() => false, 1.1);
         Type("UICamera ShowZhanChang", "UICamera/ZhanChangAnchor(Clone) OpenPaTaPanel");
         Assert.True(Until(() => Active("UICamera/PaTaAnchor(Clone)")), Commands.Show());
         Until(() => false, 0.5);
+    }
+
+    // A tower floor: during the countdown the player deploys a heavy tank and the soldiers from their cards, which destroy the floor's
+    // wave while its fire takes their hp; the win panel shows.
+    static void TowerFloor()
+    {
+        Assert.True(Until(() => Application.loadedLevelName == "tiebizhan" && Active("FightLevel/THGrid/10002")), Commands.Show());
+        Type("FightLevel ShowTankHeavy");   // the heavy tanks' deploy cards: the player's tank at its point cost
+        Assert.Equal("0", Label("FightLevel/THGrid/10002/Point"));
+        Type("FightLevel/THGrid/10002 OnClick", "FightLevel ShowSolider", "FightLevel/SGrid/10001 OnClick");
+        ArmyData[] own = System.Array.FindAll(GameObject.Find("ActorGroup").GetComponentsInChildren<ArmyData>(), a => a.CompareTag("Player"));
+        Assert.Contains(own, a => a.id == 10002);
+        Assert.True(Until(() => Active("90001_0/90001_0_0")), Commands.Show());   // the wave at the spawners after the countdown
+        Fought(own, Units(true), "UICamera/fightWin");
+    }
+
+    // The tower: a reset and a sweep at the first floor are refused; the first floor is won by the deployed tank, and from its win
+    // panel the next floor is fought and won.
+    [Fact]
+    public void E5_TheTowerRefusesAResetAndASweepAtItsFirstFloorAndItsFloorsAreWonByADeployedTank()
+    {
+        OpenTower();
         Type("UICamera/PaTaAnchor(Clone) ResetFloor");
         Assert.True(Until(() => Shows(GameLangrage.GetCharactor("1200"))), Commands.Show());
         Type("UICamera/PaTaAnchor(Clone) SaoDang");   // no floor won yet: the best floor allows no sweep
         Assert.True(Until(() => Shows(GameLangrage.GetCharactor("1198"))), Commands.Show());
-        Type("UICamera/PaTaAnchor(Clone) Fight");   // the first floor's wave comes on at the spawners after the countdown
+        int tokens = GameData.GetInstance().Token;
+        Type("UICamera/PaTaAnchor(Clone) Fight");
+        TowerFloor();
+        Assert.Equal(2, LevelData.GetInstance().pataInfo.currBoTime);
+        Until(() => false, 0.5);
+        Type("UICamera/fightWin CloseALL");   // the next floor
+        TowerFloor();
+        Assert.Equal(3, LevelData.GetInstance().pataInfo.currBoTime);
+        Assert.True(Until(() => GameData.GetInstance().Token == tokens + 15 + 20), Commands.Show());   // the two floors' tokens
+    }
+
+    // A tower floor with no unit deployed: the wave destroys the commander and the floor is lost.
+    [Fact]
+    public void E5_ATowerFloorIsLostWhenNoUnitIsDeployed()
+    {
+        OpenTower();
+        Type("UICamera/PaTaAnchor(Clone) Fight");
         Assert.True(Until(() => Application.loadedLevelName == "tiebizhan" && Active("90001_0/90001_0_0")), Commands.Show());
-        Type("FightLevel ShowTankHeavy");   // the heavy tanks' deploy cards: the player's tank at its point cost
-        Assert.Equal("0", Label("FightLevel/THGrid/10002/Point"));
-        Type("FightLevel/THGrid/10002 OnClick");
-        Assert.Contains(GameObject.Find("ActorGroup").GetComponentsInChildren<ArmyData>(), a => a.id == 10002 && a.CompareTag("Player"));
+        Assert.True(Until(() => Active("UICamera/fightFall"), 30), Commands.Show());
+        Assert.False(Active("UICamera/fightWin"));
     }
 
     // Opens the battlefield menu's other modes and presses one of them.
@@ -171,20 +206,26 @@ public class JobsETests : MainCityJobs
     }
 
     // The weekly battle, easy then hard: through the skill screen, the server's monsters fought, to its win panel with the score and the weekly table's reward, which reaches the city.
+    // One a day, as its screen shows: a second the same day is refused, so another player fights the hard one.
     [Fact]
-    public void E8_AWeeklyBattleIsWonEasyAndHard()
+    public void E8_AWeeklyBattleIsWonEasyAndHardOneADay()
     {
-        int score = 0;
         foreach (string mode in new[] { "OpenZhouChangEasy", "OpenZhouChangHard" })
         {
+            int diff = mode.EndsWith("Easy") ? 1 : 2;
+            if (diff == 2)
+            {
+                OpenMorePlay(mode);
+                Assert.True(Until(() => Shows(GameLangrage.GetCharactor("1021"))), Commands.Show());
+                Assert.False(Active("UICamera/ZhouChangAnchor(Clone)"));
+                JobsGHTests.EnterAsAnotherPlayer();
+            }
             int gold = GameData.GetInstance().Gold;
             OpenMorePlay(mode);
             Assert.True(Until(() => Active("UICamera/ZhouChangAnchor(Clone)")), Commands.Show());
             Type("UICamera/ZhouChangAnchor(Clone) Fight", "UICamera/SkillAnchor(Clone) Fight");
             Fought(Units(false), Units(true), "UICamera/fightWin");
-            int diff = mode.EndsWith("Easy") ? 1 : 2;
-            score += 100 * diff;
-            Assert.True(Shows(string.Format(GameLangrage.GetCharactor("675"), score)), Commands.Show());
+            Assert.True(Shows(string.Format(GameLangrage.GetCharactor("675"), 100 * diff)), Commands.Show());
             Assert.Equal((1000 * diff).ToString(), Label("UICamera/fightWin/gold"));   // the weekly table's reward for the difficulty
             BackToCity();
             Assert.Equal(gold + 1000 * diff, GameData.GetInstance().Gold);
@@ -221,19 +262,23 @@ public class JobsETests : MainCityJobs
         Assert.Equal(parts + 1, ItemData.GetInstance().GetItem(42010002)?.Count);   // one of each item the rescue screen shows
     }
 
-    // A transport, easy then hard: the trucks drive to the goal on the frame loop, the win panel shows the gold and the city has it.
+    // A transport, easy then hard: the trucks drive to the goal on the frame loop while the route's enemies fire at them and are destroyed; the win panel shows the gold for the trucks that arrived (a third of the transport table's each) and the city has it.
     [Fact]
-    public void E6_ATransportRunsToItsGoalEasyAndHard()
+    public void E6_ATransportRunsToItsGoalUnderFireEasyAndHard()
     {
         foreach (var run in new[] { ("OpenGoldEasy", 1000), ("OpenGoldHard", 2000) })   // the transport table's gold
         {
             int gold = GameData.GetInstance().Gold;
             OpenMorePlay(run.Item1);
             Type("UICamera/MorePlayModelAnchor(Clone) TransformFight");
+            ArmyData[] enemies = Units(true), trucks = System.Array.ConvertAll(TransformFight.GetInstance().truckList.ToArray(), t => t.GetComponent<ArmyData>());
             Assert.True(Until(() => Active("UICamera/fightWin"), 30), Commands.Show());
-            Assert.Equal(run.Item2.ToString(), Label("UICamera/fightWin/gold"));
+            Assert.Contains(enemies, e => e.isDie);
+            Assert.Contains(trucks, t => t.currentHP < t.hp);   // the route's enemies fired at them
+            int arrived = TransformFight.GetInstance().truckList.Count(t => t.Reached && !t.IsDie);
+            Assert.Equal((run.Item2 * arrived / 3).ToString(), Label("UICamera/fightWin/gold"));
             BackToCity();
-            Assert.Equal(gold + run.Item2, GameData.GetInstance().Gold);
+            Assert.Equal(gold + run.Item2 * arrived / 3, GameData.GetInstance().Gold);
         }
     }
 }

@@ -127,23 +127,37 @@ namespace StandInHost
                     ground.GetComponent<BoxCollider>().size = new Vector3(100, 1, 100);
                     ground.transform.position = new Vector3(0, -0.5f, 0);
                 }
-                if (type == FightLevel.LevelType.YUNSHU)   // the three trucks (with their bar anchors) and the goal they drive to
+                if (type == FightLevel.LevelType.YUNSHU)   // the three trucks (with their bar anchors, bodies and hp) and the goal they drive to; a spawner beside the route
                 {
                     GameObject goal = Root("TransportGoal");
                     goal.transform.position = new Vector3(0, 0, 15);
                     for (int i = 1; i <= 3; i++)
                     {
-                        GameObject truck = Root("Truck" + i);
+                        GameObject truck = Root("Truck" + i, typeof(SphereCollider), typeof(Rigidbody));
+                        truck.transform.position = new Vector3(i * 3 - 6, 0, 0);
+                        truck.layer = LayerMask.NameToLayer("Tank");
+                        truck.tag = "Friend";
                         Child(truck, "BloodbarPos");
+                        ArmyData data = truck.AddComponent<ArmyData>();
+                        data.armyType = 2;
+                        data.SetTransportAbility(i, 2000, Common.Encrypt("0", Game.GetInstance().key, Game.GetInstance().IV));
+                        data.currentHP = data.hp;
                         Transport t = truck.AddComponent<Transport>();
                         t.pathPoints.Add(goal.transform);
                         level.GetComponent<TransformFight>().truckList.Add(t);
+                        truck.isPlaceholder = false;   // a truck, no fighting unit: it carries only these scripts
                     }
+                    GameObject spawner = Child(level, "BornUnit", typeof(BornUnit));
+                    spawner.transform.position = new Vector3(10, 0, 8);
+                    spawner.GetComponent<BornUnit>().SetBornTimes(1);
+                    spawner.GetComponent<BornUnit>().SetIDList(0, new List<int> { 90001, 90002 });
+                    level.GetComponent<TransformFight>().bornUnitList.Add(spawner);
                 }
                 if (type == FightLevel.LevelType.CROWDCOOPERATION)   // where the friend's team comes in, the friend's post and a spawner of the level's monsters by difficulty
                 {
                     CrowdCooperationFight rescue = level.GetComponent<CrowdCooperationFight>();
-                    rescue.friendArmyBornPosList.Add(Child(level, "FriendArmyBornPos").transform);
+                    rescue.friendArmyBornPosList.Add(Child(level, "FriendArmyBornPos").transform);   // the friend's team by his post, behind the player's
+                    rescue.friendArmyBornPosList[0].position = new Vector3(0, 0, -6);
                     (rescue.caption = Child(level, "Caption").transform).position = new Vector3(0, 0, -6);
                     BornUnit[] spawners = new BornUnit[3];
                     for (int i = 0; i < 3; i++)
@@ -161,8 +175,19 @@ namespace StandInHost
                     Child(tower.caption, "BloodbarPos");
                     tower.fightWin = ui.fightWin.transform; tower.fightFall = ui.fightFall.transform;
                     tower.bornUnitList = new BornUnit[4];
-                    for (int i = 0; i < 4; i++) tower.bornUnitList[i] = Child(level, "BornUnit" + i, typeof(BornUnit)).GetComponent<BornUnit>();
+                    for (int i = 0; i < 4; i++) (tower.bornUnitList[i] = Child(level, "BornUnit" + i, typeof(BornUnit)).GetComponent<BornUnit>()).transform.position = new Vector3(i * 2 - 3, 0, 20);
                     for (int i = 0; i < 5; i++) tower.bornPoints.Add(Child(level, "BornPoint" + i).transform);
+                    for (int i = 0; i < 5; i++) tower.bornPoints[i].position = new Vector3(i * 3 - 6, 0, 4);
+                    // (the deploy points in the spawners' reach); the commander the wave comes for, behind them: a body its fire can hit (layer StaticEmeny); the post around it
+                    tower.caption.transform.position = new Vector3(0, 0, -8);
+                    tower.caption.AddComponent<SphereCollider>();
+                    tower.caption.AddComponent<Rigidbody>();
+                    tower.caption.layer = LayerMask.NameToLayer("StaticEmeny");
+                    StrongPoint post = Child(level, "StrongPoint", typeof(StrongPoint)).GetComponent<StrongPoint>();
+                    post.transform.position = tower.caption.transform.position;
+                    post.fieldShaodw = Child(post.gameObject, "Shadow").transform;
+                    (post.colliderRadius = post.gameObject.AddComponent<SphereCollider>()).isTrigger = true;
+                    level.GetComponent<FightLevel>().AddStrongPoint(post);
                 }
                 if (scene == "PVP_dazuozhan") ui.gameObject.AddComponent<PVPBeachHead>();
                 if (scene == "battle_duizhan" || scene == "duoqi01" || scene == "PVP_dazuozhan") PVPPoints(level, scene);
