@@ -346,7 +346,8 @@ namespace StandIn
                 {
                     // Today's task once; the guild task needs a guild, the buy its diamonds. (The rating, mission 0, can't be checked here.)
                     Settings.Welfare w = Settings.Current.carnival.FirstOrDefault(x => x.day == req.id && x.type == req.type && x.type > 0);
-                    if (w == null || w.day != DayOf(p) || w.type == 4 || (w.mission_type == 29 && !joined)) throw new Refused(Err.NotExist);
+                    if (w == null || w.day != DayOf(p)) throw new Refused(Err.NotExist);
+                    if (w.type == 4 || (w.mission_type == 29 && !joined)) throw new Refused(Err.NotDone);   // the one-yuan buy is done by its receipt
                     if (p.ActivityClaims.Contains(CarnivalKey(w))) throw new Refused(Err.ClaimedToday);
                     if (w.type == 3) p.Pay(Res.Diamond, w.discount);
                     p.ActivityClaims.Add(CarnivalKey(w));

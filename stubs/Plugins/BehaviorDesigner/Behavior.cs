@@ -69,14 +69,14 @@ namespace BehaviorDesigner.Runtime
                 else { Debug.LogError("behaviour tree " + path + ": " + name + " under a task"); return null; }
                 stack.Add(new KeyValuePair<int, Task>(indent, task));
             }
-            if (root != null) Awake(root);
+            if (root != null) AwakeTasks(root);
             return root;
         }
 
-        static void Awake(Task task)
+        static void AwakeTasks(Task task)
         {
             task.OnAwake();
-            if (task is ParentTask parent) foreach (Task child in parent.children) Awake(child);
+            if (task is ParentTask parent) foreach (Task child in parent.children) AwakeTasks(child);
         }
 
         static readonly Dictionary<string, Type> s_Types = new Dictionary<string, Type>();
