@@ -164,9 +164,10 @@ public class JobsETests : MainCityJobs
     }
 
     // The tower: a reset and a sweep at the first floor are refused; the first floor is won by the deployed tank, and from its win
-    // panel the next floor is fought and won.
+    // panel the next floors are fought and won. With six floors won the fifth floor's chest opens, and after a reset a sweep
+    // (for gold) climbs to three floors short of the best.
     [Fact]
-    public void E5_TheTowerRefusesAResetAndASweepAtItsFirstFloorAndItsFloorsAreWonByADeployedTank()
+    public void E5_TheTowerRefusesAResetAndASweepAtItsFirstFloorItsFloorsAreWonByADeployedTankAndSixOpenAChestAndASweep()
     {
         OpenTower();
         Type("UICamera/PaTaAnchor(Clone) ResetFloor");
@@ -182,6 +183,25 @@ public class JobsETests : MainCityJobs
         TowerFloor();
         Assert.Equal(3, LevelData.GetInstance().pataInfo.currBoTime);
         Assert.True(Until(() => GameData.GetInstance().Token == tokens + 15 + 20), Commands.Show());   // the two floors' tokens
+        for (int floor = 3; floor <= 6; floor++)
+        {
+            Until(() => false, 0.5);
+            Type("UICamera/fightWin CloseALL");
+            TowerFloor();
+        }
+        BackToCity();
+        OpenTower();
+        FloorItem fifth = System.Array.Find(GameObject.Find("UICamera/PaTaAnchor(Clone)").GetComponentsInChildren<FloorItem>(), f => f.FloorNumber == 5);
+        Assert.True(fifth.canOpenBoxOBJ.activeSelf, Commands.Show());
+        fifth.OpenBox(fifth.canOpenBoxOBJ);
+        Assert.True(Until(() => fifth.openBoxOBJ.activeSelf), Commands.Show());
+        Type("UICamera/PaTaAnchor(Clone) ResetFloor");
+        Assert.True(Until(() => LevelData.GetInstance().resistResetResponse?.current == 0), Commands.Show());
+        int gold = GameData.GetInstance().Gold;
+        tokens = GameData.GetInstance().Token;
+        Type("UICamera/PaTaAnchor(Clone) SaoDang", "UICamera/PaTaAnchor(Clone) NormalSaoDang");
+        Assert.True(Until(() => LevelData.GetInstance().resistSweepResponse?.current == 3), Commands.Show());
+        Assert.True(Until(() => GameData.GetInstance().Token == tokens + 15 + 20 + 25 && GameData.GetInstance().Gold == gold - 3 * Table.GetDataTableData(23, 1)[0].Count), Commands.Show());
     }
 
     // A tower floor with no unit deployed: the wave destroys the commander and the floor is lost.

@@ -609,9 +609,9 @@ namespace StandIn
 
             On<ResistSweepRequest>(C.C2SRESISTSWEEPREQUEST, (ctx, req) => ctx.Change(p =>
             {
-                // mode 1 sweeps to the best wave for gold (DataTable 23 per wave), mode 2 (VIP) for free.
-                int from = p.ResistCurrent, to = p.ResistMaxWave;
-                if (to <= 5 || from >= to) throw new Refused(Err.NotExist);
+                // mode 1 sweeps to three short of the best wave for gold (DataTable 23 per wave, PaTa.SetSaoDangAnchor), mode 2 (VIP) to the best for free.
+                int from = p.ResistCurrent, to = req.mode == 2 ? p.ResistMaxWave : p.ResistMaxWave - 3;
+                if (p.ResistMaxWave <= 5 || from >= to) throw new Refused(Err.NotExist);
                 if (req.mode == 2 && p.Vip < Price(26, 1, 4)) throw new Refused(Err.LowLevel);
                 if (req.mode != 2) p.Pay(Res.Gold, (long)Price(23, 1, 10) * (to - from));
                 int token = Enumerable.Range(from + 1, to - from).Sum(w => Wave(w).token);
