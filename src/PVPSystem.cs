@@ -266,6 +266,10 @@ public class PVPSystem : MonoBehaviour
             for (int j = 0; j < units.Count; j++)
             {
                 armyList[units[j].name] = units[j];
+                if (isFriend)
+                {
+                    SetPuppet(units[j]);
+                }
             }
             MainUI.GetInstance().fightUI.RegisterGroup(units);
         }
@@ -280,6 +284,25 @@ public class PVPSystem : MonoBehaviour
         else
         {
             EmenyManager.GetInstance().CheckLeader(2);
+            // Another player's units act only on what its client sends through the battle server.
+            EmenyManager.GetInstance().SetPuppet(true);
+        }
+    }
+
+    /// <summary>
+    /// A unit another client drives: it replays the orders and shots the battle server relays.
+    /// </summary>
+    private static void SetPuppet(GameObject army)
+    {
+        PVPActor actor = army.GetComponent<PVPActor>();
+        if (actor != null)
+        {
+            actor.Puppet = true;
+        }
+        PVPTank tank = army.GetComponent<PVPTank>();
+        if (tank != null)
+        {
+            tank.Puppet = true;
         }
     }
 
@@ -360,6 +383,7 @@ public class PVPSystem : MonoBehaviour
             MainUI.GetInstance().fightUI.RegisterGroup(units);
         }
         EmenyManager.GetInstance().CheckLeader(2);
+        EmenyManager.GetInstance().SetPuppet(!IsHost);
     }
 
     public void SetMultiDefenceEnemyWaveNotify(int cmd, MemoryStream stream)

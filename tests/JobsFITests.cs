@@ -188,8 +188,8 @@ public class JobsFITests : MainCityJobs
     }
 
     // Both loaded, the rival's tank comes on the field in the north, the player's from the HUD's heavy tanks in the south, out of
-    // each other's sight. The rival's shot goes through the battle server. Taps: all groups, then the middle flag: the player's
-    // tank drives there, sees the rival's, closes in and fires (through the battle server) until the rival has no unit left.
+    // each other's sight. The rival's shot and order go through the battle server. Taps: all groups, then the middle flag: the
+    // player's tank drives there, meets the rival's, and fires (through the battle server) until the rival has no unit left.
     void FightTheRivalsTank(OtherPlayer other, string rivalPid)
     {
         string tank = other.Ask<UnitListResponse>(C.C2SCAMPREQUEST, new UnitListRequest()).units.Find(u => u.tid == 10002).id;
@@ -202,7 +202,10 @@ public class JobsFITests : MainCityJobs
         ArmyData me = GameObject.Find(mine).GetComponent<ArmyData>(), them = GameObject.Find(foe).GetComponent<ArmyData>();
         other.Battle(PVPMessageCmd.ON_C2B_DAMAGE, new C2BDamage { attackGoId = rivalPid + "_10002_0", hurtGoId = me.name, damage = -100 });   // a hit takes hit points
         Assert.True(Until(() => HurtCalculate.GetInstance().GetHp(me.name) == me.hp - 100), Commands.Show());
-        Vector3 start = me.transform.position;
+        Vector3 start = me.transform.position, flag = GameObject.Find("FightLevel/Flag2").transform.position;
+        // The rival's tank is driven by the rival's orders alone: it is sent to the flag's north side (no point is the origin).
+        other.Battle((PVPMessageCmd)C.C2S_BATTLE_ACTION, new BattleActionRequest { pid = rivalPid, armyOperate = new ArmyOperate { operate = 1, armyID = them.name,
+            serverID = them.serverID, pos = new V3 { x = them.transform.position.x, z = them.transform.position.z }, targetPos = new V3 { x = flag.x, z = flag.z + 3 }, needMove = true } });
         Type("UICamera SelectAllArmy", "FightLevel/Flag2 tap");
         Assert.True(Until(() => them.IsDie(), 20), Commands.Show());
         Assert.True(Vector3.Distance(start, me.transform.position) > 1, Commands.Show());
