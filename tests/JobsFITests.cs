@@ -200,8 +200,11 @@ public class JobsFITests : MainCityJobs
         Type("FightLevel ShowTankHeavy", "FightLevel/THGrid/10002 OnClick");
         Assert.True(Until(() => GameObject.Find(mine) != null), Commands.Show());
         ArmyData me = GameObject.Find(mine).GetComponent<ArmyData>(), them = GameObject.Find(foe).GetComponent<ArmyData>();
-        other.Battle(PVPMessageCmd.ON_C2B_DAMAGE, new C2BDamage { attackGoId = rivalPid + "_10002_0", hurtGoId = me.name, damage = -100 });   // a hit takes hit points
+        // A hit takes hit points; one by the player's tank, which the rival's client saw too, counts only from the player's.
+        other.Battle(PVPMessageCmd.ON_C2B_DAMAGE, new C2BDamage { attackGoId = me.name, hurtGoId = them.name, damage = -100 });
+        other.Battle(PVPMessageCmd.ON_C2B_DAMAGE, new C2BDamage { attackGoId = rivalPid + "_10002_0", hurtGoId = me.name, damage = -100 });
         Assert.True(Until(() => HurtCalculate.GetInstance().GetHp(me.name) == me.hp - 100), Commands.Show());
+        Assert.Equal(them.hp, HurtCalculate.GetInstance().GetHp(them.name));
         Vector3 start = me.transform.position, flag = GameObject.Find("FightLevel/Flag2").transform.position;
         // The rival's tank is driven by the rival's orders alone: it is sent to the flag's north side (no point is the origin).
         other.Battle((PVPMessageCmd)C.C2S_BATTLE_ACTION, new BattleActionRequest { pid = rivalPid, armyOperate = new ArmyOperate { operate = 1, armyID = them.name,

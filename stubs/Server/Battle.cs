@@ -209,6 +209,10 @@ namespace StandIn
                         // A hit (its damage a change of hit points, less than 0) is passed on; a unit whose hit points run out leaves
                         // its side, and a 1v1 side with none left loses.
                         C2BDamage d = Read<C2BDamage>(body);
+                        // Every client sees every shot and reports its hits; a hit counts once, from the client that drives the
+                        // attacker (the host the computer's units).
+                        string driver = f.Units.Keys.FirstOrDefault(pid => f.Units[pid].Contains(d.attackGoId ?? string.Empty));
+                        if (driver != null && (driver == Monster ? f.Pids[0] : driver) != c.Pid) break;
                         All(f, cmd, d);
                         int hp;
                         if (!f.Hp.TryGetValue(d.hurtGoId ?? string.Empty, out hp)) break;
