@@ -262,9 +262,9 @@ public class JobsFITests : MainCityJobs
         Assert.True(Until(() => Active("UICamera/TianTiAnchor(Clone)/historyGrid/TianTiResItem(Clone)")), Commands.Show());
     }
 
-    [Fact]
-    public void F5_ABeachHeadWithNoUnitBuiltIsLostWhenTheWaveTakesTheFlagAndABuildPointIsBought()
+    void StartBeachHead()
     {
+        PVPData.GetInstance().multiDefenceBattleOverNotify = null;   // the singletons outlive a test
         OpenZhenBa();
         Type("UICamera/ZhenBaAnchor(Clone) OpenCrowdModel");
         Assert.True(Until(() => Active("UICamera/PVPCrwodModelAnchor(Clone)")), Commands.Show());
@@ -278,6 +278,12 @@ public class JobsFITests : MainCityJobs
         Assert.True(Until(() => Active("UICamera/PVPBeachHeadAnchor(Clone)/pipeiBtn")), Commands.Show());
         Type("UICamera/PVPBeachHeadAnchor(Clone) StartPiPei");
         Assert.True(Until(() => Application.loadedLevelName == "PVP_dazuozhan", 30), Commands.Show());
+    }
+
+    [Fact]
+    public void F5_ABeachHeadWithNoUnitBuiltIsLostWhenTheWaveTakesTheFlagAndABuildPointIsBought()
+    {
+        StartBeachHead();
         // Ten build points for the diamond the box asks.
         int diamonds = GameData.GetInstance().Diamond, points = PVPBeachHead.GetInstance().PlayerPoint;
         Type("UICamera BuyPoint");
@@ -289,6 +295,27 @@ public class JobsFITests : MainCityJobs
         Assert.False(PVPData.GetInstance().multiDefenceBattleOverNotify.win);
         Assert.Equal(0, PVPData.GetInstance().multiDefenceBattleOverNotify.players[0].recvScore);
         Assert.True(Until(() => Active("UICamera/fightFall")), Commands.Show());
+    }
+
+    [Fact]
+    public void F5_TheBuiltHeavyTankSetOnTheWavesTankDestroysItAndTheKillIsCountedInTheLostRunsPoints()
+    {
+        StartBeachHead();
+        // A new account's one card (its soldiers are too few, PVPBeachHead.CreateArmyProtrait): the heavy tank, at the south flag.
+        string mine = "ActorGroup/10002/" + Game.GetInstance().Pid + "_10002_0", foe = "90002/npc_90002_1_0";
+        Assert.True(Until(() => Active("UICamera/THGrid/10002")), Commands.Show());
+        Type("UICamera ShowTankHeavy", "UICamera/THGrid/10002 OnClick");
+        Assert.True(Until(() => Active(mine)), Commands.Show());
+        // The first wave comes from the north; a tap sets the player's groups on its tank (the fewest hit points), which falls to two shots.
+        Assert.True(Until(() => Active(foe), 20), Commands.Show());
+        ArmyData them = GameObject.Find(foe).GetComponent<ArmyData>();
+        Type("UICamera SelectAllArmy", foe + " tap");
+        Assert.True(Until(() => them.isDie, 10), Commands.Show());
+        // Its five soldiers (500 hit points each against some 100 a shot, one unit of the player's on the field at a time) walk on
+        // onto the flag: the run is lost, with the kill in the player's points.
+        Assert.True(Until(() => PVPData.GetInstance().multiDefenceBattleOverNotify != null, 20), Commands.Show());
+        Assert.False(PVPData.GetInstance().multiDefenceBattleOverNotify.win);
+        Assert.True(PVPData.GetInstance().multiDefenceBattleOverNotify.players[0].recvScore > 0);
     }
 
     [Fact]
