@@ -306,11 +306,17 @@ public class JobsFITests : MainCityJobs
         Assert.True(Until(() => Active("UICamera/THGrid/10002")), Commands.Show());
         Type("UICamera ShowTankHeavy", "UICamera/THGrid/10002 OnClick");
         Assert.True(Until(() => Active(mine)), Commands.Show());
-        // The first wave comes from the north; a tap sets the player's groups on its tank (the fewest hit points), which falls to two shots.
+        // The first wave comes from the north. The player's groups on its tank (the fewest hit points): a tap on it, again until the
+        // tank's gun is set on it (the first may meet the ground); it falls to two shots, a point on the HUD.
         Assert.True(Until(() => Active(foe), 20), Commands.Show());
         ArmyData them = GameObject.Find(foe).GetComponent<ArmyData>();
-        Type("UICamera SelectAllArmy", foe + " tap");
-        Assert.True(Until(() => them.isDie, 10), Commands.Show());
+        PVPTank tank = GameObject.Find(mine).GetComponent<PVPTank>();
+        for (int i = 0; i < 10 && tank.GetSelectTarget() != them.transform; i++)
+        {
+            Type("UICamera SelectAllArmy", foe + " tap");
+            Until(() => tank.GetSelectTarget() == them.transform, 0.5);
+        }
+        Assert.True(Until(() => them.isDie && Label("UICamera/firstPlayerScoreLabel") == "1", 10), Commands.Show());
         // Its five soldiers (500 hit points each against some 100 a shot, one unit of the player's on the field at a time) walk on
         // onto the flag: the run is lost, with the kill in the player's points.
         Assert.True(Until(() => PVPData.GetInstance().multiDefenceBattleOverNotify != null, 20), Commands.Show());

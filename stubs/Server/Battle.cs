@@ -217,7 +217,8 @@ namespace StandIn
                         if (hp > 0 || owner == null) break;
                         f.Units[owner].Remove(d.hurtGoId);
                         string killer = f.Pids.FirstOrDefault(pid => f.Units[pid].Contains(d.attackGoId ?? string.Empty));
-                        if (owner == Monster && killer != null) f.Kills[killer]++;
+                        if (owner == Monster && killer != null)   // the beach head's points: the killer's new score to all
+                            All(f, (int)C.B2C_MULTI_DEFENCE_SCORE_CHANGE_NOTIFY, new MultiDefenceScoreChangeNotify { pid = killer, score = ++f.Kills[killer] });
                         if (f.Type != 2 && f.Units[owner].Count == 0) End(f, f.Pids.FirstOrDefault(p => p != owner), 0);
                         break;
                     }
@@ -364,7 +365,7 @@ namespace StandIn
 
         static B2CSetScore ScoreOf(Fight f, string pid)
         {
-            return new B2CSetScore { pid = pid, score = f.Scores[pid], flags = f.Flags.Values.Count(g => g == f.Pids.IndexOf(pid) + 1), createPoint = f.Points[pid] };
+            return new B2CSetScore { pid = pid, score = f.Type == 2 ? f.Kills[pid] : f.Scores[pid], flags = f.Flags.Values.Count(g => g == f.Pids.IndexOf(pid) + 1), createPoint = f.Points[pid] };
         }
 
         /// <summary>A player's battle connection closed: the other side wins a running 1v1.</summary>
