@@ -306,8 +306,8 @@ public class JobsFITests : MainCityJobs
         Assert.True(Until(() => Active("UICamera/THGrid/10002")), Commands.Show());
         Type("UICamera ShowTankHeavy", "UICamera/THGrid/10002 OnClick");
         Assert.True(Until(() => Active(mine)), Commands.Show());
-        // The first wave comes from the north. The player's groups on its tank (the fewest hit points): a tap on it, again until the
-        // tank's gun is set on it (the first may meet the ground); it falls to two shots, a point on the HUD.
+        // The first wave comes from the north. The player's groups on its tank (the fewest hit points): a tap on it, again while the
+        // player's tank aims at another; it falls to two shots, a point on the HUD.
         Assert.True(Until(() => Active(foe), 20), Commands.Show());
         ArmyData them = GameObject.Find(foe).GetComponent<ArmyData>();
         PVPTank tank = GameObject.Find(mine).GetComponent<PVPTank>();
