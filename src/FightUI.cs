@@ -163,6 +163,7 @@ public class FightUI : MonoBehaviour
             Stadium.GetInstance().CreateEnemy();
             Stadium.GetInstance().StartGame();
             DuoQi.GetInstance().Init();
+            DuoQi.GetInstance().StartGame();   // its countdown lets FindFlag send the groups to the flags
         }
         else if (levelType != FightLevel.LevelType.PVP)
         {

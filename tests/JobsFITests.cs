@@ -3,6 +3,7 @@
 // from OtherPlayer: a guest account on the stand-in's login server and a plain connection to its game server.
 using System;
 using System.IO;
+using System.Linq;
 using System.Net.Http;
 using System.Net.Sockets;
 using System.Text.Json;
@@ -92,43 +93,64 @@ public class JobsFITests : MainCityJobs
         Assert.True(Until(() => Application.loadedLevelName == "MainScene2" && Active("UICamera/userName"), 20), Commands.Show());
     }
 
-    // A rival for the arena: another account that has been to the arena (so it has a rank).
-    string ArenaRival()
+    // A rival for the arena: another account that has been to the arena (so it has a rank). Its lineup (the PVP team, as its lineup
+    // screen sets it) is its soldiers, or with them its tank and a second tank it unlocks with its parts (the factory's request).
+    string ArenaRival(bool tanks = false)
     {
         using var other = new OtherPlayer(server.Url);
         string rival = other.Ask<ResResponse>(C.C2SGETRESREQUEST, new ResRequest()).nickyName;
+        var units = other.Ask<UnitListResponse>(C.C2SCAMPREQUEST, new UnitListRequest()).units;
+        var team = new TeamInfo { id = other.Ask<TeamResponse>(C.C2STEAMREQUEST, new TeamRequest()).teams10.Find(t => t.selected).id, selected = true };
+        team.bps.Add(units.Find(u => u.tid == 10001).id);
+        if (tanks) team.bps.AddRange(new[] { units.Find(u => u.tid == 10002).id, other.Ask<UnlockUnitResponse>(C.C2SUNLOCKUNITREQUEST, new UnlockUnitRequest { unitId = 10003 }).unitInfo.id });
+        Assert.True(other.Ask<TeamSettingResponse>(C.C2STEAMSETTINGREQUEST, new TeamSettingRequest { team = team, type = 2 }).success);
         Assert.True(other.Ask<GrabFlagAdversariesResponse>(C.C2SGRABFLAGADVERSARIESREQUEST, new GrabFlagAdversariesRequest()).success);
         return rival;
     }
 
-    // The rival challenged and beaten: after the countdown all the groups (the HUD's select-all) go to each flag in turn (a tap on
-    // it) and hold it; three held flags drain the rival's score in twenty seconds. Then back to the city and the arena.
-    void WinArenaFight(string rival)
+    // The rival challenged; after the countdown both sides' groups go for the flags on their own (FindFlag) and fire at what they meet.
+    void ChallengeInTheArena(string rival)
     {
         Assert.True(Until(() => Slot(rival) != null), Commands.Show());
         Type(Slot(rival) + "/fightBtn OnClick");
         Assert.True(Until(() => Application.loadedLevelName == "battle_duizhan", 20), Commands.Show());
         Assert.True(Until(() => Active("UICamera/uiControlPanel"), 20), Commands.Show());   // the countdown
         Assert.True(Until(() => !Active("UICamera/uiControlPanel"), 20), Commands.Show());
-        Type("UICamera SelectAllArmy");
-        for (int i = 1; i <= 3; i++)
-        {
-            Type("FightLevel/Flag" + i + " tap");
-            Assert.True(Until(() => Active("FightLevel/actorFlagSprites" + i), 20), Commands.Show());
-        }
-        Assert.True(Until(() => Active("UICamera/fightWin"), 40), Commands.Show());
+    }
+
+    // The rival (its soldiers) beaten: all the groups (the HUD's select-all) go to the middle flag (a tap on it), meet the rival's
+    // soldiers on their way to the flags and destroy them, which wins before the flags drain the rival's score.
+    void WinArenaFight(string rival)
+    {
+        ChallengeInTheArena(rival);
+        Type("UICamera SelectAllArmy", "FightLevel/Flag2 tap");
+        Assert.True(Until(() => Active("UICamera/fightWin"), 20), Commands.Show());
+        Assert.NotEqual("0", Label("FightLevel/emenyScoreLabel"));
     }
 
     [Fact]
-    public void F1_TheRivalsFlagsTakenByTapsDrainItsScoreToAWin()
+    public void F1_TheRivalsSoldiersComeForTheFlagsFireAndFallToAWin()
     {
         string rival = ArenaRival();
         OpenArena();
         WinArenaFight(rival);
+        Assert.Contains(Enumerable.Range(0, 5), i => HurtCalculate.GetInstance().GetHp("10001_" + i) < 100);   // the rival's soldiers hit the player's
         var over = DuoQiData.GetInstance().grabFlagBattleChallengeOverResponse;
         Assert.True(over.win && over.currentRank < over.orginalRank && over.remainChallengeTimes == 4);
         Until(() => false, 2.5);   // the score loop stops with the result: no second end request, which the server refuses
         Assert.False(Active("UICamera/MessageBox1(Clone)"), Commands.Show());
+    }
+
+    [Fact]
+    public void F1_TheRivalsTanksTakeAFlagAndDestroyTheIdleChallengersUnitsToALoss()
+    {
+        string rival = ArenaRival(tanks: true);
+        OpenArena();
+        ChallengeInTheArena(rival);
+        Assert.True(Until(() => Active("UICamera/fightFall"), 20), Commands.Show());
+        Assert.True(Active("FightLevel/emenyFlagSprites1") && ActorManager.GetInstance().GetActorList().Count == 0, Commands.Show());
+        var over = DuoQiData.GetInstance().grabFlagBattleChallengeOverResponse;
+        Assert.True(!over.win && over.currentRank == over.orginalRank && !Active("UICamera/fightWin"));
     }
 
     [Fact]
