@@ -161,6 +161,8 @@ public class FightUI : MonoBehaviour
         {
             Stadium.GetInstance().CreatePlayerActor();
             Stadium.GetInstance().CreateEnemy();
+            ActorManager.GetInstance().StopAI();   // both sides wait out the countdown, after which Stadium starts their AI
+            EmenyManager.GetInstance().StopAI();
             Stadium.GetInstance().StartGame();
             DuoQi.GetInstance().Init();
             DuoQi.GetInstance().StartGame();   // its countdown lets FindFlag send the groups to the flags
