@@ -116,6 +116,8 @@ public class JobsFITests : MainCityJobs
         Assert.True(Until(() => Application.loadedLevelName == "battle_duizhan", 20), Commands.Show());
         Assert.True(Until(() => Active("UICamera/uiControlPanel"), 20), Commands.Show());   // the countdown
         Assert.True(Until(() => !Active("UICamera/uiControlPanel"), 20), Commands.Show());
+        // no one fired in the countdown: the player's six units (five soldiers and a tank) are whole
+        Assert.Equal(6, ActorManager.GetInstance().GetActorList().FindAll(u => HurtCalculate.GetInstance().GetHp(u.name) == u.GetComponent<ArmyData>().hp).Count);
     }
 
     // The rival (its soldiers) beaten: all the groups (the HUD's select-all) go to the middle flag (a tap on it), meet the rival's
