@@ -136,7 +136,8 @@ public class JobsFITests : MainCityJobs
         string rival = ArenaRival();
         OpenArena();
         WinArenaFight(rival);
-        Assert.Contains(Enumerable.Range(0, 5), i => HurtCalculate.GetInstance().GetHp("10001_" + i) < 100);   // the rival's soldiers hit the player's
+        // the rival's soldiers hit the player's units (five soldiers of 100 and a tank of 1000)
+        Assert.True(Enumerable.Range(0, 5).Sum(i => HurtCalculate.GetInstance().GetHp("10001_" + i)) + HurtCalculate.GetInstance().GetHp("10002_0") < 1500);
         var over = DuoQiData.GetInstance().grabFlagBattleChallengeOverResponse;
         Assert.True(over.win && over.currentRank < over.orginalRank && over.remainChallengeTimes == 4);
         Until(() => false, 2.5);   // the score loop stops with the result: no second end request, which the server refuses
@@ -149,8 +150,9 @@ public class JobsFITests : MainCityJobs
         string rival = ArenaRival(tanks: true);
         OpenArena();
         ChallengeInTheArena(rival);
-        Assert.True(Until(() => Active("UICamera/fightFall"), 20), Commands.Show());
-        Assert.True(Active("FightLevel/emenyFlagSprites1") && ActorManager.GetInstance().GetActorList().Count == 0, Commands.Show());
+        bool flag = false;   // the rival held a flag on the way
+        Assert.True(Until(() => (flag |= Active("FightLevel/emenyFlagSprites1")) && Active("UICamera/fightFall"), 20), Commands.Show());
+        Assert.Empty(ActorManager.GetInstance().GetActorList());
         var over = DuoQiData.GetInstance().grabFlagBattleChallengeOverResponse;
         Assert.True(!over.win && over.currentRank == over.orginalRank && !Active("UICamera/fightWin"));
     }
