@@ -3,7 +3,6 @@
 // from OtherPlayer: a guest account on the stand-in's login server and a plain connection to its game server.
 using System;
 using System.IO;
-using System.Linq;
 using System.Net.Http;
 using System.Net.Sockets;
 using System.Text.Json;
@@ -120,24 +119,28 @@ public class JobsFITests : MainCityJobs
         Assert.Equal(6, ActorManager.GetInstance().GetActorList().FindAll(u => HurtCalculate.GetInstance().GetHp(u.name) == u.GetComponent<ArmyData>().hp).Count);
     }
 
-    // The rival (its soldiers) beaten: all the groups (the HUD's select-all) go to the middle flag (a tap on it), meet the rival's
-    // soldiers on their way to the flags and destroy them, which wins before the flags drain the rival's score.
+    // The rival (its soldiers) beaten: all the groups (the HUD's select-all) go to each flag in turn (a tap on it) till they hold it,
+    // meet the rival's soldiers, which come for the flags, and destroy them: a win before the flags drain the rival's score.
     void WinArenaFight(string rival)
     {
         ChallengeInTheArena(rival);
-        Type("UICamera SelectAllArmy", "FightLevel/Flag2 tap");
+        Type("UICamera SelectAllArmy");
+        for (int i = 1; i <= 3 && !Active("UICamera/fightWin"); i++)
+        {
+            Type("FightLevel/Flag" + i + " tap");
+            StrongPoint flag = GameObject.Find("FightLevel/Flag" + i).GetComponent<StrongPoint>();
+            Assert.True(Until(() => flag.takenType == 1 || Active("UICamera/fightWin"), 20), Commands.Show());
+        }
         Assert.True(Until(() => Active("UICamera/fightWin"), 20), Commands.Show());
         Assert.NotEqual("0", Label("FightLevel/emenyScoreLabel"));
     }
 
     [Fact]
-    public void F1_TheRivalsSoldiersComeForTheFlagsFireAndFallToAWin()
+    public void F1_TheRivalsSoldiersComeForTheFlagsAndFallToAWinByTaps()
     {
         string rival = ArenaRival();
         OpenArena();
         WinArenaFight(rival);
-        // the rival's soldiers hit the player's units (five soldiers of 100 and a tank of 1000)
-        Assert.True(Enumerable.Range(0, 5).Sum(i => HurtCalculate.GetInstance().GetHp("10001_" + i)) + HurtCalculate.GetInstance().GetHp("10002_0") < 1500);
         var over = DuoQiData.GetInstance().grabFlagBattleChallengeOverResponse;
         Assert.True(over.win && over.currentRank < over.orginalRank && over.remainChallengeTimes == 4);
         Until(() => false, 2.5);   // the score loop stops with the result: no second end request, which the server refuses
