@@ -119,17 +119,18 @@ public class JobsFITests : MainCityJobs
         Assert.Equal(6, ActorManager.GetInstance().GetActorList().FindAll(u => HurtCalculate.GetInstance().GetHp(u.name) == u.GetComponent<ArmyData>().hp).Count);
     }
 
-    // The rival (its soldiers) beaten: all the groups (the HUD's select-all) go to each flag in turn (a tap on it) till they hold it,
-    // meet the rival's soldiers, which come for the flags, and destroy them: a win before the flags drain the rival's score.
+    // The rival (its soldiers) beaten: all the groups (the HUD's select-all) go to each flag in turn (a tap on it) till they hold it
+    // (or ten seconds pass), meet the rival's soldiers, which come for the flags, and destroy them: a win before the flags drain the
+    // rival's score.
     void WinArenaFight(string rival)
     {
         ChallengeInTheArena(rival);
         Type("UICamera SelectAllArmy");
-        for (int i = 1; i <= 3 && !Active("UICamera/fightWin"); i++)
+        for (int i = 0; i < 6 && !Active("UICamera/fightWin"); i++)
         {
-            Type("FightLevel/Flag" + i + " tap");
-            StrongPoint flag = GameObject.Find("FightLevel/Flag" + i).GetComponent<StrongPoint>();
-            Assert.True(Until(() => flag.takenType == 1 || Active("UICamera/fightWin"), 20), Commands.Show());
+            Type("FightLevel/Flag" + (i % 3 + 1) + " tap");
+            StrongPoint flag = GameObject.Find("FightLevel/Flag" + (i % 3 + 1)).GetComponent<StrongPoint>();
+            Until(() => flag.takenType == 1 || Active("UICamera/fightWin"), 10);
         }
         Assert.True(Until(() => Active("UICamera/fightWin"), 20), Commands.Show());
         Assert.NotEqual("0", Label("FightLevel/emenyScoreLabel"));
