@@ -29,12 +29,16 @@ namespace StandIn
         public Dictionary<string, int> Scores = new Dictionary<string, int>(), Points = new Dictionary<string, int>();
         /// <summary>Flag id -> owning group (0 none).</summary>
         public Dictionary<int, int> Flags = new Dictionary<int, int>();
+        /// <summary>Flag id -> names of the units in its area (the clients' enter and exit reports).</summary>
+        public Dictionary<int, HashSet<string>> OnFlag = new Dictionary<int, HashSet<string>>();
         public bool Started, Over;
-        public int Wave;
+        public int Wave, Seconds;
         public long StartMs, WaveMs;
         /// <summary>Pid -> names of its units alive on the field (from the builds and the relayed damage).</summary>
         public Dictionary<string, HashSet<string>> Units = new Dictionary<string, HashSet<string>>();
         public Dictionary<string, int> Hp = new Dictionary<string, int>();
+        /// <summary>Unit name -> the pid that put it on the field (kept after its death, for its shells still flying).</summary>
+        public Dictionary<string, string> Owners = new Dictionary<string, string>();
         /// <summary>Pid -> the computer's units its units destroyed (the beach head's points).</summary>
         public Dictionary<string, int> Kills = new Dictionary<string, int>();
     }
@@ -43,9 +47,10 @@ namespace StandIn
     {
         // A side's score starts as the client's InitScore and loses 1, 2 or 4 a second while the other holds 1, 2 or 3+ flags
         // (PVPChallenge1v1.ChangeScore); a battle lasts at most BattleSeconds; the beach head sends its Waves WaveSeconds apart.
+        // Build points start at the client's StartPoints and grow by 1 every 2 s to its cap (PVPChallenge1v1 and PVPBeachHead.AddPoint).
         // The beach head's box sells PointsPerDiamond build points a diamond (PVPBeachHead.BuyPoint); its monsters come in Monster
         // units ("npc" owns them), from the north towards the flag.
-        const int StartPoints = 100, InitScore = 300, BattleSeconds = 300, Waves = 3, WaveSeconds = 10, PointsPerDiamond = 10;
+        const int StartPoints = 20, PointCap1v1 = 99, PointCapBeach = 60, InitScore = 300, BattleSeconds = 300, Waves = 3, WaveSeconds = 10, PointsPerDiamond = 10;
         const string Monster = "npc";
         static readonly System.Threading.Timer ticker = new System.Threading.Timer(_ => Tick(), null, 1000, 1000);
         static readonly object gate = new object();
@@ -211,7 +216,7 @@ namespace StandIn
                         C2BDamage d = Read<C2BDamage>(body);
                         // Every client sees every shot and reports its hits; a hit counts once, from the client that drives the
                         // attacker (the host the computer's units).
-                        string driver = f.Units.Keys.FirstOrDefault(pid => f.Units[pid].Contains(d.attackGoId ?? string.Empty));
+                        string driver = f.Owners.GetValueOrDefault(d.attackGoId ?? string.Empty);
                         if (driver != null && (driver == Monster ? f.Pids[0] : driver) != c.Pid) break;
                         All(f, cmd, d);
                         int hp;
@@ -220,9 +225,10 @@ namespace StandIn
                         string owner = f.Units.Keys.FirstOrDefault(pid => f.Units[pid].Contains(d.hurtGoId));
                         if (hp > 0 || owner == null) break;
                         f.Units[owner].Remove(d.hurtGoId);
-                        string killer = f.Pids.FirstOrDefault(pid => f.Units[pid].Contains(d.attackGoId ?? string.Empty));
-                        if (owner == Monster && killer != null)   // the beach head's points: the killer's new score to all
-                            All(f, (int)C.B2C_MULTI_DEFENCE_SCORE_CHANGE_NOTIFY, new MultiDefenceScoreChangeNotify { pid = killer, score = ++f.Kills[killer] });
+                        foreach (int flag in f.OnFlag.Keys.ToList())
+                            if (f.OnFlag[flag].Remove(d.hurtGoId)) CheckFlag(f, flag);
+                        if (owner == Monster && driver != null && driver != Monster)   // the beach head's points: the killer's new score to all
+                            All(f, (int)C.B2C_MULTI_DEFENCE_SCORE_CHANGE_NOTIFY, new MultiDefenceScoreChangeNotify { pid = driver, score = ++f.Kills[driver] });
                         if (f.Type != 2 && f.Units[owner].Count == 0) End(f, f.Pids.FirstOrDefault(p => p != owner), 0);
                         break;
                     }
@@ -240,6 +246,7 @@ namespace StandIn
                         for (int i = 0; i < Math.Max(1, unit.count); i++)   // the clients name a unit "<pid>_<tid>_<n>" (PVPSystem.CreatePVPPlayerActor)
                         {
                             f.Units[c.Pid].Add(c.Pid + "_" + unit.tid + "_" + i);
+                            f.Owners[c.Pid + "_" + unit.tid + "_" + i] = c.Pid;
                             f.Hp[c.Pid + "_" + unit.tid + "_" + i] = unit.hp;
                         }
                         All(f, cmd, new B2CCreateArmy { bornPlace = a.bornPlace, pid = c.Pid, unitInfo = unit, createPoint = f.Points[c.Pid] });
@@ -264,23 +271,18 @@ namespace StandIn
                     break;
                 case (int)B.ON_C2B_ENTER_FLAGAREA:
                     {
-                        // A unit on a flag takes it for its side at once (the computer's group follows the players'); the beach head
-                        // is lost when the computer takes its flag.
                         C2BEnterFlagArea e = Read<C2BEnterFlagArea>(body);
-                        string side = f.Units.Keys.FirstOrDefault(pid => f.Units[pid].Contains(e.goId ?? string.Empty));
-                        if (side == null) break;
-                        group = side == Monster ? f.Pids.Count + 1 : f.Pids.IndexOf(side) + 1;
-                        int owner;
-                        if (f.Flags.TryGetValue(e.flagId, out owner) && owner == group) break;
-                        f.Flags[e.flagId] = group;
-                        All(f, (int)B.ON_B2C_UPDATE_FLAGSTATUS, new B2CUpdateFlagStatus { flagId = e.flagId, group = group, progress = 100 });
-                        All(f, (int)B.ON_B2C_CAPTURE_FLAG, new B2CCaptureFlag { flagId = e.flagId, group = group });
-                        foreach (string pid in f.Pids) All(f, (int)B.ON_B2C_SETSCORE, ScoreOf(f, pid));
-                        if (f.Type == 2 && side == Monster) End(f, null, 0);
+                        if (!f.OnFlag.ContainsKey(e.flagId)) f.OnFlag[e.flagId] = new HashSet<string>();
+                        f.OnFlag[e.flagId].Add(e.goId ?? string.Empty);
+                        CheckFlag(f, e.flagId);
                         break;
                     }
                 case (int)B.ON_C2B_EXIT_FLAGAREA:
-                    break;
+                    {
+                        C2BExitFlagArea e = Read<C2BExitFlagArea>(body);
+                        if (f.OnFlag.ContainsKey(e.flagId) && f.OnFlag[e.flagId].Remove(e.goId ?? string.Empty)) CheckFlag(f, e.flagId);
+                        break;
+                    }
                 case (int)C.C2S_MULTI_DEFENCE_BUY_CREATE_POINT:
                     {
                         int buy = Math.Max(0, Read<MultiDefenceBuyCreatePointRequest>(body).buyPoint);
@@ -309,6 +311,24 @@ namespace StandIn
             }
         }
 
+        /// <summary>
+        /// A side alone in a flag's area takes the flag (the computer's group follows the players'); with both sides there it stays
+        /// as it is (StrongPoint's rule). The beach head is lost when the computer takes its flag.
+        /// </summary>
+        static void CheckFlag(Fight f, int flagId)
+        {
+            if (f.Over) return;
+            var sides = f.OnFlag[flagId].Select(go => f.Units.Keys.FirstOrDefault(pid => f.Units[pid].Contains(go))).Where(pid => pid != null).Distinct().ToList();
+            if (sides.Count != 1) return;
+            int group = sides[0] == Monster ? f.Pids.Count + 1 : f.Pids.IndexOf(sides[0]) + 1, owner;
+            if (f.Flags.TryGetValue(flagId, out owner) && owner == group) return;
+            f.Flags[flagId] = group;
+            All(f, (int)B.ON_B2C_UPDATE_FLAGSTATUS, new B2CUpdateFlagStatus { flagId = flagId, group = group, progress = 100 });
+            All(f, (int)B.ON_B2C_CAPTURE_FLAG, new B2CCaptureFlag { flagId = flagId, group = group });
+            foreach (string pid in f.Pids) All(f, (int)B.ON_B2C_SETSCORE, ScoreOf(f, pid));
+            if (f.Type == 2 && sides[0] == Monster) End(f, null, 0);
+        }
+
         /// <summary>The computer's next wave against the beach head.</summary>
         static void NextWave(Fight f)
         {
@@ -324,6 +344,7 @@ namespace StandIn
                 {
                     string name = Monster + "_" + info.tid + "_" + f.Wave + "_" + i;
                     f.Units[Monster].Add(name);
+                    f.Owners[name] = Monster;
                     f.Hp[name] = m.I("hp");
                     info.gos.Add(new PVPBattleUnitGameObject { name = name, hp = m.I("hp"), currAnimName = "Idle", pos = new V3 { x = x * 3 - 9, z = 30 },
                         quat = new CSProtoData.Quaternion { w = 1 } });
@@ -346,6 +367,8 @@ namespace StandIn
                 {
                     if (f.Over) continue;
                     long now = Clock.NowMs;
+                    if (++f.Seconds % 2 == 0)
+                        foreach (string pid in f.Pids) f.Points[pid] = Math.Max(f.Points[pid], Math.Min(f.Type == 2 ? PointCapBeach : PointCap1v1, f.Points[pid] + 1));
                     if (f.Type == 2)
                     {
                         if (f.Wave == 0 || now - f.WaveMs < WaveSeconds * 1000L) continue;
