@@ -238,6 +238,44 @@ public class StartJobsTests : IClassFixture<StandInServer>, IDisposable
         Assert.True(Until(() => Shows(GameLangrage.GetCharactor("1165"))), Commands.Show());
     }
 
+    [Fact]
+    public void A9_ForgotPasswordRefusesAShortNameAndABadMail()
+    {
+        Type("UICamera Enter", "UICamera ForgetPwd");
+        Assert.True(Active("UICamera/ForgetPwdAnchor"), Commands.Show());
+        Type("UICamera/mailUserName=abc", "UICamera/mailAddress=a@b.cn", "UICamera Mail");
+        Assert.True(Shows(GameLangrage.GetCharactor("8")), Commands.Show());
+        Type("UICamera/mailUserName=" + name, "UICamera/mailAddress=not-a-mail", "UICamera Mail");
+        Assert.True(Until(() => Shows(GameLangrage.GetCharactor("33"))), Commands.Show());
+    }
+
+    // CampSelect (side, portrait and name, checks 128/129/125) is on no scene the program loads, and no reply reaches it: AuthStoC
+    // sends the create request itself for an account without a player. So a new account's first entry creates its player, later ones find it.
+    [Fact]
+    public void A10_ANewAccountsPlayerIsCreatedOnItsFirstEntryOnly()
+    {
+        Registered();
+        string pid = null;
+        for (int entry = 0; entry < 2; entry++)
+        {
+            if (entry > 0) { GameServerNetProcess.GetInstance().ClearSocket(); Launch(); }
+            Type("UICamera Land2");
+            Assert.True(Until(LoggedIn), Commands.Show());
+            GameData.GetInstance().Camp = -1;
+            Type("UICamera ConnectGameServer");
+            Assert.True(Until(() => Application.loadedLevelName == "MainScene2" && Label("userName").Length > 0, 30), Commands.Show());
+            Assert.Equal(pid ?? Game.GetInstance().Pid, Game.GetInstance().Pid);
+            pid = Game.GetInstance().Pid;
+        }
+    }
+
+    [Fact]
+    public void A12_QuitFromLandingExitsTheApp()
+    {
+        Type("UICamera QuitGame");
+        Assert.True(StandInPlayer.QuitRequested);
+    }
+
     static string Label(string path)
     {
         GameObject go = GameObject.Find("UICamera/" + path);
