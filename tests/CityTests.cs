@@ -36,7 +36,7 @@ public class CityTests : MainCityJobs
         Type("UICamera Land2");
         Assert.True(Until(() => Active("UICamera/ServerEnterAnchor")), Commands.Show());
         Type("UICamera ConnectGameServer");
-        Assert.True(Until(() => Application.loadedLevelName == "MainScene2" && GameData.GetInstance().Init), Commands.Show());
+        Assert.True(Until(() => Application.loadedLevelName == "MainScene2" && Label("UICamera/userName").Length > 0), Commands.Show());
         OpenAccount();
         Type(AccountUI + " ChangeAccount");   // the platform's logout, then the server's clear-player reply
         Assert.True(Until(AtLanding), Commands.Show());
