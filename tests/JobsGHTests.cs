@@ -1,12 +1,15 @@
 // Jobs G (social: chat, friends, mail) and H (guild) from the main city, as the player types them.
 using System.IO;
+using CSProtoData;
 using StandInHost;
 using UnityEngine;
 using Xunit;
 
 public class JobsGHTests : MainCityJobs
 {
-    public JobsGHTests(StandInServer server) : base(server) { }
+    readonly StandInServer server;
+
+    public JobsGHTests(StandInServer server) : base(server) { this.server = server; }
 
     const string Group = "UICamera/GroupAnchor(Clone)", Guild = Group + "/groupInfoObj", Chat = "UICamera/ChatAnchor(Clone)";
 
@@ -219,6 +222,30 @@ public class JobsGHTests : MainCityJobs
         Assert.True(Until(() => Active(Friends + "/friendsGrid/" + friend)), Commands.Show());
         Type(Friends + "/friendsGrid/" + friend + " SendOil");
         Assert.True(Until(() => Shows(Text("527"))), Commands.Show());
+    }
+
+    [Fact]
+    public void G4_RemoveAFriendFromTheirChatLine()
+    {
+        // Another player asks to be friends, is accepted, then says something on the world channel.
+        using var other = new OtherPlayer(server.Url);
+        other.Ask<AddFriendResponse>(MessageCmdConstant.C2S_ADD_FRIEND_REQURST, new AddFriendRequest { id = Game.GetInstance().Pid });
+        const string Friends = "UICamera/FriendsAnchor(Clone)", Info = "UICamera/PlayerInfoAnchor(Clone)";
+        Type("UICamera/friendsBtn OnClick");
+        Assert.True(Until(() => Active(Friends + "/inputLabel")), Commands.Show());
+        Type(Friends + " ShowAODFirends", Friends + "/aOrDObj AgreeAll");
+        Assert.True(Until(() => FriendsData.GetInstance().CheckMyFriend(other.Pid)), Commands.Show());
+        Until(() => false, 1.1);
+        Type("UICamera OpenChatAchor");
+        Assert.True(Until(() => Active(Chat + "/inputLabel")), Commands.Show());
+        other.Ask<ChatResponse>(MessageCmdConstant.C2SCHATREQUEST, new ChatRequest { text = "hello friend" });
+        Assert.True(Until(() => Active(Chat + "/worldgrid/" + other.Pid)), Commands.Show());
+        Type(Chat + "/worldgrid/" + other.Pid + " ShowPersonal");   // the line's player: their card, with the remove button
+        Assert.True(Until(() => Active(Info + "/removeFriendBtn")), Commands.Show());
+        Type(Info + " RemoveFrienConfird", "UICamera/MessageBox2(Clone)/Enter OnClick");
+        Assert.True(Until(() => !FriendsData.GetInstance().CheckMyFriend(other.Pid) && !Active(Info)), Commands.Show());
+        Type(Chat + "/worldgrid/" + other.Pid + " ShowPersonal");   // the server no longer counts them a friend
+        Assert.True(Until(() => Active(Info + "/addFriendBtn")), Commands.Show());
     }
 
     [Fact]
