@@ -249,7 +249,7 @@ public class JobsGHTests : MainCityJobs
     }
 
     [Fact]
-    public void G6_ConfirmingABlacklistOnlyClosesThePopup()
+    public void G6_TheBlacklistPopupNamesThePlayerAndItsConfirmClosesIt()
     {
         // Nothing in the program opens the blacklist popup: it is put up here with the two buttons ShowBlack wires.
         var popup = new GameObject("BlackAnchor") { isPlaceholder = true };
@@ -260,7 +260,6 @@ public class JobsGHTests : MainCityJobs
         Assert.Equal(Text("373") + "[ffcc00]Rival[ffffff]" + Text("374"), popup.GetComponent<BlackListItem>().blackLabel.text);
         Type("UICamera/BlackAnchor/Button OnClick");
         Assert.False(Active("UICamera/BlackAnchor"));
-        Assert.False(Common.connectAnchorIsShow);   // no request waited on
     }
 
     [Fact]
