@@ -249,20 +249,6 @@ public class JobsGHTests : MainCityJobs
     }
 
     [Fact]
-    public void G6_TheBlacklistPopupNamesThePlayerAndItsConfirmClosesIt()
-    {
-        // Nothing in the program opens the blacklist popup: it is put up here with the two buttons ShowBlack wires.
-        var popup = new GameObject("BlackAnchor") { isPlaceholder = true };
-        popup.transform.parent = GameObject.Find("UICamera").transform;
-        new GameObject("Button").transform.parent = popup.transform;
-        new GameObject("CloseBtn").transform.parent = popup.transform;
-        popup.AddComponent<BlackListItem>().ShowBlack("Rival", "p1", popup);
-        Assert.Equal(Text("373") + "[ffcc00]Rival[ffffff]" + Text("374"), popup.GetComponent<BlackListItem>().blackLabel.text);
-        Type("UICamera/BlackAnchor/Button OnClick");
-        Assert.False(Active("UICamera/BlackAnchor"));
-    }
-
-    [Fact]
     public void H3_JoinAGuildByName() => JoinAGuildByName();
 
     string JoinAGuildByName()

@@ -45,6 +45,7 @@ namespace UnityEngine
                 var uri = new Uri(address);
                 if (uri.IsFile) { m_Bytes = await File.ReadAllBytesAsync(uri.LocalPath); return; }
                 var req = new HttpRequestMessage(post != null ? HttpMethod.Post : HttpMethod.Get, uri);
+                req.Headers.ConnectionClose = true;   // a request a connection: a kept one the server has dropped meanwhile fails the write
                 if (post != null) req.Content = new ByteArrayContent(post);
                 if (headers != null)
                     foreach (var h in headers)
