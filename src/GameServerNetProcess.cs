@@ -1323,6 +1323,9 @@ public class GameServerNetProcess : MonoBehaviour {
             case (int)MessageCmdConstant.S2C_GET_MULTI_DEFENCE_INFO_RESPONSE:
                 BeachHeadData.GetInstance().SetGetMultiDefenceInfoResponse(cmd, stream);
                 break;
+            case (int)MessageCmdConstant.S2C_MULTI_DEFENCE_ACTIVATE_UNIT_RESPONSE:
+                BeachHeadData.GetInstance().SetMultiDefenceActivateUnitResponse(cmd, stream);
+                break;
             case (int)MessageCmdConstant.S2C_GVG_INFO_RESPONSE:
                 SetGVGInfo(cmd, stream);
                 receiveMessageTime = Game.GetInstance().time;

@@ -298,9 +298,8 @@ public class JobsFITests : MainCityJobs
         Assert.True(Until(() => Active("UICamera/TianTiAnchor(Clone)/historyGrid/TianTiResItem(Clone)")), Commands.Show());
     }
 
-    void StartBeachHead()
+    void OpenBeachHead()
     {
-        PVPData.GetInstance().multiDefenceBattleOverNotify = null;   // the singletons outlive a test
         OpenZhenBa();
         Type("UICamera/ZhenBaAnchor(Clone) OpenCrowdModel");
         Assert.True(Until(() => Active("UICamera/PVPCrwodModelAnchor(Clone)")), Commands.Show());
@@ -308,6 +307,12 @@ public class JobsFITests : MainCityJobs
         Type("UICamera/PVPCrwodModelAnchor(Clone) OpenBeachHeadEasy");
         Assert.True(Until(() => Active("UICamera/BeachHeadAnchor(Clone)/items")), Commands.Show());
         Until(() => false, 1.1);
+    }
+
+    void StartBeachHead(bool open = true)
+    {
+        PVPData.GetInstance().multiDefenceBattleOverNotify = null;   // the singletons outlive a test
+        if (open) OpenBeachHead();
         Type("UICamera/BeachHeadAnchor(Clone) Fight");
         Assert.True(Until(() => Shows(Text("1373"))), Commands.Show());   // the lineup is not full: fight anyway
         Type("UICamera/MessageBox5(Clone)/Func2Btn OnClick");
@@ -319,7 +324,16 @@ public class JobsFITests : MainCityJobs
     [Fact]
     public void F5_ABeachHeadWithNoUnitBuiltIsLostWhenTheWaveTakesTheFlagAndABuildPointIsBought()
     {
-        StartBeachHead();
+        // The exchange panel: the first unit unlocks at no points (the server's reply), the second needs 100.
+        const string Exchange = "UICamera/BeachHeadAnchor(Clone)/exchangeContainer/";
+        OpenBeachHead();
+        Type("UICamera/BeachHeadAnchor(Clone) ShowExchangePanel", Exchange + "unit1 unLock");
+        Assert.True(Until(() => BeachHeadData.GetInstance().exchangedUnitIDList.Contains(10001)), Commands.Show());
+        Assert.Equal(Text("458"), Label(Exchange + "unit1/scoreLabel"));
+        Assert.True(!Active(Exchange + "unit2/unlockBtn") && Label(Exchange + "unit2/scoreLabel") == string.Format(Text("738"), 100), Commands.Show());
+        Type("UICamera/BeachHeadAnchor(Clone)/UnShowExchangePanelBtn OnClick");
+        Assert.False(Active(Exchange + "unit1"), Commands.Show());
+        StartBeachHead(open: false);
         // Ten build points for the diamond the box asks.
         int diamonds = GameData.GetInstance().Diamond, points = PVPBeachHead.GetInstance().PlayerPoint;
         Type("UICamera BuyPoint");

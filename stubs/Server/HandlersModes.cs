@@ -651,9 +651,22 @@ namespace StandIn
                 return rep;
             }));
 
-            // The beach head's points (each battle's waves held, Battle.End) count towards its unit unlocks; none is redeemed here.
+            // The beach head's points (the enemy units destroyed, Battle.End) unlock its units once each, at the unlock table's score.
             On<GetMultiDefenceInfoRequest>(C.C2S_GET_MULTI_DEFENCE_INFO_REQUEST, (ctx, req) => ctx.Read(p =>
-                new GetMultiDefenceInfoResponse { success = true, score = p.BeachScore }));
+            {
+                var rep = new GetMultiDefenceInfoResponse { success = true, score = p.BeachScore };
+                rep.ownedUnits.AddRange(p.BeachUnits);
+                return rep;
+            }));
+            On<MultiDefenceActivateUnitRequest>(C.C2S_MULTI_DEFENCE_ACTIVATE_UNIT_REQUEST, (ctx, req) => ctx.Change(p =>
+            {
+                Row row = Tables.Rows("UnitUnlockTable").FirstOrDefault(r => r.I("unitId") == req.unitId);
+                if (row == null) throw new Refused(Err.NotExist);
+                if (p.BeachUnits.Contains(req.unitId)) throw new Refused(Err.Claimed);
+                if (p.BeachScore < row.I("score")) throw new Refused(Err.FewPoints);
+                p.BeachUnits.Add(req.unitId);
+                return new MultiDefenceActivateUnitResponse { success = true, unitId = req.unitId };
+            }));
 
             On<GetTransportInfoRequest>(C.C2S_GET_TRANSPORT_INFO_REQUEST, (ctx, req) => ctx.Read(p =>
                 new GetTransportInfoResponse { success = true, totalTimes = Daily.TransportTimes, remainTimes = Math.Max(0, Daily.TransportTimes - p.Today().Transports) }));

@@ -130,6 +130,8 @@ namespace StandIn
         public int LadderScore;
         public int LadderRank = 1;
         public int BeachScore;
+        /// <summary>The beach head's units unlocked with its points.</summary>
+        public List<int> BeachUnits = new List<int>();
         public long GrabFlagScore;
         public int WeekScore;
         public int NextId = 1;

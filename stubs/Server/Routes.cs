@@ -192,6 +192,7 @@ namespace StandIn
             R(C.C2S_END_TRANSPORT_REQUEST, typeof(EndTransportRequest), typeof(EndTransportResponse));
             R(C.C2S_SWEEP_TRANSPORT_REQUEST, typeof(SweepTransportRequest), typeof(SweepTransportResponse));
             R(C.C2S_GET_MULTI_DEFENCE_INFO_REQUEST, typeof(GetMultiDefenceInfoRequest), typeof(GetMultiDefenceInfoResponse));
+            R(C.C2S_MULTI_DEFENCE_ACTIVATE_UNIT_REQUEST, typeof(MultiDefenceActivateUnitRequest), typeof(MultiDefenceActivateUnitResponse));
             R(C.C2S_GVG_INFO_REQUEST, typeof(GVGInfoRequest), typeof(GVGInfoResponse));
             R(C.C2S_GVG_ENROLL_REQUEST, typeof(GVGEnrollRequest), typeof(GVGEnrollResponse));
             R(C.C2SREBATEINFOREQUEST, typeof(RebateInfoRequest), typeof(RebateInfoResponse));
