@@ -2,7 +2,7 @@
 // player in a queue: the 1v1 kinds (type 0 normal, 1 ladder) start when two players wait, the
 // beach head (type 2, against the computer) starts at once. Each player then opens the battle
 // connection with the conv and token of the match notice; the stand-in relays the battle
-// messages between the players, keeps the flags and scores, and ends the battle when a side's score
+// messages between the players, keeps the flags (a side alone in a flag's area takes it) and scores, and ends the battle when a side's score
 // is drained by the flags the other holds, when a side has no units left, when the time is up or a
 // player leaves; the beach head ends after its last wave, or lost when the computer's units take its flag. Not the real battle server.
 using System;
