@@ -108,9 +108,17 @@ public class JobsETests : MainCityJobs
         Win("201001");
         BackToCity();
         OpenLevels("201001");
-        for (int i = 0; i < 2; i++)   // the day's other two attempts swept
+        for (int i = 0; i < 2; i++)   // the day's other two attempts swept (a win under three stars, a unit lost, is fought again: 334)
         {
-            Type("UICamera/fightAnchor/grid/201001 OnClick", "UICamera/fightAnchor OpenSaoDang", "UICamera/fightAnchor SaoDangOneTime");
+            Type("UICamera/fightAnchor/grid/201001 OnClick", "UICamera/fightAnchor OpenSaoDang");
+            if (Shows(GameLangrage.GetCharactor("334")))
+            {
+                Win("201001");
+                BackToCity();
+                OpenLevels("201001");
+                continue;
+            }
+            Type("UICamera/fightAnchor SaoDangOneTime");
             Assert.True(Until(() => Active("UICamera/fightAnchor/saoDangCompleteAnchor")), Commands.Show());
             Type("UICamera/fightAnchor CloseSaoDangComplete", "UICamera/fightAnchor CloseSaoDang");
         }
