@@ -245,9 +245,10 @@ namespace StandIn
                         f.Points[c.Pid] -= cost;
                         for (int i = 0; i < Math.Max(1, unit.count); i++)   // the clients name a unit "<pid>_<tid>_<n>" (PVPSystem.CreatePVPPlayerActor)
                         {
-                            f.Units[c.Pid].Add(c.Pid + "_" + unit.tid + "_" + i);
-                            f.Owners[c.Pid + "_" + unit.tid + "_" + i] = c.Pid;
-                            f.Hp[c.Pid + "_" + unit.tid + "_" + i] = unit.hp;
+                            string name = c.Pid + "_" + unit.tid + "_" + i;
+                            f.Units[c.Pid].Add(name);
+                            f.Owners[name] = c.Pid;
+                            f.Hp[name] = unit.hp;
                         }
                         All(f, cmd, new B2CCreateArmy { bornPlace = a.bornPlace, pid = c.Pid, unitInfo = unit, createPoint = f.Points[c.Pid] });
                         break;
