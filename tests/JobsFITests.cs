@@ -3,6 +3,7 @@
 // from OtherPlayer: a guest account on the stand-in's login server and a plain connection to its game server.
 using System;
 using System.IO;
+using System.Linq;
 using System.Net.Http;
 using System.Net.Sockets;
 using System.Text.Json;
@@ -348,30 +349,32 @@ public class JobsFITests : MainCityJobs
     }
 
     [Fact]
-    public void F5_TheBuiltHeavyTankSetOnTheWavesTankDestroysItAndTheKillIsCountedInTheLostRunsPoints()
+    public void F5_TheBuiltHeavyTankSentToTheFlagDestroysTheFirstWaveWholeAndItsKillsAreCountedInTheRunsPoints()
     {
         StartBeachHead();
-        // A new account's one card (its soldiers are too few, PVPBeachHead.CreateArmyProtrait): the heavy tank, at the south flag.
-        string mine = "ActorGroup/10002/" + Game.GetInstance().Pid + "_10002_0", foe = "90002/npc_90002_1_0";
+        // A new account's one card (its soldiers are too few, PVPBeachHead.CreateArmyProtrait): the heavy tank, sent to the flag.
+        string mine = "ActorGroup/10002/" + Game.GetInstance().Pid + "_10002_0";
         Assert.True(Until(() => Active("UICamera/THGrid/10002")), Commands.Show());
         Type("UICamera ShowTankHeavy", "UICamera/THGrid/10002 OnClick");
         Assert.True(Until(() => Active(mine)), Commands.Show());
-        // The first wave comes from the north. The player's groups on its tank (the fewest hit points): a tap on it, again while the
-        // player's tank aims at another; it falls to two shots, a point on the HUD.
-        Assert.True(Until(() => Active(foe), 20), Commands.Show());
-        ArmyData them = GameObject.Find(foe).GetComponent<ArmyData>();
-        PVPTank tank = GameObject.Find(mine).GetComponent<PVPTank>();
-        for (int i = 0; i < 10 && tank.GetSelectTarget() != them.transform; i++)
+        // The easy beach head's first wave, one of each monster, comes from the north; the player's tanks meet it and destroy it whole,
+        // a point a unit on the HUD.
+        Assert.True(Until(() => Active("90001/npc_90001_1_0") && Active("90002/npc_90002_1_0"), 20), Commands.Show());
+        ArmyData[] wave = new[] { "90001", "90002" }.SelectMany(g => GameObject.Find(g).transform.Cast<Transform>()).Select(t => t.GetComponent<ArmyData>()).ToArray();
+        Type("UICamera SelectAllArmy", "FightLevel/Flag1 tap");
+        // The tank may fall first (one unit of the player's on the field at a time, 741): then another is built.
+        ArmyData Mine() => GameObject.Find(mine)?.GetComponent<ArmyData>();
+        Assert.True(Until(() =>
         {
-            Type("UICamera SelectAllArmy", foe + " tap");
-            Until(() => tank.GetSelectTarget() == them.transform, 0.5);
-        }
-        Assert.True(Until(() => them.isDie && Label("UICamera/firstPlayerScoreLabel") == "1", 10), Commands.Show());
-        // Its five soldiers (500 hit points each against some 100 a shot, one unit of the player's on the field at a time) walk on
-        // onto the flag: the run is lost, with the kill in the player's points.
-        Assert.True(Until(() => PVPData.GetInstance().multiDefenceBattleOverNotify != null, 20), Commands.Show());
-        Assert.False(PVPData.GetInstance().multiDefenceBattleOverNotify.win);
-        Assert.True(PVPData.GetInstance().multiDefenceBattleOverNotify.players[0].recvScore > 0);
+            if (Mine() == null || Mine().isDie)
+            {
+                Type("UICamera ShowTankHeavy", "UICamera/THGrid/10002 OnClick");
+                Until(() => Mine() != null && !Mine().isDie, 2);
+            }
+            return wave.All(x => x.isDie) && int.Parse(Label("UICamera/firstPlayerScoreLabel")) >= wave.Length;
+        }, 40), Commands.Show());
+        Assert.True(Until(() => PVPData.GetInstance().multiDefenceBattleOverNotify != null, 40), Commands.Show());
+        Assert.True(PVPData.GetInstance().multiDefenceBattleOverNotify.players[0].recvScore >= wave.Length);
     }
 
     [Fact]

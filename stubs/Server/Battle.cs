@@ -49,7 +49,8 @@ namespace StandIn
         // (PVPChallenge1v1.ChangeScore); a battle lasts at most BattleSeconds; the beach head sends its Waves WaveSeconds apart.
         // Build points start at the client's StartPoints and grow by 1 every 2 s to its cap (PVPChallenge1v1 and PVPBeachHead.AddPoint).
         // The beach head's box sells PointsPerDiamond build points a diamond (PVPBeachHead.BuyPoint); its monsters come in Monster
-        // units ("npc" owns them), from the north towards the flag.
+        // units ("npc" owns them), from the north towards the flag: of each LevelMonsterTable row, one more each wave and each
+        // difficulty (easy's first wave one of each), up to the row's unitCount.
         const int StartPoints = 20, PointCap1v1 = 99, PointCapBeach = 60, InitScore = 300, BattleSeconds = 300, Waves = 3, WaveSeconds = 10, PointsPerDiamond = 10;
         const string Monster = "npc";
         static readonly System.Threading.Timer ticker = new System.Threading.Timer(_ => Tick(), null, 1000, 1000);
@@ -341,7 +342,7 @@ namespace StandIn
             foreach (var m in Tables.Rows("LevelMonsterTable"))
             {
                 var info = new BattleMonsterInfo { tid = m.I("id") };
-                for (int i = 0; i < Math.Max(1, m.I("unitCount")); i++, x++)
+                for (int i = 0; i < Math.Min(Math.Max(1, m.I("unitCount")), f.Wave + f.Diff - 1); i++, x++)
                 {
                     string name = Monster + "_" + info.tid + "_" + f.Wave + "_" + i;
                     f.Units[Monster].Add(name);
