@@ -3,6 +3,7 @@
 using System;
 using System.Diagnostics;
 using System.IO;
+using System.Linq;
 using System.Net;
 using System.Net.Sockets;
 using StandInHost;
@@ -17,25 +18,28 @@ public sealed class StandInServer : IDisposable
 
     public StandInServer()
     {
-        int http = FreePort(), tcp = FreePort();
         string repo = Path.GetDirectoryName(Path.GetDirectoryName(Program.FindResources()));
-        var psi = new ProcessStartInfo(Environment.GetEnvironmentVariable("DOTNET_HOST_PATH") ?? "dotnet")
+        // A free port found here may be taken (by an outgoing connection) before the server binds it; the server then exits: again.
+        for (int attempt = 1; ; attempt++)
         {
-            RedirectStandardOutput = true, RedirectStandardError = true, UseShellExecute = false,
-        };
-        foreach (string a in new[] { Path.Combine(AppContext.BaseDirectory, "Server.dll"), "--http", http.ToString(), "--tcp", tcp.ToString(),
-            "--gvg", FreePort().ToString(), "--battle", FreePort().ToString(), "--data", data, "--assets", Path.Combine(repo, "src", "StreamingAssets") })
-            psi.ArgumentList.Add(a);
-        process = Process.Start(psi);
-        process.OutputDataReceived += (s, e) => { };
-        process.ErrorDataReceived += (s, e) => { };
-        process.BeginOutputReadLine(); process.BeginErrorReadLine();
-        Url = "http://127.0.0.1:" + http;
-        var watch = Stopwatch.StartNew();
-        while (!Listening(http))
-        {
-            if (watch.Elapsed.TotalSeconds > 20 || process.HasExited) { Dispose(); throw new InvalidOperationException("stand-in server did not start"); }
-            System.Threading.Thread.Sleep(100);
+            int[] ports = { FreePort(), FreePort(), FreePort(), FreePort() };
+            var psi = new ProcessStartInfo(Environment.GetEnvironmentVariable("DOTNET_HOST_PATH") ?? "dotnet")
+            {
+                RedirectStandardOutput = true, RedirectStandardError = true, UseShellExecute = false,
+            };
+            foreach (string a in new[] { Path.Combine(AppContext.BaseDirectory, "Server.dll"), "--http", ports[0].ToString(), "--tcp", ports[1].ToString(),
+                "--gvg", ports[2].ToString(), "--battle", ports[3].ToString(), "--data", data, "--assets", Path.Combine(repo, "src", "StreamingAssets") })
+                psi.ArgumentList.Add(a);
+            process = Process.Start(psi);
+            process.OutputDataReceived += (s, e) => { };
+            process.ErrorDataReceived += (s, e) => { };
+            process.BeginOutputReadLine(); process.BeginErrorReadLine();
+            Url = "http://127.0.0.1:" + ports[0];
+            var watch = Stopwatch.StartNew();
+            while (!process.HasExited && !ports.All(Listening) && watch.Elapsed.TotalSeconds <= 20) System.Threading.Thread.Sleep(100);
+            if (!process.HasExited && ports.All(Listening)) return;
+            Dispose();
+            if (attempt == 3) throw new InvalidOperationException("stand-in server did not start");
         }
     }
 
