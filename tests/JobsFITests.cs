@@ -349,7 +349,7 @@ public class JobsFITests : MainCityJobs
     }
 
     [Fact]
-    public void F5_TheBuiltHeavyTankSentToTheFlagDestroysTheFirstWaveWholeAndItsKillsAreCountedInTheRunsPoints()
+    public void F5_TheHeavyTanksSentToTheFlagDestroyTheFirstWaveWholeAndItsKillsAreCountedInTheRunsPoints()
     {
         StartBeachHead();
         // A new account's one card (its soldiers are too few, PVPBeachHead.CreateArmyProtrait): the heavy tank, sent to the flag.
@@ -362,18 +362,20 @@ public class JobsFITests : MainCityJobs
         Assert.True(Until(() => Active("90001/npc_90001_1_0") && Active("90002/npc_90002_1_0"), 20), Commands.Show());
         ArmyData[] wave = new[] { "90001", "90002" }.SelectMany(g => GameObject.Find(g).transform.Cast<Transform>()).Select(t => t.GetComponent<ArmyData>()).ToArray();
         Type("UICamera SelectAllArmy", "FightLevel/Flag1 tap");
-        // The tank may fall first (one unit of the player's on the field at a time, 741): then another is built.
+        // When the tank falls (one unit of the player's on the field at a time, 741), another is built and sent to the flag.
         ArmyData Mine() => GameObject.Find(mine)?.GetComponent<ArmyData>();
-        Assert.True(Until(() =>
+        bool Defend(Func<bool> done, double seconds) => Until(() =>
         {
             if (Mine() == null || Mine().isDie)
             {
                 Type("UICamera ShowTankHeavy", "UICamera/THGrid/10002 OnClick");
-                Until(() => Mine() != null && !Mine().isDie, 2);
+                if (Until(() => Mine() != null && !Mine().isDie, 2)) Type("UICamera SelectAllArmy", "FightLevel/Flag1 tap");
             }
-            return wave.All(x => x.isDie) && int.Parse(Label("UICamera/firstPlayerScoreLabel")) >= wave.Length;
-        }, 40), Commands.Show());
-        Assert.True(Until(() => PVPData.GetInstance().multiDefenceBattleOverNotify != null, 40), Commands.Show());
+            return done();
+        }, seconds);
+        Assert.True(Defend(() => wave.All(x => x.isDie), 40), Commands.Show());
+        Assert.True(Until(() => Label("UICamera/firstPlayerScoreLabel") == wave.Length.ToString(), 2), Commands.Show());
+        Assert.True(Defend(() => PVPData.GetInstance().multiDefenceBattleOverNotify != null, 40), Commands.Show());
         Assert.True(PVPData.GetInstance().multiDefenceBattleOverNotify.players[0].recvScore >= wave.Length);
     }
 

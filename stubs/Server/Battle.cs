@@ -342,13 +342,14 @@ namespace StandIn
             foreach (var m in Tables.Rows("LevelMonsterTable"))
             {
                 var info = new BattleMonsterInfo { tid = m.I("id") };
-                for (int i = 0; i < Math.Min(Math.Max(1, m.I("unitCount")), f.Wave + f.Diff - 1); i++, x++)
+                int units = Math.Max(1, m.I("unitCount")), hp = m.I("hp") / units;   // a row's hit points split over its units (ArmyData.SetMonsterAbility)
+                for (int i = 0; i < Math.Min(units, f.Wave + f.Diff - 1); i++, x++)
                 {
                     string name = Monster + "_" + info.tid + "_" + f.Wave + "_" + i;
                     f.Units[Monster].Add(name);
                     f.Owners[name] = Monster;
-                    f.Hp[name] = m.I("hp");
-                    info.gos.Add(new PVPBattleUnitGameObject { name = name, hp = m.I("hp"), currAnimName = "Idle", pos = new V3 { x = x * 3 - 9, z = 30 },
+                    f.Hp[name] = hp;
+                    info.gos.Add(new PVPBattleUnitGameObject { name = name, hp = hp, currAnimName = "Idle", pos = new V3 { x = x * 3 - 9, z = 30 },
                         quat = new CSProtoData.Quaternion { w = 1 } });
                 }
                 n.monsters.Add(info);
