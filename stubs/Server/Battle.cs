@@ -249,7 +249,7 @@ namespace StandIn
                             string name = c.Pid + "_" + unit.tid + "_" + i;
                             f.Units[c.Pid].Add(name);
                             f.Owners[name] = c.Pid;
-                            f.Hp[name] = unit.hp;
+                            f.Hp[name] = unit.hp / Math.Max(1, unit.count);   // split over the units, as the clients have it (ArmyData)
                         }
                         All(f, cmd, new B2CCreateArmy { bornPlace = a.bornPlace, pid = c.Pid, unitInfo = unit, createPoint = f.Points[c.Pid] });
                         break;
