@@ -221,6 +221,9 @@ public class JobsETests : MainCityJobs
         Assert.True(Until(() => Application.loadedLevelName == "tiebizhan" && Active("90001_0/90001_0_0")), Commands.Show());
         Assert.True(Until(() => Active("UICamera/fightFall"), 30), Commands.Show());
         Assert.False(Active("UICamera/fightWin"));
+        Until(() => false, 0.5);
+        Type("UICamera/fightFall/CloseBtn OnClick");   // the defeat panel's close ends the fight
+        Assert.True(Until(() => Application.loadedLevelName == "MainScene2" && Active("UICamera/userName"), 30), Commands.Show());
     }
 
     // Opens the battlefield menu's other modes and presses one of them.

@@ -35,6 +35,17 @@ public class TableTests : IDisposable
         // Feature gates: the open level, -1 for an unknown feature.
         Assert.Equal(1, Table.GetFuncOpenTableData(2));
         Assert.Equal(-1, Table.GetFuncOpenTableData(999));
+        // Every campaign level (E1) has the scene setting its fight reads (FightUI: the row's fight info file).
+        foreach (int type in new[] { 1, 2 })
+            for (int chapter = 1; chapter <= 2; chapter++)
+            {
+                Table.GetLevelList(type, chapter, out var levels);
+                foreach (var level in levels)
+                {
+                    Table.GetLevelInfo(level.LevelID, out var row);
+                    Assert.True(Resources.Load("SceneSetting/" + row.SceneFightInfoFielName) is TextAsset, row.SceneFightInfoFielName);
+                }
+            }
     }
 
     [Fact]

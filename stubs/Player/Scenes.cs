@@ -174,6 +174,7 @@ namespace StandInHost
                     DiDangQianXian tower = level.GetComponent<DiDangQianXian>();
                     Child(tower.caption, "BloodbarPos");
                     tower.fightWin = ui.fightWin.transform; tower.fightFall = ui.fightFall.transform;
+                    ui.fightFall.GetComponent<FightFall>();   // the defeat panel carries its script (its close button ends the fight), as the campaign's
                     tower.bornUnitList = new BornUnit[4];
                     for (int i = 0; i < 4; i++) (tower.bornUnitList[i] = Child(level, "BornUnit" + i, typeof(BornUnit)).GetComponent<BornUnit>()).transform.position = new Vector3(i * 2 - 3, 0, 20);
                     for (int i = 0; i < 5; i++) tower.bornPoints.Add(Child(level, "BornPoint" + i).transform);
