@@ -472,7 +472,7 @@ public partial class MainScene : MonoBehaviour
 	public void InviteMessgeBtnShow()
 	{
 		// Shows the invite button only while at least one invitation is held.
-		bool active = (PVPCenterData.GetInstance().InvitedMessagesInfos.Count <= 0) ? false : true;
+		bool active = (PVPCenterData.GetInstance().GetInvitedMessageInfos().Count <= 0) ? false : true;
 		invitedBtn.SetActive(active);
 	}
 }

@@ -379,17 +379,33 @@ public class JobsFITests : MainCityJobs
         Assert.True(PVPData.GetInstance().multiDefenceBattleOverNotify.players[0].recvScore >= wave.Length);
     }
 
+    // The owner kicks a member out: the slot empties. The hall opened again while in the room (its room check is sent at most every 30 s) shows the room.
     [Fact]
-    public void F6_CreateARoomStartAloneIsRefusedThenLeave()
+    public void F6_CreateARoomKickAMemberStartAloneIsRefusedReopenTheHallThenLeave()
     {
+        using var other = new OtherPlayer(server.Url);
+        string guest = other.Ask<ResResponse>(C.C2SGETRESREQUEST, new ResRequest()).nickyName, slot = Hall + "/hallInTheRoom/memberGrid/member";
         OpenHall();
+        DateTime opened = DateTime.Now;
         Type(Hall + " OnCreateRoom");
-        Assert.True(Until(() => Label(Hall + "/hallInTheRoom/memberGrid/member1/nameLabel") == GameData.GetInstance().NickName), Commands.Show());
+        Assert.True(Until(() => Label(slot + "1/iconObject/nameLabel") == GameData.GetInstance().NickName), Commands.Show());
+        Assert.True(other.Ask<EnterRoomResponse>(C.C2S_ENTER_ROOM_REQUEST, new EnterRoomRequest { roomId = PVPCenterData.GetInstance().myRoom.roomId }).success);
+        Assert.True(Until(() => Label(slot + "2/iconObject/nameLabel") == guest), Commands.Show());
+        Type(slot + "2 OnKick");
+        Assert.True(Until(() => !Active(slot + "2/iconObject")), Commands.Show());
         Type(Hall + " StartGame");
         Assert.True(Until(() => Shows(Text("1474"))), Commands.Show());
         Until(() => false, 10);   // PVPCenterUI.OnCreateRoom: one create in ten seconds
         Type(Hall + " OnCreateRoom");
         Assert.True(Until(() => Shows(Text("1473"))), Commands.Show());   // already in a room
+        Type("UICamera Back");
+        Assert.True(Until(() => !Active(Hall)), Commands.Show());
+        Until(() => false, 31 - (DateTime.Now - opened).TotalSeconds);
+        Type("UICamera ShowPVPCenterAnchor");
+        // The room check's answer, after the room list's, shows the room in a later second than the hall (MainScene.CanShowPanel: a panel a second).
+        while (DateTime.Now.Ticks / 10000000 <= Game.GetInstance().time) System.Threading.Thread.Sleep(1);   // the hall opens in the last frame's second
+        Type("UICamera/MessageBox5(Clone)/Func2Btn OnClick");
+        Assert.True(Until(() => Active(Hall + "/hallInTheRoom") && !Active(Hall + "/hallMainRoom")), Commands.Show());
         Type(Hall + " OnExitRoom");
         Assert.True(Until(() => Active(Hall + "/hallMainRoom") && PVPCenterData.GetInstance().myRoom == null), Commands.Show());
     }
@@ -406,8 +422,8 @@ public class JobsFITests : MainCityJobs
         Type(Hall + "/hallMainRoom/grid/0 OnApplyFor", Hall + "/pwdInput=abd", Hall + " SetPwdEnterRoom");
         Assert.True(Until(() => Shows(Text("1463"))), Commands.Show());
         Type(Hall + "/pwdInput=abc", Hall + " SetPwdEnterRoom");
-        Assert.True(Until(() => Label(Hall + "/hallInTheRoom/memberGrid/member2/nameLabel") == GameData.GetInstance().NickName), Commands.Show());
-        Assert.Equal(owner, Label(Hall + "/hallInTheRoom/memberGrid/member1/nameLabel"));
+        Assert.True(Until(() => Label(Hall + "/hallInTheRoom/memberGrid/member2/iconObject/nameLabel") == GameData.GetInstance().NickName), Commands.Show());
+        Assert.Equal(owner, Label(Hall + "/hallInTheRoom/memberGrid/member1/iconObject/nameLabel"));
         // The owner starts: both go to the beach head's battle, which starts when both have loaded.
         var start = other.Ask<MultiPlayerBattleResponse>(C.C2S_MULTI_PLAYER_BATTLE_REQUEST, new MultiPlayerBattleRequest());
         other.JoinBattle(new MatchSuccessNotify { ip = start.ip, port = start.port, conv = (uint)start.type, token = start.token });

@@ -76,7 +76,7 @@ namespace UnityEngine
         }
 
         // A prefab's view: ResourcesRoot/<path>.prefab, one line per object, "<child path> <Component> ...",
-        // "." for the root, '#' for a comment, "+<field>" adds the object to a list of a script above it, "=<field>" links it to a field of a script elsewhere in it, "-" saves the object switched off, "@<layer>" puts it on that layer. Children are made in the order given; the rest stays blank.
+        // "." for the root, '#' for a comment, "+<field>" adds the object to a list of a script above it, "=<field>" links it to a field of a script elsewhere in it ("^<field>" of the nearest script above it), "-" saves the object switched off, "@<layer>" puts it on that layer. Children are made in the order given; the rest stays blank.
         // "<Component>:<path>" also sets the component's `asset` field (a behaviour's tree, an animator's clip events); "@<number>" is a layer by its number
         // (2 "Ignore Raycast"); "!" makes the object carry only the scripts its view gives it (an ask for another finds none); "~" makes its colliders
         // triggers; a line that starts "?<variant>" applies only while StandInPlayer.ViewVariant is that variant.
@@ -98,6 +98,7 @@ namespace UnityEngine
                 {
                     if (parts[i].StartsWith("+")) { AddToList(root, parts[i].Substring(1), t.gameObject); continue; }
                     if (parts[i].StartsWith("=")) { Link(root.transform, parts[i].Substring(1), t.gameObject); continue; }
+                    if (parts[i].StartsWith("^")) { Link(Above(t, parts[i].Substring(1)), parts[i].Substring(1), t.gameObject); continue; }
                     if (parts[i] == "-") { t.gameObject.SetActive(false); continue; }
                     if (parts[i].StartsWith("@")) { t.gameObject.layer = int.TryParse(parts[i].Substring(1), out int n) ? n : LayerMask.NameToLayer(parts[i].Substring(1)); continue; }
                     if (parts[i] == "!") { t.gameObject.m_ViewScriptsOnly = true; continue; }
@@ -118,6 +119,12 @@ namespace UnityEngine
                 if (c.GetType().GetField(field) is System.Reflection.FieldInfo f)
                     f.SetValue(c, f.FieldType == typeof(GameObject) ? go : (object)go.GetComponent(f.FieldType));
             for (int i = 0; i < t.childCount; i++) Link(t.GetChild(i), field, go);
+        }
+        // "^<field>": as "=", for the nearest script above the object that has the field alone (a slot of several alike).
+        static Transform Above(Transform t, string field)
+        {
+            for (t = t.parent; !t.gameObject.m_Components.Exists(c => c.GetType().GetField(field) != null); t = t.parent) { }
+            return t;
         }
         // "+<field>": the object (or its component of the list's type) goes into the List field of that name on the nearest script above it (the inspector's list).
         static void AddToList(GameObject root, string field, GameObject go)
