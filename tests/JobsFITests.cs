@@ -377,6 +377,8 @@ public class JobsFITests : MainCityJobs
         Assert.True(Until(() => Label("UICamera/firstPlayerScoreLabel") == wave.Length.ToString(), 2), Commands.Show());
         Assert.True(Defend(() => PVPData.GetInstance().multiDefenceBattleOverNotify != null, 40), Commands.Show());
         Assert.True(PVPData.GetInstance().multiDefenceBattleOverNotify.players[0].recvScore >= wave.Length);
+        // A won run's row shows its reward, not the no-reward hint.
+        if (PVPData.GetInstance().multiDefenceBattleOverNotify.win) Assert.True(Until(() => Active("UICamera/fightWin") && !Shows(Text("747"))), Commands.Show());
     }
 
     // The owner kicks a member out: the slot empties. The hall opened again while in the room (its room check is sent at most every 30 s) shows the room.

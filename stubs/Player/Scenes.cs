@@ -272,8 +272,18 @@ namespace StandInHost
             Hide(beach.fightWin, beach.fightFall, beach.resetDataPanelControl);
             // The four players' loading bars and icons; on the result panel their rows with four reward slots each.
             Slots(beach, 4, "playerLoadingList", "playerIconList");
-            Slots(beach.fightWin.GetComponent<BeachHeadWin>(), 4, "playerList", "firstLabelItems", "firstSpriteItems", "secondLabelItems", "secondSpriteItems",
+            BeachHeadWin win = beach.fightWin.GetComponent<BeachHeadWin>();
+            Slots(win, 4, "playerList", "firstLabelItems", "firstSpriteItems", "secondLabelItems", "secondSpriteItems",
                 "thirdLabelItems", "thirdSpriteItems", "fouthLabelItems", "fouthSpriteItems");
+            // A row (shown for each player, SetPlayers) holds its no-reward hint object, and that its hint label, which a reward hides.
+            string[] rows = { "first", "second", "third", "fouth" };
+            for (int i = 0; i < 4; i++)
+            {
+                var hint = (GameObject)typeof(BeachHeadWin).GetField(rows[i] + "HintObj").GetValue(win);
+                hint.transform.SetParent(win.playerList[i].transform, false);
+                typeof(BeachHeadWin).GetField(rows[i] + "HintLabel").SetValue(win, Child(hint, "hintLabel", typeof(UILabel)).GetComponent<UILabel>());
+                win.playerList[i].SetActive(false);
+            }
         }
 
         // Fills the named list fields of a script with that many blank children (the inspector's lists).
