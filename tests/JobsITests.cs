@@ -187,6 +187,11 @@ public class JobsITests : MainCityJobs, IDisposable
         Assert.True(Until(() => War.GetBattleInfoList().Count > 0 && War.OwnGroupBaseinfo.status == 3, 15), Commands.Show());
         Type("UICamera OpenFightRecordAnchor");   // the player's record of the lost defence shows the fail icon
         Assert.True(Until(() => Active("UICamera/fightRecordAnchor/recordAnchor/grid/FightRecordItem(Clone)/fightFailOBJ")), Commands.Show());
+        // Its detail shows what the player's guild got, nothing; the rival's own shows its win's feat.
+        Type("UICamera/fightRecordAnchor/recordAnchor/grid/FightRecordItem(Clone) OnClick");
+        const string Detail = "UICamera/fightRecordAnchor/detailRecordAnchor/";
+        Assert.True(Until(() => Label(Detail + "jungongLabel") == "0" && Label(Detail + "gloryLabel") == "0" && Label(Detail + "metalLabel") == "0"), Commands.Show());
+        Assert.Equal(50, rival.AskWar<GVGBattleHistoyFullInfoResponse>(C.C2S_GVG_BATTLE_HISTORY_FULL_INFO_REQUEST, new GVGBattleHistoyFullInfoRequest { battleId = War.GetBattleInfoList()[0].battleId }).feat);
         OpenBuildings();
         Type(Building + "/commandCenterAnchorOBJ Repire");
         Assert.True(Until(() => Active(Repair) && Label(Repair + "/durabilityLabel") == "9,650/10,000" && Label(Repair + "/metalLabel") == "40"), Commands.Show());

@@ -522,13 +522,13 @@ namespace StandIn
             long time = Clock.NowMs;
             foreach (Guild x in new[] { g, city }.Where(x => x != null))
             {
-                // Each side's record says its own result: the defending guild's is the attack's opposite.
-                bool won = x == g ? win : !win;
+                // Each side's record says its own result and figures: the defending guild's result is the attack's opposite, and it gets nothing.
+                bool mine = x == g, won = mine ? win : !win;
                 var info = new GVGBattleInfo { battleId = battleId, attackerGid = g.Id, attackerName = me.Name, defenderId = city != null ? city.Id : point.S("monsterId"), time = time, win = won };
                 var full = new GVGBattleHistoyFullInfoResponse
                 {
-                    attackerGid = g.Id, attackerName = me.Name, defenderId = info.defenderId, time = time, win = won, feat = win ? W.winFeat : W.loseFeat,
-                    glory = win ? W.winGlory : 0, metal = win ? W.winMetal : 0, supply = point != null && point.I("resId") == Res.Supply ? got : 0, iron = point != null && point.I("resId") == Res.Iron ? got : 0,
+                    attackerGid = g.Id, attackerName = me.Name, defenderId = info.defenderId, time = time, win = won, feat = !mine ? 0 : win ? W.winFeat : W.loseFeat,
+                    glory = mine && win ? W.winGlory : 0, metal = mine && win ? W.winMetal : 0, supply = point != null && point.I("resId") == Res.Supply ? got : 0, iron = point != null && point.I("resId") == Res.Iron ? got : 0,
                 };
                 x.War.Records.Add(new WarRecord { Info = info, Full = full });
                 foreach (string m in x.Members.Keys)
