@@ -105,6 +105,8 @@ public class JobsITests : MainCityJobs, IDisposable
         Type(Troops + " Attack");
         Assert.True(Until(() => Shows(Text("1032"))), Commands.Show());   // no troop online yet
         AttackTheFirstResourcePoint(tap: false);
+        string tank = "[" + name.Substring(1, 3) + "] " + GameData.GetInstance().NickName;
+        Assert.True(Shows(tank), Commands.Show());   // the march is drawn
         // 10000 hp against the troop's power and the city's attack: lost, the troop is dead.
         Assert.False(War.GetBattleInfoList()[0].win);
         Type("UICamera OpenFightRecordAnchor");
@@ -113,6 +115,15 @@ public class JobsITests : MainCityJobs, IDisposable
         Type("GroupFight/resPointManager/bigmap_res tap");
         int attack = War.GetTroopArmyInfoList()[0].might + 100;
         Assert.True(Until(() => Label("UICamera/resPointInfoAnchor/hpLabel") == (10000 - attack) + "/10000"), Commands.Show());
+        // The march back ends and takes the tank off the map; the next troop's march is drawn again.
+        Assert.True(Until(() => !Shows(tank), 5), Commands.Show());
+        Until(() => false, 0.5);   // the server's march ends at the same time
+        OpenTroopsWithOneOnline(online: false);
+        string next = War.GetTroopArmyInfoList().First(t => !t.isdead).ID;
+        Type(Troops + "/armyGrid/" + next + " Online");
+        Assert.True(Until(() => Active(Troops + "/onlineArmyGrid/" + next)), Commands.Show());
+        Type(Troops + " Attack");
+        Assert.True(Until(() => Shows(tank), 5), Commands.Show());
     }
 
     [Fact]

@@ -547,15 +547,11 @@ namespace StandIn
                     army.arriveTime = army.startTime + W.marchSeconds * 1000L;
                     ToRoom(g.War.Room, C.S2C_GVG_ARMY_CHANGE_NOTIFY, new GVGArmyChangeNotify { success = true, armyInfo = army });
                 }
+            // Back home: no notice, the clients take a returning army (state 3) off the map at its arrival time.
             System.Threading.Tasks.Task.Delay(W.marchSeconds * 1000).ContinueWith(_ => Guilds(all =>
             {
                 FighterOf(g, pid).Marching = false;
-                lock (marches)
-                    if (marches.Remove(pid, out army))
-                    {
-                        army.state = 0;
-                        ToRoom(g.War.Room, C.S2C_GVG_ARMY_CHANGE_NOTIFY, new GVGArmyChangeNotify { success = true, armyInfo = army });
-                    }
+                lock (marches) marches.Remove(pid);
                 return 0;
             }));
         }
