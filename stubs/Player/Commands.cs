@@ -4,6 +4,8 @@
 //                             the screen point is the object's (its collider's centre) as its camera sees it (see Touch);
 //   "<object path>=<text>"    sets the value of the UIInput on that object (or of its UISlider, a number 0..1, as a drag would);
 //   ""                        lists the active objects, with the text of their labels.
+// A path takes the first active object it names; "<object path>#N" takes the Nth, in the order the list shows them.
+using System.Collections.Generic;
 using System.Text;
 using UnityEngine;
 
@@ -17,7 +19,7 @@ namespace StandInHost
             int eq = line.IndexOf('=');
             if (eq > 0)
             {
-                GameObject input = GameObject.Find(line.Substring(0, eq).Trim());
+                GameObject input = Find(line.Substring(0, eq).Trim());
                 UIInput[] inputs = input != null ? input.GetComponents<UIInput>() : new UIInput[0];
                 UISlider[] sliders = input != null ? input.GetComponents<UISlider>() : new UISlider[0];
                 if (inputs.Length == 0 && sliders.Length > 0 && float.TryParse(line.Substring(eq + 1), System.Globalization.NumberStyles.Float, System.Globalization.CultureInfo.InvariantCulture, out float v))
@@ -32,12 +34,34 @@ namespace StandInHost
             int sp = line.TrimEnd().LastIndexOf(' ');
             if (sp <= 0) return "? <object path> <method> | <object path> tap | <object path> press | <object path>=<text> | empty line";
             string path = line.Substring(0, sp).Trim(), method = line.Substring(sp + 1).Trim();
-            GameObject go = GameObject.Find(path);
+            GameObject go = Find(path);
             if (go == null) return "no active object " + path;
             if (method == "tap" || method == "press") return Touch(go, method == "tap" ? 2 : (int)(1f / StandInPlayer.FrameTime));
             if (method == "OnClick") UICamera.Notify(go, method, null);
             else go.SendMessage(method);
             return "ok";
+        }
+
+        // "<path>#N": the Nth active object of that path (from 1), in Show's order; without it, GameObject.Find's first.
+        static GameObject Find(string path)
+        {
+            int hash = path.LastIndexOf('#'), n;
+            if (hash < 0 || !int.TryParse(path.Substring(hash + 1), out n) || n < 1) return GameObject.Find(path);
+            string[] parts = path.Substring(0, hash).Trim('/').Split('/');
+            var found = new List<GameObject>();
+            foreach (GameObject go in Object.FindObjectsOfType<GameObject>())
+                if (go.transform.parent == null) Collect(go.transform, parts, found);
+            return n <= found.Count ? found[n - 1] : null;
+        }
+
+        static void Collect(Transform t, string[] parts, List<GameObject> found)
+        {
+            if (!t.gameObject.activeSelf) return;
+            Transform p = t;
+            int i = parts.Length - 1;
+            while (i >= 0 && p != null && p.name == parts[i]) { p = p.parent; i--; }
+            if (i < 0) found.Add(t.gameObject);
+            foreach (Transform c in t) Collect(c, parts, found);
         }
 
         // A widget under a UICamera is seen through that camera and is NGUI's hovered object while the finger is down; anything else
