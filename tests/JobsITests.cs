@@ -105,6 +105,8 @@ public class JobsITests : MainCityJobs, IDisposable
         Type(Troops + " Attack");
         Assert.True(Until(() => Shows(Text("1032"))), Commands.Show());   // no troop online yet
         AttackTheFirstResourcePoint(tap: false);
+        string tank = "[" + name.Substring(1, 3) + "] " + GameData.GetInstance().NickName;
+        Assert.True(Shows(tank), Commands.Show());   // the march is drawn
         // 10000 hp against the troop's power and the city's attack: lost, the troop is dead.
         Assert.False(War.GetBattleInfoList()[0].win);
         Type("UICamera OpenFightRecordAnchor");
@@ -113,6 +115,15 @@ public class JobsITests : MainCityJobs, IDisposable
         Type("GroupFight/resPointManager/bigmap_res tap");
         int attack = War.GetTroopArmyInfoList()[0].might + 100;
         Assert.True(Until(() => Label("UICamera/resPointInfoAnchor/hpLabel") == (10000 - attack) + "/10000"), Commands.Show());
+        // The march back ends and takes the tank off the map; the next troop's march is drawn again.
+        Assert.True(Until(() => !Shows(tank), 5), Commands.Show());
+        Until(() => false, 0.5);   // the server's march ends at the same time
+        OpenTroopsWithOneOnline(online: false);
+        string next = War.GetTroopArmyInfoList().First(t => !t.isdead).ID;
+        Type(Troops + "/armyGrid/" + next + " Online");
+        Assert.True(Until(() => Active(Troops + "/onlineArmyGrid/" + next)), Commands.Show());
+        Type(Troops + " Attack");
+        Assert.True(Until(() => Shows(tank), 5), Commands.Show());
     }
 
     [Fact]
@@ -187,6 +198,11 @@ public class JobsITests : MainCityJobs, IDisposable
         Assert.True(Until(() => War.GetBattleInfoList().Count > 0 && War.OwnGroupBaseinfo.status == 3, 15), Commands.Show());
         Type("UICamera OpenFightRecordAnchor");   // the player's record of the lost defence shows the fail icon
         Assert.True(Until(() => Active("UICamera/fightRecordAnchor/recordAnchor/grid/FightRecordItem(Clone)/fightFailOBJ")), Commands.Show());
+        // Its detail shows what the player's guild got, nothing; the rival's own shows its win's feat.
+        Type("UICamera/fightRecordAnchor/recordAnchor/grid/FightRecordItem(Clone) OnClick");
+        const string Detail = "UICamera/fightRecordAnchor/detailRecordAnchor/";
+        Assert.True(Until(() => Label(Detail + "jungongLabel") == "0" && Label(Detail + "gloryLabel") == "0" && Label(Detail + "metalLabel") == "0"), Commands.Show());
+        Assert.Equal(50, rival.AskWar<GVGBattleHistoyFullInfoResponse>(C.C2S_GVG_BATTLE_HISTORY_FULL_INFO_REQUEST, new GVGBattleHistoyFullInfoRequest { battleId = War.GetBattleInfoList()[0].battleId }).feat);
         OpenBuildings();
         Type(Building + "/commandCenterAnchorOBJ Repire");
         Assert.True(Until(() => Active(Repair) && Label(Repair + "/durabilityLabel") == "9,650/10,000" && Label(Repair + "/metalLabel") == "40"), Commands.Show());
