@@ -118,6 +118,8 @@ public class JobsITests : MainCityJobs, IDisposable
         // The march back ends and takes the tank off the map; the next troop's march is drawn again.
         Assert.True(Until(() => !Shows(tank), 5), Commands.Show());
         Until(() => false, 0.5);   // the server's march ends at the same time
+        Type("GroupFight/resPointManager/bigmap_res#2 tap");   // the next march goes to the second point
+        Assert.True(Until(() => War.CurrSelectID == "P2"), Commands.Show());
         OpenTroopsWithOneOnline(online: false);
         string next = War.GetTroopArmyInfoList().First(t => !t.isdead).ID;
         Type(Troops + "/armyGrid/" + next + " Online");

@@ -84,6 +84,10 @@ namespace StandInHost
                 Root("GroupFight", typeof(GroupFightScene), typeof(GroupFightBulletManager));
                 Root("TankTitleAnchor"); Root("GroupTitleAnchor");
                 Root("Main Camera", typeof(Camera), typeof(FightCamera)).tag = "MainCamera";
+                GameObject ground = Root("Terrain", typeof(BoxCollider));   // the map's ground, under the cities and points (x 100..400, z 200..400)
+                ground.layer = LayerMask.NameToLayer("Terrain");
+                ground.GetComponent<BoxCollider>().size = new Vector3(400, 1, 300);
+                ground.transform.position = new Vector3(250, -0.5f, 300);
             });
             foreach (string name in new[] { "Loading", "Landing", "LoadingScene", "MainScene2", "NewBigMap", "juntuan" }) s_Known.Add(name);
             StandInPlayer.BetweenFrames += RegisterCampaignLevel;
