@@ -95,9 +95,10 @@ public class JobsFITests : MainCityJobs
 
     // A rival for the arena: another account that has been to the arena (so it has a rank). Its lineup (the PVP team, as its lineup
     // screen sets it) is its soldiers, or with them its tank and a second tank it unlocks with its parts (the factory's request).
-    string ArenaRival(bool tanks = false)
+    string ArenaRival(bool tanks = false, OtherPlayer other = null)
     {
-        using var other = new OtherPlayer(server.Url);
+        using var own = other == null ? new OtherPlayer(server.Url) : null;
+        other ??= own;
         string rival = other.Ask<ResResponse>(C.C2SGETRESREQUEST, new ResRequest()).nickyName;
         var units = other.Ask<UnitListResponse>(C.C2SCAMPREQUEST, new UnitListRequest()).units;
         var team = new TeamInfo { id = other.Ask<TeamResponse>(C.C2STEAMREQUEST, new TeamRequest()).teams10.Find(t => t.selected).id, selected = true };
@@ -165,7 +166,8 @@ public class JobsFITests : MainCityJobs
     [Fact]
     public void F2_TwoWinsShowInTheHistoryAndOpenTheFirstScoreChest()
     {
-        string rival = ArenaRival();
+        using var other = new OtherPlayer(server.Url);
+        string rival = ArenaRival(other: other);
         OpenArena();
         WinArenaFight(rival);
         Type("UICamera Close");
@@ -187,6 +189,9 @@ public class JobsFITests : MainCityJobs
         Assert.True(Active(Arena + "/chests/1") && !Active(Arena + "/chests/2"), Commands.Show());
         Type(Arena + "/chests/1 OnClick");
         Assert.True(Until(() => !Active(Arena + "/chests/1") && Active("UICamera/getAwardAnchor")), Commands.Show());
+        // Both challenges are in the defender's history too: the rank lost, then the one it kept.
+        var lost = other.Ask<GrabFlagBattleHistoryResponse>(C.C2SGRABFLAGBATTLEHISTORYREQUEST, new GrabFlagBattleHistoryRequest()).histories;
+        Assert.Equal(new[] { -1, -1 }, lost.Where(h => h.adversaryName == GameData.GetInstance().NickName).Select(h => h.battleResult));
     }
 
     void OpenZhenBa()

@@ -194,8 +194,8 @@ namespace StandIn
                 {
                     p.ArenaRank = foe.ArenaRank;
                     foe.ArenaRank = before;
-                    Store.Update(foe.Pid, x => x.ArenaLog.Insert(0, new ArenaLog { Pid = p.Pid, Win = false, RankChange = before - p.ArenaRank, Time = Clock.NowMs }));
                 }
+                if (foe != null) Store.Update(foe.Pid, x => x.ArenaLog.Insert(0, new ArenaLog { Pid = p.Pid, Win = !req.win, RankChange = before - p.ArenaRank, Time = Clock.NowMs }));
                 p.ArenaLog.Insert(0, new ArenaLog { Pid = p.ArenaFoe, Win = req.win, RankChange = before - p.ArenaRank, Time = Clock.NowMs });
                 if (p.ArenaLog.Count > 20) p.ArenaLog.RemoveAt(20);
                 return new GrabFlagBattleChallengeOverResponse
