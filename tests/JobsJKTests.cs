@@ -64,9 +64,13 @@ public class JobsJKTests : MainCityJobs
         Assert.True(Until(() => Count(42030001) == chests + 1 && GameData.GetInstance().Diamond == diamond - 40), Commands.Show());
         Type(day + " ClickBtn1");
         Assert.Equal(Text("1279"), Label(day + "/dengluObj/btnLabel2"));
+        Type(day + "/dengluObj GetAllFuli");   // the goal claimed anyway: refused, not done
+        Assert.True(Until(() => Active("UICamera/MessageBox1(Clone)") && Commands.Show().Split("\"" + Text("1279") + "\"").Length == 3), Commands.Show());
         // The one-yuan buy, paid by the test's own call: its receipt marks it done and the goal opens.
         PlatformSdk.Platform.PayNextPurchaseForTest();
-        Type(day + " ClickBtn4", day + "/yiyuanObj Buy");
+        Type(day + " ClickBtn4");
+        Assert.Equal(string.Format(Text("1259"), 600), Label(day + "/yiyuanObj/contentLabel1"));
+        Type(day + "/yiyuanObj Buy");
         Assert.True(Until(() => Label(day + "/yiyuanObj/btnLabel") == Text("794")), Commands.Show());
         Type(day + " ClickBtn1");
         Assert.Equal(Text("233"), Label(day + "/dengluObj/btnLabel2"));

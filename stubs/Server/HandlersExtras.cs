@@ -363,7 +363,7 @@ namespace StandIn
                 Settings.Welfare g = Settings.Current.carnival.FirstOrDefault(x => x.day == req.id && x.type == 0);
                 if (g == null || g.day != DayOf(p)) throw new Refused(Err.NotExist);
                 if (p.ActivityClaims.Contains(CarnivalKey(g))) throw new Refused(Err.ClaimedToday);
-                if (Settings.Current.carnival.Any(x => x.day == g.day && x.type > 0 && !p.ActivityClaims.Contains(CarnivalKey(x)))) throw new Refused(Err.NotExist);
+                if (Settings.Current.carnival.Any(x => x.day == g.day && x.type > 0 && !p.ActivityClaims.Contains(CarnivalKey(x)))) throw new Refused(Err.NotDone);
                 p.ActivityClaims.Add(CarnivalKey(g));
                 var rep = new ReceiveAimRewardResponse { success = true, reward = Grant(p, g.reward) };
                 rep.diamond = (int)p.Get(Res.Diamond);
@@ -378,7 +378,7 @@ namespace StandIn
             foreach (Settings.Welfare w in Settings.Current.carnival)
                 (w.type == 0 ? rep.AimReward : rep.lists).Add(new QiRiWalfareInfo
                 {
-                    id = w.day, day = w.day, type = w.type, mission_type = w.mission_type, process = w.process, diamond = w.diamond, discount = w.discount, product_id = w.product,
+                    id = w.day, day = w.day, type = w.type, mission_type = w.mission_type, process = w.process, diamond = w.diamond, discount = w.discount, product_id = w.product, value = w.value,
                     received = p.ActivityClaims.Contains(CarnivalKey(w)), times = p.ActivityClaims.Contains(CarnivalKey(w)) ? 0 : 1,
                     now_process = p.ActivityClaims.Contains(CarnivalKey(w)) || (w.mission_type == 29 && joined) ? w.process : 0, reward = Grant(new Player(), w.reward),
                 });

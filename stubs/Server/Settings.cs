@@ -76,7 +76,7 @@ namespace StandIn
         /// </summary>
         public sealed class Welfare
         {
-            public int day, type, mission_type, process = 1, diamond, discount, product;
+            public int day, type, mission_type, process = 1, diamond, discount, product, value;
             public Reward reward = new Reward();
         }
 
