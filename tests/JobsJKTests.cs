@@ -241,7 +241,7 @@ public class JobsJKTests : MainCityJobs
     }
 
     [Fact]
-    public void K3_GiftPacksListedTheirDetailOpensAndABuyGoesToBillingUnpaid()
+    public void K3_GiftPacksListedTheirDetailOpensABuyGoesToBillingUnpaidAndAPaidOneFromTheDetailBringsThePack()
     {
         int diamond = GameData.GetInstance().Diamond, gold = GameData.GetInstance().Gold;
         Type("UICamera ShowKinGiftAnchor");
@@ -255,6 +255,10 @@ public class JobsJKTests : MainCityJobs
         Assert.False(Common.connectAnchorIsShow);
         Assert.Equal(diamond, GameData.GetInstance().Diamond);
         Assert.Equal(gold, GameData.GetInstance().Gold);
+        // Paid (the test's own call), the detail's buy, a second after it opened (it counts down to the pack's end), brings the pack.
+        PlatformSdk.Platform.PayNextPurchaseForTest();
+        Type("UICamera/KingActAnchor(Clone)/itemObj BuyItems");
+        Assert.True(Until(() => GameData.GetInstance().Gold == gold + 10000), Commands.Show());
     }
 
     [Fact]

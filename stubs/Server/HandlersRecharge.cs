@@ -64,13 +64,13 @@ namespace StandIn
 
             On<LimitGiftRequest>(C.C2SLIMITGIFTREQUEST, (ctx, req) => ctx.Read(p =>
             {
-                // The gift packs, each with the times it can still be bought.
+                // The gift packs, each with the times it can still be bought and its end (ms), its days from the account's start.
                 var rep = new LimitGiftResponse { success = true };
                 foreach (Settings.Gift g in Settings.Current.gifts)
                 {
                     int bought;
                     p.Orders.TryGetValue(g.id, out bought);
-                    var info = new LimitGiftInfo { id = g.id, cnt = Math.Max(0, g.cnt - bought), position = g.position, type = 3 };
+                    var info = new LimitGiftInfo { id = g.id, cnt = Math.Max(0, g.cnt - bought), position = g.position, type = 3, time = (p.Created + g.days * 86400L) * 1000 };
                     info.item_id.AddRange(g.reward.Items.Keys);
                     info.item_cnt.AddRange(g.reward.Items.Values);
                     info.res_type.AddRange(g.reward.Res.Keys);

@@ -99,7 +99,7 @@ namespace StandIn
         /// <summary>A gift pack (ChongZhiTable product id, bought with real money): times it can be bought, list position, contents.</summary>
         public sealed class Gift
         {
-            public int id, cnt = 1, position;
+            public int id, cnt = 1, position, days;
             public Reward reward = new Reward();
         }
 
