@@ -121,7 +121,8 @@ namespace Apex.Steering
 namespace Apex.Steering.Components
 {
     // Drives the unit straight to its destination over the ground plane at `speed` and posts DestinationReached on arrival; a unit
-    // sent to another's place (a body there) stops `arrivalDistance` short of it, at its side.
+    // sent to another's place (a body there) stops `arrivalDistance` short of it, at its side. In the real-time battles it hands the
+    // straight path to the unit's scripts instead (SetWayPoints): they send it to the battle server and walk it when it comes back.
     public class SteerForPathComponent : MonoBehaviour, Apex.Steering.IMovable
     {
         public float speed = 5f;
@@ -133,6 +134,11 @@ namespace Apex.Steering.Components
 
         public void MoveTo(Vector3 position, bool append)
         {
+            if (StandInPlayer.ViewVariant == "PVP")
+            {
+                gameObject.SendMessage("SetWayPoints", new[] { transform.position, position }, SendMessageOptions.DontRequireReceiver);
+                return;
+            }
             _destination = position; _moving = true;
             _stopShort = System.Array.Exists(Physics.OverlapSphere(position, 0.1f), c => !c.isTrigger && c.gameObject.GetComponents<Rigidbody>().Length > 0 && c.gameObject != gameObject);
         }
