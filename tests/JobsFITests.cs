@@ -218,31 +218,37 @@ public class JobsFITests : MainCityJobs
         Assert.True(Until(() => Active("UICamera/PVPAnchor(Clone)/pipeiBtn")), Commands.Show());
     }
 
-    // Both loaded, the rival's tank comes on the field in the north, the player's from the HUD's heavy tanks in the south, out of
-    // each other's sight. The rival's shot and order go through the battle server. Taps: all groups, then the middle flag: the
-    // player's tank drives there, meets the rival's, and fires (through the battle server) until the rival has no unit left.
+    // Both loaded, the rival's tank comes on the field in the north, the player's heavy tank and soldiers from the HUD in the south,
+    // out of each other's sight. The rival's orders and shots go through the battle server, as the player's moves. Taps: all groups,
+    // then the middle flag, which they take; the rival's fire destroys one of the soldiers; a tap on the rival's tank (an attack
+    // order): the groups close in on it and fire until the rival has no unit left.
     void FightTheRivalsTank(OtherPlayer other, string rivalPid)
     {
         string tank = other.Ask<UnitListResponse>(C.C2SCAMPREQUEST, new UnitListRequest()).units.Find(u => u.tid == 10002).id;
         Assert.True(Until(() => other.BattleGot(PVPMessageCmd.ON_BATTLE_START_NOTIFY)), Commands.Show());   // both loaded
         other.Battle(PVPMessageCmd.ON_C2B_CREATE_ARMY, new C2BCreateArmy { uid = tank, bornPlace = 2 });
         string foe = "10002/" + rivalPid + "_10002_0", mine = "ActorGroup/10002/" + Game.GetInstance().Pid + "_10002_0";
+        string soldiers = "ActorGroup/10001/" + Game.GetInstance().Pid + "_10001_";
         Assert.True(Until(() => GameObject.Find(foe) != null), Commands.Show());
-        Type("FightLevel ShowTankHeavy", "FightLevel/THGrid/10002 OnClick");
-        Assert.True(Until(() => GameObject.Find(mine) != null), Commands.Show());
+        Type("FightLevel ShowTankHeavy", "FightLevel/THGrid/10002 OnClick", "FightLevel ShowSolider", "FightLevel/SGrid/10001 OnClick");
+        Assert.True(Until(() => GameObject.Find(mine) != null && GameObject.Find(soldiers + "4") != null), Commands.Show());
         ArmyData me = GameObject.Find(mine).GetComponent<ArmyData>(), them = GameObject.Find(foe).GetComponent<ArmyData>();
+        // The rival's tank goes further north by the rival's order, out of the groups' reach at the flag.
+        other.Battle((PVPMessageCmd)C.C2S_BATTLE_ACTION, new BattleActionRequest { pid = rivalPid, armyOperate = new ArmyOperate { operate = 1, armyID = them.name,
+            serverID = them.serverID, pos = new V3 { x = them.transform.position.x, z = them.transform.position.z }, targetPos = new V3 { x = 1, z = 45 }, needMove = true } });
         // A hit takes hit points; one by the player's tank, which the rival's client saw too, counts only from the player's.
         other.Battle(PVPMessageCmd.ON_C2B_DAMAGE, new C2BDamage { attackGoId = me.name, hurtGoId = them.name, damage = -100 });
         other.Battle(PVPMessageCmd.ON_C2B_DAMAGE, new C2BDamage { attackGoId = rivalPid + "_10002_0", hurtGoId = me.name, damage = -100 });
         Assert.True(Until(() => HurtCalculate.GetInstance().GetHp(me.name) == me.hp - 100), Commands.Show());
         Assert.Equal(them.hp, HurtCalculate.GetInstance().GetHp(them.name));
-        Vector3 start = me.transform.position, flag = GameObject.Find("FightLevel/Flag2").transform.position;
-        // The rival's tank is driven by the rival's orders alone: it is sent to the flag's north side (no point is the origin).
-        other.Battle((PVPMessageCmd)C.C2S_BATTLE_ACTION, new BattleActionRequest { pid = rivalPid, armyOperate = new ArmyOperate { operate = 1, armyID = them.name,
-            serverID = them.serverID, pos = new V3 { x = them.transform.position.x, z = them.transform.position.z }, targetPos = new V3 { x = flag.x, z = flag.z + 3 }, needMove = true } });
         Type("UICamera SelectAllArmy", "FightLevel/Flag2 tap");
-        Assert.True(Until(() => them.IsDie(), 20), Commands.Show());
-        Assert.True(Vector3.Distance(start, me.transform.position) > 1, Commands.Show());
+        Assert.True(Until(() => Active("FightLevel/actorFlagSprites1"), 20), Commands.Show());
+        ArmyData soldier = GameObject.Find(soldiers + "0").GetComponent<ArmyData>();
+        other.Battle(PVPMessageCmd.ON_C2B_DAMAGE, new C2BDamage { attackGoId = them.name, hurtGoId = soldier.name, damage = -soldier.hp });
+        Assert.True(Until(() => soldier.IsDie()), Commands.Show());
+        Assert.True(Until(() => them.transform.position.z > 44), Commands.Show());
+        Type("UICamera SelectAllArmy", foe + " tap");
+        Assert.True(Until(() => them.IsDie(), 30), Commands.Show());
     }
 
     [Fact]
