@@ -266,6 +266,13 @@ public class JobsFITests : MainCityJobs
         FightTheRivalsTank(other, other.Pid);
         Assert.False(other.Read<BattleEndNotify>(C.S2CBATTLEENDNOTIFY).resultInfo.win);
         Assert.True(Until(() => Active("FightLevel/fightWin")), Commands.Show());
+        // The challenge used one of the day's three its screen shows.
+        Type("UICamera Close");
+        Assert.True(Until(() => Application.loadedLevelName == "MainScene2" && Active("UICamera/userName"), 20), Commands.Show());
+        Until(() => false, 1.1);
+        OpenZhenBa();
+        Type("UICamera/ZhenBaAnchor(Clone) OpenSingleModel");
+        Assert.True(Until(() => Label("UICamera/SingleChallengeAnchor(Clone)/fightCountLabel") == string.Format(Text("1362"), 2, 3)), Commands.Show());
     }
 
     void OpenLadder()

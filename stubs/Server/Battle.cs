@@ -63,7 +63,8 @@ namespace StandIn
         public static object Match(Ctx ctx, MatchRequest req)
         {
             if (req.type < 0 || req.type > 2) throw new Refused(Err.NotExist);
-            if (req.type == 1 && Store.Update(ctx.Pid, p => p.Today().Ladder) >= Daily.LadderTimes) throw new Refused(Err.NoTimesToday);
+            // The day's count the ladder info gives (remainTimes) is the single challenge's: its screen shows and checks it, the ladder's not.
+            if (req.type == 0 && Store.Update(ctx.Pid, p => p.Today().Ladder) >= Daily.LadderTimes) throw new Refused(Err.NoTimesToday);
             List<string> players;
             lock (gate)
             {
@@ -415,8 +416,8 @@ namespace StandIn
         }
 
         /// <summary>
-        /// The result on each player's main connection (reason 0 the field, 1 the other left): the ladder moves the scores and
-        /// keeps the battle in both histories; the beach head is won or lost by all its players together.
+        /// The result on each player's main connection (reason 0 the field, 1 the other left): a single challenge uses one of the day's,
+        /// the ladder moves the scores and keeps the battle in both histories; the beach head is won or lost by all its players together.
         /// </summary>
         static void End(Fight f, string winner, int reason)
         {
@@ -432,10 +433,10 @@ namespace StandIn
                 {
                     RewardInfo reward = win ? GameServer.Grant(p, Settings.Current.modeRewards.GetValueOrDefault("pvp" + f.Type) ?? new Settings.Reward()) : null;
                     result.rewardInfo = reward;
+                    if (f.Type == 0) p.Today().Ladder++;
                     if (f.Type == 1)
                     {
                         int before = p.LadderScore;
-                        p.Today().Ladder++;
                         p.LadderScore = Math.Max(0, p.LadderScore + (win ? 20 : -10));
                         p.LadderRank = Tables.Rows("TianTiTable").Where(r => r.I("rankExp") <= p.LadderScore).Select(r => r.I("rankLevel")).DefaultIfEmpty(1).Max();
                         ladder.players.Add(new LadderPlayerBattleInfo { pid = p.Pid, name = p.Name, icon = p.Icon, level = p.Level, ladderScore = p.LadderScore,
