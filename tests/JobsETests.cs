@@ -94,7 +94,7 @@ public class JobsETests : MainCityJobs
     }
 
     [Fact]
-    public void E3_AHardLevelsAttemptsAreReset()
+    public void E1_E3_TheSecondChaptersLevelIsWonAndAHardLevelsAttemptsAreReset()
     {
         foreach (string level in new[] { "101001", "101002", "101003" })   // the normal chapter opens the hard one
         {
@@ -102,7 +102,10 @@ public class JobsETests : MainCityJobs
             Win(level);
             BackToCity();
         }
-        OpenLevels("102001");   // the next chapter is open
+        OpenLevels("102001");   // the next chapter is open, and its level is fought to a win
+        Win("102001");
+        BackToCity();
+        OpenLevels("102001");
         Type("UICamera/fightAnchor SelectHard");
         Assert.True(Until(() => Active("UICamera/fightAnchor/grid/201001")), Commands.Show());
         Win("201001");
