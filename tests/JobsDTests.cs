@@ -54,8 +54,8 @@ public class JobsDTests : MainCityJobs
         Type(Detail + " SendFinishOrCancel");
         Assert.True(Until(() => Active("UICamera/MessageBox2(Clone)/Enter")), StandInHost.Commands.Show());
         Type("UICamera/MessageBox2(Clone)/Enter OnClick");
-        Assert.True(Until(() => Label(Sci + "/monGrid/51030002/barLabel").StartsWith("1/")), StandInHost.Commands.Show());
-        Until(() => false, 1.1);
+        Assert.True(Until(() => Label(Sci + "/monGrid/51030002/barLabel").StartsWith("1/") && !Active(Detail)), StandInHost.Commands.Show());
+        Until(() => false, 1.1);   // the detail closed (a panel): one a second
         Type("UICamera ShowTrim");
         Assert.True(Until(() => Active("UICamera/RestAnchor(Clone)/grid/10002")), StandInHost.Commands.Show());
         long gold = GameData.GetInstance().Gold;
