@@ -9,7 +9,7 @@ public class CityTests : MainCityJobs
     [Fact]
     public void B1_TheMainCityShowsThePlayer()
     {
-        Assert.True(Until(() => Label("UICamera/userName") == GameData.GetInstance().NickName), StandInHost.Commands.Show());
+        Assert.True(Until(() => Label("UICamera/userName") == GameData.GetInstance().NickName), Failure.Screen());
     }
 
     const string AccountUI = "UICamera/AccountConfUI(Clone)";
@@ -18,7 +18,7 @@ public class CityTests : MainCityJobs
     {
         Until(() => false, 1.1);   // MainScene.CanShowPanel: one panel a second
         Type("UICamera OpenGameConfigAnchor", "UICamera/GameConfigAnchor(Clone) Account");
-        Assert.True(Active(AccountUI), Commands.Show());
+        Assert.True(Active(AccountUI), Failure.Screen());
     }
 
     static bool AtLanding() => Application.loadedLevelName == "Landing" && Active("UICamera/EnterAnchor");
@@ -28,18 +28,18 @@ public class CityTests : MainCityJobs
     {
         OpenAccount();
         Type(AccountUI + " SwitchServer");
-        Assert.True(Shows(GameLangrage.GetCharactor("1160")), Commands.Show());
+        Assert.True(Shows(GameLangrage.GetCharactor("1160")), Failure.Screen());
         Type(AccountUI + " ChangeServer");
-        Assert.True(Until(() => Label(AccountUI + "/parent/ServerItem(Clone)/nameLabel").Length > 0), Commands.Show());
+        Assert.True(Until(() => Label(AccountUI + "/parent/ServerItem(Clone)/nameLabel").Length > 0), Failure.Screen());
         Type(AccountUI + "/parent/ServerItem(Clone) Selected", AccountUI + " SwitchServer");
-        Assert.True(Until(AtLanding), Commands.Show());
+        Assert.True(Until(AtLanding), Failure.Screen());
         Type("UICamera Land2");
-        Assert.True(Until(() => Active("UICamera/ServerEnterAnchor")), Commands.Show());
+        Assert.True(Until(() => Active("UICamera/ServerEnterAnchor")), Failure.Screen());
         Type("UICamera ConnectGameServer");
-        Assert.True(Until(() => Application.loadedLevelName == "MainScene2" && Label("UICamera/userName").Length > 0), Commands.Show());
+        Assert.True(Until(() => Application.loadedLevelName == "MainScene2" && Label("UICamera/userName").Length > 0), Failure.Screen());
         OpenAccount();
         Type(AccountUI + " ChangeAccount");   // the platform's logout, then the server's clear-player reply
-        Assert.True(Until(AtLanding), Commands.Show());
+        Assert.True(Until(AtLanding), Failure.Screen());
     }
 
     [Fact]

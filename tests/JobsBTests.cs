@@ -19,14 +19,14 @@ public class JobsBTests : MainCityJobs
     public void B2_RenameInTheProfile()
     {
         Type("UICamera OpenCharatcorInfoAnchor");
-        Assert.True(Until(() => Label(Profile + "/nickName") == GameData.GetInstance().NickName), Commands.Show());
+        Assert.True(Until(() => Label(Profile + "/nickName") == GameData.GetInstance().NickName), Failure.Screen());
         Type(Profile + "/nickNameInput=bad name", Profile + " ChangeNickName");
-        Assert.True(Until(() => Shows(GameLangrage.GetCharactor("1077"))), Commands.Show());
+        Assert.True(Until(() => Shows(GameLangrage.GetCharactor("1077"))), Failure.Screen());
         Type(Profile + " GetRandomName");
-        Assert.True(Until(() => GameObject.Find(Profile + "/nickNameInput").GetComponent<UIInput>().value.Length > 0), Commands.Show());
+        Assert.True(Until(() => GameObject.Find(Profile + "/nickNameInput").GetComponent<UIInput>().value.Length > 0), Failure.Screen());
         string newName = "T" + name.Substring(1, 7);
         Type(Profile + "/nickNameInput=" + newName, Profile + " ChangeNickName");
-        Assert.True(Until(() => Label("UICamera/userName") == newName && Label(Profile + "/nickName") == newName), Commands.Show());
+        Assert.True(Until(() => Label("UICamera/userName") == newName && Label(Profile + "/nickName") == newName), Failure.Screen());
         Assert.Equal(1, GameData.GetInstance().RenameCount);
     }
 
@@ -36,13 +36,13 @@ public class JobsBTests : MainCityJobs
         string other = GameData.GetInstance().NickName;
         EnterAsAnotherPlayer();
         Type("UICamera ShowRankPanel");
-        Assert.True(Until(() => Row(other) != null), Commands.Show());
+        Assert.True(Until(() => Row(other) != null), Failure.Screen());
         Type(Row(other) + " ShowPlayerInfoPanel");
-        Assert.True(Until(() => Label("UICamera/PlayerInfoAnchor(Clone)/nameLabel").EndsWith(other)), Commands.Show());
+        Assert.True(Until(() => Label("UICamera/PlayerInfoAnchor(Clone)/nameLabel").EndsWith(other)), Failure.Screen());
         Until(() => false, 1.1);
         Type("UICamera/PlayerInfoAnchor(Clone) ShowLineup");   // the card's lineup button
         string lineup = "UICamera/TeamAnchor(Clone)/otherLineUp";
-        Assert.True(Until(() => Label(lineup + "/fightPower").Length > 0 && Label(lineup + "/armyName").Length > 0), Commands.Show());
+        Assert.True(Until(() => Label(lineup + "/fightPower").Length > 0 && Label(lineup + "/armyName").Length > 0), Failure.Screen());
         string unit = lineup + "/slot1/" + GameObject.Find(lineup + "/slot1").transform.GetChild(1).name;   // the card is named after its unit
         Assert.Equal(Label(unit + "/ArmyName"), Label(lineup + "/armyName"));   // the first unit is the one shown
     }
@@ -52,14 +52,14 @@ public class JobsBTests : MainCityJobs
     {
         Assert.Equal(NoticeData.GetInstance().GetNotice("1").title, Label("UICamera/noticeLabel"));   // the marquee
         Type("UICamera ShowNoticeAnchor");
-        Assert.True(Until(() => Label("UICamera/NoticeAchor(Clone)/contentLabel").Contains(NoticeData.GetInstance().GetNotice("1").content)), Commands.Show());
+        Assert.True(Until(() => Label("UICamera/NoticeAchor(Clone)/contentLabel").Contains(NoticeData.GetInstance().GetNotice("1").content)), Failure.Screen());
     }
 
     [Fact]
     public void B5_MusicVolumeIsKept()
     {
         Type("UICamera OpenConfigAnchor");
-        Assert.True(Until(() => Active("UICamera/ConfigAnchor(Clone)")), Commands.Show());
+        Assert.True(Until(() => Active("UICamera/ConfigAnchor(Clone)")), Failure.Screen());
         Type("UICamera/ConfigAnchor(Clone)/musicVolumeSlider=0.25", "UICamera/ConfigAnchor(Clone) UpdateMusicVolume");
         Assert.Equal(0.25f, PlayerPrefs.GetFloat("MusicVolume"));
         Assert.Equal(0.25f, AudioManager.GetInstance().MusicVolume);
@@ -69,9 +69,9 @@ public class JobsBTests : MainCityJobs
     public void B6_ChangingTheLanguageSavesItAndQuits()
     {
         Type("UICamera ShowLanguageAnchor");
-        Assert.True(Until(() => Active("UICamera/LanguageAnchor(Clone)")), Commands.Show());
+        Assert.True(Until(() => Active("UICamera/LanguageAnchor(Clone)")), Failure.Screen());
         Type("UICamera/LanguageAnchor(Clone) SelectEnglish", "UICamera/LanguageAnchor(Clone) ChangeLanguage");
-        Assert.True(Until(() => Shows(GameLangrage.GetCharactor("1116"))), Commands.Show());
+        Assert.True(Until(() => Shows(GameLangrage.GetCharactor("1116"))), Failure.Screen());
         Type("UICamera/MessageBox2(Clone)/Cancel OnClick");   // cancel: nothing saved
         Assert.False(StandInPlayer.QuitRequested);
         Type("UICamera/LanguageAnchor(Clone) ChangeLanguage", "UICamera/MessageBox2(Clone)/Enter OnClick");
@@ -88,7 +88,7 @@ public class JobsBTests : MainCityJobs
         try
         {
             Type("UICamera OpenGameConfigAnchor");
-            Assert.True(Until(() => Active("UICamera/GameConfigAnchor(Clone)")), Commands.Show());
+            Assert.True(Until(() => Active("UICamera/GameConfigAnchor(Clone)")), Failure.Screen());
             Type("UICamera/GameConfigAnchor(Clone) FaceBook");
             Assert.Single(urls);
             Type("UICamera/GameConfigAnchor(Clone) CustomerService");
@@ -102,18 +102,18 @@ public class JobsBTests : MainCityJobs
     {
         Type("UICamera ShowMainGuideAnchor");
         string row = "UICamera/MainGuideAnchor(Clone)/taskParent/MainGuideItem0";
-        Assert.True(Until(() => Label(row + "/descLabel").EndsWith("(0/1)")), Commands.Show());
+        Assert.True(Until(() => Label(row + "/descLabel").EndsWith("(0/1)")), Failure.Screen());
         Type("UICamera/MainGuideAnchor(Clone) RecvReward");   // chapter not done: nothing is claimed
         Until(() => false, 1);
         Assert.False(Active("UICamera/getAwardAnchor"));
         Type(row + " GoToSystem");   // the step is a campaign level: the jump opens the levels
-        Assert.True(Until(() => Active("UICamera/fightAnchor/grid/101001") && !Active("UICamera/MainGuideAnchor(Clone)")), Commands.Show());
+        Assert.True(Until(() => Active("UICamera/fightAnchor/grid/101001") && !Active("UICamera/MainGuideAnchor(Clone)")), Failure.Screen());
         WinFirstLevel();
         Type("UICamera ShowMainGuideAnchor");
-        Assert.True(Until(() => Label(row + "/descLabel").EndsWith("(1/1)")), Commands.Show());
+        Assert.True(Until(() => Label(row + "/descLabel").EndsWith("(1/1)")), Failure.Screen());
         Assert.EndsWith("(1/1)", Label("mainTaskTipsContentLabel"));   // the city's main-task hint follows the mainline reply
         Type(row + " SendMainlineSubmit", row + " SendMainlineSubmit");   // tapped twice: the second claim is refused
-        Assert.True(Until(() => MainGuideData.GetInstance().Tasks[0].finish && Active("UICamera/MessageBox1(Clone)")), Commands.Show());
+        Assert.True(Until(() => MainGuideData.GetInstance().Tasks[0].finish && Active("UICamera/MessageBox1(Clone)")), Failure.Screen());
         Assert.Equal(1, MainGuideData.Progress);
     }
 
@@ -122,9 +122,9 @@ public class JobsBTests : MainCityJobs
     {
         const string Tasks = "UICamera/TaskAnchor(Clone)";
         Type("UICamera OpenTaskAnchor");
-        Assert.True(Until(() => Label(Tasks + "/grid/1001/taskProgress") == "0/1"), Commands.Show());
+        Assert.True(Until(() => Label(Tasks + "/grid/1001/taskProgress") == "0/1"), Failure.Screen());
         Type(Tasks + " OpenBox1");   // no activity points yet: the server refuses, saying so
-        Assert.True(Until(() => Active("UICamera/MessageBox1(Clone)") && Shows(GameLangrage.GetCharactor("384"))), Commands.Show());
+        Assert.True(Until(() => Active("UICamera/MessageBox1(Clone)") && Shows(GameLangrage.GetCharactor("384"))), Failure.Screen());
         Assert.False(TaskData.GetInstance().questPointRewards[0].recved);
         Type("UICamera/MessageBox1(Clone)/Enter OnClick");
         Until(() => false, 1.1);
@@ -132,31 +132,31 @@ public class JobsBTests : MainCityJobs
         for (int i = 0; i < 3; i++) WinFirstLevel();   // the tasks "win level 1-1" (1001 once, daily 2001 three times)
         int gold = GameData.GetInstance().Gold;
         Type("UICamera OpenTaskAnchor");
-        Assert.True(Until(() => Active(Tasks + "/grid/1001/getAwardBtn")), Commands.Show());   // done: its reward can be taken
+        Assert.True(Until(() => Active(Tasks + "/grid/1001/getAwardBtn")), Failure.Screen());   // done: its reward can be taken
         Type(Tasks + "/grid/1001 GetReward");
-        Assert.True(Until(() => GameData.GetInstance().Gold == gold + 100 && !Active(Tasks + "/grid/1001")), Commands.Show());   // the open panel drops the row
+        Assert.True(Until(() => GameData.GetInstance().Gold == gold + 100 && !Active(Tasks + "/grid/1001")), Failure.Screen());   // the open panel drops the row
         Type(Tasks + " ShowDayTask", Tasks + "/dayTaskGrid/2001 GetReward");
-        Assert.True(Until(() => TaskData.GetInstance().ActiveValue == 20 && !Active(Tasks + "/dayTaskGrid/2001")), Commands.Show());
+        Assert.True(Until(() => TaskData.GetInstance().ActiveValue == 20 && !Active(Tasks + "/dayTaskGrid/2001")), Failure.Screen());
         Type(Tasks + "/dayTaskGrid/2002 RuningTask");   // daily 2002's jump: buy gold
-        Assert.True(Until(() => Active("UICamera/BuyGoldAnchor(Clone)")), Commands.Show());
+        Assert.True(Until(() => Active("UICamera/BuyGoldAnchor(Clone)")), Failure.Screen());
         Type("UICamera/BuyGoldAnchor(Clone) Buy");
-        Assert.True(Until(() => Active(Tasks + "/dayTaskGrid/2002/getAwardBtn")), Commands.Show());   // the open panel shows it done
+        Assert.True(Until(() => Active(Tasks + "/dayTaskGrid/2002/getAwardBtn")), Failure.Screen());   // the open panel shows it done
         Type("UICamera/BuyGoldAnchor(Clone) Close", Tasks + "/dayTaskGrid/2002 GetReward");
-        Assert.True(Until(() => TaskData.GetInstance().ActiveValue == 40 && !Active(Tasks + "/dayTaskGrid/2002")), Commands.Show());
+        Assert.True(Until(() => TaskData.GetInstance().ActiveValue == 40 && !Active(Tasks + "/dayTaskGrid/2002")), Failure.Screen());
         Type(Tasks + " OpenBox1");   // chest 1 takes 40 points (TaskUI.openBoxValue)
-        Assert.True(Until(() => TaskData.GetInstance().questPointRewards[0].recved && Active(Tasks + "/chest1/opened")), Commands.Show());
+        Assert.True(Until(() => TaskData.GetInstance().questPointRewards[0].recved && Active(Tasks + "/chest1/opened")), Failure.Screen());
     }
 
     // From the open level screen: level 1-1 is fought and won, and the player comes back to the city.
     static void WinFirstLevel()
     {
-        Assert.True(Until(() => Active("UICamera/fightAnchor/grid/101001")), Commands.Show());
+        Assert.True(Until(() => Active("UICamera/fightAnchor/grid/101001")), Failure.Screen());
         Type("UICamera/fightAnchor/grid/101001 OnClick", "UICamera/fightAnchor Fight");
-        Assert.True(Until(() => Active("UICamera/fightWin"), 30), Commands.Show());
+        Assert.True(Until(() => Active("UICamera/fightWin"), 30), Failure.Screen());
         Until(() => false, 0.5);
         Type("UICamera/fightWin/CloseBtn OnClick");
         // Back in the city, which reopens the level screen.
-        Assert.True(Until(() => Application.loadedLevelName == "MainScene2" && Active("UICamera/fightAnchor/grid/101001"), 30), Commands.Show());
+        Assert.True(Until(() => Application.loadedLevelName == "MainScene2" && Active("UICamera/fightAnchor/grid/101001"), 30), Failure.Screen());
         Until(() => false, 3);   // the city's loading bar ends and its replies settle
     }
 
@@ -164,17 +164,17 @@ public class JobsBTests : MainCityJobs
     public void B10_TheTutorialRunsOnANewAccountsFirstEntryOnly()
     {
         // The first entry ran the tutorial step by step (MainCityJobs.FollowTheTutorial); the stand-in kept its last step.
-        Assert.True(Until(() => UserGride.GetInstance().GuideProgress == 4), Commands.Show());
+        Assert.True(Until(() => UserGride.GetInstance().GuideProgress == 4), Failure.Screen());
         GameServerNetProcess.GetInstance().ClearSocket();
         StandInPlayer.Reset();
         Scenes.Register();
         StandInPlayer.Start("Loading");
-        Assert.True(Until(() => Active("UICamera/EnterAnchor")), Commands.Show());   // the saved account
+        Assert.True(Until(() => Active("UICamera/EnterAnchor")), Failure.Screen());   // the saved account
         Type("UICamera Land2");
-        Assert.True(Until(() => Active("UICamera/ServerEnterAnchor")), Commands.Show());
+        Assert.True(Until(() => Active("UICamera/ServerEnterAnchor")), Failure.Screen());
         GameData.GetInstance().Camp = -1;
         Type("UICamera ConnectGameServer");
-        Assert.True(Until(() => Application.loadedLevelName == "MainScene2"), Commands.Show());
+        Assert.True(Until(() => Application.loadedLevelName == "MainScene2"), Failure.Screen());
         Until(() => false, 5);   // the city's loading ends (MainScene.LoadingOver)
         Assert.False(UserGride.GetInstance().IsStart || Active("UICamera/GuidePanel"));
     }
@@ -183,11 +183,11 @@ public class JobsBTests : MainCityJobs
     public void B12_BeStrongJumpsToTheLevels()
     {
         Type("UICamera OpenBeStrongAnchor");
-        Assert.True(Until(() => Active("UICamera/BeStrongAnchor(Clone)/buttonParent/1")), Commands.Show());
+        Assert.True(Until(() => Active("UICamera/BeStrongAnchor(Clone)/buttonParent/1")), Failure.Screen());
         Type("UICamera/BeStrongAnchor(Clone)/buttonParent/1 OnClick");
-        Assert.True(Until(() => Active("UICamera/BeStrongAnchor(Clone)/itemsParent/BeStrongItem(Clone)")), Commands.Show());
+        Assert.True(Until(() => Active("UICamera/BeStrongAnchor(Clone)/itemsParent/BeStrongItem(Clone)")), Failure.Screen());
         Type("UICamera/BeStrongAnchor(Clone)/itemsParent/BeStrongItem(Clone) GoTo");
-        Assert.True(Until(() => Active("UICamera/fightAnchor")), Commands.Show());
+        Assert.True(Until(() => Active("UICamera/fightAnchor")), Failure.Screen());
     }
 
     [Fact]
@@ -195,7 +195,7 @@ public class JobsBTests : MainCityJobs
     {
         Type("UICamera ShowRankPanel");
         // The list is kept a while in the program (RankData), so it may be one fetched before this account existed.
-        Assert.True(Until(() => Label("UICamera/RanksAnchor(Clone)/gridTrans/1/nameLabel").Length > 0), Commands.Show());
+        Assert.True(Until(() => Label("UICamera/RanksAnchor(Clone)/gridTrans/1/nameLabel").Length > 0), Failure.Screen());
         Assert.StartsWith(GameLangrage.GetCharactor("473") + ": ", Label("UICamera/RanksAnchor(Clone)/myRankLabel"));
     }
 
@@ -218,12 +218,12 @@ public class JobsBTests : MainCityJobs
         StandInPlayer.Reset();
         Scenes.Register();
         StandInPlayer.Start("Loading");
-        Assert.True(Until(() => Active("UICamera/LandAnchor") || Active("UICamera/EnterAnchor")), Commands.Show());   // the saved account offers to enter
+        Assert.True(Until(() => Active("UICamera/LandAnchor") || Active("UICamera/EnterAnchor")), Failure.Screen());   // the saved account offers to enter
         Type("UICamera SignGame", "UICamera/signUserName=q" + name.Substring(1), "UICamera/signPwd=secret1", "UICamera/verSignPwd=secret1", "UICamera Siging");
-        Assert.True(Until(() => Active("UICamera/ServerEnterAnchor")), Commands.Show());
+        Assert.True(Until(() => Active("UICamera/ServerEnterAnchor")), Failure.Screen());
         GameData.GetInstance().Camp = -1;
         Type("UICamera ConnectGameServer");
-        Assert.True(Until(() => Application.loadedLevelName == "MainScene2" && GameData.GetInstance().Init, 30), Commands.Show());
+        Assert.True(Until(() => Application.loadedLevelName == "MainScene2" && GameData.GetInstance().Init, 30), Failure.Screen());
         FollowTheTutorial();
         Until(() => false, 1.1);
     }

@@ -20,11 +20,11 @@ public class JobsETests : MainCityJobs
         if (LevelData.GetInstance().IsEmpty())   // the first press fetches the chapters
         {
             Type("UICamera ShowFight");
-            Assert.True(Until(() => !LevelData.GetInstance().IsEmpty() && !Active("UICamera/Connecting(Clone)")), Commands.Show());
+            Assert.True(Until(() => !LevelData.GetInstance().IsEmpty() && !Active("UICamera/Connecting(Clone)")), Failure.Screen());
             Until(() => false, 1.1);
         }
         if (!Active("UICamera/fightAnchor")) Type("UICamera ShowFight");   // back from a level the city reopens it
-        Assert.True(Until(() => Active("UICamera/fightAnchor/grid/" + level)), Commands.Show());
+        Assert.True(Until(() => Active("UICamera/fightAnchor/grid/" + level)), Failure.Screen());
     }
 
     // A level fought from the open level screen: the player's units destroy its enemies and the win panel shows.
@@ -32,21 +32,21 @@ public class JobsETests : MainCityJobs
     {
         Type("UICamera/fightAnchor/grid/" + level + " OnClick", "UICamera/fightAnchor Fight");
         if (Until(() => Active("UICamera/MessageBox5(Clone)/Func2Btn"), 1)) Type("UICamera/MessageBox5(Clone)/Func2Btn OnClick");   // a kind lost earlier: on without it
-        Assert.True(Until(() => Active("UICamera/fightWin"), 30), Commands.Show());
+        Assert.True(Until(() => Active("UICamera/fightWin"), 30), Failure.Screen());
     }
 
     static void BackToCity()
     {
         Until(() => false, 0.5);   // the panel's buttons are bound when it starts
         Type("UICamera/fightWin/CloseBtn OnClick");
-        Assert.True(Until(() => Application.loadedLevelName == "MainScene2" && Active("UICamera/userName"), 30), Commands.Show());
+        Assert.True(Until(() => Application.loadedLevelName == "MainScene2" && Active("UICamera/userName"), 30), Failure.Screen());
         Until(() => false, 1);
     }
 
     // The units on the field once the level's enemies are in: the player's and the enemies' (by their side).
     static ArmyData[] Units(bool enemies)
     {
-        Assert.True(Until(() => System.Array.Exists(Object.FindObjectsOfType<ArmyData>(), a => a.isEmney)), Commands.Show());
+        Assert.True(Until(() => System.Array.Exists(Object.FindObjectsOfType<ArmyData>(), a => a.isEmney)), Failure.Screen());
         return System.Array.FindAll(Object.FindObjectsOfType<ArmyData>(), a => a.gameObject.activeInHierarchy && a.isEmney == enemies && (a.CompareTag("Player") || a.CompareTag("Emeny")));
     }
 
@@ -56,7 +56,7 @@ public class JobsETests : MainCityJobs
     {
         Assert.NotEmpty(own);
         Assert.NotEmpty(enemies);
-        Assert.True(Until(() => Active(result), 30), Commands.Show());
+        Assert.True(Until(() => Active(result), 30), Failure.Screen());
         Assert.Contains(enemies, e => e.isDie);
         Assert.Contains(own, a => a.currentHP < a.hp);
         return own.GroupBy(a => a.id).Count(g => g.All(a => a.isDie));
@@ -82,15 +82,15 @@ public class JobsETests : MainCityJobs
     {
         OpenLevels();
         Type("UICamera/fightAnchor/grid/101001 OnClick", "UICamera/fightAnchor OpenSaoDang");
-        Assert.True(Until(() => Shows(GameLangrage.GetCharactor("334"))), Commands.Show());   // not yet won with three stars
+        Assert.True(Until(() => Shows(GameLangrage.GetCharactor("334"))), Failure.Screen());   // not yet won with three stars
         Win("101001");
         BackToCity();
         OpenLevels();
         int gold = GameData.GetInstance().Gold;
         Type("UICamera/fightAnchor/grid/101001 OnClick", "UICamera/fightAnchor OpenSaoDang");
-        Assert.True(Active("UICamera/fightAnchor/saoDangAnchor"), Commands.Show());
+        Assert.True(Active("UICamera/fightAnchor/saoDangAnchor"), Failure.Screen());
         Type("UICamera/fightAnchor SaoDangOneTime");
-        Assert.True(Until(() => Active("UICamera/fightAnchor/saoDangCompleteAnchor") && GameData.GetInstance().Gold == gold + 100), Commands.Show());
+        Assert.True(Until(() => Active("UICamera/fightAnchor/saoDangCompleteAnchor") && GameData.GetInstance().Gold == gold + 100), Failure.Screen());
     }
 
     [Fact]
@@ -107,7 +107,7 @@ public class JobsETests : MainCityJobs
         BackToCity();
         OpenLevels("102001");
         Type("UICamera/fightAnchor SelectHard");
-        Assert.True(Until(() => Active("UICamera/fightAnchor/grid/201001")), Commands.Show());
+        Assert.True(Until(() => Active("UICamera/fightAnchor/grid/201001")), Failure.Screen());
         Win("201001");
         BackToCity();
         OpenLevels("201001");
@@ -122,15 +122,15 @@ public class JobsETests : MainCityJobs
                 continue;
             }
             Type("UICamera/fightAnchor SaoDangOneTime");
-            Assert.True(Until(() => Active("UICamera/fightAnchor/saoDangCompleteAnchor")), Commands.Show());
+            Assert.True(Until(() => Active("UICamera/fightAnchor/saoDangCompleteAnchor")), Failure.Screen());
             Type("UICamera/fightAnchor CloseSaoDangComplete", "UICamera/fightAnchor CloseSaoDang");
         }
-        Assert.True(Active("UICamera/fightAnchor/resetLevelBTNOBJ"), Commands.Show());
+        Assert.True(Active("UICamera/fightAnchor/resetLevelBTNOBJ"), Failure.Screen());
         int diamond = GameData.GetInstance().Diamond;
         Type("UICamera/fightAnchor OpenResetLevelContainer");
-        Assert.True(Shows(string.Format(GameLangrage.GetCharactor("1365"), 50)), Commands.Show());
+        Assert.True(Shows(string.Format(GameLangrage.GetCharactor("1365"), 50)), Failure.Screen());
         Type("UICamera/fightAnchor ResetLevel");
-        Assert.True(Until(() => Shows(GameLangrage.GetCharactor("1398"))), Commands.Show());
+        Assert.True(Until(() => Shows(GameLangrage.GetCharactor("1398"))), Failure.Screen());
         Assert.Equal(diamond - 50, GameData.GetInstance().Diamond);   // the price it showed
         Assert.EndsWith("3/3", Label("UICamera/fightAnchor/fightCount"));
     }
@@ -140,14 +140,14 @@ public class JobsETests : MainCityJobs
     {
         OpenLevels();
         Type("UICamera/fightAnchor/D1 OnClick");
-        Assert.True(Until(() => Shows(string.Format(GameLangrage.GetCharactor("609"), 3, 10))), Commands.Show());   // three stars needed
+        Assert.True(Until(() => Shows(string.Format(GameLangrage.GetCharactor("609"), 3, 10))), Failure.Screen());   // three stars needed
         Win("101001");
         BackToCity();
         OpenLevels();
         int diamond = GameData.GetInstance().Diamond;
         Type("UICamera/fightAnchor/D1 OnClick");
         Assert.True(Until(() => GameData.GetInstance().Diamond == diamond + 10
-            && Shows(GameLangrage.GetCharactor("253") + " 10 " + GameLangrage.GetCharactor("312"))), Commands.Show());
+            && Shows(GameLangrage.GetCharactor("253") + " 10 " + GameLangrage.GetCharactor("312"))), Failure.Screen());
     }
 
     // Opens the tower screen from the battlefield menu (its info request and reply).
@@ -156,7 +156,7 @@ public class JobsETests : MainCityJobs
         if (Active("UICamera/NewChongZhiAnchor(Clone)")) Type("UICamera/NewChongZhiAnchor(Clone) CloseUI");
         Until(() => false, 1.1);
         Type("UICamera ShowZhanChang", "UICamera/ZhanChangAnchor(Clone) OpenPaTaPanel");
-        Assert.True(Until(() => Active("UICamera/PaTaAnchor(Clone)")), Commands.Show());
+        Assert.True(Until(() => Active("UICamera/PaTaAnchor(Clone)")), Failure.Screen());
         Until(() => false, 0.5);
     }
 
@@ -164,13 +164,13 @@ public class JobsETests : MainCityJobs
     // wave while its fire takes their hp; the win panel shows.
     static void TowerFloor()
     {
-        Assert.True(Until(() => Application.loadedLevelName == "tiebizhan" && Active("FightLevel/THGrid/10002")), Commands.Show());
+        Assert.True(Until(() => Application.loadedLevelName == "tiebizhan" && Active("FightLevel/THGrid/10002")), Failure.Screen());
         Type("FightLevel ShowTankHeavy");   // the heavy tanks' deploy cards: the player's tank at its point cost
         Assert.Equal("0", Label("FightLevel/THGrid/10002/Point"));
         Type("FightLevel/THGrid/10002 OnClick", "FightLevel ShowSolider", "FightLevel/SGrid/10001 OnClick");
         ArmyData[] own = System.Array.FindAll(GameObject.Find("ActorGroup").GetComponentsInChildren<ArmyData>(), a => a.CompareTag("Player"));
         Assert.Contains(own, a => a.id == 10002);
-        Assert.True(Until(() => Active("90001_0/90001_0_0")), Commands.Show());   // the wave at the spawners after the countdown
+        Assert.True(Until(() => Active("90001_0/90001_0_0")), Failure.Screen());   // the wave at the spawners after the countdown
         Fought(own, Units(true), "UICamera/fightWin");
     }
 
@@ -182,9 +182,9 @@ public class JobsETests : MainCityJobs
     {
         OpenTower();
         Type("UICamera/PaTaAnchor(Clone) ResetFloor");
-        Assert.True(Until(() => Shows(GameLangrage.GetCharactor("1200"))), Commands.Show());
+        Assert.True(Until(() => Shows(GameLangrage.GetCharactor("1200"))), Failure.Screen());
         Type("UICamera/PaTaAnchor(Clone) SaoDang");   // no floor won yet: the best floor allows no sweep
-        Assert.True(Until(() => Shows(GameLangrage.GetCharactor("1198"))), Commands.Show());
+        Assert.True(Until(() => Shows(GameLangrage.GetCharactor("1198"))), Failure.Screen());
         int tokens = GameData.GetInstance().Token;
         Type("UICamera/PaTaAnchor(Clone) Fight");
         TowerFloor();
@@ -193,7 +193,7 @@ public class JobsETests : MainCityJobs
         Type("UICamera/fightWin CloseALL");   // the next floor
         TowerFloor();
         Assert.Equal(3, LevelData.GetInstance().pataInfo.currBoTime);
-        Assert.True(Until(() => GameData.GetInstance().Token == tokens + 15 + 20), Commands.Show());   // the two floors' tokens
+        Assert.True(Until(() => GameData.GetInstance().Token == tokens + 15 + 20), Failure.Screen());   // the two floors' tokens
         for (int floor = 3; floor <= 6; floor++)
         {
             Until(() => false, 0.5);
@@ -203,16 +203,16 @@ public class JobsETests : MainCityJobs
         BackToCity();
         OpenTower();
         FloorItem fifth = System.Array.Find(GameObject.Find("UICamera/PaTaAnchor(Clone)").GetComponentsInChildren<FloorItem>(), f => f.FloorNumber == 5);
-        Assert.True(fifth.canOpenBoxOBJ.activeSelf, Commands.Show());
+        Assert.True(fifth.canOpenBoxOBJ.activeSelf, Failure.Screen());
         fifth.OpenBox(fifth.canOpenBoxOBJ);
-        Assert.True(Until(() => fifth.openBoxOBJ.activeSelf), Commands.Show());
+        Assert.True(Until(() => fifth.openBoxOBJ.activeSelf), Failure.Screen());
         Type("UICamera/PaTaAnchor(Clone) ResetFloor");
-        Assert.True(Until(() => LevelData.GetInstance().resistResetResponse?.current == 0), Commands.Show());
+        Assert.True(Until(() => LevelData.GetInstance().resistResetResponse?.current == 0), Failure.Screen());
         int gold = GameData.GetInstance().Gold;
         tokens = GameData.GetInstance().Token;
         Type("UICamera/PaTaAnchor(Clone) SaoDang", "UICamera/PaTaAnchor(Clone) NormalSaoDang");
-        Assert.True(Until(() => LevelData.GetInstance().resistSweepResponse?.current == 3), Commands.Show());
-        Assert.True(Until(() => GameData.GetInstance().Token == tokens + 15 + 20 + 25 && GameData.GetInstance().Gold == gold - 3 * Table.GetDataTableData(23, 1)[0].Count), Commands.Show());
+        Assert.True(Until(() => LevelData.GetInstance().resistSweepResponse?.current == 3), Failure.Screen());
+        Assert.True(Until(() => GameData.GetInstance().Token == tokens + 15 + 20 + 25 && GameData.GetInstance().Gold == gold - 3 * Table.GetDataTableData(23, 1)[0].Count), Failure.Screen());
     }
 
     // A tower floor with no unit deployed: the wave destroys the commander and the floor is lost.
@@ -221,12 +221,12 @@ public class JobsETests : MainCityJobs
     {
         OpenTower();
         Type("UICamera/PaTaAnchor(Clone) Fight");
-        Assert.True(Until(() => Application.loadedLevelName == "tiebizhan" && Active("90001_0/90001_0_0")), Commands.Show());
-        Assert.True(Until(() => Active("UICamera/fightFall"), 30), Commands.Show());
+        Assert.True(Until(() => Application.loadedLevelName == "tiebizhan" && Active("90001_0/90001_0_0")), Failure.Screen());
+        Assert.True(Until(() => Active("UICamera/fightFall"), 30), Failure.Screen());
         Assert.False(Active("UICamera/fightWin"));
         Until(() => false, 0.5);
         Type("UICamera/fightFall/CloseBtn OnClick");   // the defeat panel's close ends the fight
-        Assert.True(Until(() => Application.loadedLevelName == "MainScene2" && Active("UICamera/userName"), 30), Commands.Show());
+        Assert.True(Until(() => Application.loadedLevelName == "MainScene2" && Active("UICamera/userName"), 30), Failure.Screen());
     }
 
     // Opens the battlefield menu's other modes and presses one of them.
@@ -235,7 +235,7 @@ public class JobsETests : MainCityJobs
         if (Active("UICamera/NewChongZhiAnchor(Clone)")) Type("UICamera/NewChongZhiAnchor(Clone) CloseUI");
         Until(() => false, 1.1);
         Type("UICamera ShowZhanChang", "UICamera/ZhanChangAnchor(Clone) OpenMorePlayModelPanel");
-        Assert.True(Until(() => Active("UICamera/MorePlayModelAnchor(Clone)")), Commands.Show());
+        Assert.True(Until(() => Active("UICamera/MorePlayModelAnchor(Clone)")), Failure.Screen());
         Type("UICamera/MorePlayModelAnchor(Clone) " + mode);
     }
 
@@ -250,16 +250,16 @@ public class JobsETests : MainCityJobs
             if (diff == 2)
             {
                 OpenMorePlay(mode);
-                Assert.True(Until(() => Shows(GameLangrage.GetCharactor("1021"))), Commands.Show());
+                Assert.True(Until(() => Shows(GameLangrage.GetCharactor("1021"))), Failure.Screen());
                 Assert.False(Active("UICamera/ZhouChangAnchor(Clone)"));
                 JobsGHTests.EnterAsAnotherPlayer();
             }
             int gold = GameData.GetInstance().Gold;
             OpenMorePlay(mode);
-            Assert.True(Until(() => Active("UICamera/ZhouChangAnchor(Clone)")), Commands.Show());
+            Assert.True(Until(() => Active("UICamera/ZhouChangAnchor(Clone)")), Failure.Screen());
             Type("UICamera/ZhouChangAnchor(Clone) Fight", "UICamera/SkillAnchor(Clone) Fight");
             Fought(Units(false), Units(true), "UICamera/fightWin");
-            Assert.True(Shows(string.Format(GameLangrage.GetCharactor("675"), 100 * diff)), Commands.Show());
+            Assert.True(Shows(string.Format(GameLangrage.GetCharactor("675"), 100 * diff)), Failure.Screen());
             Assert.Equal((1000 * diff).ToString(), Label("UICamera/fightWin/gold"));   // the weekly table's reward for the difficulty
             BackToCity();
             Assert.Equal(gold + 1000 * diff, GameData.GetInstance().Gold);
@@ -275,21 +275,21 @@ public class JobsETests : MainCityJobs
         const string Friends = "UICamera/FriendsAnchor(Clone)", Rescue = "UICamera/CrowdCooperationAnchor(Clone)";
         JobsGHTests.EnterAsAnotherPlayer();
         Type("UICamera/friendsBtn OnClick");
-        Assert.True(Until(() => Active(Friends + "/inputLabel")), Commands.Show());
+        Assert.True(Until(() => Active(Friends + "/inputLabel")), Failure.Screen());
         Type(Friends + "/inputLabel=" + first, Friends + " SendAddFriend");
         Until(() => false, 1);
         string second = Game.GetInstance().Pid;
         JobsGHTests.EnterAsAnotherPlayer(name);
         Type("UICamera/friendsBtn OnClick");
-        Assert.True(Until(() => Active(Friends + "/inputLabel")), Commands.Show());
+        Assert.True(Until(() => Active(Friends + "/inputLabel")), Failure.Screen());
         Type(Friends + " ShowAODFirends", Friends + "/aOrDObj AgreeAll");
-        Assert.True(Until(() => FriendsData.GetInstance().GetFriendsList().Exists(f => f.id == second)), Commands.Show());
+        Assert.True(Until(() => FriendsData.GetInstance().GetFriendsList().Exists(f => f.id == second)), Failure.Screen());
         JobsGHTests.EnterAsAnotherPlayer(name);
         int parts = ItemData.GetInstance().GetItem(42010002)?.Count ?? 0;
         OpenMorePlay("OpencrowdCooperationEasy");
-        Assert.True(Until(() => Active(Rescue)), Commands.Show());
+        Assert.True(Until(() => Active(Rescue)), Failure.Screen());
         Type(Rescue + " Fight");
-        Assert.True(Until(() => Shows(GameLangrage.GetCharactor("724"))), Commands.Show());
+        Assert.True(Until(() => Shows(GameLangrage.GetCharactor("724"))), Failure.Screen());
         Type(Rescue + "/fieldFriendItemsGrid/FieldFriendItem(Clone) Select", Rescue + " Fight");
         Fought(Units(false), Units(true), "UICamera/fightWin");
         BackToCity();
@@ -306,7 +306,7 @@ public class JobsETests : MainCityJobs
             OpenMorePlay(run.Item1);
             Type("UICamera/MorePlayModelAnchor(Clone) TransformFight");
             ArmyData[] enemies = Units(true), trucks = System.Array.ConvertAll(TransformFight.GetInstance().truckList.ToArray(), t => t.GetComponent<ArmyData>());
-            Assert.True(Until(() => Active("UICamera/fightWin"), 30), Commands.Show());
+            Assert.True(Until(() => Active("UICamera/fightWin"), 30), Failure.Screen());
             Assert.Contains(enemies, e => e.isDie);
             Assert.Contains(trucks, t => t.currentHP < t.hp);   // the route's enemies fired at them
             int arrived = TransformFight.GetInstance().truckList.Count(t => t.Reached && !t.IsDie);

@@ -26,9 +26,9 @@ public class JobsFITests : MainCityJobs
     void OpenArena()
     {
         Type("UICamera ShowZhanChang");
-        Assert.True(Until(() => Active("UICamera/ZhanChangAnchor(Clone)")), Commands.Show());
+        Assert.True(Until(() => Active("UICamera/ZhanChangAnchor(Clone)")), Failure.Screen());
         Type("UICamera/ZhanChangAnchor(Clone) OpenJinjiPanel");
-        Assert.True(Until(() => Active(Arena)), Commands.Show());
+        Assert.True(Until(() => Active(Arena)), Failure.Screen());
     }
 
     // The rival slot showing that player (the server sends the five ranked nearest, best first).
@@ -43,9 +43,9 @@ public class JobsFITests : MainCityJobs
     void OpenHall()
     {
         Type("UICamera ShowPVPCenterAnchor");
-        Assert.True(Until(() => Active("UICamera/MessageBox5(Clone)/Func2Btn")), Commands.Show());
+        Assert.True(Until(() => Active("UICamera/MessageBox5(Clone)/Func2Btn")), Failure.Screen());
         Type("UICamera/MessageBox5(Clone)/Func2Btn OnClick");
-        Assert.True(Until(() => Active(Hall + "/hallMainRoom")), Commands.Show());
+        Assert.True(Until(() => Active(Hall + "/hallMainRoom")), Failure.Screen());
     }
 
     [Fact]
@@ -60,17 +60,17 @@ public class JobsFITests : MainCityJobs
         OpenArena();
         Assert.Equal("5/5", Label(Arena + "/fightNumberLabel"));
         Type(Arena + " ReflashFighter");
-        Assert.True(Until(() => Slot(rival) != null), Commands.Show());
+        Assert.True(Until(() => Slot(rival) != null), Failure.Screen());
         // The board's ten rows (computer opponents below the accounts), the rules with a row for each rank reward.
-        Assert.True(Until(() => Label(Arena + "/grid/row10/nameLabel") != ""), Commands.Show());
-        Assert.True(Until(() => RankData.GetInstance().GetRank(RankType.DUOQI)?.myRank == DuoQiData.GetInstance().grabFlagAdversariesResponse.currentRank), Commands.Show());   // the board's "my rank" is the arena's
+        Assert.True(Until(() => Label(Arena + "/grid/row10/nameLabel") != ""), Failure.Screen());
+        Assert.True(Until(() => RankData.GetInstance().GetRank(RankType.DUOQI)?.myRank == DuoQiData.GetInstance().grabFlagAdversariesResponse.currentRank), Failure.Screen());   // the board's "my rank" is the arena's
         DuoQiData.GetInstance().grabFlagBattleHistoryResponse = null;   // the singletons outlive a test
         Type(Arena + " ShowFightList", Arena + " ShowRule");
-        Assert.True(Until(() => DuoQiData.GetInstance().grabFlagBattleHistoryResponse != null && Label(Arena + "/ruleGridTrans/DuoQiAwardItem(Clone)/rankLabel") != ""), Commands.Show());
+        Assert.True(Until(() => DuoQiData.GetInstance().grabFlagBattleHistoryResponse != null && Label(Arena + "/ruleGridTrans/DuoQiAwardItem(Clone)/rankLabel") != ""), Failure.Screen());
         Assert.Equal(3, GameObject.Find(Arena + "/ruleGridTrans").transform.childCount);
         // No cooldown runs: the server refuses the reset and the dialog says why.
         Type(Arena + " ResetTime");
-        Assert.True(Until(() => Active("UICamera/MessageBox1(Clone)")), Commands.Show());
+        Assert.True(Until(() => Active("UICamera/MessageBox1(Clone)")), Failure.Screen());
     }
 
     [Fact]
@@ -83,14 +83,14 @@ public class JobsFITests : MainCityJobs
             other.Ask<GrabFlagAdversariesResponse>(C.C2SGRABFLAGADVERSARIESREQUEST, new GrabFlagAdversariesRequest());
         }
         OpenArena();
-        Assert.True(Until(() => Slot(rival) != null), Commands.Show());
+        Assert.True(Until(() => Slot(rival) != null), Failure.Screen());
         Type(Slot(rival) + "/fightBtn OnClick");
-        Assert.True(Until(() => Application.loadedLevelName == "battle_duizhan", 20), Commands.Show());
+        Assert.True(Until(() => Application.loadedLevelName == "battle_duizhan", 20), Failure.Screen());
         Assert.Equal(rival, DuoQiData.GetInstance().grabFlagBattleChallengeResponse.enemyName);
         Type("FightLevel SurrenderGame");
-        Assert.True(Until(() => Shows(Text("523"))), Commands.Show());
+        Assert.True(Until(() => Shows(Text("523"))), Failure.Screen());
         Type("UICamera/MessageBox2(Clone)/Enter OnClick");
-        Assert.True(Until(() => Application.loadedLevelName == "MainScene2" && Active("UICamera/userName"), 20), Commands.Show());
+        Assert.True(Until(() => Application.loadedLevelName == "MainScene2" && Active("UICamera/userName"), 20), Failure.Screen());
     }
 
     // A rival for the arena: another account that has been to the arena (so it has a rank). Its lineup (the PVP team, as its lineup
@@ -112,11 +112,11 @@ public class JobsFITests : MainCityJobs
     // The rival challenged; after the countdown both sides' groups go for the flags on their own (FindFlag) and fire at what they meet.
     void ChallengeInTheArena(string rival)
     {
-        Assert.True(Until(() => Slot(rival) != null), Commands.Show());
+        Assert.True(Until(() => Slot(rival) != null), Failure.Screen());
         Type(Slot(rival) + "/fightBtn OnClick");
-        Assert.True(Until(() => Application.loadedLevelName == "battle_duizhan", 20), Commands.Show());
-        Assert.True(Until(() => Active("UICamera/uiControlPanel"), 20), Commands.Show());   // the countdown
-        Assert.True(Until(() => !Active("UICamera/uiControlPanel"), 20), Commands.Show());
+        Assert.True(Until(() => Application.loadedLevelName == "battle_duizhan", 20), Failure.Screen());
+        Assert.True(Until(() => Active("UICamera/uiControlPanel"), 20), Failure.Screen());   // the countdown
+        Assert.True(Until(() => !Active("UICamera/uiControlPanel"), 20), Failure.Screen());
         // no one fired in the countdown: the player's six units (five soldiers and a tank) are whole
         Assert.Equal(6, ActorManager.GetInstance().GetActorList().FindAll(u => HurtCalculate.GetInstance().GetHp(u.name) == u.GetComponent<ArmyData>().hp).Count);
     }
@@ -134,7 +134,7 @@ public class JobsFITests : MainCityJobs
             StrongPoint flag = GameObject.Find("FightLevel/Flag" + (i % 3 + 1)).GetComponent<StrongPoint>();
             Until(() => flag.takenType == 1 || Active("UICamera/fightWin"), 10);
         }
-        Assert.True(Until(() => Active("UICamera/fightWin"), 20), Commands.Show());
+        Assert.True(Until(() => Active("UICamera/fightWin"), 20), Failure.Screen());
         Assert.NotEqual("0", Label("FightLevel/emenyScoreLabel"));
     }
 
@@ -147,7 +147,7 @@ public class JobsFITests : MainCityJobs
         var over = DuoQiData.GetInstance().grabFlagBattleChallengeOverResponse;
         Assert.True(over.win && over.currentRank < over.orginalRank && over.remainChallengeTimes == 4);
         Until(() => false, 2.5);   // the score loop stops with the result: no second end request, which the server refuses
-        Assert.False(Active("UICamera/MessageBox1(Clone)"), Commands.Show());
+        Assert.False(Active("UICamera/MessageBox1(Clone)"), Failure.Screen());
     }
 
     [Fact]
@@ -157,7 +157,7 @@ public class JobsFITests : MainCityJobs
         OpenArena();
         ChallengeInTheArena(rival);
         bool flag = false;   // the rival held a flag on the way
-        Assert.True(Until(() => (flag |= Active("FightLevel/emenyFlagSprites1")) && Active("UICamera/fightFall"), 20), Commands.Show());
+        Assert.True(Until(() => (flag |= Active("FightLevel/emenyFlagSprites1")) && Active("UICamera/fightFall"), 20), Failure.Screen());
         Assert.Empty(ActorManager.GetInstance().GetActorList());
         var over = DuoQiData.GetInstance().grabFlagBattleChallengeOverResponse;
         Assert.True(!over.win && over.currentRank == over.orginalRank && !Active("UICamera/fightWin"));
@@ -171,24 +171,24 @@ public class JobsFITests : MainCityJobs
         OpenArena();
         WinArenaFight(rival);
         Type("UICamera Close");
-        Assert.True(Until(() => Application.loadedLevelName == "MainScene2" && Active("UICamera/userName"), 20), Commands.Show());
+        Assert.True(Until(() => Application.loadedLevelName == "MainScene2" && Active("UICamera/userName"), 20), Failure.Screen());
         Until(() => false, 1.1);
         OpenArena();
         Assert.Equal("4/5", Label(Arena + "/fightNumberLabel"));
         // The wait after a fight is bought off; a second win brings the score (ten a win) to the first chest's twenty.
         Type(Arena + " ResetTime");
-        Assert.True(Until(() => DuoQiData.GetInstance().NextFightTime == 0), Commands.Show());
+        Assert.True(Until(() => DuoQiData.GetInstance().NextFightTime == 0), Failure.Screen());
         WinArenaFight(rival);
         Type("UICamera Close");
-        Assert.True(Until(() => Application.loadedLevelName == "MainScene2" && Active("UICamera/userName"), 20), Commands.Show());
+        Assert.True(Until(() => Application.loadedLevelName == "MainScene2" && Active("UICamera/userName"), 20), Failure.Screen());
         Until(() => false, 1.1);
         OpenArena();
         Type(Arena + " ShowFightList");
-        Assert.True(Until(() => Label(Arena + "/fightlistGridTrans/DuoQiFightResItem(Clone)/nameLabel") == rival), Commands.Show());
+        Assert.True(Until(() => Label(Arena + "/fightlistGridTrans/DuoQiFightResItem(Clone)/nameLabel") == rival), Failure.Screen());
         // The chests' open buttons are named after their ids (DuoQiUI.UpdateFightedContainer): the first (20) opens, the second (50) not.
-        Assert.True(Active(Arena + "/chests/1") && !Active(Arena + "/chests/2"), Commands.Show());
+        Assert.True(Active(Arena + "/chests/1") && !Active(Arena + "/chests/2"), Failure.Screen());
         Type(Arena + "/chests/1 OnClick");
-        Assert.True(Until(() => !Active(Arena + "/chests/1") && Active("UICamera/getAwardAnchor")), Commands.Show());
+        Assert.True(Until(() => !Active(Arena + "/chests/1") && Active("UICamera/getAwardAnchor")), Failure.Screen());
         // Both challenges are in the defender's history too: the rank lost, then the one it kept.
         var lost = other.Ask<GrabFlagBattleHistoryResponse>(C.C2SGRABFLAGBATTLEHISTORYREQUEST, new GrabFlagBattleHistoryRequest()).histories;
         Assert.Equal(new[] { -1, -1 }, lost.Where(h => h.adversaryName == GameData.GetInstance().NickName).Select(h => h.battleResult));
@@ -197,7 +197,7 @@ public class JobsFITests : MainCityJobs
     void OpenZhenBa()
     {
         Type("UICamera ShowZhenBaAnchor");
-        Assert.True(Until(() => Active("UICamera/ZhenBaAnchor(Clone)")), Commands.Show());
+        Assert.True(Until(() => Active("UICamera/ZhenBaAnchor(Clone)")), Failure.Screen());
         Until(() => false, 1.1);   // MainScene.CanShowPanel: one panel a second
     }
 
@@ -205,12 +205,12 @@ public class JobsFITests : MainCityJobs
     {
         OpenZhenBa();
         Type("UICamera/ZhenBaAnchor(Clone) OpenSingleModel");
-        Assert.True(Until(() => Active("UICamera/SingleChallengeAnchor(Clone)")), Commands.Show());
+        Assert.True(Until(() => Active("UICamera/SingleChallengeAnchor(Clone)")), Failure.Screen());
         Until(() => false, 1.1);
         Type("UICamera/SingleChallengeAnchor(Clone) OpenPVPPanel");
-        Assert.True(Until(() => Shows(Text("1373"))), Commands.Show());   // the lineup is not full: fight anyway
+        Assert.True(Until(() => Shows(Text("1373"))), Failure.Screen());   // the lineup is not full: fight anyway
         Type("UICamera/MessageBox5(Clone)/Func2Btn OnClick");
-        Assert.True(Until(() => Active("UICamera/PVPAnchor(Clone)/pipeiBtn")), Commands.Show());
+        Assert.True(Until(() => Active("UICamera/PVPAnchor(Clone)/pipeiBtn")), Failure.Screen());
     }
 
     [Fact]
@@ -218,9 +218,9 @@ public class JobsFITests : MainCityJobs
     {
         OpenSingleChallenge();
         Type("UICamera/PVPAnchor(Clone) StartPiPei");
-        Assert.True(Until(() => Active("UICamera/PVPAnchor(Clone)/cancelPipeiBtn") && Label("UICamera/PVPAnchor(Clone)/timeLabel") != ""), Commands.Show());
+        Assert.True(Until(() => Active("UICamera/PVPAnchor(Clone)/cancelPipeiBtn") && Label("UICamera/PVPAnchor(Clone)/timeLabel") != ""), Failure.Screen());
         Type("UICamera/PVPAnchor(Clone) EndPiPei");
-        Assert.True(Until(() => Active("UICamera/PVPAnchor(Clone)/pipeiBtn")), Commands.Show());
+        Assert.True(Until(() => Active("UICamera/PVPAnchor(Clone)/pipeiBtn")), Failure.Screen());
     }
 
     // Both loaded, the rival's tank comes on the field in the north, the player's heavy tank and soldiers from the HUD in the south,
@@ -230,13 +230,13 @@ public class JobsFITests : MainCityJobs
     void FightTheRivalsTank(OtherPlayer other, string rivalPid)
     {
         string tank = other.Ask<UnitListResponse>(C.C2SCAMPREQUEST, new UnitListRequest()).units.Find(u => u.tid == 10002).id;
-        Assert.True(Until(() => other.BattleGot(PVPMessageCmd.ON_BATTLE_START_NOTIFY)), Commands.Show());   // both loaded
+        Assert.True(Until(() => other.BattleGot(PVPMessageCmd.ON_BATTLE_START_NOTIFY)), Failure.Screen());   // both loaded
         other.Battle(PVPMessageCmd.ON_C2B_CREATE_ARMY, new C2BCreateArmy { uid = tank, bornPlace = 2 });
         string foe = "10002/" + rivalPid + "_10002_0", mine = "ActorGroup/10002/" + Game.GetInstance().Pid + "_10002_0";
         string soldiers = "ActorGroup/10001/" + Game.GetInstance().Pid + "_10001_";
-        Assert.True(Until(() => GameObject.Find(foe) != null), Commands.Show());
+        Assert.True(Until(() => GameObject.Find(foe) != null), Failure.Screen());
         Type("FightLevel ShowTankHeavy", "FightLevel/THGrid/10002 OnClick", "FightLevel ShowSolider", "FightLevel/SGrid/10001 OnClick");
-        Assert.True(Until(() => GameObject.Find(mine) != null && GameObject.Find(soldiers + "4") != null), Commands.Show());
+        Assert.True(Until(() => GameObject.Find(mine) != null && GameObject.Find(soldiers + "4") != null), Failure.Screen());
         ArmyData me = GameObject.Find(mine).GetComponent<ArmyData>(), them = GameObject.Find(foe).GetComponent<ArmyData>();
         // The rival's tank goes further north by the rival's order, out of the groups' reach at the flag.
         other.Battle((PVPMessageCmd)C.C2S_BATTLE_ACTION, new BattleActionRequest { pid = rivalPid, armyOperate = new ArmyOperate { operate = 1, armyID = them.name,
@@ -244,16 +244,16 @@ public class JobsFITests : MainCityJobs
         // A hit takes hit points; one by the player's tank, which the rival's client saw too, counts only from the player's.
         other.Battle(PVPMessageCmd.ON_C2B_DAMAGE, new C2BDamage { attackGoId = me.name, hurtGoId = them.name, damage = -100 });
         other.Battle(PVPMessageCmd.ON_C2B_DAMAGE, new C2BDamage { attackGoId = rivalPid + "_10002_0", hurtGoId = me.name, damage = -100 });
-        Assert.True(Until(() => HurtCalculate.GetInstance().GetHp(me.name) == me.hp - 100), Commands.Show());
+        Assert.True(Until(() => HurtCalculate.GetInstance().GetHp(me.name) == me.hp - 100), Failure.Screen());
         Assert.Equal(them.hp, HurtCalculate.GetInstance().GetHp(them.name));
         Type("UICamera SelectAllArmy", "FightLevel/Flag2 tap");
-        Assert.True(Until(() => Active("FightLevel/actorFlagSprites1"), 20), Commands.Show());
+        Assert.True(Until(() => Active("FightLevel/actorFlagSprites1"), 20), Failure.Screen());
         ArmyData soldier = GameObject.Find(soldiers + "0").GetComponent<ArmyData>();
         other.Battle(PVPMessageCmd.ON_C2B_DAMAGE, new C2BDamage { attackGoId = them.name, hurtGoId = soldier.name, damage = -soldier.hp });
-        Assert.True(Until(() => soldier.IsDie()), Commands.Show());
-        Assert.True(Until(() => them.transform.position.z > 44), Commands.Show());
+        Assert.True(Until(() => soldier.IsDie()), Failure.Screen());
+        Assert.True(Until(() => them.transform.position.z > 44), Failure.Screen());
         Type("UICamera SelectAllArmy", foe + " tap");
-        Assert.True(Until(() => them.IsDie(), 30), Commands.Show());
+        Assert.True(Until(() => them.IsDie(), 30), Failure.Screen());
     }
 
     [Fact]
@@ -263,28 +263,28 @@ public class JobsFITests : MainCityJobs
         var res = other.Ask<ResResponse>(C.C2SGETRESREQUEST, new ResRequest());
         OpenSingleChallenge();
         Type("UICamera/PVPAnchor(Clone) StartPiPei");   // the first in the queue: the first side, in the south
-        Assert.True(Until(() => Active("UICamera/PVPAnchor(Clone)/cancelPipeiBtn")), Commands.Show());
+        Assert.True(Until(() => Active("UICamera/PVPAnchor(Clone)/cancelPipeiBtn")), Failure.Screen());
         Assert.True(other.Ask<MatchResponse>(C.C2S_MATCH_REQUEST, new MatchRequest { type = 0, difficult = 0 }).success);
         other.JoinBattle(other.Read<MatchSuccessNotify>(C.S2CMATCHSUCCESSNOTIFY));
-        Assert.True(Until(() => Application.loadedLevelName == "duoqi01", 30), Commands.Show());
-        Assert.True(Until(() => Label("FightLevel/emenyNameLbale") == res.nickyName && Label("FightLevel/playerNameLabel") == GameData.GetInstance().NickName), Commands.Show());
+        Assert.True(Until(() => Application.loadedLevelName == "duoqi01", 30), Failure.Screen());
+        Assert.True(Until(() => Label("FightLevel/emenyNameLbale") == res.nickyName && Label("FightLevel/playerNameLabel") == GameData.GetInstance().NickName), Failure.Screen());
         FightTheRivalsTank(other, other.Pid);
         Assert.False(other.Read<BattleEndNotify>(C.S2CBATTLEENDNOTIFY).resultInfo.win);
-        Assert.True(Until(() => Active("FightLevel/fightWin")), Commands.Show());
+        Assert.True(Until(() => Active("FightLevel/fightWin")), Failure.Screen());
         // The challenge used one of the day's three its screen shows.
         Type("UICamera Close");
-        Assert.True(Until(() => Application.loadedLevelName == "MainScene2" && Active("UICamera/userName"), 20), Commands.Show());
+        Assert.True(Until(() => Application.loadedLevelName == "MainScene2" && Active("UICamera/userName"), 20), Failure.Screen());
         Until(() => false, 1.1);
         OpenZhenBa();
         Type("UICamera/ZhenBaAnchor(Clone) OpenSingleModel");
-        Assert.True(Until(() => Label("UICamera/SingleChallengeAnchor(Clone)/fightCountLabel") == string.Format(Text("1362"), 2, 3)), Commands.Show());
+        Assert.True(Until(() => Label("UICamera/SingleChallengeAnchor(Clone)/fightCountLabel") == string.Format(Text("1362"), 2, 3)), Failure.Screen());
     }
 
     void OpenLadder()
     {
         OpenZhenBa();
         Type("UICamera/ZhenBaAnchor(Clone) OpenTianTiModel");
-        Assert.True(Until(() => Active("UICamera/TianTiAnchor(Clone)/mainPanel") && !Active("UICamera/TianTiAnchor(Clone)/historyPanel")), Commands.Show());
+        Assert.True(Until(() => Active("UICamera/TianTiAnchor(Clone)/mainPanel") && !Active("UICamera/TianTiAnchor(Clone)/historyPanel")), Failure.Screen());
         Assert.Equal(string.Format(Text("675"), GameData.GetInstance().TianTiPoint), Label("UICamera/TianTiAnchor(Clone)/pointLabel"));
     }
 
@@ -297,34 +297,34 @@ public class JobsFITests : MainCityJobs
         OpenLadder();
         int score = GameData.GetInstance().TianTiPoint;
         Type("UICamera/TianTiAnchor(Clone) Fight");
-        Assert.True(Until(() => Shows(Text("1373"))), Commands.Show());   // the lineup is not full: fight anyway
+        Assert.True(Until(() => Shows(Text("1373"))), Failure.Screen());   // the lineup is not full: fight anyway
         Type("UICamera/MessageBox5(Clone)/Func2Btn OnClick");
-        Assert.True(Until(() => Active("UICamera/PVPAnchor(Clone)/pipeiBtn")), Commands.Show());
+        Assert.True(Until(() => Active("UICamera/PVPAnchor(Clone)/pipeiBtn")), Failure.Screen());
         Type("UICamera/PVPAnchor(Clone) StartPiPei");
-        Assert.True(Until(() => Active("UICamera/PVPAnchor(Clone)/cancelPipeiBtn")), Commands.Show());
+        Assert.True(Until(() => Active("UICamera/PVPAnchor(Clone)/cancelPipeiBtn")), Failure.Screen());
         Assert.True(other.Ask<MatchResponse>(C.C2S_MATCH_REQUEST, new MatchRequest { type = 1, difficult = 0 }).success);
         other.JoinBattle(other.Read<MatchSuccessNotify>(C.S2CMATCHSUCCESSNOTIFY));
-        Assert.True(Until(() => Application.loadedLevelName == "duoqi01", 30), Commands.Show());
+        Assert.True(Until(() => Application.loadedLevelName == "duoqi01", 30), Failure.Screen());
         FightTheRivalsTank(other, other.Pid);
         Assert.Contains(other.Read<LadderBattleOverNotify>(C.S2C_LADDER_BATTLE_OVER_NOTIFY).players, x => !x.win && x.name == rival);
-        Assert.True(Until(() => Active("FightLevel/tiantiFightWinPanel")), Commands.Show());
+        Assert.True(Until(() => Active("FightLevel/tiantiFightWinPanel")), Failure.Screen());
         Assert.Equal(score + 20, GameData.GetInstance().TianTiPoint);
         Type("FightLevel/tiantiFightWinPanel Close");
-        Assert.True(Until(() => Application.loadedLevelName == "MainScene2" && Active("UICamera/userName"), 20), Commands.Show());
+        Assert.True(Until(() => Application.loadedLevelName == "MainScene2" && Active("UICamera/userName"), 20), Failure.Screen());
         Until(() => false, 1.1);
         OpenLadder();
         Type("UICamera/TianTiAnchor(Clone) OpenHistoryPanel");
-        Assert.True(Until(() => Active("UICamera/TianTiAnchor(Clone)/historyGrid/TianTiResItem(Clone)")), Commands.Show());
+        Assert.True(Until(() => Active("UICamera/TianTiAnchor(Clone)/historyGrid/TianTiResItem(Clone)")), Failure.Screen());
     }
 
     void OpenBeachHead()
     {
         OpenZhenBa();
         Type("UICamera/ZhenBaAnchor(Clone) OpenCrowdModel");
-        Assert.True(Until(() => Active("UICamera/PVPCrwodModelAnchor(Clone)")), Commands.Show());
+        Assert.True(Until(() => Active("UICamera/PVPCrwodModelAnchor(Clone)")), Failure.Screen());
         Until(() => false, 1.1);
         Type("UICamera/PVPCrwodModelAnchor(Clone) OpenBeachHeadEasy");
-        Assert.True(Until(() => Active("UICamera/BeachHeadAnchor(Clone)/items")), Commands.Show());
+        Assert.True(Until(() => Active("UICamera/BeachHeadAnchor(Clone)/items")), Failure.Screen());
         Until(() => false, 1.1);
     }
 
@@ -333,11 +333,11 @@ public class JobsFITests : MainCityJobs
         PVPData.GetInstance().multiDefenceBattleOverNotify = null;   // the singletons outlive a test
         if (open) OpenBeachHead();
         Type("UICamera/BeachHeadAnchor(Clone) Fight");
-        Assert.True(Until(() => Shows(Text("1373"))), Commands.Show());   // the lineup is not full: fight anyway
+        Assert.True(Until(() => Shows(Text("1373"))), Failure.Screen());   // the lineup is not full: fight anyway
         Type("UICamera/MessageBox5(Clone)/Func2Btn OnClick");
-        Assert.True(Until(() => Active("UICamera/PVPBeachHeadAnchor(Clone)/pipeiBtn")), Commands.Show());
+        Assert.True(Until(() => Active("UICamera/PVPBeachHeadAnchor(Clone)/pipeiBtn")), Failure.Screen());
         Type("UICamera/PVPBeachHeadAnchor(Clone) StartPiPei");
-        Assert.True(Until(() => Application.loadedLevelName == "PVP_dazuozhan", 30), Commands.Show());
+        Assert.True(Until(() => Application.loadedLevelName == "PVP_dazuozhan", 30), Failure.Screen());
     }
 
     [Fact]
@@ -347,23 +347,23 @@ public class JobsFITests : MainCityJobs
         const string Exchange = "UICamera/BeachHeadAnchor(Clone)/exchangeContainer/";
         OpenBeachHead();
         Type("UICamera/BeachHeadAnchor(Clone) ShowExchangePanel", Exchange + "unit1 unLock");
-        Assert.True(Until(() => BeachHeadData.GetInstance().exchangedUnitIDList.Contains(10001)), Commands.Show());
+        Assert.True(Until(() => BeachHeadData.GetInstance().exchangedUnitIDList.Contains(10001)), Failure.Screen());
         Assert.Equal(Text("458"), Label(Exchange + "unit1/scoreLabel"));
-        Assert.True(!Active(Exchange + "unit2/unlockBtn") && Label(Exchange + "unit2/scoreLabel") == string.Format(Text("738"), 100), Commands.Show());
+        Assert.True(!Active(Exchange + "unit2/unlockBtn") && Label(Exchange + "unit2/scoreLabel") == string.Format(Text("738"), 100), Failure.Screen());
         Type("UICamera/BeachHeadAnchor(Clone)/UnShowExchangePanelBtn OnClick");
-        Assert.False(Active(Exchange + "unit1"), Commands.Show());
+        Assert.False(Active(Exchange + "unit1"), Failure.Screen());
         StartBeachHead(open: false);
         // Ten build points for the diamond the box asks.
         int diamonds = GameData.GetInstance().Diamond, points = PVPBeachHead.GetInstance().PlayerPoint;
         Type("UICamera BuyPoint");
-        Assert.True(Until(() => Shows(string.Format(Text("748"), 1, 10))), Commands.Show());
+        Assert.True(Until(() => Shows(string.Format(Text("748"), 1, 10))), Failure.Screen());
         Type("UICamera/MessageBox2(Clone)/Enter OnClick");
-        Assert.True(Until(() => GameData.GetInstance().Diamond == diamonds - 1 && PVPBeachHead.GetInstance().PlayerPoint >= points + 10), Commands.Show());
+        Assert.True(Until(() => GameData.GetInstance().Diamond == diamonds - 1 && PVPBeachHead.GetInstance().PlayerPoint >= points + 10), Failure.Screen());
         // No unit built: the first wave walks onto the flag and takes it; the run is lost, with no enemy destroyed, no points.
-        Assert.True(Until(() => PVPData.GetInstance().multiDefenceBattleOverNotify != null, 40), Commands.Show());
+        Assert.True(Until(() => PVPData.GetInstance().multiDefenceBattleOverNotify != null, 40), Failure.Screen());
         Assert.False(PVPData.GetInstance().multiDefenceBattleOverNotify.win);
         Assert.Equal(0, PVPData.GetInstance().multiDefenceBattleOverNotify.players[0].recvScore);
-        Assert.True(Until(() => Active("UICamera/fightFall")), Commands.Show());
+        Assert.True(Until(() => Active("UICamera/fightFall")), Failure.Screen());
     }
 
     [Fact]
@@ -372,12 +372,12 @@ public class JobsFITests : MainCityJobs
         StartBeachHead();
         // A new account's one card (its soldiers are too few, PVPBeachHead.CreateArmyProtrait): the heavy tank, sent to the flag.
         string mine = "ActorGroup/10002/" + Game.GetInstance().Pid + "_10002_0";
-        Assert.True(Until(() => Active("UICamera/THGrid/10002")), Commands.Show());
+        Assert.True(Until(() => Active("UICamera/THGrid/10002")), Failure.Screen());
         Type("UICamera ShowTankHeavy", "UICamera/THGrid/10002 OnClick");
-        Assert.True(Until(() => Active(mine)), Commands.Show());
+        Assert.True(Until(() => Active(mine)), Failure.Screen());
         // The easy beach head's first wave, one of each monster, comes from the north; the player's tanks meet it and destroy it whole,
         // a point a unit on the HUD.
-        Assert.True(Until(() => Active("90001/npc_90001_1_0") && Active("90002/npc_90002_1_0"), 20), Commands.Show());
+        Assert.True(Until(() => Active("90001/npc_90001_1_0") && Active("90002/npc_90002_1_0"), 20), Failure.Screen());
         ArmyData[] wave = new[] { "90001", "90002" }.SelectMany(g => GameObject.Find(g).transform.Cast<Transform>()).Select(t => t.GetComponent<ArmyData>()).ToArray();
         Type("UICamera SelectAllArmy", "FightLevel/Flag1 tap");
         // When the tank falls (one unit of the player's on the field at a time, 741), another is built and sent to the flag.
@@ -391,12 +391,12 @@ public class JobsFITests : MainCityJobs
             }
             return done();
         }, seconds);
-        Assert.True(Defend(() => wave.All(x => x.isDie), 40), Commands.Show());
-        Assert.True(Until(() => Label("UICamera/firstPlayerScoreLabel") == wave.Length.ToString(), 2), Commands.Show());
-        Assert.True(Defend(() => PVPData.GetInstance().multiDefenceBattleOverNotify != null, 40), Commands.Show());
+        Assert.True(Defend(() => wave.All(x => x.isDie), 40), Failure.Screen());
+        Assert.True(Until(() => Label("UICamera/firstPlayerScoreLabel") == wave.Length.ToString(), 2), Failure.Screen());
+        Assert.True(Defend(() => PVPData.GetInstance().multiDefenceBattleOverNotify != null, 40), Failure.Screen());
         Assert.True(PVPData.GetInstance().multiDefenceBattleOverNotify.players[0].recvScore >= wave.Length);
         // A won run's row shows its reward, not the no-reward hint.
-        if (PVPData.GetInstance().multiDefenceBattleOverNotify.win) Assert.True(Until(() => Active("UICamera/fightWin") && !Shows(Text("747"))), Commands.Show());
+        if (PVPData.GetInstance().multiDefenceBattleOverNotify.win) Assert.True(Until(() => Active("UICamera/fightWin") && !Shows(Text("747"))), Failure.Screen());
     }
 
     // The owner kicks a member out: the slot empties. The hall opened again while in the room (its room check is sent at most every 30 s) shows the room.
@@ -408,26 +408,26 @@ public class JobsFITests : MainCityJobs
         OpenHall();
         DateTime opened = DateTime.Now;
         Type(Hall + " OnCreateRoom");
-        Assert.True(Until(() => Label(slot + "1/iconObject/nameLabel") == GameData.GetInstance().NickName), Commands.Show());
+        Assert.True(Until(() => Label(slot + "1/iconObject/nameLabel") == GameData.GetInstance().NickName), Failure.Screen());
         Assert.True(other.Ask<EnterRoomResponse>(C.C2S_ENTER_ROOM_REQUEST, new EnterRoomRequest { roomId = PVPCenterData.GetInstance().myRoom.roomId }).success);
-        Assert.True(Until(() => Label(slot + "2/iconObject/nameLabel") == guest), Commands.Show());
+        Assert.True(Until(() => Label(slot + "2/iconObject/nameLabel") == guest), Failure.Screen());
         Type(slot + "2 OnKick");
-        Assert.True(Until(() => !Active(slot + "2/iconObject")), Commands.Show());
+        Assert.True(Until(() => !Active(slot + "2/iconObject")), Failure.Screen());
         Type(Hall + " StartGame");
-        Assert.True(Until(() => Shows(Text("1474"))), Commands.Show());
+        Assert.True(Until(() => Shows(Text("1474"))), Failure.Screen());
         Until(() => false, 10);   // PVPCenterUI.OnCreateRoom: one create in ten seconds
         Type(Hall + " OnCreateRoom");
-        Assert.True(Until(() => Shows(Text("1473"))), Commands.Show());   // already in a room
+        Assert.True(Until(() => Shows(Text("1473"))), Failure.Screen());   // already in a room
         Type("UICamera Back");
-        Assert.True(Until(() => !Active(Hall)), Commands.Show());
+        Assert.True(Until(() => !Active(Hall)), Failure.Screen());
         Until(() => false, 31 - (DateTime.Now - opened).TotalSeconds);
         Type("UICamera ShowPVPCenterAnchor");
         // The room check's answer, after the room list's, shows the room in a later second than the hall (MainScene.CanShowPanel: a panel a second).
         while (DateTime.Now.Ticks / 10000000 <= Game.GetInstance().time) System.Threading.Thread.Sleep(1);   // the hall opens in the last frame's second
         Type("UICamera/MessageBox5(Clone)/Func2Btn OnClick");
-        Assert.True(Until(() => Active(Hall + "/hallInTheRoom") && !Active(Hall + "/hallMainRoom")), Commands.Show());
+        Assert.True(Until(() => Active(Hall + "/hallInTheRoom") && !Active(Hall + "/hallMainRoom")), Failure.Screen());
         Type(Hall + " OnExitRoom");
-        Assert.True(Until(() => Active(Hall + "/hallMainRoom") && PVPCenterData.GetInstance().myRoom == null), Commands.Show());
+        Assert.True(Until(() => Active(Hall + "/hallMainRoom") && PVPCenterData.GetInstance().myRoom == null), Failure.Screen());
     }
 
     [Fact]
@@ -438,33 +438,33 @@ public class JobsFITests : MainCityJobs
         Assert.True(other.Ask<CreateRoomResponse>(C.C2S_CREATE_ROOM_REQUEST, new CreateRoomRequest { type = 2, diff = 1 }).success);
         Assert.True(other.Ask<SetRoomPasswordResponse>(C.C2S_ROOM_PASSWORD_REQUEST, new SetRoomPasswordRequest { password = "abc" }).success);
         OpenHall();
-        Assert.True(Until(() => Active(Hall + "/hallMainRoom/grid/0")), Commands.Show());
+        Assert.True(Until(() => Active(Hall + "/hallMainRoom/grid/0")), Failure.Screen());
         Type(Hall + "/hallMainRoom/grid/0 OnApplyFor", Hall + "/pwdInput=abd", Hall + " SetPwdEnterRoom");
-        Assert.True(Until(() => Shows(Text("1463"))), Commands.Show());
+        Assert.True(Until(() => Shows(Text("1463"))), Failure.Screen());
         Type(Hall + "/pwdInput=abc", Hall + " SetPwdEnterRoom");
-        Assert.True(Until(() => Label(Hall + "/hallInTheRoom/memberGrid/member2/iconObject/nameLabel") == GameData.GetInstance().NickName), Commands.Show());
+        Assert.True(Until(() => Label(Hall + "/hallInTheRoom/memberGrid/member2/iconObject/nameLabel") == GameData.GetInstance().NickName), Failure.Screen());
         Assert.Equal(owner, Label(Hall + "/hallInTheRoom/memberGrid/member1/iconObject/nameLabel"));
         // The owner starts: both go to the beach head's battle, which starts when both have loaded.
         var start = other.Ask<MultiPlayerBattleResponse>(C.C2S_MULTI_PLAYER_BATTLE_REQUEST, new MultiPlayerBattleRequest());
         other.JoinBattle(new MatchSuccessNotify { ip = start.ip, port = start.port, conv = (uint)start.type, token = start.token });
-        Assert.True(Until(() => Application.loadedLevelName == "PVP_dazuozhan", 30), Commands.Show());
-        Assert.True(Until(() => other.BattleGot(PVPMessageCmd.ON_BATTLE_START_NOTIFY)), Commands.Show());
+        Assert.True(Until(() => Application.loadedLevelName == "PVP_dazuozhan", 30), Failure.Screen());
+        Assert.True(Until(() => other.BattleGot(PVPMessageCmd.ON_BATTLE_START_NOTIFY)), Failure.Screen());
     }
 
     // The guild the war jobs need, made through the guild job's own request (H2); then the member list is in.
     void MakeGuild()
     {
         GameServerNetProcess.GetInstance().SendCreatePartyRequest("War" + name, "1", "note", name.Substring(1, 3), false);
-        Assert.True(Until(() => ArmyGroupData.GetInstance().partyDetailInfo.id != null && ArmyGroupData.GetInstance().partyDetailInfo.groupMemeber.Count > 0), Commands.Show());
+        Assert.True(Until(() => ArmyGroupData.GetInstance().partyDetailInfo.id != null && ArmyGroupData.GetInstance().partyDetailInfo.groupMemeber.Count > 0), Failure.Screen());
         Until(() => false, 1.1);   // MainScene.CanShowPanel: one panel a second
     }
 
     void SignUp()
     {
         Type("UICamera GetGVGInfo");
-        Assert.True(Until(() => Label("UICamera/SignAnchor(Clone)/groupNameValueLabel").Contains("War" + name)), Commands.Show());
+        Assert.True(Until(() => Label("UICamera/SignAnchor(Clone)/groupNameValueLabel").Contains("War" + name)), Failure.Screen());
         Type("UICamera/SignAnchor(Clone) Sign");
-        Assert.True(Until(() => Shows(Text("1092")) && !Active("UICamera/SignAnchor(Clone)")), Commands.Show());
+        Assert.True(Until(() => Shows(Text("1092")) && !Active("UICamera/SignAnchor(Clone)")), Failure.Screen());
         Until(() => false, 1.1);
     }
 
@@ -472,7 +472,7 @@ public class JobsFITests : MainCityJobs
     public void I1_TheLeaderSignsTheGuildUpForTheWar()
     {
         Type("UICamera GetGVGInfo");
-        Assert.True(Until(() => Shows(Text("1035"))), Commands.Show());   // no guild yet
+        Assert.True(Until(() => Shows(Text("1035"))), Failure.Screen());   // no guild yet
         Until(() => false, 1.1);
         MakeGuild();
         SignUp();
@@ -484,22 +484,22 @@ public class JobsFITests : MainCityJobs
         MakeGuild();
         SignUp();
         Type("UICamera GetGVGInfo");
-        Assert.True(Until(() => Application.loadedLevelName == "juntuan" && GroupFightData.GetInstance().OwnGroupBaseinfo != null, 40), Commands.Show());
-        Assert.True(Until(() => Label("GroupTitleAnchor/GroupTitle(Clone)/label").Contains("War" + name)), Commands.Show());
+        Assert.True(Until(() => Application.loadedLevelName == "juntuan" && GroupFightData.GetInstance().OwnGroupBaseinfo != null, 40), Failure.Screen());
+        Assert.True(Until(() => Label("GroupTitleAnchor/GroupTitle(Clone)/label").Contains("War" + name)), Failure.Screen());
         Type("UICamera SendOpenGroupFightRankMsg");
-        Assert.True(Until(() => Active("UICamera/groupFightRankAnchor/grid")), Commands.Show());
+        Assert.True(Until(() => Active("UICamera/groupFightRankAnchor/grid")), Failure.Screen());
         Type("UICamera OpenMessageBoardAnchor");
-        Assert.True(Until(() => Active("UICamera/messageBoardAnchor/grid")), Commands.Show());
+        Assert.True(Until(() => Active("UICamera/messageBoardAnchor/grid")), Failure.Screen());
         Type("UICamera OpenFightRecordAnchor");
-        Assert.True(Until(() => Active("UICamera/fightRecordAnchor/recordAnchor")), Commands.Show());
+        Assert.True(Until(() => Active("UICamera/fightRecordAnchor/recordAnchor")), Failure.Screen());
         // A tap on the own city (the engine's touch ray) opens its info panel; from there a message to the guild.
         MainUI.GetInstance().groupFightSceneUI.OpenGroupInfoAnchor(GroupFightData.GetInstance().OwnGroupBaseinfo.ID);
         Type("UICamera/groupInfoAnchor SendMessage", "UICamera/messageBoard/contentInput=too short", "UICamera/messageBoard SendMsg");
-        Assert.True(Until(() => Shows(string.Format(Text("1042"), 10))), Commands.Show());
+        Assert.True(Until(() => Shows(string.Format(Text("1042"), 10))), Failure.Screen());
         Type("UICamera/messageBoard/contentInput=We hold the city until dawn", "UICamera/messageBoard SendMsg");
-        Assert.True(Until(() => Shows(Text("1088"))), Commands.Show());
+        Assert.True(Until(() => Shows(Text("1088"))), Failure.Screen());
         Type("UICamera Close");
-        Assert.True(Until(() => Application.loadedLevelName == "MainScene2" && Active("UICamera/userName"), 20), Commands.Show());
+        Assert.True(Until(() => Application.loadedLevelName == "MainScene2" && Active("UICamera/userName"), 20), Failure.Screen());
     }
 }
 

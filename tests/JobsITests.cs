@@ -45,38 +45,38 @@ public class JobsITests : MainCityJobs, IDisposable
             Assert.True(mate.Ask<GVGEnrollResponse>(C.C2S_GVG_ENROLL_REQUEST, new GVGEnrollRequest()).success);
             const string Group = "UICamera/GroupAnchor(Clone)";
             Type("UICamera ShowJunTuanAchor");
-            Assert.True(Until(() => Active(Group + "/CreateObj")), Commands.Show());
+            Assert.True(Until(() => Active(Group + "/CreateObj")), Failure.Screen());
             Type(Group + "/CreateObj ShowGroupList");
-            Assert.True(Until(() => Active(Group + "/CreateObj/groupListObj")), Commands.Show());
+            Assert.True(Until(() => Active(Group + "/CreateObj/groupListObj")), Failure.Screen());
             Type(Group + "/CreateObj/groupListObj/inputGroupName=" + guild, Group + "/CreateObj/groupListObj SendResetDirect");
             Until(() => false, 1.1);   // MainScene.CanShowPanel: one panel a second
             Type("UICamera ShowJunTuanAchor");
-            Assert.True(Until(() => ArmyGroupData.GetInstance().partyDetailInfo.id != null), Commands.Show());
+            Assert.True(Until(() => ArmyGroupData.GetInstance().partyDetailInfo.id != null), Failure.Screen());
         }
         else
         {
             GameServerNetProcess.GetInstance().SendCreatePartyRequest(guild, "1", "note", name.Substring(1, 3), false);
-            Assert.True(Until(() => ArmyGroupData.GetInstance().partyDetailInfo.id != null && ArmyGroupData.GetInstance().partyDetailInfo.groupMemeber.Count > 0), Commands.Show());
+            Assert.True(Until(() => ArmyGroupData.GetInstance().partyDetailInfo.id != null && ArmyGroupData.GetInstance().partyDetailInfo.groupMemeber.Count > 0), Failure.Screen());
             Until(() => false, 1.1);
             Type("UICamera GetGVGInfo");
-            Assert.True(Until(() => Active("UICamera/SignAnchor(Clone)")), Commands.Show());
+            Assert.True(Until(() => Active("UICamera/SignAnchor(Clone)")), Failure.Screen());
             Type("UICamera/SignAnchor(Clone) Sign");
-            Assert.True(Until(() => Shows(Text("1092"))), Commands.Show());
+            Assert.True(Until(() => Shows(Text("1092"))), Failure.Screen());
         }
         Until(() => false, 1.1);
         Type("UICamera GetGVGInfo");
-        Assert.True(Until(() => Application.loadedLevelName == "juntuan" && War.OwnGroupBaseinfo != null && Active("GroupFight/groupBaseManger/bigmap_city(Clone)"), 40), Commands.Show());
+        Assert.True(Until(() => Application.loadedLevelName == "juntuan" && War.OwnGroupBaseinfo != null && Active("GroupFight/groupBaseManger/bigmap_city(Clone)"), 40), Failure.Screen());
     }
 
     // The troop panel with its rows (one per unit); the first row's troop is put online.
     string OpenTroopsWithOneOnline(bool online = true)
     {
         Type("UICamera ShowMyTroopAnchor");
-        Assert.True(Until(() => War.GetTroopArmyInfoList().Count > 0 && Active(Troops + "/armyGrid/" + War.GetTroopArmyInfoList()[0].ID)), Commands.Show());
+        Assert.True(Until(() => War.GetTroopArmyInfoList().Count > 0 && Active(Troops + "/armyGrid/" + War.GetTroopArmyInfoList()[0].ID)), Failure.Screen());
         string row = Troops + "/armyGrid/" + War.GetTroopArmyInfoList()[0].ID;
         if (!online) return row;
         if (!War.GetTroopArmyInfoList()[0].online) Type(row + " Online");
-        Assert.True(Until(() => Active(Troops + "/onlineArmyGrid/" + War.GetTroopArmyInfoList()[0].ID)), Commands.Show());
+        Assert.True(Until(() => Active(Troops + "/onlineArmyGrid/" + War.GetTroopArmyInfoList()[0].ID)), Failure.Screen());
         return row;
     }
 
@@ -84,7 +84,7 @@ public class JobsITests : MainCityJobs, IDisposable
     static void TapTheFirstResourcePoint()
     {
         Type("GroupFight/resPointManager/bigmap_res tap");
-        Assert.True(Until(() => War.CurrSelectID == "P1" && Label("UICamera/resPointInfoAnchor/hpLabel") == "10000/10000"), Commands.Show());
+        Assert.True(Until(() => War.CurrSelectID == "P1" && Label("UICamera/resPointInfoAnchor/hpLabel") == "10000/10000"), Failure.Screen());
     }
 
     void AttackTheFirstResourcePoint(bool tap = true)
@@ -92,8 +92,8 @@ public class JobsITests : MainCityJobs, IDisposable
         if (tap) TapTheFirstResourcePoint();
         OpenTroopsWithOneOnline();
         Type(Troops + " Attack");
-        Assert.True(Until(() => Shows(Text("1053"))), Commands.Show());
-        Assert.True(Until(() => War.GetBattleInfoList().Count > 0, 15), Commands.Show());
+        Assert.True(Until(() => Shows(Text("1053"))), Failure.Screen());
+        Assert.True(Until(() => War.GetBattleInfoList().Count > 0, 15), Failure.Screen());
     }
 
     [Fact]
@@ -103,29 +103,29 @@ public class JobsITests : MainCityJobs, IDisposable
         TapTheFirstResourcePoint();
         OpenTroopsWithOneOnline(online: false);
         Type(Troops + " Attack");
-        Assert.True(Until(() => Shows(Text("1032"))), Commands.Show());   // no troop online yet
+        Assert.True(Until(() => Shows(Text("1032"))), Failure.Screen());   // no troop online yet
         AttackTheFirstResourcePoint(tap: false);
         string tank = "[" + name.Substring(1, 3) + "] " + GameData.GetInstance().NickName;
-        Assert.True(Shows(tank), Commands.Show());   // the march is drawn
+        Assert.True(Shows(tank), Failure.Screen());   // the march is drawn
         // 10000 hp against the troop's power and the city's attack: lost, the troop is dead.
         Assert.False(War.GetBattleInfoList()[0].win);
         Type("UICamera OpenFightRecordAnchor");
-        Assert.True(Until(() => Label("UICamera/fightRecordAnchor/recordAnchor/grid/FightRecordItem(Clone)/fightResPointlabel") == Text("159") + "5001"), Commands.Show());
+        Assert.True(Until(() => Label("UICamera/fightRecordAnchor/recordAnchor/grid/FightRecordItem(Clone)/fightResPointlabel") == Text("159") + "5001"), Failure.Screen());
         // The point lost the attack's worth of its hp.
         Type("GroupFight/resPointManager/bigmap_res tap");
         int attack = War.GetTroopArmyInfoList()[0].might + 100;
-        Assert.True(Until(() => Label("UICamera/resPointInfoAnchor/hpLabel") == (10000 - attack) + "/10000"), Commands.Show());
+        Assert.True(Until(() => Label("UICamera/resPointInfoAnchor/hpLabel") == (10000 - attack) + "/10000"), Failure.Screen());
         // The march back ends and takes the tank off the map; the next troop's march is drawn again.
-        Assert.True(Until(() => !Shows(tank), 5), Commands.Show());
+        Assert.True(Until(() => !Shows(tank), 5), Failure.Screen());
         Until(() => false, 0.5);   // the server's march ends at the same time
         Type("GroupFight/resPointManager/bigmap_res#2 tap");   // the next march goes to the second point
-        Assert.True(Until(() => War.CurrSelectID == "P2"), Commands.Show());
+        Assert.True(Until(() => War.CurrSelectID == "P2"), Failure.Screen());
         OpenTroopsWithOneOnline(online: false);
         string next = War.GetTroopArmyInfoList().First(t => !t.isdead).ID;
         Type(Troops + "/armyGrid/" + next + " Online");
-        Assert.True(Until(() => Active(Troops + "/onlineArmyGrid/" + next)), Commands.Show());
+        Assert.True(Until(() => Active(Troops + "/onlineArmyGrid/" + next)), Failure.Screen());
         Type(Troops + " Attack");
-        Assert.True(Until(() => Shows(tank), 5), Commands.Show());
+        Assert.True(Until(() => Shows(tank), 5), Failure.Screen());
     }
 
     [Fact]
@@ -135,12 +135,12 @@ public class JobsITests : MainCityJobs, IDisposable
         OpenTroopsWithOneOnline();
         OpenBuildings();
         Type(Building + "/commandCenterAnchorOBJ Garrison");
-        Assert.True(Until(() => Active(Garrison) && Label(Garrison + "/garrisonNumberlabel") == "0/10"), Commands.Show());
+        Assert.True(Until(() => Active(Garrison) && Label(Garrison + "/garrisonNumberlabel") == "0/10"), Failure.Screen());
         Type(Garrison + " Garrison", "UICamera/MessageBox2(Clone)/Enter OnClick");
-        Assert.True(Until(() => Label(Garrison + "/garrisonNumberlabel") == "1/10" && War.IsGarrsion && Active(Garrison + "/callBackOBJ")), Commands.Show());
+        Assert.True(Until(() => Label(Garrison + "/garrisonNumberlabel") == "1/10" && War.IsGarrsion && Active(Garrison + "/callBackOBJ")), Failure.Screen());
         Until(() => false, 3.5);   // the recall's cooldown (settings.json war.garrisonCdSeconds)
         Type(Garrison + " CallBack");
-        Assert.True(Until(() => Label(Garrison + "/garrisonNumberlabel") == "0/10" && !War.IsGarrsion), Commands.Show());
+        Assert.True(Until(() => Label(Garrison + "/garrisonNumberlabel") == "0/10" && !War.IsGarrsion), Failure.Screen());
     }
 
     [Fact]
@@ -150,20 +150,20 @@ public class JobsITests : MainCityJobs, IDisposable
         AttackTheFirstResourcePoint();
         Until(() => false, 4);   // the march back (settings.json war.marchSeconds)
         string row = OpenTroopsWithOneOnline();
-        Assert.True(War.GetTroopArmyInfoList()[0].isdead && Active(row + "/restBtnOBJ"), Commands.Show());
+        Assert.True(War.GetTroopArmyInfoList()[0].isdead && Active(row + "/restBtnOBJ"), Failure.Screen());
         long gold = GameData.GetInstance().Gold, diamond = GameData.GetInstance().Diamond;
         Type(row + " Rest");
-        Assert.True(Until(() => Active(row + "/finishRestBtnOBJ") && GameData.GetInstance().Gold < gold), Commands.Show());
+        Assert.True(Until(() => Active(row + "/finishRestBtnOBJ") && GameData.GetInstance().Gold < gold), Failure.Screen());
         Type(row + " FinishRest", "UICamera/MessageBox2(Clone)/Enter OnClick");
-        Assert.True(Until(() => !War.GetTroopArmyInfoList()[0].isHealing && GameData.GetInstance().Diamond < diamond && !Active(row + "/finishRestBtnOBJ")), Commands.Show());
+        Assert.True(Until(() => !War.GetTroopArmyInfoList()[0].isHealing && GameData.GetInstance().Diamond < diamond && !Active(row + "/finishRestBtnOBJ")), Failure.Screen());
         // The row no longer says it rests, and the top bar shows the diamonds left.
-        Assert.True(Until(() => !Shows(Text("970")) && Bar.diomondLabel.text == GameData.GetInstance().Diamond.ToString("N0")), Commands.Show());
+        Assert.True(Until(() => !Shows(Text("970")) && Bar.diomondLabel.text == GameData.GetInstance().Diamond.ToString("N0")), Failure.Screen());
     }
 
     void OpenBuildings()
     {
         Type("UICamera ShowGroupBuildingAnchor");
-        Assert.True(Until(() => Active(Building + "/commandCenterAnchorOBJ")), Commands.Show());
+        Assert.True(Until(() => Active(Building + "/commandCenterAnchorOBJ")), Failure.Screen());
     }
 
     [Fact]
@@ -173,15 +173,15 @@ public class JobsITests : MainCityJobs, IDisposable
         EnterWar(joinAMatesGuild: true);
         OpenBuildings();
         Type(Building + "/commandCenterAnchorOBJ Contribute", Building + "/ContributeBuildingAnchorOBJ ContributeFire");
-        Assert.True(Until(() => Label(Donate + "/normalContributeMetalNumberLabel") == "600"), Commands.Show());
+        Assert.True(Until(() => Label(Donate + "/normalContributeMetalNumberLabel") == "600"), Failure.Screen());
         Type(Donate + " NormalContribute");
-        Assert.True(Until(() => War.Metal == 400 && Shows(string.Format(Text("1061"), Text("972"), 10))), Commands.Show());
-        Assert.True(Until(() => Bar.metalLabel.text == Common.GetNumberText(400, true, false)), Commands.Show());   // the top bar too
+        Assert.True(Until(() => War.Metal == 400 && Shows(string.Format(Text("1061"), Text("972"), 10))), Failure.Screen());
+        Assert.True(Until(() => Bar.metalLabel.text == Common.GetNumberText(400, true, false)), Failure.Screen());   // the top bar too
         Type(Donate + " NormalContribute");
-        Assert.True(Until(() => Shows(Text("1038"))), Commands.Show());
+        Assert.True(Until(() => Shows(Text("1038"))), Failure.Screen());
         int diamond = GameData.GetInstance().Diamond;
         Type(Donate + " AdvanceContribute", "UICamera/MessageBox2(Clone)/Enter OnClick");
-        Assert.True(Until(() => GameData.GetInstance().Diamond == diamond - 50 && Label(Donate + "/expValueLabel") == "70/100"), Commands.Show());
+        Assert.True(Until(() => GameData.GetInstance().Diamond == diamond - 50 && Label(Donate + "/expValueLabel") == "70/100"), Failure.Screen());
     }
 
     [Fact]
@@ -197,22 +197,22 @@ public class JobsITests : MainCityJobs, IDisposable
         foreach (GVGUnitInfo u in rival.AskWar<PlayerDetailResponse>(C.C2S_PLAYER_DETAIL_REQUEST, new PlayerDetailRequest()).units)
             Assert.True(rival.AskWar<GVGSetTeamResponse>(C.C2S_GVG_SET_TEAM_REQUEST, new GVGSetTeamRequest { uid = u.id }).selected);
         Assert.True(rival.AskWar<GVGFightResponse>(C.C2S_GVG_FIGHT_REQUEST, new GVGFightRequest { destPositionId = War.OwnGroupBaseinfo.posID }).success);
-        Assert.True(Until(() => War.GetBattleInfoList().Count > 0 && War.OwnGroupBaseinfo.status == 3, 15), Commands.Show());
+        Assert.True(Until(() => War.GetBattleInfoList().Count > 0 && War.OwnGroupBaseinfo.status == 3, 15), Failure.Screen());
         Type("UICamera OpenFightRecordAnchor");   // the player's record of the lost defence shows the fail icon
-        Assert.True(Until(() => Active("UICamera/fightRecordAnchor/recordAnchor/grid/FightRecordItem(Clone)/fightFailOBJ")), Commands.Show());
+        Assert.True(Until(() => Active("UICamera/fightRecordAnchor/recordAnchor/grid/FightRecordItem(Clone)/fightFailOBJ")), Failure.Screen());
         // Its detail shows what the player's guild got, nothing; the rival's own shows its win's feat.
         Type("UICamera/fightRecordAnchor/recordAnchor/grid/FightRecordItem(Clone) OnClick");
         const string Detail = "UICamera/fightRecordAnchor/detailRecordAnchor/";
-        Assert.True(Until(() => Label(Detail + "jungongLabel") == "0" && Label(Detail + "gloryLabel") == "0" && Label(Detail + "metalLabel") == "0"), Commands.Show());
+        Assert.True(Until(() => Label(Detail + "jungongLabel") == "0" && Label(Detail + "gloryLabel") == "0" && Label(Detail + "metalLabel") == "0"), Failure.Screen());
         Assert.Equal(50, rival.AskWar<GVGBattleHistoyFullInfoResponse>(C.C2S_GVG_BATTLE_HISTORY_FULL_INFO_REQUEST, new GVGBattleHistoyFullInfoRequest { battleId = War.GetBattleInfoList()[0].battleId }).feat);
         OpenBuildings();
         Type(Building + "/commandCenterAnchorOBJ Repire");
-        Assert.True(Until(() => Active(Repair) && Label(Repair + "/durabilityLabel") == "9,650/10,000" && Label(Repair + "/metalLabel") == "40"), Commands.Show());
+        Assert.True(Until(() => Active(Repair) && Label(Repair + "/durabilityLabel") == "9,650/10,000" && Label(Repair + "/metalLabel") == "40"), Failure.Screen());
         Type(Repair + " Repire");
-        Assert.True(Until(() => Label(Repair + "/durabilityLabel") == "10,000/10,000" && War.Metal == 960), Commands.Show());
-        Assert.True(Until(() => Bar.metalLabel.text == Common.GetNumberText(960, true, false)), Commands.Show());   // the top bar too
+        Assert.True(Until(() => Label(Repair + "/durabilityLabel") == "10,000/10,000" && War.Metal == 960), Failure.Screen());
+        Assert.True(Until(() => Bar.metalLabel.text == Common.GetNumberText(960, true, false)), Failure.Screen());   // the top bar too
         Type(Repair + " Repire");
-        Assert.True(Until(() => Shows(Text("1039"))), Commands.Show());
+        Assert.True(Until(() => Shows(Text("1039"))), Failure.Screen());
     }
 
     [Fact]
@@ -220,15 +220,15 @@ public class JobsITests : MainCityJobs, IDisposable
     {
         EnterWar();
         Type("GroupFight/groupBaseManger/bigmap_city(Clone) tap");
-        Assert.True(Until(() => Active("UICamera/groupInfoAnchor") && Label("UICamera/groupInfoAnchor/hpTextLabel") == "10,000/10,000"), Commands.Show());
+        Assert.True(Until(() => Active("UICamera/groupInfoAnchor") && Label("UICamera/groupInfoAnchor/hpTextLabel") == "10,000/10,000"), Failure.Screen());
         Type("UICamera/groupInfoAnchor SendMessage", "UICamera/messageBoard/contentInput=We hold the city until dawn", "UICamera/messageBoard SendMsg");
-        Assert.True(Until(() => Shows(Text("1088")) && War.GetMessageList().Any(m => m.msg == "We hold the city until dawn")), Commands.Show());
+        Assert.True(Until(() => Shows(Text("1088")) && War.GetMessageList().Any(m => m.msg == "We hold the city until dawn")), Failure.Screen());
         Type("GroupFight/groupBaseManger/bigmap_city(Clone) tap");
-        Assert.True(Until(() => Active("UICamera/groupInfoAnchor")), Commands.Show());
+        Assert.True(Until(() => Active("UICamera/groupInfoAnchor")), Failure.Screen());
         Type("UICamera/groupInfoAnchor GetMemberInfo");
-        Assert.True(Until(() => War.gvgGGuildMembersResponse != null && War.gvgGGuildMembersResponse.members.Any(m => m.name == GameData.GetInstance().NickName)), Commands.Show());
-        Assert.True(Until(() => Shows(Text("594") + ":" + Text("691"))), Commands.Show());   // at home: "normal"
+        Assert.True(Until(() => War.gvgGGuildMembersResponse != null && War.gvgGGuildMembersResponse.members.Any(m => m.name == GameData.GetInstance().NickName)), Failure.Screen());
+        Assert.True(Until(() => Shows(Text("594") + ":" + Text("691"))), Failure.Screen());   // at home: "normal"
         Type("UICamera SendOpenGroupFightRankMsg");
-        Assert.True(Until(() => Label("UICamera/groupFightRankAnchor/grid/GroupFightRankItem(Clone)/groupNameLabel").Contains("War" + name)), Commands.Show());
+        Assert.True(Until(() => Label("UICamera/groupFightRankAnchor/grid/GroupFightRankItem(Clone)/groupNameLabel").Contains("War" + name)), Failure.Screen());
     }
 }

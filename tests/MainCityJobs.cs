@@ -1,8 +1,10 @@
 // Base of the job tests that start in the main city: a fresh account registers, logs in and enters the game against the
 // stand-in server, as the player would type it; the test then drives its job with the same lines.
 using System;
+using System.Collections.Concurrent;
 using System.Diagnostics;
 using System.IO;
+using System.Linq;
 using StandInHost;
 using UnityEngine;
 using Xunit;
@@ -21,18 +23,19 @@ public abstract class MainCityJobs : IClassFixture<StandInServer>, IDisposable
 
     void EnterMainCity()
     {
+        Failure.Begin();
         StandInPlayer.Reset();
         StandInPlayer.DataRoot = dataRoot;
         StandInPlayer.ResourcesRoot = Program.FindResources();
         StandInPlayer.RealTime = true;
         Scenes.Register();
         StandInPlayer.Start("Loading");
-        Assert.True(Until(() => Active("UICamera/LandAnchor")), Commands.Show());
+        Assert.True(Until(() => Active("UICamera/LandAnchor")), Failure.Screen());
         Type("UICamera SignGame", "UICamera/signUserName=" + name, "UICamera/signPwd=secret1", "UICamera/verSignPwd=secret1", "UICamera Siging");
-        Assert.True(Until(() => Active("UICamera/ServerEnterAnchor")), Commands.Show());
+        Assert.True(Until(() => Active("UICamera/ServerEnterAnchor")), Failure.Screen());
         GameData.GetInstance().Camp = -1;   // as in a new program: GameData outlives StandInPlayer.Reset
         Type("UICamera ConnectGameServer");
-        Assert.True(Until(() => Application.loadedLevelName == "MainScene2" && GameData.GetInstance().Init, 30), Commands.Show());
+        Assert.True(Until(() => Application.loadedLevelName == "MainScene2" && GameData.GetInstance().Init, 30), Failure.Screen());
         FollowTheTutorial();
         Until(() => false, 1);   // the main city's replies settle
     }
@@ -40,10 +43,10 @@ public abstract class MainCityJobs : IClassFixture<StandInServer>, IDisposable
     // A new account's first entry runs the city's tutorial (UserGride): the player taps what its finger points at, step by step.
     protected static void FollowTheTutorial()
     {
-        Assert.True(Until(() => UserGride.GetInstance().IsStart), Commands.Show());
+        Assert.True(Until(() => UserGride.GetInstance().IsStart), Failure.Screen());
         foreach (Guide step in Table.GetGrideList(GameData.GetInstance().Level))
         {
-            Assert.True(Until(() => Active("UICamera/GuidePanel/GuideSprite") && Label("UICamera/GuidePanel/GuideAnchor/Text") == step.grideText), Commands.Show());
+            Assert.True(Until(() => Active("UICamera/GuidePanel/GuideSprite") && Label("UICamera/GuidePanel/GuideAnchor/Text") == step.grideText), Failure.Screen());
             Type(step.parentName + "/" + step.name + " OnClick");
         }
         Assert.False(UserGride.GetInstance().IsStart);
@@ -85,4 +88,21 @@ public abstract class MainCityJobs : IClassFixture<StandInServer>, IDisposable
         GameObject go = GameObject.Find(path);
         return go != null ? go.GetComponent<UILabel>().text : "";
     }
+}
+
+// What a failing job test's message shows: the screen, and the player's error lines since the test began (Debug.LogError and
+// LogException go to standard error, which a test run does not keep).
+static class Failure
+{
+    static readonly ConcurrentQueue<string> errors = new ConcurrentQueue<string>();
+
+    static Failure()
+    {
+        Application.logMessageReceived += (text, trace, type) => { if (type != LogType.Log && type != LogType.Warning) errors.Enqueue(text); };
+    }
+
+    public static void Begin() => errors.Clear();
+
+    public static string Screen() =>
+        Commands.Show() + (errors.IsEmpty ? "" : "\nThe player's errors (" + errors.Count + "), the first ones:\n" + string.Join("\n", errors.Take(10)));
 }

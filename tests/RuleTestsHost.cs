@@ -33,6 +33,7 @@ static class RuleHost
 
     public static void Launch(LoginHost host, string dataRoot)
     {
+        Failure.Begin();
         StandInPlayer.Reset();
         StandInPlayer.DataRoot = dataRoot;
         StandInPlayer.ResourcesRoot = Program.FindResources();

@@ -30,7 +30,7 @@ public class LandingTests : IDisposable
         if (again != null) Assert.Equal("ok", Commands.Run("UICamera/verSignPwd=" + again));
         Assert.Equal("ok", Commands.Run(open != null ? "UICamera Siging" : "UICamera Land"));
         for (int i = 0; i < 15; i++) StandInPlayer.Step();
-        Assert.True(RuleHost.Shows(GameLangrage.GetCharactor(text)), Commands.Show());
+        Assert.True(RuleHost.Shows(GameLangrage.GetCharactor(text)), Failure.Screen());
         Assert.DoesNotContain(host.Paths, p => p.StartsWith("/ocean/"));
     }
 }

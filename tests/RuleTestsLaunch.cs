@@ -31,7 +31,7 @@ public class LaunchTests : IDisposable
     {
         host.Version = reply;
         RuleHost.Launch(host, dataRoot);
-        Assert.True(RuleHost.Until(Settled), StandInHost.Commands.Show());
+        Assert.True(RuleHost.Until(Settled), Failure.Screen());
         StandInPlayer.Step();
         Assert.Equal(dialog ? "Loading" : "Landing", Application.loadedLevelName);
         Assert.Equal(dialog, Dialog());
@@ -44,7 +44,7 @@ public class LaunchTests : IDisposable
         host.Version = "2,1.0.0";
         host.Patch = RuleHost.Zip("<Data><version>2</version></Data>", "version.xml");
         RuleHost.Launch(host, dataRoot);
-        Assert.True(RuleHost.Until(Settled), StandInHost.Commands.Show());
+        Assert.True(RuleHost.Until(Settled), Failure.Screen());
         StandInPlayer.Step();
         Assert.Equal("Landing", Application.loadedLevelName);
         Assert.Contains("/doh/upload/2.zip", host.Paths);

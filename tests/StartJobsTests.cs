@@ -81,6 +81,7 @@ public class StartJobsTests : IClassFixture<StandInServer>, IDisposable
     // From the first scene to the login screen, as the player program does, with the data folder of this test.
     void Launch()
     {
+        Failure.Begin();
         StandInPlayer.Reset();
         StandInPlayer.DataRoot = dataRoot;
         StandInPlayer.ResourcesRoot = Program.FindResources();
@@ -88,7 +89,7 @@ public class StartJobsTests : IClassFixture<StandInServer>, IDisposable
         Scenes.Register();
         StandInPlayer.Start("Loading");
         Assert.True(Until(() => Application.loadedLevelName == "Landing" && (Active("UICamera/LandAnchor") || Active("UICamera/EnterAnchor"))),
-            "login screen not reached:\n" + Commands.Show());
+            "login screen not reached:\n" + Failure.Screen());
     }
 
     public void Dispose()
@@ -126,7 +127,7 @@ public class StartJobsTests : IClassFixture<StandInServer>, IDisposable
     void Register(string user)
     {
         Type("UICamera SignGame", "UICamera/signUserName=" + user, "UICamera/signPwd=secret1", "UICamera/verSignPwd=secret1", "UICamera Siging");
-        Assert.True(Until(() => PlayerPrefs.GetString("UserName") == user), Commands.Show());
+        Assert.True(Until(() => PlayerPrefs.GetString("UserName") == user), Failure.Screen());
     }
 
     // Registers the test's account, then starts again: the login screen now offers the saved account.
@@ -156,7 +157,7 @@ public class StartJobsTests : IClassFixture<StandInServer>, IDisposable
     public void A2_RegisterRefusesAShortNameThenSavesTheAccount()
     {
         Type("UICamera SignGame", "UICamera/signUserName=abc", "UICamera/signPwd=secret1", "UICamera/verSignPwd=secret1", "UICamera Siging");
-        Assert.True(Shows(GameLangrage.GetCharactor("8")), Commands.Show());
+        Assert.True(Shows(GameLangrage.GetCharactor("8")), Failure.Screen());
         Register(name);
         Assert.False(string.IsNullOrEmpty(Game.GetInstance().loginID));
     }
@@ -166,10 +167,10 @@ public class StartJobsTests : IClassFixture<StandInServer>, IDisposable
     {
         Registered();
         LogIn("wrong12");
-        Assert.True(Until(() => Commands.Show().Contains("Message(Clone)")), Commands.Show());
+        Assert.True(Until(() => Commands.Show().Contains("Message(Clone)")), Failure.Screen());
         Assert.True(string.IsNullOrEmpty(Game.GetInstance().loginID));
         LogIn("secret1");
-        Assert.True(Until(LoggedIn), Commands.Show());
+        Assert.True(Until(LoggedIn), Failure.Screen());
         Assert.NotEqual("", Label("ForeServerName"));
     }
 
@@ -177,16 +178,16 @@ public class StartJobsTests : IClassFixture<StandInServer>, IDisposable
     public void A4_QuickLoginUsesTheSavedAccount()
     {
         Registered();
-        Assert.True(Active("UICamera/EnterAnchor") && Shows(name), Commands.Show());
+        Assert.True(Active("UICamera/EnterAnchor") && Shows(name), Failure.Screen());
         Type("UICamera Land2");
-        Assert.True(Until(LoggedIn), Commands.Show());
+        Assert.True(Until(LoggedIn), Failure.Screen());
     }
 
     [Fact]
     public void A5_GuestPlaySavesAGuestAccount()
     {
         Type("UICamera TroustLand");
-        Assert.True(Until(() => PlayerPrefs.GetInt("Tourist") == 1 && LoggedIn()), Commands.Show());
+        Assert.True(Until(() => PlayerPrefs.GetInt("Tourist") == 1 && LoggedIn()), Failure.Screen());
         Assert.StartsWith("游客", PlayerPrefs.GetString("TourstNumber"));
     }
 
@@ -195,15 +196,15 @@ public class StartJobsTests : IClassFixture<StandInServer>, IDisposable
     {
         Registered();
         Type("UICamera Land2");
-        Assert.True(Until(LoggedIn), Commands.Show());
+        Assert.True(Until(LoggedIn), Failure.Screen());
         Type("UICamera OpenServerList");
         Transform rows = GameObject.Find("UICamera/serverListRoot").transform;
-        Assert.True(rows.childCount > 0, Commands.Show());
+        Assert.True(rows.childCount > 0, Failure.Screen());
         string sid = rows.GetChild(0).name, serverName = rows.GetChild(0).GetChild(0).GetComponent<UILabel>().text;
         Type("UICamera/serverListRoot/" + sid + " OnClick");
         Assert.Equal(int.Parse(sid), Game.GetInstance().ServerID);
         Assert.Equal(int.Parse(sid), PlayerPrefs.GetInt("ServerID"));
-        Assert.True(Active("UICamera/ServerEnterAnchor"), Commands.Show());
+        Assert.True(Active("UICamera/ServerEnterAnchor"), Failure.Screen());
         Assert.Equal(serverName, Label("ForeServerName"));
     }
 
@@ -212,10 +213,10 @@ public class StartJobsTests : IClassFixture<StandInServer>, IDisposable
     {
         Registered();
         Type("UICamera Land2");
-        Assert.True(Until(LoggedIn), Commands.Show());
+        Assert.True(Until(LoggedIn), Failure.Screen());
         GameData.GetInstance().Camp = -1;   // as in a new program: GameData outlives StandInPlayer.Reset
         Type("UICamera ConnectGameServer");
-        Assert.True(Until(() => Application.loadedLevelName == "MainScene2" && Label("userMoney").Length > 0, 30), Commands.Show());
+        Assert.True(Until(() => Application.loadedLevelName == "MainScene2" && Label("userMoney").Length > 0, 30), Failure.Screen());
         GameData data = GameData.GetInstance();
         Assert.Equal(data.NickName, Label("userName"));
         Assert.Equal(data.Gold.ToString("N0"), Label("userMoney"));
@@ -230,27 +231,27 @@ public class StartJobsTests : IClassFixture<StandInServer>, IDisposable
         Registered();
         SDKManager.CanUpdate = false;   // as in a new program
         Type("UICamera FreeLand");
-        Assert.True(Active("UICamera/FreeLandBtn") && string.IsNullOrEmpty(Game.GetInstance().loginID), Commands.Show());
+        Assert.True(Active("UICamera/FreeLandBtn") && string.IsNullOrEmpty(Game.GetInstance().loginID), Failure.Screen());
         PlatformSdk.Platform.SetDeviceAccount(name, "secret1");   // what stubs/Player's --device-account sets
         GameData.GetInstance().Camp = -1;
         Type("UICamera FreeLand");
-        Assert.True(Until(() => Application.loadedLevelName == "MainScene2" && Label("userMoney").Length > 0, 30), Commands.Show());
+        Assert.True(Until(() => Application.loadedLevelName == "MainScene2" && Label("userMoney").Length > 0, 30), Failure.Screen());
         GameServerNetProcess.GetInstance().ClearSocket();
         PlayerPrefs.SetString("Version", "0");   // the stand-in's version now differs from the one this device last saw
         Launch();
         Type("UICamera FreeLand");
-        Assert.True(Until(() => Shows(GameLangrage.GetCharactor("1165"))), Commands.Show());
+        Assert.True(Until(() => Shows(GameLangrage.GetCharactor("1165"))), Failure.Screen());
     }
 
     [Fact]
     public void A9_ForgotPasswordRefusesAShortNameAndABadMail()
     {
         Type("UICamera Enter", "UICamera ForgetPwd");
-        Assert.True(Active("UICamera/ForgetPwdAnchor"), Commands.Show());
+        Assert.True(Active("UICamera/ForgetPwdAnchor"), Failure.Screen());
         Type("UICamera/mailUserName=abc", "UICamera/mailAddress=a@b.cn", "UICamera Mail");
-        Assert.True(Shows(GameLangrage.GetCharactor("8")), Commands.Show());
+        Assert.True(Shows(GameLangrage.GetCharactor("8")), Failure.Screen());
         Type("UICamera/mailUserName=" + name, "UICamera/mailAddress=not-a-mail", "UICamera Mail");
-        Assert.True(Until(() => Shows(GameLangrage.GetCharactor("33"))), Commands.Show());
+        Assert.True(Until(() => Shows(GameLangrage.GetCharactor("33"))), Failure.Screen());
     }
 
     // CampSelect (side, portrait and name, checks 128/129/125) is on no scene the program loads, and no reply reaches it: AuthStoC
@@ -264,10 +265,10 @@ public class StartJobsTests : IClassFixture<StandInServer>, IDisposable
         {
             if (entry > 0) { GameServerNetProcess.GetInstance().ClearSocket(); Launch(); }
             Type("UICamera Land2");
-            Assert.True(Until(LoggedIn), Commands.Show());
+            Assert.True(Until(LoggedIn), Failure.Screen());
             GameData.GetInstance().Camp = -1;
             Type("UICamera ConnectGameServer");
-            Assert.True(Until(() => Application.loadedLevelName == "MainScene2" && Label("userName").Length > 0, 30), Commands.Show());
+            Assert.True(Until(() => Application.loadedLevelName == "MainScene2" && Label("userName").Length > 0, 30), Failure.Screen());
             Assert.Equal(pid ?? Game.GetInstance().Pid, Game.GetInstance().Pid);
             pid = Game.GetInstance().Pid;
         }
