@@ -171,6 +171,7 @@ public class JobsITests : MainCityJobs, IDisposable
     {
         const string Donate = Building + "/ContributeBuildingAnchorOBJ/contributeAnchor";
         EnterWar(joinAMatesGuild: true);
+        Assert.True(Until(() => Bar.metalLabel.text == Common.GetNumberText(1000, true, false)), Failure.Screen());   // the top bar on entry: the war login's
         OpenBuildings();
         Type(Building + "/commandCenterAnchorOBJ Contribute", Building + "/ContributeBuildingAnchorOBJ ContributeFire");
         Assert.True(Until(() => Label(Donate + "/normalContributeMetalNumberLabel") == "600"), Failure.Screen());

@@ -41,7 +41,7 @@ public static class CSProtoCmd
 /// <summary>Guild-war scene notices (GroupFightSceneUI); the 100xx values are MessageBox's signals.</summary>
 public enum ProtoCMD
 {
-    SEASON_INFORMATION = (int)MessageCmdConstant.S2C_GVG_INFO_RESPONSE,
+    SEASON_INFORMATION = (int)MessageCmdConstant.S2C_GVG_LOGIN_RESPONSE,
     ATTACKCITY_ARMY_INFORMATION = (int)MessageCmdConstant.S2C_GVG_ARMY_CHANGE_NOTIFY,
     ARMY_GO_TO_FIGHT = (int)MessageCmdConstant.S2C_GVG_FIGHT_RESPONSE,
     RANK_LEVEL = (int)MessageCmdConstant.S2CPLAYERATTRIBUTECHANGENOTIFY,
