@@ -35,6 +35,20 @@ public class JobsETests : MainCityJobs
         Assert.True(Until(() => Active("UICamera/fightWin"), 30), Failure.Screen());
     }
 
+    // Level 101001 won until it holds three stars, as its sweep and the chapter's first chest need: a win that loses a unit kind
+    // gives fewer, and the player fights it again (five wins at most). The level screen is open before and after.
+    static void WinWithThreeStars()
+    {
+        for (int wins = 1; ; wins++)
+        {
+            Win("101001");
+            BackToCity();
+            OpenLevels();
+            if (LevelData.GetInstance().GetChapterStarCount(1, 1) == 3) return;
+            Assert.True(wins < 5, Failure.Screen());
+        }
+    }
+
     static void BackToCity()
     {
         Until(() => false, 0.5);   // the panel's buttons are bound when it starts
@@ -83,9 +97,7 @@ public class JobsETests : MainCityJobs
         OpenLevels();
         Type("UICamera/fightAnchor/grid/101001 OnClick", "UICamera/fightAnchor OpenSaoDang");
         Assert.True(Until(() => Shows(GameLangrage.GetCharactor("334"))), Failure.Screen());   // not yet won with three stars
-        Win("101001");
-        BackToCity();
-        OpenLevels();
+        WinWithThreeStars();
         int gold = GameData.GetInstance().Gold;
         Type("UICamera/fightAnchor/grid/101001 OnClick", "UICamera/fightAnchor OpenSaoDang");
         Assert.True(Active("UICamera/fightAnchor/saoDangAnchor"), Failure.Screen());
@@ -141,9 +153,7 @@ public class JobsETests : MainCityJobs
         OpenLevels();
         Type("UICamera/fightAnchor/D1 OnClick");
         Assert.True(Until(() => Shows(string.Format(GameLangrage.GetCharactor("609"), 3, 10))), Failure.Screen());   // three stars needed
-        Win("101001");
-        BackToCity();
-        OpenLevels();
+        WinWithThreeStars();
         int diamond = GameData.GetInstance().Diamond;
         Type("UICamera/fightAnchor/D1 OnClick");
         Assert.True(Until(() => GameData.GetInstance().Diamond == diamond + 10
