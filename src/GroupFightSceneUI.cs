@@ -658,6 +658,8 @@ public class GroupFightSceneUI : MonoBehaviour
             yield return new WaitForSeconds(RealTime.deltaTime);
             loadingProgress.value = 0.25f + Mathf.InverseLerp(LoadTime, 0.0f, loadingTime) * 0.8f;
         }
+        // The map's answer (SetGVGMapResponse) may come after the bar: LoadingOver shows the map and reads the own base it sets.
+        while (GroupFightData.GetInstance().OwnGroupBaseinfo == null) yield return null;
         loadingProgress.value = 1f;
         // Holds the full bar for 0.5 s before the map is revealed.
         yield return new WaitForSeconds(0.5f);

@@ -34,8 +34,8 @@ public class JobsITests : MainCityJobs, IDisposable
     static GroupFightSceneUI Bar => UnityEngine.Object.FindObjectOfType<GroupFightSceneUI>();
 
     // The player's guild made (H2's request) and signed up (I1), or - where the player must keep a new player's diamonds - made
-    // and signed up by a mate and joined by name (H3); then the map (I2).
-    void EnterWar(bool joinAMatesGuild = false)
+    // and signed up by a mate and joined by name (H3); then the map (I2), its answer held past the loading bar if asked.
+    void EnterWar(bool joinAMatesGuild = false, bool mapAfterTheLoading = false)
     {
         string guild = "War" + name;
         if (joinAMatesGuild)
@@ -65,6 +65,13 @@ public class JobsITests : MainCityJobs, IDisposable
         }
         Until(() => false, 1.1);
         Type("UICamera GetGVGInfo");
+        if (mapAfterTheLoading)
+        {
+            Assert.True(Until(() => Application.loadedLevelName == "juntuan"), Failure.Screen());   // the map's requests go at its start
+            server.Hold(true);
+            Until(() => false, 3);   // the bar's 1.5 s and its 0.5 s hold
+            server.Hold(false);
+        }
         Assert.True(Until(() => Application.loadedLevelName == "juntuan" && War.OwnGroupBaseinfo != null && Active("GroupFight/groupBaseManger/bigmap_city(Clone)"), 40), Failure.Screen());
     }
 
@@ -219,7 +226,7 @@ public class JobsITests : MainCityJobs, IDisposable
     [Fact]
     public void I8_TapTheOwnCityPostOnItsBoardReadItsMembersAtHomeAndSeeTheRank()
     {
-        EnterWar();
+        EnterWar(mapAfterTheLoading: true);
         Type("GroupFight/groupBaseManger/bigmap_city(Clone) tap");
         Assert.True(Until(() => Active("UICamera/groupInfoAnchor") && Label("UICamera/groupInfoAnchor/hpTextLabel") == "10,000/10,000"), Failure.Screen());
         Type("UICamera/groupInfoAnchor SendMessage", "UICamera/messageBoard/contentInput=We hold the city until dawn", "UICamera/messageBoard SendMsg");

@@ -43,6 +43,9 @@ public sealed class StandInServer : IDisposable
         }
     }
 
+    // Stops or resumes the server process (SIGSTOP, SIGCONT): a server slow to answer.
+    public void Hold(bool stop) => Process.Start("kill", (stop ? "-STOP " : "-CONT ") + process.Id).WaitForExit();
+
     static int FreePort()
     {
         var l = new TcpListener(IPAddress.Loopback, 0);
