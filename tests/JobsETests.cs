@@ -6,7 +6,11 @@ using Xunit;
 
 public class JobsETests : MainCityJobs
 {
-    public JobsETests(StandInServer server) : base(server) { }
+    public JobsETests(StandInServer server) : base(server)
+    {
+        // As in a new program: the level data of an earlier test's account outlives StandInPlayer.Reset; the level screen asks again.
+        typeof(LevelData).GetField("levelData", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Static).SetValue(null, null);
+    }
 
     // Closes the first-recharge popup the city opens with, then opens the level screen on the chapter of the given level.
     static void OpenLevels(string level = "101001")

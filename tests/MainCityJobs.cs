@@ -38,8 +38,6 @@ public abstract class MainCityJobs : IClassFixture<StandInServer>, IDisposable
         Assert.True(Until(() => Application.loadedLevelName == "MainScene2" && GameData.GetInstance().Init, 30), Failure.Screen());
         FollowTheTutorial();
         Until(() => false, 1);   // the main city's replies settle
-        // As in a new program: the level data of an earlier test's account outlives StandInPlayer.Reset; the level screen asks again.
-        typeof(LevelData).GetField("levelData", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Static).SetValue(null, null);
     }
 
     // A new account's first entry runs the city's tutorial (UserGride): the player taps what its finger points at, step by step.
