@@ -147,11 +147,12 @@ public class JobsBTests : MainCityJobs
         Assert.True(Until(() => TaskData.GetInstance().questPointRewards[0].recved && Active(Tasks + "/chest1/opened")), Failure.Screen());
     }
 
-    // From the open level screen: level 1-1 is fought and won, and the player comes back to the city.
+    // From the open level screen: level 1-1 is fought and won (without a unit kind an earlier fight lost), and the player comes back to the city.
     static void WinFirstLevel()
     {
         Assert.True(Until(() => Active("UICamera/fightAnchor/grid/101001")), Failure.Screen());
         Type("UICamera/fightAnchor/grid/101001 OnClick", "UICamera/fightAnchor Fight");
+        if (Until(() => Active("UICamera/MessageBox5(Clone)/Func2Btn"), 1)) Type("UICamera/MessageBox5(Clone)/Func2Btn OnClick");   // a kind lost earlier: on without it
         Assert.True(Until(() => Active("UICamera/fightWin"), 30), Failure.Screen());
         Until(() => false, 0.5);
         Type("UICamera/fightWin/CloseBtn OnClick");
