@@ -24,6 +24,9 @@ public class ProtocolTests : IDisposable
     {
         StandInPlayer.Reset();
         StandInPlayer.DataRoot = dataRoot;
+        // As the player sets it before the first scene: the frames' Game.Update makes GroupFightData, which reads
+        // its map layouts once, for the whole process.
+        StandInPlayer.ResourcesRoot = StandInHost.Program.FindResources();
         // Frames at 30 per second of wall time, so the client's connect timeout (20 s of game time) cannot pass early.
         StandInPlayer.RealTime = true;
         listener.Start();
