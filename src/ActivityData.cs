@@ -297,6 +297,7 @@ public class ActivityData
             {
                 this.qiriWalfareLists.Clear();
             }
+            this.AimRewardLists.Clear();
             this.Actually_day = qiriResponse.actually_day;
             this.JoinedGroup = qiriResponse.joined;
             if (qiriResponse.lists != null)
@@ -768,10 +769,10 @@ public class ActivityData
         lastTime = 0;
         for (int i = 0; i < activityDataInfoDic.Count; i++)
         {
-            if (activityDataInfoDic[i].activities != null)
+            if (activityDataInfoDic[i].activities != null && activityDataInfoDic[i].activities.Count > 0)
             {
-                // Matches only on the first activity of each entry and ignores type. An entry with
-                // an empty but non-null list throws here.
+                // Matches only on the first activity of each entry and ignores type. Entries with
+                // no activities are skipped.
                 if (activityDataInfoDic[i].activities[0].id== id)
                 {
                     infoAct = activityDataInfoDic[i].activities[0];
@@ -1876,9 +1877,9 @@ public class ActivityData
                     if (!tempInfo.activities[i].received)
                     {
                         long currentTime = ClockTimerManager.GetInstance().GetCurrentServerTime();
-                        // Compares server seconds with endTime without dividing by 1000, unlike
-                        // the other time checks. The value from the last loop pass decides IsShow.
-                        if (currentTime>tempInfo.activities[0].endTime)
+                        // Compares server seconds with endTime divided by 1000, like the other
+                        // time checks. The value from the last loop pass decides IsShow.
+                        if (currentTime>tempInfo.activities[0].endTime / 1000)
                         {
                             ActivityData.TwentyFourRecvTime = tempInfo.activities[0].twentyFourRecvTime/1000;
                             actDataReflective.IsShow = true;
