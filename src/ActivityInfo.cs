@@ -994,7 +994,7 @@ public class ActivityInfo : MonoBehaviour, ISystemInterfaceUI
             }
 
             Common.SetPanelFillRange(sevenPanel, sevenGrid, 1, info.activities.Count, false);
-            greatgrid.Reposition();
+            sevenGrid.Reposition();
         }
     }
 
@@ -1107,10 +1107,10 @@ public class ActivityInfo : MonoBehaviour, ISystemInterfaceUI
             vip = 3;
         }
         // The VIP level is checked before the diamond balance. The balance check reads
-        // info.diamond, so it needs type-6 tag info to exist.
+        // info.diamond, or the 999 shown by ShowGrowUp when there is no type-6 tag info.
         if (GameData.GetInstance().VipLevel >= vip)
         {
-            if (GameData.GetInstance().Diamond >= info.diamond)
+            if (GameData.GetInstance().Diamond >= (info != null ? info.diamond : 999))
             {
                 Common.ShowConnectUI(true, false);
                 // The tag is looked up from the current page type, not from the tag shown on
@@ -1371,7 +1371,7 @@ public class ActivityInfo : MonoBehaviour, ISystemInterfaceUI
             spriteList[i].gameObject.SetActive(false);
         }
         int allResCount = 0;
-        if (info != null)
+        if (info != null && info.activities != null && info.activities.Count > 0)
         {
             int j;
             int iconid;
