@@ -349,12 +349,14 @@ public class ActorManager : MonoBehaviour {
 			{
 				if(!army.GetComponent<Tank>().GetCustemBehaviour().CanMove(pos))
 				{
-					pos = army.GetComponent<Tank>().GetCustemBehaviour().FindCanMovePos(pos, false);
+					Vector3 canMovePos = army.GetComponent<Tank>().GetCustemBehaviour().FindCanMovePos(pos, false);
 					
 					// Vector3.zero means no reachable point was found; the tank then gets no move
 					// order.
-					if(pos != Vector3.zero)
+					if(canMovePos != Vector3.zero)
 					{
+						pos = canMovePos;
+
 						army.GetComponent<Tank>().SetTargetMovePos(pos);
 						
 						army.GetComponent<CustemBehaviour>().SetMovePos(pos, false);
