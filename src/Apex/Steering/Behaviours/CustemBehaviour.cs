@@ -177,8 +177,8 @@ namespace Apex.Steering.Behaviours
 			bool canMove = false;
 
 			// Height is flattened so only the horizontal offset counts toward the distance check.
-			Vector3 selfpos = UnityExtensions.AdjustAxis(transform.position, 0f, Axis.Y);
-			Vector3 direction = _MovePos - selfpos;
+			Vector3 selfpos = transform.position;
+			Vector3 direction = UnityExtensions.AdjustAxis(_MovePos - selfpos, 0f, Axis.Y);
 			float minDistance = direction.magnitude;	
 			// Short moves are pushed out to exactly minimumDistance in the same direction, and
 			// zero length is skipped to avoid dividing by zero. With a target 0.2 away and a
