@@ -1018,13 +1018,14 @@ public class Army {
 		else if(this.armyType == ARMY_TANK) {
 			MainUI.GetInstance().fightUI.PlayTeamMoveAudio();
 			// pos is reassigned inside the loop, so each later tank starts from the position the
-			// previous tank was redirected to. Type 1 treats Vector3.zero from FindCanMovePos as
-			// "no spot" and gives that tank no new order.
+			// previous tank was redirected to. Both types treat Vector3.zero from FindCanMovePos as
+			// "no spot" and give that tank no new order.
 			foreach(DictionaryEntry row in armyList) {
 				if(type == 1) {
 				    if(!((Army)row.Value).armyOBJ.GetComponent<Tank>().GetCustemBehaviour().CanMove(pos)) {
-					    pos = ((Army)row.Value).armyOBJ.GetComponent<Tank>().GetCustemBehaviour().FindCanMovePos(pos, false);
-					    if(pos != Vector3.zero) {
+					    Vector3 found = ((Army)row.Value).armyOBJ.GetComponent<Tank>().GetCustemBehaviour().FindCanMovePos(pos, false);
+					    if(found != Vector3.zero) {
+						    pos = found;
 						    ((Army)row.Value).armyOBJ.GetComponent<Tank>().SetTargetMovePos(pos);
 						    ((Army)row.Value).armyOBJ.GetComponent<Apex.Steering.Behaviours.CustemBehaviour>().SetMovePos(pos, false);
 					    }
@@ -1036,7 +1037,10 @@ public class Army {
 				}
 				else{
 					if(!((Army)row.Value).armyOBJ.GetComponent<PVPTank>().GetCustemBehaviour().CanMove(pos)) {
-					    pos = ((Army)row.Value).armyOBJ.GetComponent<PVPTank>().GetCustemBehaviour().FindCanMovePos(pos, false);
+					    Vector3 found = ((Army)row.Value).armyOBJ.GetComponent<PVPTank>().GetCustemBehaviour().FindCanMovePos(pos, false);
+					    if(found == Vector3.zero)
+						    continue;
+					    pos = found;
 				    }
 				    ((Army)row.Value).armyOBJ.GetComponent<PVPTank>().SetTargetMovePos(pos);
 				    ((Army)row.Value).armyOBJ.GetComponent<Apex.Steering.Behaviours.CustemBehaviour>().SetMovePos(pos, false);					
@@ -1411,7 +1415,7 @@ public class Army {
 				    ((Army)row.Value).ClearArmy();
 				}
 			}
-			else{
+			else if(armyOBJ != null){
 				ArmyData data = armyOBJ.GetComponent<ArmyData>();
 				if(data != null)
 				    data.ClearBloodBar();
