@@ -330,6 +330,7 @@ public class ArmyData : MonoBehaviour
                             // HP effects go through the damage system, based on per-soldier hp and
                             // rounded up. For example hp 100 with value 0.05 deals 5.
                             int damage = Mathf.CeilToInt(hp * bufferInfo.affectvalue[i]);
+                            bufferInfo.addinPropValue.Add(0f);
                             HurtCalculate.GetInstance().AddSkillDamage(this.gameObject, damage,
                                                                        1, bufferInfo.bufferSkillID, bufferInfo.bufferPID);
                         }
@@ -607,6 +608,7 @@ public class ArmyData : MonoBehaviour
                             triggerCount = int.Parse(reader.Value);
                             for (int i = 0; i < triggerCount * 2; i++)
                             {
+                                reader.Read();
                                 if (!reader.Name.Equals(string.Empty))
                                 {
                                     SkillTrigger trigger = new SkillTrigger();
