@@ -800,7 +800,7 @@ public class ArmyGroupData
 
             // The donation entry is looked up by the log's contri value; an id with no match
             // yields a new default ContribuInfo, whose exp_party is then what gets added.
-            ContribuInfo contribuInfo = GetContribuInfoByID(payPartyResponse.log.contri);
+            ContribuInfo contribuInfo = payPartyResponse.log != null ? GetContribuInfoByID(payPartyResponse.log.contri) : new ContribuInfo();
 
             // If this donation would reach the next level threshold, the level and exp come from a
             // fresh detail request; otherwise the exp is added locally. Example: exp 80, exp_party
