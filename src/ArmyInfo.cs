@@ -1143,9 +1143,9 @@ public class ArmyInfo : MonoBehaviour, ISystemInterfaceUI
         }
         else
         {
-            // Undoes the infantry drop: any non-infantry type raises the spawn root by 0.771 back
-            // to the vehicle height.
-            if (showArmyType != natureItem.Type)
+            // Undoes the infantry drop: a non-infantry type after infantry raises the spawn root by
+            // 0.771 back to the vehicle height.
+            if (showArmyType == 1)
             {
                 ArmyBornPositon.transform.Translate(new Vector3(0f, 0.771f, 0f));
                 showArmyType = natureItem.Type;
@@ -1284,7 +1284,7 @@ public class ArmyInfo : MonoBehaviour, ISystemInterfaceUI
         }
         else
         {
-            if (showArmyType != unit.army_type)
+            if (showArmyType == 1)
             {
                 ArmyBornPositon.transform.Translate(new Vector3(0f, 0.771f, 0f));
                 showArmyType = unit.army_type;
