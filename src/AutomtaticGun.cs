@@ -40,7 +40,7 @@ public class AutomtaticGun : AutoFightTank {
 			Vector3 relativePos = gun.transform.InverseTransformDirection(targetPos);
 			float barrelAngle = Vector3.Angle(Vector3.up, relativePos) - 90;
 			float barrel = Mathf.Clamp(barrelAngle/2.0F*barrelRotationForce,-45,45)*Time.deltaTime;
-			gun.transform.Rotate(Vector3.right,barrel,Space.World);
+			gun.transform.Rotate(Vector3.right,barrel,Space.Self);
 			Vector3 targetLocalEulerAngles=gun.transform.localEulerAngles;
 			// localEulerAngles.x wraps to 0-360, so values below 180 are depressions and those
 			// above 180 are elevations; each side is clamped to its limit.
