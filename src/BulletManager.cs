@@ -158,9 +158,10 @@ public class BulletManager : MonoBehaviour
 		if ( bulletType.Equals(BULLETTYPE.ARTILLERY))
 		{
 			// The pool is a ring: the eleventh shot reuses the first object even if it is still
-			// flying, and two Bullets then drive the same object.
+			// flying, and the older Bullet driving that object is retired.
 			if ( artillerys[artilleryIndex] != null)
 			{
+				RetireBulletsUsing(artillerys[artilleryIndex]);
 				Bullet bullet = new Bullet(fireTarget,artillerys[artilleryIndex],bulletType,targetPos);
 				bullet.canDestoryEffect = false;
 				bullet.fireTime = fireTime;
@@ -179,6 +180,7 @@ public class BulletManager : MonoBehaviour
 		{
 			if ( bullets[bulletIndex] != null)
 			{
+				RetireBulletsUsing(bullets[bulletIndex]);
 				Bullet bullet = new Bullet(fireTarget,bullets[bulletIndex],bulletType,targetPos);
 				bullet.canDestoryEffect = false;
 				bullet.bulletEffect.transform.position = pos;
@@ -219,6 +221,17 @@ public class BulletManager : MonoBehaviour
 			bullet.isSkill = false;
 			bullet.fireTime = fireTime;
 			bulletList.Add(bullet);
+		}
+	}
+
+	private void RetireBulletsUsing(GameObject effect)
+	{
+		for (int i = 0; i < bulletList.Count; i++)
+		{
+			if (bulletList[i].bulletEffect == effect)
+			{
+				bulletList[i].canDestory = true;
+			}
 		}
 	}
 
@@ -596,7 +609,8 @@ public class BulletManager : MonoBehaviour
 					///如果是技能效果，则飞行到目的点
 					sqrDistance = (bullet.targetPosition - bullet.bulletEffect.transform.position).sqrMagnitude;
 					//如果到达目标位置
-					if ( sqrDistance < 0.1f)
+					float skillStep = bullet.skillSpeed * Time.deltaTime;
+					if ( sqrDistance < 0.1f || sqrDistance <= skillStep * skillStep)
 					{
 						SkillSystem.GetInstence().SkillHit(bullet.skillID,bullet.skillEffectName,true,bullet.targetPosition,bullet.pid);
 						bullet.DestoryBullet();
