@@ -82,6 +82,7 @@ public class Camp : MonoBehaviour, ISystemInterfaceUI {
     }
 
     List<GameObject> armyItemList = new List<GameObject>();
+    private Coroutine loadArmyCoroutine;
     void Awake()
     {
         showArmyItemType = ShowArmyItemType.ALL;
@@ -195,7 +196,11 @@ public class Camp : MonoBehaviour, ISystemInterfaceUI {
         // actorHaveArmyList, and old 3D models are cleared first.
         GetActorHasArmy();
         ClearArmy();
-        StartCoroutine(LoadArmyItem(armyType, isOpen));
+        if (loadArmyCoroutine != null)
+        {
+            StopCoroutine(loadArmyCoroutine);
+        }
+        loadArmyCoroutine = StartCoroutine(LoadArmyItem(armyType, isOpen));
     }
 
     /// <summary>
