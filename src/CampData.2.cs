@@ -710,6 +710,7 @@ public class CampData
             // notice are updated.
             if (!unit.id.Equals("0"))
             {
+                unit.number = Common.Encrypt(resMess.number.ToString(), Game.GetInstance().key, Game.GetInstance().IV);
                 SetUnitInfo(unit);
                 GameData.GetInstance().Gold = resMess.gold;
                 GameData.GetInstance().Iron = resMess.iron;
