@@ -192,8 +192,8 @@ public class CampBuildingData
     {
         for (int i = 0; i < UnitInfoList.Count; i++)
         {
-            // Compares an int field with a string argument, so this Equals never matches.
-            if (UnitInfoList[i].ID.Equals(id))
+            // The argument is the server unit id, matched against serverID as in UpdateLevel.
+            if (UnitInfoList[i].serverID.Equals(id))
             {
                 UnitInfoList[i].claz = claz;
                 return;
