@@ -608,13 +608,13 @@ public class Common : MonoBehaviour
             int index = str.IndexOf('.');
             string intStr = str.Substring(0, index);
             string point = str.Substring(index + 1, str.Length - index - 1);
-            // This is the digit count of the fraction times 10. For example, 12.5 gives point "5"
-            // and a multiplier of 10, a numerator of 125, and a denominator of 10 × 2 × 10 = 200,
-            // so the chance is 126/200. A whole number n gives (n + 1)/100 because the test uses
-            // <=.
-            int pointCountMulti = point.Length * 10;
+            // This is 10 to the power of the digit count of the fraction. For example, 12.5 gives
+            // point "5" and a multiplier of 10, a numerator of 125, and a denominator of 100 × 10 =
+            // 1000, so the chance is 125/1000. A whole number n gives n/100 because the test uses
+            // <.
+            int pointCountMulti = (int)Mathf.Pow(10, point.Length);
             numerator = int.Parse(intStr) * pointCountMulti + int.Parse(point);
-            denominator = 10 * intStr.Length * pointCountMulti;
+            denominator = 100 * pointCountMulti;
         }
         else
         {
@@ -624,7 +624,7 @@ public class Common : MonoBehaviour
 
         // Random.Range with ints excludes the maximum, so the roll is from 0 to denominator - 1.
         int ran = UnityEngine.Random.Range(0, denominator);
-        if (ran <= numerator)
+        if (ran < numerator)
         {
             return true;
         }
@@ -1748,7 +1748,6 @@ public class Common : MonoBehaviour
                 {
                     continue;
                 }
-                UnityEngine.Object.Instantiate<GameObject>(prefab);
             }
         }
     }
@@ -2696,9 +2695,9 @@ public class Common : MonoBehaviour
     {
         float time=moveTime;
         Vector3 updatPosition=trans.localPosition;
-        // The wait uses scaled time, but the step uses RealTime, so the movement continues while
-        // the game is paused.
-        yield return new WaitForSeconds(delayTime);
+        // The wait and the step both use real time, so the movement continues while the game is
+        // paused.
+        yield return WaitForRealSeconds(delayTime);
         while (time > 0)
         {
             time -= RealTime.deltaTime;
@@ -2713,7 +2712,7 @@ public class Common : MonoBehaviour
             {
                 trans.localPosition = new Vector3(updatPosition.x, moveOffset,updatPosition.z);
             }
-            yield return new WaitForSeconds(0.033f);
+            yield return null;
         }       
     }
 
@@ -2917,6 +2916,10 @@ public class Common : MonoBehaviour
                     start=i+1;
                 }
             }
+        }
+        if (start<len)
+        {
+            textlist.Add(talkString.Substring(start));
         }
         for (int i = 0; i < textlist.Count; i++)
         {
@@ -3147,7 +3150,7 @@ public class Common : MonoBehaviour
         {
 
             // A single-digit hour gets a leading zero. For example, "5:10:00" becomes "05:10:00".
-            return string.Format("{0}{1}", "0", time);
+            return hours.Length < 2 ? string.Format("{0}{1}", "0", time) : time;
         }
         else if (hours1 >= 10 && hours1 < 24)
         {
