@@ -58,10 +58,10 @@ public class ConLoadItem : MonoBehaviour
         {
             get.SetActive(false);
         }
-        // With no VIP level the VIP object is hidden but never re-shown here, so a reused entry
-        // stays hidden once hidden.
+        // With no VIP level the VIP object is hidden; it is shown again whenever the data has one.
         if (temp.vip > 0)
         {
+            this.VipObj.SetActive(true);
             vip.text = string.Format(GameLangrage.GetCharactor("779"), temp.vip.ToString());
            
         }
