@@ -62,9 +62,11 @@ public class DengluFuliItem : MonoBehaviour
         {
             dengluList[i].gameObject.SetActive(false);
         }
-        // Only the first completion slot is reset, so other slots can keep content from an earlier
-        // call.
-        finishList[0].gameObject.SetActive(false);
+        // Every completion slot is reset before the day's completion reward is filled in.
+        for (int i = 0; i < finishList.Count; i++)
+        {
+            finishList[i].gameObject.SetActive(false);
+        }
         if (info.reveived)
         {
             btnLabel1.text = GameLangrage.GetCharactor("608");
