@@ -140,8 +140,8 @@ public class DetailRecordAnchor : MonoBehaviour {
         jungongLabel.text = response.feat.ToString("N0");
         metalLabel.text =response.metal.ToString("N0");
         gloryLabel.text = response.glory.ToString("N0");
-        // Supply takes precedence over iron. If both are zero, the sprite and count keep the
-        // previous report's values.
+        // Supply takes precedence over iron. If both are zero, the sprite is cleared and the
+        // count shows zero.
         if (response.supply > 0)
         {
             resSprite.spriteName = "junxu";
@@ -151,6 +151,11 @@ public class DetailRecordAnchor : MonoBehaviour {
         {
             resSprite.spriteName = "gangtie" ;
             resCount.text = response.iron.ToString("N0");
+        }
+        else
+        {
+            resSprite.spriteName = string.Empty;
+            resCount.text = 0.ToString("N0");
         }
 
         // All slots are hidden first, looping over items.Count, so ownItems must be at least as
