@@ -223,6 +223,7 @@ public class EmenyManager : MonoBehaviour
                 if ( a == null )
                 {
                     Debug.Log( ( (FieldEmeny) fieldList[fieldID] ).GetArmyCount() );
+                    return false;
                 }
                 return a.IsDie( ID );
             }
