@@ -138,7 +138,7 @@ public class Field : MonoBehaviour {
 			GameObject go = collider.gameObject;
 			if( go != null){
 				if(tag.Equals("Emeny")){
-					if(go.tag.Equals("Player")){
+					if(go.tag.Equals("Player") || go.tag.Equals("Friend")){
 						DeleteEmeny(go);
 					}
 				}else{
