@@ -66,6 +66,7 @@ public class FightRecordAnchorUI : MonoBehaviour {
             // 复用原先的
             if (fightItemList.Count > i)
             {
+                fightItemList[i].SetActive(true);
                 fightItemList[i].GetComponent<FightRecordItem>().SetData(battleInfoList[i]);
             }
             // 创建一个新的
@@ -87,9 +88,13 @@ public class FightRecordAnchorUI : MonoBehaviour {
             }
 
         }
-        // The fill range is set from the pooled row count before the scroll view and grid are
+        for (int i = battleInfoList.Count; i < fightItemList.Count; i++)
+        {
+            fightItemList[i].SetActive(false);
+        }
+        // The fill range is set from the record count before the scroll view and grid are
         // reset.
-        Common.SetPanelFillRange(panel, grid, 1, fightItemList.Count, false);
+        Common.SetPanelFillRange(panel, grid, 1, battleInfoList.Count, false);
         scrollView.ResetPosition();
         grid.Reposition();
     }
