@@ -131,7 +131,7 @@ public class FightWin : MonoBehaviour {
 			}
 			else
 			{
-				for(int j=0;j<deadUnitIDList.Count;j++)
+				if(i<deadUnitIDList.Count)
 				{
 					GameObject deadUnitOBJ=ResourceLoadManage.GetInstance().CloneResource(DeadUnitPath,Vector3.zero, Quaternion.identity) as GameObject;
 					if(deadUnitOBJ!=null)
@@ -143,7 +143,7 @@ public class FightWin : MonoBehaviour {
 						SetDeadUnitItem(deadUnitOBJ,deadUnitIDList[i]);
 						deadUnitList.Add(deadUnitOBJ);
 						
-						Common.SetDeadUnit(deadUnitList[j],info.star,ur);
+						Common.SetDeadUnit(deadUnitOBJ,info.star,ur);
 					}
 				}
 			}
@@ -230,7 +230,7 @@ public class FightWin : MonoBehaviour {
 		
 		// deadUnitOBJList is indexed up to deadUnitCount, so SetDeadUnit must have run with a list
 		// no longer than deadUnitOBJList.
-		for(int i=0;i<deadUnitCount;i++)
+		for(int i=0;deadUnitOBJList!=null&&i<deadUnitCount;i++)
 		{
 			deadUnitOBJList[i].SetActive(true);
 		}
@@ -354,7 +354,7 @@ public class FightWin : MonoBehaviour {
 	/// </summary>
 	public void ShowItem()
 	{
-		if(itemNumber>0)
+		if(itemNumber>0&&currentShowItemCount<MAX_ITEM)
 		{
 			itemList[currentShowItemCount].itemSprite.gameObject.SetActive(true);
 			currentShowItemCount++;
