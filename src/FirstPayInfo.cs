@@ -60,10 +60,9 @@ public class FirstPayInfo : MonoBehaviour,ISystemInterfaceUI
             spriteList[count].gameObject.SetActive(false);
         }
         int resCount = 0;
-        if (temp != null)
+        if (temp != null && temp.activities != null && temp.activities.Count > 0)
         {
-            // Only the first activity entry is read here; an empty activities list fails on this
-            // index before the later count check.
+            // Only the first activity entry is read here.
             if (temp.activities[0].reward.resItems != null && temp.activities[0].reward.resItems.Count > 0)
             {
                 resCount = temp.activities[0].reward.resItems.Count;
