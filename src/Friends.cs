@@ -261,9 +261,8 @@ public class Friends : MonoBehaviour, ISystemInterfaceUI
     {
         AudioManager.GetInstance().PlayConfirm(MainUI.GetInstance().mainScene.audioEffectSource); 
 
-        // This checks the recommend list, not the request list, so a non-empty suggestion cache
-        // skips fetching requests.
-        if (FriendsData.GetInstance().recommendFriendsList.Count <= 0)
+        // This checks the request list, so requests are fetched when none are cached.
+        if (FriendsData.GetInstance().aOrdFriendsList.Count <= 0)
         {
             Common.ShowConnectUI(true, false);    
             GameServerNetProcess.GetInstance().SendFriendAddListRequest(Game.GetInstance().Pid);
@@ -393,9 +392,8 @@ public class Friends : MonoBehaviour, ISystemInterfaceUI
             AudioManager.GetInstance().PlayConfirm(MainUI.GetInstance().mainScene.audioEffectSource); 
             
             int oilTime = FriendsData.GetInstance().GetOilTimes();
-            // A bulk claim is sent only when some gift is claimable and the count is below the
-            // daily max.
-            if (oilTime > 0 && oilTime < FriendsData.GetInstance().MaxOilTimes)
+            // A bulk claim is sent only when some gift is claimable.
+            if (oilTime > 0)
             {
                 Common.ShowConnectUI(true, false);
                 // A null id with the flag set to true makes this an all-friends request. The
