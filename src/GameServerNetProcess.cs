@@ -212,8 +212,8 @@ public class GameServerNetProcess : MonoBehaviour {
                 // that shows the error box and stops retrying.
                 if (connectTime < 3)
                 {
-                    ReConnect();
                     isConnecting = false;
+                    ReConnect();
                     connectTime++;
                 }
                 else
@@ -2034,6 +2034,10 @@ public class GameServerNetProcess : MonoBehaviour {
 		catch (Exception e)
 		{
 			Debug.Log(e.Message);
+			canClickConnectBtn = true;
+			Common.ShowConnectUI(false, false);
+			MessageBox.GetInstance().ShowMessageBox(MessageBoxType.CLOSE, GameObject.Find("UICamera"), string.Empty, null, GameLangrage.GetCharactor("113"), null,
+                    string.Empty, string.Empty, string.Empty, SpeckalMessageBoxType.NULL);
 		}
 		return true;
 	}
