@@ -127,6 +127,7 @@ public class GroupFightArmyItem : MonoBehaviour {
 		Common.SetDeadUnit(armyInfoOBJ,unitInfo.star,unitresInfo);
 
 		onlineToggle.value=armyInfo.online;
+		onlineToggle.gameObject.GetComponent<BoxCollider>().enabled=true;
 		if(GroupFightData.GetInstance().IsFighting)
 		{
 			if(armyInfo.online)
