@@ -1452,8 +1452,12 @@ public class GroupFightData
                 {
                     // The old model is removed before CreateResPoint clears the model reference,
                     // then the scene is given the refreshed record to build a new one.
-                    GroupFightScene.GetInstance().RemoveResPointOBJ(resPointInfo);
+                    if (resPointInfo != null)
+                    {
+                        GroupFightScene.GetInstance().RemoveResPointOBJ(resPointInfo);
+                    }
                     CreateResPoint(notify.mpInfo.monsterId.ToString(), notify.mpInfo.pointId, notify.mpInfo.hp, null, notify.mpInfo.resType, notify.mpInfo.resCnt, notify.mpInfo.battling);
+                    resPointInfo = GetResPointInfo(notify.mpInfo.pointId);
                     GroupFightScene.GetInstance().UpdateResPoint(ref resPointInfo);
                 }
                 else
