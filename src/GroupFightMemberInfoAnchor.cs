@@ -67,6 +67,7 @@ public class GroupFightMemberInfoAnchor : MonoBehaviour
         {
             if (memberList.Count > i)
             {
+                memberList[i].SetActive(true);
                 memberList[i].GetComponent<MemberInfoItem>().SetData(GroupFightData.GetInstance().gvgGGuildMembersResponse.members[i]);
             }
             else
@@ -86,7 +87,12 @@ public class GroupFightMemberInfoAnchor : MonoBehaviour
         }
 
         // Fill range is sized from the row count, so it must run after the list has grown.
-        Common.SetPanelFillRange(panel, grid, 1, memberList.Count,false);
+        int memberCount = GroupFightData.GetInstance().gvgGGuildMembersResponse.members.Count;
+        for (int i = memberCount; i < memberList.Count; i++)
+        {
+            memberList[i].SetActive(false);
+        }
+        Common.SetPanelFillRange(panel, grid, 1, Mathf.Min(memberCount, memberList.Count),false);
         scrollView.ResetPosition();
         grid.Reposition();
     }
