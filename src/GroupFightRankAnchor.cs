@@ -79,6 +79,7 @@ public class GroupFightRankAnchor : MonoBehaviour
         {
             if (rankItemList.Count > i)
             {
+                rankItemList[i].SetActive(true);
                 rankItemList[i].GetComponent<GroupFightRankItem>().SetData(tmpList[i]);
             }
             else
@@ -99,7 +100,11 @@ public class GroupFightRankAnchor : MonoBehaviour
         }
 
         // Runs after the loop because the fill range depends on the final row count.
-        Common.SetPanelFillRange(panel, grid, 1, rankItemList.Count, false);
+        for (int i = tmpList.Count; i < rankItemList.Count; i++)
+        {
+            rankItemList[i].SetActive(false);
+        }
+        Common.SetPanelFillRange(panel, grid, 1, Mathf.Min(tmpList.Count, rankItemList.Count), false);
         scrollView.ResetPosition();
         grid.Reposition();
     }
