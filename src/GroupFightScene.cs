@@ -1076,6 +1076,7 @@ public class GroupFightScene : MonoBehaviour {
             resPointOBJList[i].GetComponent<ResPoint>().Reset();
             idleResPointOBJlist.Add(resPointOBJList[i]);
         }
+        resPointOBJList.Clear();
 
         for (int i = 0; i < arrowList.Count; i++)
         {
