@@ -194,11 +194,11 @@ public class GroupInfor : MonoBehaviour, ISystemInterfaceUI
                 inputLabel.value.Length <= 50)
             {
                 Common.ShowConnectUI(true, false);
-                // This branch runs only when partyDetailInfo is null, yet still reads
-                // partyDetailInfo.infoGroup for the last argument.
+                // This branch runs only when partyDetailInfo is null, so the last argument is
+                // read from CreateGroupInfo.
                 GameServerNetProcess.GetInstance().SendCreatePartyRequest(Name, null, inputLabel.value,
                     ArmyGroupData.GetInstance().CreateGroupInfo.contractionName,
-                    ArmyGroupData.GetInstance().partyDetailInfo.infoGroup.needConfire);
+                    ArmyGroupData.GetInstance().CreateGroupInfo.needConfire);
             }
             else
                 Message.ShowMessage(GameLangrage.GetCharactor("585"));
