@@ -44,9 +44,8 @@ public class GrowUpItem : MonoBehaviour
 
         levelLabel.text = string.Format(GameLangrage.GetCharactor("777"), temp.level);
         
-        // resItems[0] is read before the null and empty checks below, so a reward with no resource
-        // fails here first.
-        countLabel.text = "x" + temp.reward.resItems[0].count.ToString();
+        // resItems[0] is read only when the reward has a resource item; otherwise the count is left empty.
+        countLabel.text = (temp.reward != null && temp.reward.resItems != null && temp.reward.resItems.Count > 0) ? "x" + temp.reward.resItems[0].count.ToString() : string.Empty;
 
         string color = "[33cc33]" + temp.level.ToString() + "[ffffff]";
         levelGetlabel.text = string.Format(GameLangrage.GetCharactor("795"),color);
