@@ -55,9 +55,11 @@ public class HTTPDownLoad
 	
 	void StartDownLoad()
 	{
+		FileStream fs = null;
+		Stream stream = null;
 		try 
 		{
-			FileStream fs = new FileStream (savePath, System.IO.FileMode.OpenOrCreate, FileAccess.Write);
+			fs = new FileStream (savePath, System.IO.FileMode.OpenOrCreate, FileAccess.Write);
 			//从文件的哪个位置开始写入
 			long startPosition = fs.Length; 
 			TotalLength = GetDownLoadFileSize();
@@ -69,7 +71,7 @@ public class HTTPDownLoad
 				HttpWebRequest httpWebRequest = WebRequest.Create(url) as HttpWebRequest;
 				httpWebRequest.AddRange((int)startPosition);
 				httpWebRequest.Timeout = timeout;
-				Stream stream = httpWebRequest.GetResponse().GetResponseStream();
+				stream = httpWebRequest.GetResponse().GetResponseStream();
 				if(stream.CanTimeout)
 					stream.ReadTimeout = timeout;
 				
@@ -102,6 +104,10 @@ public class HTTPDownLoad
     	{
     		Error =  ex.Message;
 			Status = -1;
+			if (stream != null)
+				stream.Close();
+			if (fs != null)
+				fs.Close();
     	}
 	}
 
@@ -110,8 +116,10 @@ public class HTTPDownLoad
 		HttpWebRequest httpWebRequest = WebRequest.Create(url) as HttpWebRequest;
 		httpWebRequest.Method = "HEAD";
 		httpWebRequest.Timeout = timeout;
-		HttpWebResponse httpWebResponse = httpWebRequest.GetResponse() as HttpWebResponse;
-		return httpWebResponse.ContentLength;
+		using (HttpWebResponse httpWebResponse = httpWebRequest.GetResponse() as HttpWebResponse)
+		{
+			return httpWebResponse.ContentLength;
+		}
 	}
 	
 	//停止下载
