@@ -109,6 +109,11 @@ public class HoursDayAnchor : MonoBehaviour
         double timeCount = (EndTime - temp);
         double max = timeCount >= 0 ? timeCount : 0;
         timeLabel.text = Common.GetTimeFormat((long)max,true);
+        if (timeCount < 0)
+        {
+            isCanShow = false;
+            btn.isEnabled = true;
+        }
     }
     /// <summary>
     /// 显示条目1
@@ -181,9 +186,9 @@ public class HoursDayAnchor : MonoBehaviour
                 endTime = 0;
                 timeLabel.text = "00:00:00";
                 isCanShow = false;
-                // GetIndex was already reduced below Count, so this branch can never pass and an
-                // expired timer always enables the button.
-                if (GetIndex >= temp.activities.Count)
+                // A received entry here means every entry has been claimed, so the button stays
+                // disabled.
+                if (info[GetIndex].received)
                 {
                     btnLabel.text = GameLangrage.GetCharactor("608");
                     btn.isEnabled = false;
