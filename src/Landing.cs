@@ -888,8 +888,8 @@ public class Landing : MonoBehaviour
                     if (success)
                     {
                         Game.GetInstance().loginID = (string)recvData["loginId"];
-                        SDKManager.DIDRegTime = (int)recvData["iUIDRegTime"];
-                        SDKManager.UIDRegTime = (int)recvData["iDIDRegTime"];
+                        SDKManager.DIDRegTime = (int)recvData["iDIDRegTime"];
+                        SDKManager.UIDRegTime = (int)recvData["iUIDRegTime"];
 
                         var serverInfoData = recvData["server"].ToJson();
 
