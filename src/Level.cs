@@ -906,7 +906,7 @@ public class Level : MonoBehaviour, ISystemInterfaceUI {
 				}
 				else
 				{
-					fightCount.text = string.Format ("[FFD781]{0}[-]{1}/{2}", GameLangrage.GetCharactor("163"), levelInfo.reserveFightCount, LevelTableRecordList[i].FightCount);
+					fightCount.text = string.Format ("[FFD781]{0}[-]{1}/{2}", GameLangrage.GetCharactor("163"), LevelTableRecordList[i].FightCount, LevelTableRecordList[i].FightCount);
 					saoDangBtn.enabled = false;
 					saoDangBtn.UpdateColor(false, true);
 				}
@@ -918,15 +918,15 @@ public class Level : MonoBehaviour, ISystemInterfaceUI {
 				ShowLevelItems(itemListStr);
 				// Once a stage has any stars, the experience shown comes from data table 25, row
 				// 1, not from the stage itself.
-				if (levelInfo.starCount>0) {
+				if (levelInfo != null && levelInfo.starCount>0) {
 					List<DataTableData> dList = Table.GetDataTableData(25,1);//É¨µ´µÄ¾­ÑéÌØÊâ×ö´¦Àí
 					awardExpCount.text = dList[0].Count.ToString();
 				}else{
-					awardExpCount.text = levelInfo.exp.ToString();
+					awardExpCount.text = levelInfo != null ? levelInfo.exp.ToString() : string.Empty;
 				}
 				// Gold is scaled by goldAdd, which is 1 here.
-				awardGoldCount.text = (levelInfo.gold*goldAdd).ToString();
-				SetStar(levelInfo.starCount);
+				awardGoldCount.text = levelInfo != null ? (levelInfo.gold*goldAdd).ToString() : string.Empty;
+				SetStar(levelInfo != null ? levelInfo.starCount : 0);
 				break;
 			}
 		}
@@ -1038,7 +1038,7 @@ public class Level : MonoBehaviour, ISystemInterfaceUI {
 						resetLevelBTNOBJ.SetActive(true);
 				}
 				else{
-					fightCount.text = string.Format ("[FFD781]{0}[-]{1}/{2}", GameLangrage.GetCharactor("163"), levelInfo.reserveFightCount, LevelTableRecordList[i].FightCount);
+					fightCount.text = string.Format ("[FFD781]{0}[-]{1}/{2}", GameLangrage.GetCharactor("163"), LevelTableRecordList[i].FightCount, LevelTableRecordList[i].FightCount);
 					saoDangBtn.enabled = false;
 					saoDangBtn.UpdateColor(false, true);
 				}
@@ -1046,16 +1046,16 @@ public class Level : MonoBehaviour, ISystemInterfaceUI {
 				threestarsCondition.text = GameLangrage.GetCharactor("496");
 				twostarsCondition.text = GameLangrage.GetCharactor("497");
 				onestarsCondition.text = GameLangrage.GetCharactor("330");
-				if (levelInfo.starCount>0) {
+				if (levelInfo != null && levelInfo.starCount>0) {
 					List<DataTableData> dList = Table.GetDataTableData(25,1);
 					awardExpCount.text = dList[0].Count.ToString();
 				}else{
-					awardExpCount.text = levelInfo.exp.ToString();
+					awardExpCount.text = levelInfo != null ? levelInfo.exp.ToString() : string.Empty;
 				}
-				awardGoldCount.text = (levelInfo.gold*goldAdd).ToString();
+				awardGoldCount.text = levelInfo != null ? (levelInfo.gold*goldAdd).ToString() : string.Empty;
 				string itemListStr = LevelTableRecordList[i].ItemIDList;
 				ShowLevelItems(itemListStr);
-				SetStar(levelInfo.starCount);
+				SetStar(levelInfo != null ? levelInfo.starCount : 0);
 				break;
 			}
 		}
@@ -1134,7 +1134,7 @@ public class Level : MonoBehaviour, ISystemInterfaceUI {
 								{
 									isSelect = true;
 									
-								}else if ( !levelInfoList[ i + 1 ].isOpen )
+								}else if ( i + 1 >= levelInfoList.Count || !levelInfoList[ i + 1 ].isOpen )
 								{
 									isSelect = true;
 								}
@@ -1354,6 +1354,7 @@ public class Level : MonoBehaviour, ISystemInterfaceUI {
 				}
 				if(levelInfo.reserveFightCount == 0){
 					ShowBuyFightTimeAnthor(levelInfo.reserveBuyFightCount, levelInfo.levelID);
+					return;
 				}
 				else{
 					// A stage with no stars counts as a new clear attempt.
