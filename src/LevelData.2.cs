@@ -735,10 +735,10 @@ public class LevelData
             {
                 return false;
             }
-            // GetLevelInfo returns null when the section or level is not cached, and this method
-            // reads isOpen without checking for that.
+            // GetLevelInfo returns null when the section or level is not cached, and such a level
+            // counts as not open.
             LevelInfo level = GetLevelInfo(section, levelID, type);
-            if (!level.isOpen)
+            if (level == null || !level.isOpen)
             {
                 return false;
             }
@@ -751,7 +751,7 @@ public class LevelData
                 return false;
             }
             LevelInfo level = GetLevelInfo(section, levelID, type);
-            if (!level.isOpen)
+            if (level == null || !level.isOpen)
             {
                 return false;
             }
