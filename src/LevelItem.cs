@@ -55,7 +55,8 @@ public class LevelItem : MonoBehaviour {
             }
         }
 
-        // The name parameter is never written to levelName; only the map sprite changes.
+        // The name parameter is written to levelName and the map sprite changes.
+        levelName.text = name;
         map.spriteName = mapName;
     }
 }
