@@ -203,14 +203,13 @@ public class LogisticBaseData
     }
 
     /// <summary>
-    /// Unlike the other handlers, this one checks no success flag. Any parsed reply replaces the
-    /// factory entry and drops its build timer.
+    /// A successful reply replaces the factory entry and drops its build timer.
     /// </summary>
     public void SetCancelBuildRequest(int cmd, System.IO.MemoryStream stream)
     {
         Common.ShowConnectUI(false, false);
         CancelBuildResponse proto = Serializer.Deserialize<CancelBuildResponse>(stream);
-        if (null != proto)
+        if (null != proto && null != proto.factoryInfo)
         {
             GameServerNetProcess.GetInstance().SendResRequestMessage();
             //修改相应类型工厂信息
