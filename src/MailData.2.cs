@@ -332,7 +332,7 @@ public class MailData
             // GetItem returns null for ids that are no longer in the mailbox.
             MailInfo mailInfo = GetItem(deleteMailList[i]);
 
-            if(mailInfo.rewardInfo != null && mailInfo.rewardInfo.resItems != null && mailInfo.rewardInfo.items != null)
+            if(mailInfo != null && mailInfo.rewardInfo != null && mailInfo.rewardInfo.resItems != null && mailInfo.rewardInfo.items != null)
             {
                 return false;
             }
