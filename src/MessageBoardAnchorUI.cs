@@ -36,6 +36,7 @@ public class MessageBoardAnchorUI : MonoBehaviour
     // Removes the old rows before rebuilding, so SetData can be called again safely.
     for (int i = 0; i < this.messageItemList.Count; i++)
     {
+      this.messageItemList[i].transform.parent = null;
       Destroy(this.messageItemList[i]);
     }
 
