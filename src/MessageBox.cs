@@ -219,7 +219,7 @@ public class MessageBox
                     text = text.Insert(tempIndex, spaceBulider.ToString());
 
                     // Skips past the inserted placeholder so it is not scanned again.
-                    i = i + faceNamelength;
+                    i = tempIndex + spaceBulider.Length - 1;
                 }
             }
         }
@@ -291,7 +291,7 @@ public class MessageBox
 
     public void ShowImageMsgBox(GameObject uiCamera, string func1Name, GameObject obj, string btnText1, string text, SpeckalMessageBoxType smbt = SpeckalMessageBoxType.NULL)
     {
-        ShowMessageBox(MessageBoxType.ENTERCANCEL, uiCamera, func1Name, obj, text, null, string.Empty, string.Empty, string.Empty, SpeckalMessageBoxType.NULL);
+        ShowMessageBox(MessageBoxType.ENTERCANCEL, uiCamera, func1Name, obj, text, null, string.Empty, btnText1, string.Empty, smbt);
     }
 
     /// <summary>
@@ -420,10 +420,11 @@ public class MessageBox
             // delegate is appended after it and so runs after func.
             UIEventListener.Get(enterBtn.gameObject).onClick = func;
 
+            GameObject shownMsgBox = msgBox;
             if (isClose)
             UIEventListener.Get(enterBtn.gameObject).onClick += delegate(GameObject p)
             {
-                msgBox.SetActive(false);
+                shownMsgBox.SetActive(false);
             };
         }
         else if (type.Equals(MessageBoxType.ENTER))
@@ -448,10 +449,11 @@ public class MessageBox
             }
             UIEventListener.Get(enterBtn.gameObject).onClick = func;
 
+            GameObject shownMsgBox = msgBox;
             if(isClose)
             UIEventListener.Get(enterBtn.gameObject).onClick += delegate(GameObject p)
             {
-                msgBox.SetActive(false);
+                shownMsgBox.SetActive(false);
             };
 
         }
@@ -490,10 +492,11 @@ public class MessageBox
 
             UIEventListener.Get(enterBtn.gameObject).onClick = func;
 
+            GameObject shownMsgBox = msgBox;
             if (isClose)
             UIEventListener.Get(enterBtn.gameObject).onClick += delegate(GameObject p)
             {
-                msgBox.SetActive(false);
+                shownMsgBox.SetActive(false);
             };
         }
 
@@ -752,9 +755,10 @@ public class MessageBox
 
             UIEventListener.Get(enterBtn.gameObject).onClick = func;
 
+            GameObject shownMsgBox = msgBox;
             UIEventListener.Get(enterBtn.gameObject).onClick += delegate(GameObject p)
             {
-                msgBox.SetActive(false);
+                shownMsgBox.SetActive(false);
             };
         }
         else if (type.Equals(MessageBoxType.ENTER))
@@ -781,9 +785,10 @@ public class MessageBox
             // Adds func to the Enter listener of the new clone, followed by the hide delegate.
             UIEventListener.Get(enterBtn.gameObject).onClick += func;
 
+            GameObject shownMsgBox = msgBox;
             UIEventListener.Get(enterBtn.gameObject).onClick += delegate(GameObject p)
             {
-                msgBox.SetActive(false);
+                shownMsgBox.SetActive(false);
             };
         }
         else if (type.Equals(MessageBoxType.HINT))
@@ -819,9 +824,10 @@ public class MessageBox
             }
 
             UIEventListener.Get(enterBtn.gameObject).onClick = func;
+            GameObject shownMsgBox = msgBox;
             UIEventListener.Get(enterBtn.gameObject).onClick += delegate(GameObject p)
             {
-                msgBox.SetActive(false);
+                shownMsgBox.SetActive(false);
             };
         }
 
