@@ -148,63 +148,62 @@ public class MoreInfoItem2 : MonoBehaviour
                 {
                     if (itemInfo.res_type[i] != Game.DIAMOND)
                     {
-                        // The slot made visible uses j, but the sprite and count are written at
-                        // index i, so the two only match when no diamond comes before this entry.
+                        // The slot made visible and the sprite and count written all use slot j.
                         iconList[j].gameObject.SetActive(true);
                         string countStr = "x" + Common.GetNumberText(itemInfo.res_cnt[i]);
                         if (itemInfo.res_type[i] == Game.JUNXU)
                         {
-                            iconList[i].spriteName = "13001";
-                            countList[i].text = countStr;
+                            iconList[j].spriteName = "13001";
+                            countList[j].text = countStr;
                         }
                         else if (itemInfo.res_type[i] == Game.IRON)
                         {
-                            iconList[i].spriteName = "13002";
-                            countList[i].text = countStr;
+                            iconList[j].spriteName = "13002";
+                            countList[j].text = countStr;
                         }
                         else if (itemInfo.res_type[i] == Game.DIAMOND)
                         {
-                            iconList[i].spriteName = "13003";
-                            countList[i].text = countStr;
+                            iconList[j].spriteName = "13003";
+                            countList[j].text = countStr;
                         }
                         else if (itemInfo.res_type[i] == Game.GOLD)
                         {
-                            iconList[i].spriteName = "13004";
-                            countList[i].text = countStr;
+                            iconList[j].spriteName = "13004";
+                            countList[j].text = countStr;
                         }
                         else if (itemInfo.res_type[i] == Game.OIL)
                         {
-                            iconList[i].spriteName = "13005";
-                            countList[i].text = countStr;
+                            iconList[j].spriteName = "13005";
+                            countList[j].text = countStr;
                         }
                         else if (itemInfo.res_type[i] == Game.SECTION)
                         {
-                            iconList[i].spriteName = "13007";
-                            countList[i].text = countStr;
+                            iconList[j].spriteName = "13007";
+                            countList[j].text = countStr;
                         }
                         else if (itemInfo.res_type[i] == Game.GOUPAI)
                         {
-                            iconList[i].spriteName = "13009";
-                            countList[i].text = countStr;
+                            iconList[j].spriteName = "13009";
+                            countList[j].text = countStr;
                         }
                         else if (itemInfo.res_type[i] == Game.SCIENCEPOINT)
                         {
-                            iconList[i].spriteName = "13010";
-                            countList[i].text = countStr;
+                            iconList[j].spriteName = "13010";
+                            countList[j].text = countStr;
                         }
                         else if (itemInfo.res_type[i] == Game.XIANGYAN)
                         {
-                            iconList[i].spriteName = "13011";
-                            countList[i].text = countStr;
+                            iconList[j].spriteName = "13011";
+                            countList[j].text = countStr;
                         }
                         else if (itemInfo.res_type[i] == Game.GROUPMONEY)
                         {
-                            iconList[i].spriteName = "13012";
-                            countList[i].text = countStr;
+                            iconList[j].spriteName = "13012";
+                            countList[j].text = countStr;
                         }
                         // The icon name is the resource type plus ItemData.RESITEMID, which gives
                         // the tooltip key registered next.
-                        iconList[i].name = (itemInfo.res_type[i]+ItemData.RESITEMID).ToString();
+                        iconList[j].name = (itemInfo.res_type[i]+ItemData.RESITEMID).ToString();
                         Tips.GetInstance().Register((itemInfo.res_type[i] + ItemData.RESITEMID).ToString());
                         j++;
                     }
