@@ -296,9 +296,8 @@ public class MyTroopUI : MonoBehaviour
             }
 
             int row = troopArmyList.Count;
-            // Here the count is passed as the first size argument, while CreateTroop passes it as
-            // the second.
-            Common.SetPanelFillRange(armyPanel, armyGrid, row, 1, false);
+            // As in CreateTroop, the count is passed as the second size argument.
+            Common.SetPanelFillRange(armyPanel, armyGrid, 1, row, false);
             armyScrollView.ResetPosition(true);
             armyGrid.Reposition();
         }
@@ -323,7 +322,7 @@ public class MyTroopUI : MonoBehaviour
 
                 // Runs inside the loop, so the panel is resized once per item; only the last pass,
                 // with the final count, is what remains.
-                Common.SetPanelFillRange(armyPanel, armyGrid, tankRow, 1, false);
+                Common.SetPanelFillRange(armyPanel, armyGrid, 1, tankRow, false);
                 armyScrollView.ResetPosition(true);
                 armyGrid.Reposition();
             }
@@ -346,7 +345,7 @@ public class MyTroopUI : MonoBehaviour
                     troopArmyList[i].SetActive(false);
                 }
 
-                Common.SetPanelFillRange(armyPanel, armyGrid, soliderRow, 1, false);
+                Common.SetPanelFillRange(armyPanel, armyGrid, 1, soliderRow, false);
                 armyScrollView.ResetPosition(true);
                 armyGrid.Reposition();
             }
@@ -447,9 +446,8 @@ public class MyTroopUI : MonoBehaviour
         }
 
         int row = onlineArmyList.Count;
-        // The size arguments here are (count, 2), which differ from the (count, 1) used in
-        // CreateTroop.
-        Common.SetPanelFillRange(onlineArmyPanel, onlineArmyGrid, row, 2, false);
+        // The size arguments here are (count, 1), the same as used in CreateTroop.
+        Common.SetPanelFillRange(onlineArmyPanel, onlineArmyGrid, row, 1, false);
         onlineArmyGrid.Reposition();
         onlineArmyScrollView.ResetPosition(true);
     }
