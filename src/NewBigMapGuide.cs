@@ -1,6 +1,7 @@
 using LitJson;
 using System.Collections;
 using System.Collections.Generic;
+using System.Globalization;
 using UnityEngine;
 
 /// <summary>
@@ -233,8 +234,8 @@ public class NewBigMapGuide : MonoBehaviour
                 string name = (string)gameObjects[i]["ID"];
                 JsonData position = gameObjects[i]["position"];
                 // The JSON "y" field is used as the world z coordinate.
-                float x = float.Parse((string)position["x"]);
-                float y = float.Parse((string)position["y"]);
+                float x = float.Parse((string)position["x"], CultureInfo.InvariantCulture);
+                float y = float.Parse((string)position["y"], CultureInfo.InvariantCulture);
 
                 CreateMainCity(name, x, y);
             }
@@ -259,11 +260,11 @@ public class NewBigMapGuide : MonoBehaviour
                 tmp.name = name;
                 tmp.lightMapInfo = new Vector4();
                 JsonData lightMap = gameObjects[i]["LightingMap"];
-                tmp.index = Mathf.FloorToInt(float.Parse((string)lightMap["Index"]));
-                tmp.lightMapInfo.x = float.Parse((string)lightMap["x"]);
-                tmp.lightMapInfo.y = float.Parse((string)lightMap["y"]);
-                tmp.lightMapInfo.z = float.Parse((string)lightMap["z"]);
-                tmp.lightMapInfo.w = float.Parse((string)lightMap["w"]);
+                tmp.index = Mathf.FloorToInt(float.Parse((string)lightMap["Index"], CultureInfo.InvariantCulture));
+                tmp.lightMapInfo.x = float.Parse((string)lightMap["x"], CultureInfo.InvariantCulture);
+                tmp.lightMapInfo.y = float.Parse((string)lightMap["y"], CultureInfo.InvariantCulture);
+                tmp.lightMapInfo.z = float.Parse((string)lightMap["z"], CultureInfo.InvariantCulture);
+                tmp.lightMapInfo.w = float.Parse((string)lightMap["w"], CultureInfo.InvariantCulture);
 
                 bigmapLightMapInfolist.Add(tmp);
             }
