@@ -77,6 +77,8 @@ public class NewContinueSign : MonoBehaviour
     public void ShowSevenItem()
     {
         ActivityDataInfo loadShowInfo = ActivityData.GetInstance().GetLoadShowList(8);
+        if (loadShowInfo == null || loadShowInfo.activities == null)
+            return;
         List<ActivitInfo> ShowSort = Sort.SortActivitInfo(loadShowInfo.activities);
         if (ShowSort.Count > 0)
         {
