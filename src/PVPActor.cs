@@ -1777,7 +1777,7 @@ public class PVPActor : MonoBehaviour
 		needMove = unitData.needMove;
 		base.transform.position = new Vector3(unitData.pos.x, unitData.pos.y, unitData.pos.z);
 		base.transform.rotation = new Quaternion(unitData.quat.x, unitData.quat.y, unitData.quat.z, unitData.quat.w);
-		inFiring = unitData.inFiring;
+		inFiring = false;
 		if (unitData.nextMovePos != null)
 		{
 			SetNextMovePoint(new Vector3(unitData.nextMovePos.x, unitData.nextMovePos.y, unitData.nextMovePos.z));
@@ -1808,6 +1808,7 @@ public class PVPActor : MonoBehaviour
 				selectAttackTarget = null;
 			}
 		}
+		inFiring = unitData.inFiring;
 		fireTimes = unitData.currFireTimes;
 		cdTime = unitData.cdTime;
 		// Only a positive remaining cooldown starts the CD; inCD is never cleared here.
@@ -1945,8 +1946,8 @@ public class PVPActor : MonoBehaviour
 	}
 
 	/// <summary>
-	/// Owned, idle units with nothing in range answer an attacker. arrow is dereferenced here and
-	/// selectAttackTarget is set only when the network order echoes back.
+	/// Owned, idle units with nothing in range answer an attacker. The arrow is made if missing and
+	/// points at the attacker; selectAttackTarget is set only when the network order echoes back.
 	/// </summary>
 	public void StrikeBack(GameObject target)
 	{
@@ -1955,7 +1956,11 @@ public class PVPActor : MonoBehaviour
 			ArmyData targetData = target.GetComponent<ArmyData>();
 			PVPSystem.GetInstance().SendAttackTargetOperator(base.gameObject, target.name, targetData.serverID);
 			MoveToSelectTarget();
-			arrow.SetTarget(selectAttackTarget.gameObject);
+			if (arrow == null)
+			{
+				CreateArrow();
+			}
+			arrow.SetTarget(target);
 		}
 	}
 
