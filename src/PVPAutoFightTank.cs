@@ -116,14 +116,15 @@ public class PVPAutoFightTank : PVPTank
     // 清除敌人
     public void ClearEmeny()
     {
-        // Stops broadcasting after the first match, but break also skips attackHit cleanup for
-        // later entries before the list is cleared.
+        // Stops broadcasting after the first match; attackHit cleanup still runs for every entry
+        // before the list is cleared.
+        bool targetCleared = false;
         for (int i = 0; i < EmenyList.Count; i++)
         {
             attackHit.DeleteTarget(EmenyList[i]);
             attackHit.DeleteCanInFieldObject(EmenyList[i]);
 
-            if (selectAttackTarget != null && selectAttackTarget.name.Equals(EmenyList[i].name))
+            if (!targetCleared && selectAttackTarget != null && selectAttackTarget.name.Equals(EmenyList[i].name))
             {
                 if (!Puppet)
                 {
@@ -131,7 +132,7 @@ public class PVPAutoFightTank : PVPTank
                 }
                 
                 cantChangeTarget = false;
-                break;
+                targetCleared = true;
             }
         }
 
