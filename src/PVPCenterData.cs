@@ -318,10 +318,13 @@ public class PVPCenterData
         ExitRoomResponse exitRoomResponse = ProtoBuf.Serializer.Deserialize<ExitRoomResponse>(stream);
         if (exitRoomResponse.success)
         {
-            // Expects roomInfos to be loaded; if the room is not in the list, Find gives null and
+            // roomInfos may not be loaded; if the room is not in the list, Find gives null and
             // Remove of null simply returns false.
-            RoomInfo roomInfo = roomInfos.Find(delegate(RoomInfo a) { return a.roomId.Equals(exitRoomResponse.roomId); });
-            roomInfos.Remove(roomInfo);
+            if (roomInfos != null)
+            {
+                RoomInfo roomInfo = roomInfos.Find(delegate(RoomInfo a) { return a.roomId.Equals(exitRoomResponse.roomId); });
+                roomInfos.Remove(roomInfo);
+            }
             myRoom = null;
             pvpCenterDataReflctive.CMD = cmd;
             ProtocolMessage.GetInstance().Notice(pvpCenterDataReflctive);
@@ -523,13 +526,13 @@ public class PVPCenterData
 
             if (recommendationListResponse.members == null)
             {
-                // Dictionary.Add throws if the same type arrives twice before the lists are
-                // cleared, for example by create, enter or a reply.
-                invitedMembers.Add(recommendationListResponse.type, new List<MemberInfo>());
+                // A repeated type replaces the earlier list until the lists are cleared, for
+                // example by create, enter or a reply.
+                invitedMembers[recommendationListResponse.type] = new List<MemberInfo>();
             }
             else
             {
-                invitedMembers.Add(recommendationListResponse.type, recommendationListResponse.members);
+                invitedMembers[recommendationListResponse.type] = recommendationListResponse.members;
             }
             pvpCenterDataReflctive.MemberType = recommendationListResponse.type;
             pvpCenterDataReflctive.CMD = cmd;
