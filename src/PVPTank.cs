@@ -1073,8 +1073,9 @@ public class PVPTank : MonoBehaviour
     }
 
     /// <summary>
-    /// For movement, a looping clip is restarted only when the clip changes, so calling this every
-    /// frame does not restart it. Attack sounds are one-shots and replay on every call.
+    /// For movement, a looping clip is restarted only when the clip changes or it is not playing,
+    /// so calling this every frame does not restart it. Attack sounds are one-shots and replay on
+    /// every call.
     /// </summary>
     public void PlayAudio(bool play,int type)//type:1-移动,2攻击
     {
@@ -1092,6 +1093,10 @@ public class PVPTank : MonoBehaviour
                         {
                             tAudio = AudioManager.GetInstance().GetAudioClip(moveAudioName);
                             audioSource.clip = tAudio;
+                            audioSource.Play();
+                        }
+                        else if (!audioSource.isPlaying)
+                        {
                             audioSource.Play();
                         }
                     }
