@@ -146,9 +146,8 @@ public class PaTa : MonoBehaviour, ISystemInterfaceUI
 
                 floorList.Add(go);
                 int floorNumber = i + 1;
-                // Every fifth floor holds a chest, but boxNumber < 20 leaves floor 100 without
-                // one, so at most 19 chests appear.
-                if (floorNumber%5 == 0 && boxNumber < 20)
+                // Every fifth floor holds a chest, up to chest 20 on floor 100.
+                if (floorNumber%5 == 0 && boxNumber <= 20)
                 {
                     // Chest states passed to FloorItem: 1 = floor not reached yet, 2 = reached but
                     // not opened, 3 = already opened.
@@ -191,7 +190,7 @@ public class PaTa : MonoBehaviour, ISystemInterfaceUI
                 // The floor number is read from the item here, but SetData below still gets i + 1,
                 // so both must stay equal to the list order.
                 int floorNumber = floorList[i].GetComponent<FloorItem>().FloorNumber;
-                if (floorNumber % 5 == 0 && boxNumber < 20)
+                if (floorNumber % 5 == 0 && boxNumber <= 20)
                 {
                     if (iBest >= floorNumber)
                     {
@@ -252,7 +251,10 @@ public class PaTa : MonoBehaviour, ISystemInterfaceUI
 
         if (SkillData.GetInstance().GetSelectSkillType() == 2)
         {
+            // The skill panel's own fight button starts the climb, so it must see this panel.
+            Game.SetOpenPanel(Game.OpenPanelType.PataPanel);
             MainUI.GetInstance().mainScene.OpenSkillBuyAnchor();
+            return;
         }
         else
         {
