@@ -184,7 +184,7 @@ public class PataFightWin : MonoBehaviour {
 	
 	/// <summary>
 	/// Timed reveal: about 1 s to the win sprite, then the title, stars, rewards panel, one item
-	/// every 0.16 s, and finally the buttons. fightInfo.itemList must not be null here.
+	/// every 0.16 s, and finally the buttons. A null fightInfo.itemList reveals no items.
 	/// </summary>
 	public IEnumerator ShowFightWin()
 	{
@@ -202,7 +202,7 @@ public class PataFightWin : MonoBehaviour {
 		ShowContainer();
 		yield return new WaitForSeconds(0.26f);
 
-		for(int i=0;i<fightInfo.itemList.Count;i++)
+		for(int i=0;fightInfo.itemList!=null&&i<fightInfo.itemList.Count;i++)
         {
 			ShowItem();
 			yield return new WaitForSeconds(0.16f);
