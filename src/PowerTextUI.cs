@@ -70,16 +70,17 @@ public class PowerTextUI : MonoBehaviour
     {
         tweenPosition.PlayForward();
         // Integer division truncates, so a gap smaller than jumpTimes gives a delta of 0 and
-        // neither label is shown or updated. Example: 1000 to 1250 gives a delta of 25.
-        int delta = (endPower - startPower) / jumpTimes;
+        // the steps do not climb; the label follows the sign of the full gap. Example: 1000 to 1250 gives a delta of 25.
+        int diff = endPower - startPower;
+        int delta = diff / jumpTimes;
         result = 0;
 
-        if (delta > 0)
+        if (diff > 0)
         {
             powerUp.gameObject.SetActive(true);
             powerDrop.gameObject.SetActive(false);
         }
-        else if (delta < 0)
+        else if (diff < 0)
         {
             powerUp.gameObject.SetActive(false);
             powerDrop.gameObject.SetActive(true);
@@ -90,11 +91,11 @@ public class PowerTextUI : MonoBehaviour
         for (int i = 0; i < jumpTimes - 1; i++)
         {
             result += delta;
-            if (delta > 0)
+            if (diff > 0)
             {
                 powerUp.text = GameLangrage.GetCharactor("98") + "+" + ((int)(result * UnityEngine.Random.Range(0.8f, 1f))).ToString(); ;
             }
-            if (delta < 0)
+            if (diff < 0)
             {
                 powerDrop.text = GameLangrage.GetCharactor("98") + ((int)(result * UnityEngine.Random.Range(0.8f, 1f))).ToString(); ;
             }
@@ -105,11 +106,11 @@ public class PowerTextUI : MonoBehaviour
         // from the division is not shown.
         result = endPower - startPower;
 
-        if (delta > 0)
+        if (diff > 0)
         {
             powerUp.text = GameLangrage.GetCharactor("98") + "+" + result.ToString(); ;
         }
-        if (delta < 0)
+        if (diff < 0)
         {
             powerDrop.text = GameLangrage.GetCharactor("98") + result.ToString();
         }
