@@ -198,6 +198,7 @@ public class RechargeData
                     {
                         if (rechargeTagDetailList[index].gifts!=null)
                         {
+                            bool hadGift = false;
                             int length = rechargeTagDetailList[index].gifts.Count;
                             for (int i = 0; i < length; i++)
                             {
@@ -205,6 +206,7 @@ public class RechargeData
                                 // compared as strings.
                                 if (rechargeTagDetailList[index].gifts[i].id.ToString().Equals(buyGiftResponse.product_id))
                                 {
+                                    hadGift = true;
                                     Debug.Log("1 ;" + rechargeTagDetailList[index].gifts.Count);
                                     // Removal happens only when buyTiems is zero or more; a
                                     // negative count leaves the entry in place.
@@ -221,9 +223,9 @@ public class RechargeData
                             }
                             GiftsItem giftItemInfo = new GiftsItem();
                             SetGiftInfo(buyGiftResponse.gift, giftItemInfo);
-                            // The new gift is appended to every tab that has a gift list, whether
-                            // or not that tab held the bought gift.
-                            rechargeTagDetailList[index].gifts.Add(giftItemInfo);
+                            // The new gift is appended only to a tab that held the bought gift.
+                            if (hadGift)
+                                rechargeTagDetailList[index].gifts.Add(giftItemInfo);
                             
                         }
                     }
