@@ -61,6 +61,7 @@ public class RecvAward : MonoBehaviour {
     /// </summary>
     /// <param name="items">一个关于物品ID+物品数量的字典数据</param>
     public void SetDataDict(Dictionary<string,int> items, Dictionary<string, int> ress) {
+        showRecvUnit = null;
         // All slots are hidden first so a short reward does not leave items from the previous one
         // showing.
         for (int i = 0; i < itemList.Count; i++) {
@@ -210,7 +211,7 @@ public class RecvAward : MonoBehaviour {
                 count++;
             }
         }
-        if (rewardInfo.units != null) {
+        if (rewardInfo.units != null && rewardInfo.units.Count > 0) {
             for (int i = 0; i < rewardInfo.units.Count; i++) {
                 Unit tmpUnit = CampData.GetInstance().GetUnitInfo(rewardInfo.units[i].tid.ToString());
                 // Each pass replaces the callback target, so only the last unit in the list is
