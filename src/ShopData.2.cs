@@ -666,7 +666,7 @@ public class ShopData
     }
 
     /// <summary>
-    /// Adds to shopDataList, not firShopList, in the same way AddShopData does.
+    /// Adds to firShopList in the same way AddShopData adds to shopDataList.
     /// </summary>
     public void AddFirShopData(CSProtoData.MallShopInfo itemInfoTemp)
     {
@@ -678,7 +678,7 @@ public class ShopData
         item.res_cnt = itemInfoTemp.res_cnt;
         item.res_type = itemInfoTemp.res_type;
         item.limit_count = itemInfoTemp.limit_cnt;
-        this.shopDataList.Add(item);
+        this.firShopList.Add(item);
     }
 
     public void AddShopData(CSProtoData.MallShopInfo itemInfoTemp)
