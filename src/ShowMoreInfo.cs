@@ -86,8 +86,11 @@ public class ShowMoreInfo : MonoBehaviour
         cangetLabel.text = GameLangrage.GetCharactor("1142");
         itemId = id;
         GiftsItem sItem =ShopData.GetInstance().GetGifts(id);
-        index = sItem.level;
-        type = sItem.type;
+        if (sItem != null)
+        {
+            index = sItem.level;
+            type = sItem.type;
+        }
         ChongZhiTableItemData itemdata = ChongZhiData.GetInstance().GetOrderItem(id);
         if (itemdata.ID>0)
         {
