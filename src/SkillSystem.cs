@@ -2,6 +2,7 @@ using UnityEngine;
 using System.Xml;
 using System.IO;
 using System.Collections.Generic;
+using System.Globalization;
 
 /// <summary>
 /// Scene-wide registry of skill entries, each holding a Skill with its charge count and running
@@ -242,7 +243,7 @@ public class SkillSystem : MonoBehaviour
                     // Steps onto the element's text node, so the value comes from the element
                     // text, not an attribute.
                     xml.Read();
-                    skill.SetSkillDuration(float.Parse(xml.Value));
+                    skill.SetSkillDuration(float.Parse(xml.Value, CultureInfo.InvariantCulture));
                 }
                 else if (element.Equals("skilltype"))
                 {
@@ -279,11 +280,11 @@ public class SkillSystem : MonoBehaviour
                             temp.res = null;
                             if (xml["time"] != null)
                             {
-                                temp.time = float.Parse(xml["time"]);
+                                temp.time = float.Parse(xml["time"], CultureInfo.InvariantCulture);
                             }
                             if (xml["endtime"] != null)
                             {
-                                temp.endtime = float.Parse(xml["endtime"]);
+                                temp.endtime = float.Parse(xml["endtime"], CultureInfo.InvariantCulture);
                             }
                             if (xml["startpos"] != null)
                             {
@@ -330,11 +331,11 @@ public class SkillSystem : MonoBehaviour
                             temp.reltivedistance = 0;
                             if (xml["time"] != null)
                             {
-                                temp.time = float.Parse(xml["time"]);
+                                temp.time = float.Parse(xml["time"], CultureInfo.InvariantCulture);
                             }
                             if (xml["movespeed"] != null)
                             {
-                                temp.movespeed = float.Parse(xml["movespeed"]);
+                                temp.movespeed = float.Parse(xml["movespeed"], CultureInfo.InvariantCulture);
                             }
                             if (xml["name"] != null)
                             {
@@ -346,7 +347,7 @@ public class SkillSystem : MonoBehaviour
                             }
                             if (xml["reltivedistance"] != null)
                             {
-                                temp.reltivedistance = float.Parse(xml["reltivedistance"]);
+                                temp.reltivedistance = float.Parse(xml["reltivedistance"], CultureInfo.InvariantCulture);
                             }
                             // startisself defaults to true and only "0" clears it; isflyeffect is
                             // set only by "1".
@@ -395,7 +396,7 @@ public class SkillSystem : MonoBehaviour
                             temp.subRadius = 0;
                             if (xml["time"] != null)
                             {
-                                temp.time = float.Parse(xml["time"]);
+                                temp.time = float.Parse(xml["time"], CultureInfo.InvariantCulture);
                             }
                             if (xml["number"] != null)
                             {
@@ -403,7 +404,7 @@ public class SkillSystem : MonoBehaviour
                             }
                             if (xml["subRadius"] != null)
                             {
-                                temp.subRadius = float.Parse(xml["subRadius"]);
+                                temp.subRadius = float.Parse(xml["subRadius"], CultureInfo.InvariantCulture);
                             }
                             skill.CreateSelectPointComponent(temp.time, temp.subRadius, temp.number);
                         }
@@ -435,7 +436,7 @@ public class SkillSystem : MonoBehaviour
                             temp.hitAudio = "";
                             if (xml["time"] != null)
                             {
-                                temp.time = float.Parse(xml["time"]);
+                                temp.time = float.Parse(xml["time"], CultureInfo.InvariantCulture);
                             }
                             // Only the attribute's presence matters; its value is ignored. The ID
                             // comes from the skill ID and level: the local player's level from
@@ -447,7 +448,10 @@ public class SkillSystem : MonoBehaviour
                                 {
                                     int id = skill.GetSkillID();
                                     SkillItem si = SkillData.GetInstance().GetSkill(id);
-                                    temp.bufferID = Table.GetSkillBufferID(si.sid, si.lv);
+                                    if (si != null)
+                                    {
+                                        temp.bufferID = Table.GetSkillBufferID(si.sid, si.lv);
+                                    }
                                 }
                                 else
                                 {
@@ -471,7 +475,7 @@ public class SkillSystem : MonoBehaviour
                             }
                             if (xml["delaytime"] != null)
                             {
-                                temp.delaytime = float.Parse(xml["delaytime"]);
+                                temp.delaytime = float.Parse(xml["delaytime"], CultureInfo.InvariantCulture);
                             }
                             if (xml["flyeffectname"] != null)
                             {
@@ -495,7 +499,7 @@ public class SkillSystem : MonoBehaviour
                             }
                             if (xml["hitredius"] != null)
                             {
-                                temp.hitredius = float.Parse(xml["hitredius"]);
+                                temp.hitredius = float.Parse(xml["hitredius"], CultureInfo.InvariantCulture);
                             }
                             if (xml["hitType"] != null)
                             {
@@ -509,7 +513,10 @@ public class SkillSystem : MonoBehaviour
                                 {
                                     int id = skill.GetSkillID();
                                     SkillItem si = SkillData.GetInstance().GetSkill(id);
-                                    temp.hurtValue = Table.GetSkillHurtValue(si.sid, si.lv);
+                                    if (si != null)
+                                    {
+                                        temp.hurtValue = Table.GetSkillHurtValue(si.sid, si.lv);
+                                    }
                                 }
                                 else
                                 {
