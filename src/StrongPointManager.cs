@@ -70,17 +70,21 @@ public class StrongPointManager
             {
                 // 構造体は参照渡しではないため、いったん移しかえて書き換える
                 tmpInfo = StrongPointList[i];
+                bool wasOccupied = tmpInfo.occupy;
                 tmpInfo.occupy = bOccupy;
                 // The copy must be written back; editing the list element directly would not
                 // compile because it is a struct.
                 StrongPointList[i] = tmpInfo;
 
                 // 占領されたフラグがTrueだったら
-                if (bOccupy == true)
+                if (bOccupy == true && wasOccupied == false)
                 {
-                    // The count is only lowered, never raised, so marking the same point captured
-                    // twice or releasing it with false leaves it out of step with the flags.
+                    // The count changes only when the flag actually changes.
                     notOccupyPointCount--;
+                }
+                else if (bOccupy == false && wasOccupied == true)
+                {
+                    notOccupyPointCount++;
                 }
 
                 break;
@@ -139,8 +143,8 @@ public class StrongPointManager
     /// </summary>
     public bool HasStrongPoint()
     {
-        // True whenever any point is stored, captured or not.
-        return StrongPointList.Count > 0 ? true : false;
+        // True while any stored point is still uncaptured.
+        return notOccupyPointCount > 0 ? true : false;
     }
 
 }
