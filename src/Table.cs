@@ -1893,8 +1893,8 @@ public class Table
 
 
     /// <summary>
-    /// Column 6 is parsed here as a list of function types, one record per type. This is the same
-    /// column that GetVIPDescTableInfo reads as the price Int32.
+    /// Column 3 is parsed here as a list of function types, one record per type. This is the same
+    /// column that GetVIPDescTableInfo reads as the new-function id list.
     /// </summary>
     public static List<VipOpenRecord> GetVipOpenRecordList()
     {
@@ -1903,7 +1903,7 @@ public class Table
         {
             List<byte[]> record = VIPDescTableDatas[i];
             int vipLevel = BitConverter.ToInt32(record[0], 0);
-            string newModifyIDList = Encoding.Unicode.GetString(record[6]);
+            string newModifyIDList = Encoding.Unicode.GetString(record[3]);
             List<int> temp = Common.GetListIntData(newModifyIDList);
 
             if (temp != null)
