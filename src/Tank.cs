@@ -1300,6 +1300,10 @@ public class Tank : MonoBehaviour
                         audioSource.clip = clip;
                         audioSource.Play();
                     }
+                    else if (!audioSource.isPlaying)
+                    {
+                        audioSource.Play();
+                    }
                 }
                 else
                 {
