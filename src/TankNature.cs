@@ -99,19 +99,28 @@ public class TankNature : MonoBehaviour
 			if (item.StarWr % 2 == 1)            
 			{
 				oddOBJ.SetActive(true);
-				// Stars are only switched on here, never off, so stars lit for an earlier unit
-				// stay visible when a unit with fewer stars is shown.
+				evenOBJ.SetActive(false);
+				// The first StarWr stars are switched on and the rest of the row is switched off.
 				for (int i=0; i<item.StarWr; i++)
 				{
 					oddOBJ.transform.GetChild(i).gameObject.SetActive(true);
+				}
+				for (int i=item.StarWr; i<oddOBJ.transform.childCount; i++)
+				{
+					oddOBJ.transform.GetChild(i).gameObject.SetActive(false);
 				}
 			}
 			else
 			{
 				evenOBJ.SetActive(true);
+				oddOBJ.SetActive(false);
 				for (int i=0; i<item.StarWr; i++)
 				{
 					evenOBJ.transform.GetChild(i).gameObject.SetActive(true);
+				}
+				for (int i=item.StarWr; i<evenOBJ.transform.childCount; i++)
+				{
+					evenOBJ.transform.GetChild(i).gameObject.SetActive(false);
 				}
 			}
         }
