@@ -184,8 +184,8 @@ public class TaskData
                     info1.process = info.quests[i].progress;
                     info1.finish = false;
                     // A table row whose taskID is 0 means the quest has no table data;
-                    // allStepNumber stays 0 and finish stays false until progress later equals
-                    // that 0.
+                    // allStepNumber stays 0 and finish stays false until a later progress update
+                    // reaches that 0.
                     TaskItemData tableData = Table.GetTaskData(info1.ID, info1.taskType);
                     info1.activeValue = tableData.activeValue;
                     if (!tableData.taskID.Equals(0))
@@ -248,10 +248,9 @@ public class TaskData
                         if (mainTaskList[i].sID.Equals(info.questInfo.id))
                         {
                             mainTaskList[i].process = info.questInfo.progress;
-                            // Here completion needs progress exactly equal to allStepNumber,
-                            // unlike the >= check on load and accept; a jump past the step count
-                            // leaves finish false.
-                            if (mainTaskList[i].allStepNumber.Equals(info.questInfo.progress))
+                            // Uses >= like the check on load and accept, so a jump past the step
+                            // count still counts as done.
+                            if (info.questInfo.progress >= mainTaskList[i].allStepNumber)
                             {
                                 mainTaskList[i].finish = true;
                             }
@@ -270,7 +269,7 @@ public class TaskData
                         if (dayTaskList[i].sID.Equals(info.questInfo.id))
                         {
                             dayTaskList[i].process = info.questInfo.progress;
-                            if (dayTaskList[i].allStepNumber.Equals(info.questInfo.progress))
+                            if (info.questInfo.progress >= dayTaskList[i].allStepNumber)
                             {
                                 dayTaskList[i].finish = true;
                             }
@@ -281,13 +280,15 @@ public class TaskData
                 }
             }
 
-            // These fields are read from questInfo outside its null check above, so a success
-            // message without questInfo fails here.
-            tasklDataReflctive.CMD = cmd;
-            tasklDataReflctive.ID = info.questInfo.qid;
-            tasklDataReflctive.Type = info.questInfo.questType;
-            tasklDataReflctive.Progress = info.questInfo.progress;
-            ProtocolMessage.GetInstance().Notice(tasklDataReflctive);
+            // The notice is only sent when the message carries questInfo.
+            if (info.questInfo != null)
+            {
+                tasklDataReflctive.CMD = cmd;
+                tasklDataReflctive.ID = info.questInfo.qid;
+                tasklDataReflctive.Type = info.questInfo.questType;
+                tasklDataReflctive.Progress = info.questInfo.progress;
+                ProtocolMessage.GetInstance().Notice(tasklDataReflctive);
+            }
             CheckRedPoint();
         }
         else
