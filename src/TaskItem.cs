@@ -208,6 +208,8 @@ public class TaskItem : MonoBehaviour
 					}
 				}
 			}
+			this.item1.SetActive(false);
+			this.item2.SetActive(false);
 			for (int j = 0; j < this.resList.Count; j++)
 			{
 				// Only the first two rewards fit in the row; later entries are dropped.
@@ -245,7 +247,7 @@ public class TaskItem : MonoBehaviour
 			}
 			base.gameObject.name = this.nID.ToString();
 			// resList is cleared at the end so a later SetInfo on the same row starts from an
-			// empty list; slot 2 is never hidden when the new task has fewer rewards.
+			// empty list.
 			this.resList.Clear();
 		}
 	}
