@@ -47,8 +47,8 @@ public class TianTiFightWin : MonoBehaviour
 		/// Clones created by the last SetData call for each side; they are destroyed and the list
 		/// cleared before the next fill, so reusing the screen does not stack old troop icons.
 		/// </summary>
-		private List<GameObject> selfArmyOBJs;
-		private List<GameObject> OtherArmyOBJs;
+		private List<GameObject> selfArmyOBJs = new List<GameObject> ();
+		private List<GameObject> OtherArmyOBJs = new List<GameObject> ();
 
 		private void Awake ()
 		{
@@ -149,7 +149,7 @@ public class TianTiFightWin : MonoBehaviour
 										}
 										// Only short lists of fewer than four units adjust the
 										// panel fill range. If every clone failed to load, the
-										// list is still null here and Count throws.
+										// list is empty here and the count passed is zero.
 										if (p.units.Count < 4) {
 												Common.SetPanelFillRange (selfArmyPanel, selfArmysGrid, selfArmyOBJs.Count, 1, false);
 										}
