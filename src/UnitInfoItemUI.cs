@@ -123,9 +123,11 @@ public class UnitInfoItemUI : MonoBehaviour {
             // 27 and below shows 50.
             if (count > 54)//<=99 >54
             {
-                // This band never hides attackReduceLabel or downSprite. Reusing this row after a
-                // lower count leaves the old warning on screen.
+                // This band hides attackReduceLabel and downSprite, so a warning from a lower count
+                // does not stay on screen.
                 fightCountLabel.text = "[87fff5]" + (fightCount).ToString() + "[ffffff]/" + maxFightCount.ToString();
+                attackReduceLabel.gameObject.SetActive(false);
+                downSprite.gameObject.SetActive(false);
             }
             else if (fightCount > 27 && fightCount <= 54)
             {
@@ -291,8 +293,7 @@ public class UnitInfoItemUI : MonoBehaviour {
     }
 
     /// <summary>
-    /// Redraws cost and time from the stored fightCount. Unlike SetInfo, it applies no ArmType
-    /// reduction, so the numbers here can differ from the first display.
+    /// Redraws cost and time from the stored fightCount, with the same ArmType reduction as SetInfo.
     /// </summary>
     public void UpdateBuildPriceLable()
     {
@@ -308,6 +309,7 @@ public class UnitInfoItemUI : MonoBehaviour {
         for (int i = 0; i < resList.Count; i++)
         {
             int reduceCount = resCount * resCountList[i];
+            reduceCount = Mathf.CeilToInt((reduceCount * (1 - Common.GetRestResPrecent(natureItem.ArmType))));
             if (resList[i] == Game.GOLD)
             {
                 if (GameData.GetInstance().Gold < reduceCount)
@@ -369,7 +371,7 @@ public class UnitInfoItemUI : MonoBehaviour {
         NatureItem natureItem = new NatureItem();
         Table.GetNatureTableInfo(tID, out natureItem);
 
-        // Same step count as the display. The cost here carries no ArmType reduction.
+        // Same step count as the display. The cost here carries the same ArmType reduction as SetInfo.
         int resCount = (maxFightCount - fightCount) / 9;//消耗次数
 
         List<int> resList = Common.GetListIntData(natureItem.buildRes);
@@ -378,6 +380,7 @@ public class UnitInfoItemUI : MonoBehaviour {
         for (int i = 0; i < resList.Count; i++)
         {
             int reduceCount = resCount * resCountList[i];
+            reduceCount = Mathf.CeilToInt((reduceCount * (1 - Common.GetRestResPrecent(natureItem.ArmType))));
             if (resList[i] == Game.GOLD)
             {
                 if (GameData.GetInstance().Gold < reduceCount)
