@@ -20,8 +20,8 @@ public class UnlockJumpItem : MonoBehaviour {
 	}
 
     /// <summary>
-    /// type 2 is treated as hard mode. Only then is nameLabel set, so other types keep their
-    /// previous text.
+    /// type 2 is treated as hard mode. Only then is the hard-mode suffix added to nameLabel;
+    /// other types show the title alone.
     /// </summary>
     public void UpdateUI(string title, string spriteName, int type, int sectionId, int levelId)
     {
@@ -33,6 +33,10 @@ public class UnlockJumpItem : MonoBehaviour {
         if (type == 2)
         {
             nameLabel.text = title + GameLangrage.GetCharactor("512");
+        }
+        else
+        {
+            nameLabel.text = title;
         }
         // A stage counts as reached only when the selected fight level ID for this type is
         // strictly greater than levelId.
