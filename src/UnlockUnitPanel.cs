@@ -97,8 +97,8 @@ public class UnlockUnitPanel : MonoBehaviour {
     public void UpdateUI(UnlockArmy info)
     {
         unitInfo = info;
-        // The unlock flag drives visibility through ResetState. A locked unit hides this screen
-        // and returns with nothing filled in.
+        // The unlock flag drives visibility through ResetState. IsLock is true for an owned unit,
+        // despite its name; an owned unit hides this screen and returns with nothing filled in.
         ResetState();
 
        
@@ -297,8 +297,8 @@ public class UnlockUnitPanel : MonoBehaviour {
         p2_suipianName.text = "[87fff5]" + itemInfo.ItemName;
         p2_suipianCount.text = countInfo;
 
-        // A drop slot is hidden when its field is empty. A null field would throw here.
-        if (!itemInfo.OutputLevel1.Equals(string.Empty))
+        // A drop slot is hidden when its field is null or empty.
+        if (!string.IsNullOrEmpty(itemInfo.OutputLevel1))
         {
             string[] split1 = itemInfo.OutputLevel1.Split('-');
             int id1 = int.Parse(split1[2]);
@@ -310,7 +310,7 @@ public class UnlockUnitPanel : MonoBehaviour {
             unlockJumpItemList[0].gameObject.SetActive(false);
         }
 
-        if (!itemInfo.OutputLevel2.Equals(string.Empty))
+        if (!string.IsNullOrEmpty(itemInfo.OutputLevel2))
         {
             string[] split2 = itemInfo.OutputLevel2.Split('-');
             int id2 = int.Parse(split2[2]);
@@ -323,7 +323,7 @@ public class UnlockUnitPanel : MonoBehaviour {
             unlockJumpItemList[1].gameObject.SetActive(false);
         }
 
-        if (!itemInfo.OutputLevel3.Equals(string.Empty))
+        if (!string.IsNullOrEmpty(itemInfo.OutputLevel3))
         {
             string[] split3 = itemInfo.OutputLevel3.Split('-');
             int id3 = int.Parse(split3[2]);
@@ -381,7 +381,7 @@ public class UnlockUnitPanel : MonoBehaviour {
     }
     private void ResetState()
     {
-        // Hides both this screen and its opening button for a locked unit.
+        // Hides both this screen and its opening button for an owned unit (IsLock true).
         if (unitInfo.IsLock)
         {
             OpenPanelBtn.SetActive(false);
