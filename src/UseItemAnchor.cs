@@ -448,6 +448,11 @@ public class UseItemAnchor : MonoBehaviour
         else
         {
             StopCoroutine("UpdateAnchorTime");
+            for (int i = 0; i < itemList.Count; i++)
+            {
+                Destroy(itemList[i]);
+            }
+            itemList.Clear();
             this.gameObject.SetActive(false);
         }
     }
