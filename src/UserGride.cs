@@ -604,6 +604,10 @@ public class UserGride:MonoBehaviour {
     IEnumerator CheckJump(Guide guide,bool isContinueJump = false)
     {
         float jumpProgress = 0;
+        if (guide.progress > currGuideProgress)
+        {
+            currGuideProgress = guide.progress;
+        }
         fingerType = guide.fingerType;
         headPos = guide.headPos;
         if (headPos == 0)
@@ -652,7 +656,7 @@ public class UserGride:MonoBehaviour {
                 }
             }
         }
-        if (guide.jumpType > 0 && jumpProgress > 0)
+        if (jumpProgress > 0)
         {
             // Re-checks the new head step, because it may carry its own jump condition.
             StartCoroutine(CheckJump(guide, true));
