@@ -84,9 +84,9 @@ public class UserItemAnchor : MonoBehaviour {
         grid.gameObject.transform.localPosition = tempObejet.transform.localPosition;
         grid.Reposition();
 
-        // Any non-null unit id, including "0", marks that a tank was received. Only this line sets
-        // tankItem, and the close path below never clears it.
-        if (unittemp.id != null)
+        // Any non-null unit id other than the consumed marker "0" marks that a tank was received.
+        // Only this line sets tankItem, and the close path below clears it once the tank is shown.
+        if (unittemp.id != null && unittemp.id != "0")
         {
             tankItem = true;
         }
@@ -110,6 +110,7 @@ public class UserItemAnchor : MonoBehaviour {
 
             GameObject army = MainUI.GetInstance().mainScene.ShowArmy(unittemp.PrefabName, natureItem.Type,natureItem.ArmType);
             RecvArmy.GetInstance().ShowRecvArmy(GameObject.Find("UICamera"), unit.name, unittemp.IconID.ToString(), army);
+            tankItem = false;
 
         }
         // This runs on both paths and marks the depot's pending unit as consumed.
