@@ -72,6 +72,7 @@ public class YaoGan : MonoBehaviour {
 			yaoganPoint.localPosition = jockItemLocalPos;
 			isTouch = false;
 			jockDir= Vector3.zero;
+			tempJockPos = jockItemLocalPos;
 		}
 	}
 	
