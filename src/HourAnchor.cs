@@ -96,6 +96,11 @@ public class HourAnchor : MonoBehaviour {
         double timeCount = (EndTime - temp);
         double max = timeCount >= 0 ? timeCount : 0;
         timeLabel.text = Common.GetTimeFormat((long) max,true);
+        if (timeCount < 0)
+        {
+            isCanShow = false;
+            btn.isEnabled = true;
+        }
     }
     /// <summary>
     /// 显示界面
