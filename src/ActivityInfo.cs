@@ -1107,10 +1107,10 @@ public class ActivityInfo : MonoBehaviour, ISystemInterfaceUI
             vip = 3;
         }
         // The VIP level is checked before the diamond balance. The balance check reads
-        // info.diamond, or the 999 shown by ShowGrowUp when there is no type-6 tag info.
+        // info.diamond, so it needs type-6 tag info to exist.
         if (GameData.GetInstance().VipLevel >= vip)
         {
-            if (GameData.GetInstance().Diamond >= (info != null ? info.diamond : 999))
+            if (GameData.GetInstance().Diamond >= info.diamond)
             {
                 Common.ShowConnectUI(true, false);
                 // The tag is looked up from the current page type, not from the tag shown on
