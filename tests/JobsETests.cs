@@ -138,6 +138,10 @@ public class JobsETests : MainCityJobs
             Type("UICamera/fightAnchor CloseSaoDangComplete", "UICamera/fightAnchor CloseSaoDang");
         }
         Assert.True(Active("UICamera/fightAnchor/resetLevelBTNOBJ"), Failure.Screen());
+        // No attempt left and none to buy: the fight button says so, and no fight starts.
+        Type("UICamera/fightAnchor/grid/201001 OnClick", "UICamera/fightAnchor Fight");
+        Assert.True(Until(() => Shows(GameLangrage.GetCharactor("258"))), Failure.Screen());
+        Assert.False(Until(() => Application.loadedLevelName != "MainScene2" || Active("UICamera/Connecting(Clone)"), 3), Failure.Screen());
         int diamond = GameData.GetInstance().Diamond;
         Type("UICamera/fightAnchor OpenResetLevelContainer");
         Assert.True(Shows(string.Format(GameLangrage.GetCharactor("1365"), 50)), Failure.Screen());
