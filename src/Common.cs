@@ -1,6 +1,7 @@
 using UnityEngine;
 using System.Collections;
 using System.Collections.Generic;
+using System.Globalization;
 using System.IO;
 using System;
 using System.Text;
@@ -496,10 +497,10 @@ public class Common : MonoBehaviour
         str = str.Substring(str.IndexOf(",") + 1, str.Length - str.IndexOf(",") - 1);
         string w = str;
 
-        vec4.x = float.Parse(x);
-        vec4.y = float.Parse(y);
-        vec4.z = float.Parse(z);
-        vec4.w = float.Parse(w);
+        vec4.x = float.Parse(x, CultureInfo.InvariantCulture);
+        vec4.y = float.Parse(y, CultureInfo.InvariantCulture);
+        vec4.z = float.Parse(z, CultureInfo.InvariantCulture);
+        vec4.w = float.Parse(w, CultureInfo.InvariantCulture);
 
         return vec4;
     }
@@ -523,9 +524,9 @@ public class Common : MonoBehaviour
         str = str.Substring(str.IndexOf(",") + 1, str.Length - str.IndexOf(",") - 1);
         string z = str;
 
-        vec3.x = float.Parse(x);
-        vec3.y = float.Parse(y);
-        vec3.z = float.Parse(z);
+        vec3.x = float.Parse(x, CultureInfo.InvariantCulture);
+        vec3.y = float.Parse(y, CultureInfo.InvariantCulture);
+        vec3.z = float.Parse(z, CultureInfo.InvariantCulture);
 
         return vec3;
     }
@@ -582,10 +583,10 @@ public class Common : MonoBehaviour
         str = str.Substring(str.IndexOf(",") + 1, str.Length - str.IndexOf(",") - 1);
         string a = str;
 
-        color.r = float.Parse(r);
-        color.g = float.Parse(g);
-        color.b = float.Parse(b);
-        color.a = float.Parse(a);
+        color.r = float.Parse(r, CultureInfo.InvariantCulture);
+        color.g = float.Parse(g, CultureInfo.InvariantCulture);
+        color.b = float.Parse(b, CultureInfo.InvariantCulture);
+        color.a = float.Parse(a, CultureInfo.InvariantCulture);
         return color;
     }
 
@@ -1054,7 +1055,7 @@ public class Common : MonoBehaviour
             GameObject movePoints = GameObject.Find("MovePoints");
             GameObject lookPoints = GameObject.Find("LookPoints");
             //生成移动路径 
-            int movePathCount = Mathf.CeilToInt(float.Parse((string)jd["MovePathPointCount"]));
+            int movePathCount = Mathf.CeilToInt(float.Parse((string)jd["MovePathPointCount"], CultureInfo.InvariantCulture));
             JsonData movePathInfo = jd["MovePathInfo"];
             for (int i = 0; i < movePathCount; i++)
             {
@@ -1067,7 +1068,7 @@ public class Common : MonoBehaviour
                 point.transform.localRotation = Quaternion.Euler(movePathRot);
             }
             //生成拾取路径
-            int lookPathCount = Mathf.CeilToInt(float.Parse((string)jd["LookPathPointCount"]));
+            int lookPathCount = Mathf.CeilToInt(float.Parse((string)jd["LookPathPointCount"], CultureInfo.InvariantCulture));
             JsonData lookCamera = jd["LookPathInfo"];
             for (int i = 0; i < lookPathCount; i++)
             {
@@ -1138,7 +1139,7 @@ public class Common : MonoBehaviour
             JsonData movePathPointCount = jd["MovePathPointCount"];
             if (movePathPointCount != null)
             {
-                int movePathCount = Mathf.CeilToInt(float.Parse((string)jd["MovePathPointCount"]));
+                int movePathCount = Mathf.CeilToInt(float.Parse((string)jd["MovePathPointCount"], CultureInfo.InvariantCulture));
                 JsonData movePathInfo = jd["MovePathInfo"];
                 for (int i = 0; i < movePathCount; i++)
                 {
@@ -1147,7 +1148,7 @@ public class Common : MonoBehaviour
 
                 }
                 //生成拾取路径
-                int lookPathCount = Mathf.CeilToInt(float.Parse((string)jd["LookPathPointCount"]));
+                int lookPathCount = Mathf.CeilToInt(float.Parse((string)jd["LookPathPointCount"], CultureInfo.InvariantCulture));
                 JsonData lookCamera = jd["LookPathInfo"];
                 for (int i = 0; i < lookPathCount; i++)
                 {
@@ -1173,7 +1174,7 @@ public class Common : MonoBehaviour
                     FightLevel.GetInstance().levelType = FightLevel.LevelType.ZHOUCHANG;
                 }
                 //生成任务  任务中可能含有带任务类型的点位
-                int taskCount = Mathf.CeilToInt(float.Parse((string)jd["TaskCount"]));
+                int taskCount = Mathf.CeilToInt(float.Parse((string)jd["TaskCount"], CultureInfo.InvariantCulture));
                 FightLevel.GetInstance().SetTaskCount(taskCount);
                 JsonData taskInfo = jd["Info"];
                 GameObject taskOBJ = GameObject.Find("TaskManager");
@@ -1208,7 +1209,7 @@ public class Common : MonoBehaviour
                     float taskTickTime = 0f;
                     if (haveTaskTick)
                     {
-                        taskTickTime = float.Parse((string)taskInfo[i]["TaskTickTime"]);
+                        taskTickTime = float.Parse((string)taskInfo[i]["TaskTickTime"], CultureInfo.InvariantCulture);
                     }
                     bool needBornUnit = int.Parse((string)taskInfo[i]["NeedBornUnit"]) == 1 ? true : false;
                     bool needFriendNeedAttachActor = int.Parse((string)taskInfo[i]["NeedFriendNeedAttachActor"]) == 1 ? true : false;
@@ -1229,10 +1230,10 @@ public class Common : MonoBehaviour
                         {
                             Vector3 position = StringToVector3((string)taskChildInfo[j]["Position"]);
                             Vector3 rotation = StringToVector3((string)taskChildInfo[j]["Rotation"]);
-                            float progressTime = float.Parse((string)taskChildInfo[j]["ProgressTime"]);
+                            float progressTime = float.Parse((string)taskChildInfo[j]["ProgressTime"], CultureInfo.InvariantCulture);
                             int takenType = int.Parse((string)taskChildInfo[j]["TakenType"]);
                             bool isTaken = int.Parse((string)taskChildInfo[j]["IsTaken"]) == 1 ? true : false;
-                            float fieldRadius = float.Parse((string)taskChildInfo[j]["FieldRadius"]);
+                            float fieldRadius = float.Parse((string)taskChildInfo[j]["FieldRadius"], CultureInfo.InvariantCulture);
                             bool haveNumberTrigger1 = int.Parse((string)taskChildInfo[j]["HaveNumberTrigger"]) == 1 ? true : false;                          
                             bool drawUpperText = int.Parse((string)taskChildInfo[j]["DrawUpperText"]) == 1 ? true : false;
                             string showHitText = (string)taskChildInfo[j]["ShowHitText"];
@@ -1293,7 +1294,7 @@ public class Common : MonoBehaviour
                             {
                                 Vector3 bunitPos = StringToVector3((string)bornUnitPointInfo[bup]["Position"]);
                                 Vector3 bunitRot = StringToVector3((string)bornUnitPointInfo[bup]["Rotation"]);
-                                float bunitDeltaTime = float.Parse((string)bornUnitPointInfo[bup]["BornDeltaTime"]); 
+                                float bunitDeltaTime = float.Parse((string)bornUnitPointInfo[bup]["BornDeltaTime"], CultureInfo.InvariantCulture); 
                                 int bunitID = int.Parse((string)bornUnitPointInfo[bup]["BornUnitID"]);
                                 bool isRepeater = int.Parse((string)bornUnitPointInfo[bup]["IsRepeater"]) == 1 ? true : false;
                                 bool isback = int.Parse((string)bornUnitPointInfo[bup]["IsBack"]) == 1 ? true : false;
@@ -1468,7 +1469,7 @@ public class Common : MonoBehaviour
                             bool haveNumberTrigger1 = int.Parse((string)taskChildInfo[j]["HaveNumberTrigger"]) == 1 ? true : false;
                             int reachType = int.Parse((string)taskChildInfo[j]["ReachType"]);
                             bool needDisappear = int.Parse((string)taskChildInfo[j]["NeedDisappear"]) == 1 ? true : false;
-                            float radius = float.Parse((string)taskChildInfo[j]["Radius"]);
+                            float radius = float.Parse((string)taskChildInfo[j]["Radius"], CultureInfo.InvariantCulture);
                             string showHitText = (string)taskChildInfo[j]["ShowHitText"];
                             bool drawMiniMapField = int.Parse((string)taskChildInfo[j]["DrawMiniMapField"]) == 1 ? true : false;
                             bool drawUpperText = int.Parse((string)taskChildInfo[j]["DrawUpperText"]) == 1 ? true : false;
@@ -1507,8 +1508,8 @@ public class Common : MonoBehaviour
                             Vector3 position = StringToVector3((string)taskChildInfo[j]["Position"]);
                             Vector3 rotation = StringToVector3((string)taskChildInfo[j]["Rotation"]);
                             int fieldContentCount = int.Parse((string)taskChildInfo[j]["FieldContentCount"]);
-                            float outRadius = float.Parse((string)taskChildInfo[j]["OutRadius"]);
-                            float interRadius = float.Parse((string)taskChildInfo[j]["interRadius"]);
+                            float outRadius = float.Parse((string)taskChildInfo[j]["OutRadius"], CultureInfo.InvariantCulture);
+                            float interRadius = float.Parse((string)taskChildInfo[j]["interRadius"], CultureInfo.InvariantCulture);
                             bool needNumberTrigger = int.Parse((string)taskChildInfo[j]["NeedNumberTrigger"]) == 1 ? true : false;
                             string fieldID = "Field"+(string)taskChildInfo[j]["FieldID"];
                             bool cantRemoveField= int.Parse((string)taskChildInfo[j]["CantRemoveField"]) == 1 ? true : false;
@@ -1786,7 +1787,7 @@ public class Common : MonoBehaviour
                 if (!objectName.Contains("Path"))
                 {
                     string parentName = (string)gameObjectArray[i]["ParentName"];
-                    float isStatic = float.Parse((string)gameObjectArray[i]["IsStatic"]);
+                    float isStatic = float.Parse((string)gameObjectArray[i]["IsStatic"], CultureInfo.InvariantCulture);
                     Vector3 pos = Vector3.zero;
                     Vector3 rot = Vector3.zero;
                     Vector3 sca = Vector3.zero;
@@ -1796,20 +1797,20 @@ public class Common : MonoBehaviour
                     JsonData rotation = gameObjectArray[i]["rotation"];
                     JsonData scale = gameObjectArray[i]["scale"];
                     JsonData lightmap=gameObjectArray[i]["LightingMap"];
-                    pos.x = float.Parse((string)position[0]["x"]);
-                    pos.y = float.Parse((string)position[0]["y"]);
-                    pos.z = float.Parse((string)position[0]["z"]);
-                    rot.x = float.Parse((string)rotation[0]["x"]);
-                    rot.y = float.Parse((string)rotation[0]["y"]);
-                    rot.z = float.Parse((string)rotation[0]["z"]);
-                    sca.x = float.Parse((string)scale[0]["x"]);
-                    sca.y = float.Parse((string)scale[0]["y"]);
-                    sca.z = float.Parse((string)scale[0]["z"]);
-                    lmp.x = float.Parse((string)lightmap[0]["x"]);
-                    lmp.y = float.Parse((string)lightmap[0]["y"]);
-                    lmp.z = float.Parse((string)lightmap[0]["z"]);
-                    lmp.w = float.Parse((string)lightmap[0]["w"]);
-                    Idx = float.Parse((string)lightmap[0]["Index"]);
+                    pos.x = float.Parse((string)position[0]["x"], CultureInfo.InvariantCulture);
+                    pos.y = float.Parse((string)position[0]["y"], CultureInfo.InvariantCulture);
+                    pos.z = float.Parse((string)position[0]["z"], CultureInfo.InvariantCulture);
+                    rot.x = float.Parse((string)rotation[0]["x"], CultureInfo.InvariantCulture);
+                    rot.y = float.Parse((string)rotation[0]["y"], CultureInfo.InvariantCulture);
+                    rot.z = float.Parse((string)rotation[0]["z"], CultureInfo.InvariantCulture);
+                    sca.x = float.Parse((string)scale[0]["x"], CultureInfo.InvariantCulture);
+                    sca.y = float.Parse((string)scale[0]["y"], CultureInfo.InvariantCulture);
+                    sca.z = float.Parse((string)scale[0]["z"], CultureInfo.InvariantCulture);
+                    lmp.x = float.Parse((string)lightmap[0]["x"], CultureInfo.InvariantCulture);
+                    lmp.y = float.Parse((string)lightmap[0]["y"], CultureInfo.InvariantCulture);
+                    lmp.z = float.Parse((string)lightmap[0]["z"], CultureInfo.InvariantCulture);
+                    lmp.w = float.Parse((string)lightmap[0]["w"], CultureInfo.InvariantCulture);
+                    Idx = float.Parse((string)lightmap[0]["Index"], CultureInfo.InvariantCulture);
                    
                     string layer = (string)gameObjectArray[i]["Layer"];
                     string tag = (string)gameObjectArray[i]["Tag"];                  
@@ -1919,11 +1920,11 @@ public class Common : MonoBehaviour
                         Vector4 lmp = Vector4.zero;
                         float Idx = 0;
                         JsonData lightmap = gameObjectArray[i]["LightingMap"];
-                        lmp.x = float.Parse((string)lightmap[0]["x"]);
-                        lmp.y = float.Parse((string)lightmap[0]["y"]);
-                        lmp.z = float.Parse((string)lightmap[0]["z"]);
-                        lmp.w = float.Parse((string)lightmap[0]["w"]);
-                        Idx = float.Parse((string)lightmap[0]["Index"]);
+                        lmp.x = float.Parse((string)lightmap[0]["x"], CultureInfo.InvariantCulture);
+                        lmp.y = float.Parse((string)lightmap[0]["y"], CultureInfo.InvariantCulture);
+                        lmp.z = float.Parse((string)lightmap[0]["z"], CultureInfo.InvariantCulture);
+                        lmp.w = float.Parse((string)lightmap[0]["w"], CultureInfo.InvariantCulture);
+                        Idx = float.Parse((string)lightmap[0]["Index"], CultureInfo.InvariantCulture);
                         pathGO.GetComponent<Renderer>().lightmapIndex = Mathf.CeilToInt(Idx);
                         pathGO.GetComponent<Renderer>().lightmapScaleOffset = lmp;
                     }
