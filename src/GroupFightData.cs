@@ -1,6 +1,7 @@
 using System;
 using System.Collections;
 using System.Collections.Generic;
+using System.Globalization;
 using System.Linq;
 using UnityEngine;
 
@@ -480,11 +481,11 @@ public class GroupFightData
                 bigmapLightMapInfo.name = name;
                 bigmapLightMapInfo.lightMapInfo = new Vector4();
                 LitJson.JsonData lightMap = objects[i]["LightingMap"];
-                bigmapLightMapInfo.index = Mathf.FloorToInt(float.Parse((string)lightMap["Index"]));
-                bigmapLightMapInfo.lightMapInfo.x = float.Parse((string)lightMap["x"]);
-                bigmapLightMapInfo.lightMapInfo.y = float.Parse((string)lightMap["y"]);
-                bigmapLightMapInfo.lightMapInfo.z = float.Parse((string)lightMap["z"]);
-                bigmapLightMapInfo.lightMapInfo.w = float.Parse((string)lightMap["w"]);
+                bigmapLightMapInfo.index = Mathf.FloorToInt(float.Parse((string)lightMap["Index"], CultureInfo.InvariantCulture));
+                bigmapLightMapInfo.lightMapInfo.x = float.Parse((string)lightMap["x"], CultureInfo.InvariantCulture);
+                bigmapLightMapInfo.lightMapInfo.y = float.Parse((string)lightMap["y"], CultureInfo.InvariantCulture);
+                bigmapLightMapInfo.lightMapInfo.z = float.Parse((string)lightMap["z"], CultureInfo.InvariantCulture);
+                bigmapLightMapInfo.lightMapInfo.w = float.Parse((string)lightMap["w"], CultureInfo.InvariantCulture);
                 bigmapLightMapInfolist.Add(bigmapLightMapInfo);
             }
         }
@@ -509,8 +510,8 @@ public class GroupFightData
                 pointPos.name = name;
                 pointPos.pos = new Vector2();
                 LitJson.JsonData pos = objects[i]["position"];
-                pointPos.pos.x = float.Parse((string)pos["x"]);
-                pointPos.pos.y = float.Parse((string)pos["y"]);
+                pointPos.pos.x = float.Parse((string)pos["x"], CultureInfo.InvariantCulture);
+                pointPos.pos.y = float.Parse((string)pos["y"], CultureInfo.InvariantCulture);
                 resPointPosList.Add(pointPos);
             }
         }
@@ -531,8 +532,8 @@ public class GroupFightData
                 pointPos.name = name;
                 pointPos.pos = new Vector2();
                 LitJson.JsonData pos = objects[i]["position"];
-                pointPos.pos.x = float.Parse((string)pos["x"]);
-                pointPos.pos.y = float.Parse((string)pos["y"]);
+                pointPos.pos.x = float.Parse((string)pos["x"], CultureInfo.InvariantCulture);
+                pointPos.pos.y = float.Parse((string)pos["y"], CultureInfo.InvariantCulture);
                 cityPointPosList.Add(pointPos);
             }
         }
