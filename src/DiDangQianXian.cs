@@ -296,35 +296,35 @@ public class DiDangQianXian : MonoBehaviour
 
 	private void RandomEmenyPosition(List<MonsterInfo> monsterInfoList)
 	{
-		List<int> list = new List<int>();
-		List<int> list2 = new List<int>();
-		List<int> list3 = new List<int>();
-		List<int> list4 = new List<int>();
-		// Random.Range(int,int) excludes the max, so num is 1..99 and num/25+1 gives 1..4.
+		List<int> firstSpawnerIDList = new List<int>();
+		List<int> secondSpawnerIDList = new List<int>();
+		List<int> thirdSpawnerIDList = new List<int>();
+		List<int> fourthSpawnerIDList = new List<int>();
+		// Random.Range(int,int) excludes the max, so roll is 1..99 and roll/25+1 gives 1..4.
 		// Example: 1..24 gives 1, 25..49 gives 2, 50..74 gives 3, 75..99 gives 4. The group is
 		// picked once per call, not per monster.
-		int num = UnityEngine.Random.Range(1, 100);
-		int num2 = num / 25 + 1;
+		int roll = UnityEngine.Random.Range(1, 100);
+		int spawnerGroup = roll / 25 + 1;
 		// Every monster in the wave goes to the same group, so exactly one of the four spawners
 		// receives the whole list and the others stay empty.
 		for (int i = 0; i < monsterInfoList.Count; i++)
 		{
 			int id = monsterInfoList[i].id;
-			if (num2 == 1)
+			if (spawnerGroup == 1)
 			{
-				list.Add(id);
+				firstSpawnerIDList.Add(id);
 			}
-			else if (num2 == 2)
+			else if (spawnerGroup == 2)
 			{
-				list2.Add(id);
+				secondSpawnerIDList.Add(id);
 			}
-			else if (num2 == 3)
+			else if (spawnerGroup == 3)
 			{
-				list3.Add(id);
+				thirdSpawnerIDList.Add(id);
 			}
 			else
 			{
-				list4.Add(id);
+				fourthSpawnerIDList.Add(id);
 			}
 		}
 		// Every spawner is cleared first so monsters from an earlier wave are not spawned again;
@@ -334,36 +334,36 @@ public class DiDangQianXian : MonoBehaviour
 			bornUnitList[j].ClearBornUnit();
 			bornUnitList[j].SetBornTimes(1);
 		}
-		List<GameObject> list5 = new List<GameObject>();
-		if (list.Count > 0)
+		List<GameObject> spawnerObjectList = new List<GameObject>();
+		if (firstSpawnerIDList.Count > 0)
 		{
 			bornUnitList[0].SetBornTimes(1);
-			bornUnitList[0].SetIDList(0, list);
-			list5.Add(bornUnitList[0].gameObject);
+			bornUnitList[0].SetIDList(0, firstSpawnerIDList);
+			spawnerObjectList.Add(bornUnitList[0].gameObject);
 		}
-		if (list2.Count > 0)
+		if (secondSpawnerIDList.Count > 0)
 		{
 			bornUnitList[1].SetBornTimes(1);
-			bornUnitList[1].SetIDList(0, list2);
-			list5.Add(bornUnitList[1].gameObject);
+			bornUnitList[1].SetIDList(0, secondSpawnerIDList);
+			spawnerObjectList.Add(bornUnitList[1].gameObject);
 		}
-		if (list3.Count > 0)
+		if (thirdSpawnerIDList.Count > 0)
 		{
 			bornUnitList[2].SetBornTimes(1);
-			bornUnitList[2].SetIDList(0, list3);
-			list5.Add(bornUnitList[2].gameObject);
+			bornUnitList[2].SetIDList(0, thirdSpawnerIDList);
+			spawnerObjectList.Add(bornUnitList[2].gameObject);
 		}
-		if (list4.Count > 0)
+		if (fourthSpawnerIDList.Count > 0)
 		{
 			bornUnitList[3].SetBornTimes(1);
-			bornUnitList[3].SetIDList(0, list4);
-			list5.Add(bornUnitList[3].gameObject);
+			bornUnitList[3].SetIDList(0, fourthSpawnerIDList);
+			spawnerObjectList.Add(bornUnitList[3].gameObject);
 		}
 		// The manager is reset after the spawners are filled and before the single wave's spawner
 		// list is set, so only the spawners that got monsters take part in wave 0.
 		BornUnitManager.GetInstance().Clear();
 		BornUnitManager.GetInstance().SetBoCount(1);
-		BornUnitManager.GetInstance().SetBoBornUnitList(0, list5);
+		BornUnitManager.GetInstance().SetBoBornUnitList(0, spawnerObjectList);
 	}
 
 	/// <summary>
@@ -379,19 +379,19 @@ public class DiDangQianXian : MonoBehaviour
 				index = 0;
 			}
 			FightUI fightUI = MainUI.GetInstance().fightUI;
-			int iD = friendArmyIDList[i];
-			List<Transform> list = bornPoints;
-			int num = index;
-			index = num + 1;
-			List<GameObject> list2 = fightUI.BornPataGiftArmy(iD, list[num].position, Quaternion.identity);
-			for (int j = 0; j < list2.Count; j++)
+			int armyID = friendArmyIDList[i];
+			List<Transform> bornPointList = bornPoints;
+			int pointIndex = index;
+			index = pointIndex + 1;
+			List<GameObject> giftArmyList = fightUI.BornPataGiftArmy(armyID, bornPointList[pointIndex].position, Quaternion.identity);
+			for (int j = 0; j < giftArmyList.Count; j++)
 			{
-				ArmyData component = list2[j].GetComponent<ArmyData>();
-				if (component != null && component.armyType == ArmyType.Player)
+				ArmyData armyData = giftArmyList[j].GetComponent<ArmyData>();
+				if (armyData != null && armyData.armyType == ArmyType.Player)
 				{
-					Common.SetArmyMatPower(list2[j].transform, 1.2f);
+					Common.SetArmyMatPower(giftArmyList[j].transform, 1.2f);
 				}
-				MainUI.GetInstance().fightUI.AddActorToActorManager(list2[j]);
+				MainUI.GetInstance().fightUI.AddActorToActorManager(giftArmyList[j]);
 			}
 			ActorManager.GetInstance().CheckLeader(ArmyType.Player);
 		}
@@ -428,17 +428,17 @@ public class DiDangQianXian : MonoBehaviour
 
 	public void UpdateCaptionProperty(int id, int hp, int defense)
 	{
-		ArmyData component = caption.GetComponent<ArmyData>();
-		component.hp = hp;
-		component.currentHP = hp;
-		component.defence = Common.Encrypt(defense.ToString(), Game.GetInstance().key, Game.GetInstance().IV);
+		ArmyData captionData = caption.GetComponent<ArmyData>();
+		captionData.hp = hp;
+		captionData.currentHP = hp;
+		captionData.defence = Common.Encrypt(defense.ToString(), Game.GetInstance().key, Game.GetInstance().IV);
 		// An id of 0 means the commander has not been set up yet. The first call registers the
 		// blood bar and adds it to the actor manager; later waves only refresh its HP.
-		if (component.id == 0)
+		if (captionData.id == 0)
 		{
-			component.id = id;
+			captionData.id = id;
 			HurtCalculate.GetInstance().AddHp(caption.name, hp);
-			component.CreateBloodBarSprite();
+			captionData.CreateBloodBarSprite();
 			MainUI.GetInstance().fightUI.AddActorToActorManager(caption);
 		}
 		else
@@ -456,9 +456,9 @@ public class DiDangQianXian : MonoBehaviour
 	{
 		// The score label is the only store of the score, so it must always hold an integer. Each
 		// call adds a random 5..9.
-		int num = int.Parse(scoring.text);
-		num += UnityEngine.Random.Range(5, 10);
-		scoring.text = num.ToString();
+		int score = int.Parse(scoring.text);
+		score += UnityEngine.Random.Range(5, 10);
+		scoring.text = score.ToString();
 	}
 
 	private void CreateArmyProtrait()
@@ -473,47 +473,47 @@ public class DiDangQianXian : MonoBehaviour
 			// DecreaseFightCount takes 9 off each time such a unit dies.
 			if (!unitInfo.isBuilding && unitInfo.fightCount >= 9)
 			{
-				DiBiArmyInfo item = default(DiBiArmyInfo);
-				item.buildPoint = unit.emergy;
-				item.id = tid;
-				item.protraitUI = ResourceLoadManage.GetInstance().CloneResource("Art/UI/Army/ArmyInfo6", Vector3.zero, Quaternion.identity) as GameObject;
+				DiBiArmyInfo armyInfo = default(DiBiArmyInfo);
+				armyInfo.buildPoint = unit.emergy;
+				armyInfo.id = tid;
+				armyInfo.protraitUI = ResourceLoadManage.GetInstance().CloneResource("Art/UI/Army/ArmyInfo6", Vector3.zero, Quaternion.identity) as GameObject;
 				// The cost shown and compared is decrypted once when the portrait is built;
 				// buildPoint keeps the encrypted form for SubPoint.
-				item.iPoint = int.Parse(Common.Decrypt(unit.emergy, Game.GetInstance().key, Game.GetInstance().IV));
+				armyInfo.iPoint = int.Parse(Common.Decrypt(unit.emergy, Game.GetInstance().key, Game.GetInstance().IV));
 				// type_detail 1/11, 2/12 and 3/13 each go to one tank class; every other value
 				// goes to the soldier list.
 				if (unit.type_detail == 1 || unit.type_detail == 11)
 				{
-					THList.Add(item);
-					item.protraitUI.transform.parent = THGrid.gameObject.transform;
+					THList.Add(armyInfo);
+					armyInfo.protraitUI.transform.parent = THGrid.gameObject.transform;
 				}
 				else if (unit.type_detail == 2 || unit.type_detail == 12)
 				{
-					TMList.Add(item);
-					item.protraitUI.transform.parent = TMGrid.gameObject.transform;
+					TMList.Add(armyInfo);
+					armyInfo.protraitUI.transform.parent = TMGrid.gameObject.transform;
 				}
 				else if (unit.type_detail == 3 || unit.type_detail == 13)
 				{
-					TLList.Add(item);
-					item.protraitUI.transform.parent = TLGrid.gameObject.transform;
+					TLList.Add(armyInfo);
+					armyInfo.protraitUI.transform.parent = TLGrid.gameObject.transform;
 				}
 				else
 				{
-					SList.Add(item);
-					item.protraitUI.transform.parent = SGrid.gameObject.transform;
+					SList.Add(armyInfo);
+					armyInfo.protraitUI.transform.parent = SGrid.gameObject.transform;
 				}
-				item.protraitUI.transform.localScale = Vector3.one;
+				armyInfo.protraitUI.transform.localScale = Vector3.one;
 				UnitRes unitRes = ResourceLoadManage.GetInstance().GetUnitRes(tid);
-				item.protraitUI.GetComponent<UISprite>().spriteName = unitRes.IconID.ToString();
-				UILabel component = Common.GetChild(item.protraitUI.transform, "Point").gameObject.GetComponent<UILabel>();
-				component.text = item.iPoint.ToString();
-				UILabel component2 = Common.GetChild(item.protraitUI.transform, "Zhanli").gameObject.GetComponent<UILabel>();
-				component2.text = GameLangrage.GetCharactor("98") + unit.power;
-				UIEventListener.Get(item.protraitUI).onClick = BuildArmy;
+				armyInfo.protraitUI.GetComponent<UISprite>().spriteName = unitRes.IconID.ToString();
+				UILabel pointLabel = Common.GetChild(armyInfo.protraitUI.transform, "Point").gameObject.GetComponent<UILabel>();
+				pointLabel.text = armyInfo.iPoint.ToString();
+				UILabel powerLabel = Common.GetChild(armyInfo.protraitUI.transform, "Zhanli").gameObject.GetComponent<UILabel>();
+				powerLabel.text = GameLangrage.GetCharactor("98") + unit.power;
+				UIEventListener.Get(armyInfo.protraitUI).onClick = BuildArmy;
 				// The portrait is named after the unit's tid, and BuildArmy parses this name back
 				// as the id.
-				item.protraitUI.name = tid.ToString();
-				item.protraitUI.SetActive(true);
+				armyInfo.protraitUI.name = tid.ToString();
+				armyInfo.protraitUI.SetActive(true);
 			}
 		}
 	}
@@ -576,45 +576,45 @@ public class DiDangQianXian : MonoBehaviour
 	/// </summary>
 	private List<DiBiArmyInfo> SortArmy(List<DiBiArmyInfo> armyList)
 	{
-		List<DiBiArmyInfo> list = new List<DiBiArmyInfo>();
-		List<DiBiArmyInfo> list2 = new List<DiBiArmyInfo>();
+		List<DiBiArmyInfo> affordableList = new List<DiBiArmyInfo>();
+		List<DiBiArmyInfo> blockedList = new List<DiBiArmyInfo>();
 		int point = GetPoint();
 		for (int i = 0; i < armyList.Count; i++)
 		{
 			if (point >= armyList[i].iPoint && !bornArmyIDList.Contains(armyList[i].id))
 			{
-				list.Add(armyList[i]);
+				affordableList.Add(armyList[i]);
 			}
 			else
 			{
-				list2.Add(armyList[i]);
+				blockedList.Add(armyList[i]);
 			}
 		}
-		list = SortCanBuildPoint(list);
-		list2 = SortCantBuildPoint(list2);
+		affordableList = SortCanBuildPoint(affordableList);
+		blockedList = SortCantBuildPoint(blockedList);
 		armyList.Clear();
-		for (int j = 0; j < list.Count; j++)
+		for (int j = 0; j < affordableList.Count; j++)
 		{
 			// Child 0 acts as a dimming overlay: hidden for deployable units and shown for blocked
 			// ones. Unparenting lets UpdateArmy re-add them in the new order before Reposition.
-			list[j].protraitUI.transform.GetChild(0).gameObject.SetActive(false);
-			list[j].protraitUI.transform.parent = null;
-			UIEventListener.Get(list[j].protraitUI).onClick = BuildArmy;
-			armyList.Add(list[j]);
+			affordableList[j].protraitUI.transform.GetChild(0).gameObject.SetActive(false);
+			affordableList[j].protraitUI.transform.parent = null;
+			UIEventListener.Get(affordableList[j].protraitUI).onClick = BuildArmy;
+			armyList.Add(affordableList[j]);
 		}
-		list.Clear();
-		for (int k = 0; k < list2.Count; k++)
+		affordableList.Clear();
+		for (int k = 0; k < blockedList.Count; k++)
 		{
-			list2[k].protraitUI.transform.GetChild(0).gameObject.SetActive(true);
-			list2[k].protraitUI.transform.parent = null;
-			armyList.Add(list2[k]);
+			blockedList[k].protraitUI.transform.GetChild(0).gameObject.SetActive(true);
+			blockedList[k].protraitUI.transform.parent = null;
+			armyList.Add(blockedList[k]);
 			Transform child;
 			// A blocked unit shows a label saying either that it is already deployed or that
 			// points are too short, and its click handler is removed so BuildArmy cannot fire for
 			// it.
-			if (bornArmyIDList.Contains(list2[k].id))
+			if (bornArmyIDList.Contains(blockedList[k].id))
 			{
-				child = Common.GetChild(list2[k].protraitUI.transform, "PointMsg");
+				child = Common.GetChild(blockedList[k].protraitUI.transform, "PointMsg");
 				if (child != null)
 				{
 					child.gameObject.GetComponent<UILabel>().text = GameLangrage.GetCharactor("385");
@@ -622,15 +622,15 @@ public class DiDangQianXian : MonoBehaviour
 			}
 			else
 			{
-				child = Common.GetChild(list2[k].protraitUI.transform, "PointMsg");
+				child = Common.GetChild(blockedList[k].protraitUI.transform, "PointMsg");
 				if (child != null)
 				{
 					child.gameObject.GetComponent<UILabel>().text = GameLangrage.GetCharactor("384");
 				}
 			}
-			UIEventListener.Get(list2[k].protraitUI).onClick = null;
+			UIEventListener.Get(blockedList[k].protraitUI).onClick = null;
 		}
-		list2.Clear();
+		blockedList.Clear();
 		return armyList;
 	}
 
@@ -656,7 +656,7 @@ public class DiDangQianXian : MonoBehaviour
 
 	private void BuildArmy(GameObject army)
 	{
-		int num = int.Parse(army.name);
+		int armyID = int.Parse(army.name);
 		// No more than five units may be deployed at once; once five are out, the panel closes
 		// without spawning.
 		if (bornArmyIDList.Count >= 5)
@@ -668,7 +668,7 @@ public class DiDangQianXian : MonoBehaviour
 		{
 			// A unit whose id is already deployed cannot be deployed again until
 			// RemoveBornArmyIDList frees it.
-			if (bornArmyIDList.Contains(num))
+			if (bornArmyIDList.Contains(armyID))
 			{
 				return;
 			}
@@ -678,19 +678,19 @@ public class DiDangQianXian : MonoBehaviour
 			{
 				for (int i = 0; i < THList.Count; i++)
 				{
-					if (!THList[i].id.Equals(num))
+					if (!THList[i].id.Equals(armyID))
 					{
 						continue;
 					}
 					FightUI fightUI = MainUI.GetInstance().fightUI;
-					List<Transform> list = bornPoints;
+					List<Transform> bornPointList = bornPoints;
 					// index goes round the spawn points; after a spawn it is wrapped back to 0 at
 					// 5, so bornPoints needs at least MaxBornPointNumber entries.
-					int num2 = index;
-					index = num2 + 1;
-					fightUI.CreatePlayerActor(list[num2].position, num, true);
+					int pointIndex = index;
+					index = pointIndex + 1;
+					fightUI.CreatePlayerActor(bornPointList[pointIndex].position, armyID, true);
 					SubPoint(THList[i].buildPoint);
-					bornArmyIDList.Add(num);
+					bornArmyIDList.Add(armyID);
 					break;
 				}
 			}
@@ -698,17 +698,17 @@ public class DiDangQianXian : MonoBehaviour
 			{
 				for (int j = 0; j < TMList.Count; j++)
 				{
-					if (!TMList[j].id.Equals(num))
+					if (!TMList[j].id.Equals(armyID))
 					{
 						continue;
 					}
 					FightUI fightUI2 = MainUI.GetInstance().fightUI;
-					List<Transform> list = bornPoints;
-					int num2 = index;
-					index = num2 + 1;
-					fightUI2.CreatePlayerActor(list[num2].position, num, true);
+					List<Transform> bornPointList = bornPoints;
+					int pointIndex = index;
+					index = pointIndex + 1;
+					fightUI2.CreatePlayerActor(bornPointList[pointIndex].position, armyID, true);
 					SubPoint(TMList[j].buildPoint);
-					bornArmyIDList.Add(num);
+					bornArmyIDList.Add(armyID);
 					break;
 				}
 			}
@@ -716,17 +716,17 @@ public class DiDangQianXian : MonoBehaviour
 			{
 				for (int k = 0; k < TLList.Count; k++)
 				{
-					if (!TLList[k].id.Equals(num))
+					if (!TLList[k].id.Equals(armyID))
 					{
 						continue;
 					}
 					FightUI fightUI3 = MainUI.GetInstance().fightUI;
-					List<Transform> list = bornPoints;
-					int num2 = index;
-					index = num2 + 1;
-					fightUI3.CreatePlayerActor(list[num2].position, num, true);
+					List<Transform> bornPointList = bornPoints;
+					int pointIndex = index;
+					index = pointIndex + 1;
+					fightUI3.CreatePlayerActor(bornPointList[pointIndex].position, armyID, true);
 					SubPoint(TLList[k].buildPoint);
-					bornArmyIDList.Add(num);
+					bornArmyIDList.Add(armyID);
 					break;
 				}
 			}
@@ -734,17 +734,17 @@ public class DiDangQianXian : MonoBehaviour
 			{
 				for (int l = 0; l < SList.Count; l++)
 				{
-					if (!SList[l].id.Equals(num))
+					if (!SList[l].id.Equals(armyID))
 					{
 						continue;
 					}
 					FightUI fightUI4 = MainUI.GetInstance().fightUI;
-					List<Transform> list = bornPoints;
-					int num2 = index;
-					index = num2 + 1;
-					fightUI4.CreatePlayerActor(list[num2].position, num, true);
+					List<Transform> bornPointList = bornPoints;
+					int pointIndex = index;
+					index = pointIndex + 1;
+					fightUI4.CreatePlayerActor(bornPointList[pointIndex].position, armyID, true);
 					SubPoint(SList[l].buildPoint);
-					bornArmyIDList.Add(num);
+					bornArmyIDList.Add(armyID);
 					break;
 				}
 			}
@@ -773,15 +773,15 @@ public class DiDangQianXian : MonoBehaviour
 	/// </summary>
 	public void SubPoint(byte[] bPoint)
 	{
-		int num = int.Parse(Common.Decrypt(bPoint, Game.GetInstance().key, Game.GetInstance().IV));
-		int num2 = GetPoint();
-		num2 -= num;
-		if (num2 >= 99)
+		int cost = int.Parse(Common.Decrypt(bPoint, Game.GetInstance().key, Game.GetInstance().IV));
+		int points = GetPoint();
+		points -= cost;
+		if (points >= 99)
 		{
-			num2 = 99;
+			points = 99;
 		}
-		point = Common.Encrypt(num2.ToString(), Game.GetInstance().key, Game.GetInstance().IV);
-		CurrentPointLabel.text = num2.ToString();
+		point = Common.Encrypt(points.ToString(), Game.GetInstance().key, Game.GetInstance().IV);
+		CurrentPointLabel.text = points.ToString();
 	}
 
 	/// <summary>
@@ -789,14 +789,14 @@ public class DiDangQianXian : MonoBehaviour
 	/// </summary>
 	public void AddPoint(int iPoint)
 	{
-		int num = GetPoint();
-		num += iPoint;
-		if (num >= 99)
+		int points = GetPoint();
+		points += iPoint;
+		if (points >= 99)
 		{
-			num = 99;
+			points = 99;
 		}
-		point = Common.Encrypt(num.ToString(), Game.GetInstance().key, Game.GetInstance().IV);
-		CurrentPointLabel.text = num.ToString();
+		point = Common.Encrypt(points.ToString(), Game.GetInstance().key, Game.GetInstance().IV);
+		CurrentPointLabel.text = points.ToString();
 	}
 
 	public void CheckUserGuide()
@@ -980,16 +980,16 @@ public class DiDangQianXian : MonoBehaviour
 
 	public void ShowPaTaWin()
 	{
-		PataFightWin component = fightWin.gameObject.GetComponent<PataFightWin>();
+		PataFightWin winPanel = fightWin.gameObject.GetComponent<PataFightWin>();
 		PataFightResInfo info = default(PataFightResInfo);
 		info.GoupaiCount = LevelData.GetInstance().resistFightResultResponse.token;
 		info.StarCount = 3;
 		info.itemList = new List<PataFightResInfo.ItemInfo>();
-		component.SetFightInfo(info);
+		winPanel.SetFightInfo(info);
 		fightWin.gameObject.SetActive(true);
-		component.SetInfo();
-		component.SetDeadUnitIDList(deadUnitIDList);
-		StartCoroutine(component.ShowFightWin());
+		winPanel.SetInfo();
+		winPanel.SetDeadUnitIDList(deadUnitIDList);
+		StartCoroutine(winPanel.ShowFightWin());
 		FightLevel.GetInstance().SectionOver();
 	}
 
@@ -1005,11 +1005,11 @@ public class DiDangQianXian : MonoBehaviour
 			Unit unitInfo = CampData.GetInstance().GetUnitInfo2(deadUnitSIDList[i]);
 			if (unitInfo.id != "0")
 			{
-				int num = CampBuildingData.GetInstance().GetUnitInfo(unitInfo.tid).fightCount;
-				num -= 9;
-				unitInfo.number = Common.Encrypt(num.ToString(), Game.GetInstance().key, Game.GetInstance().IV);
+				int fightCount = CampBuildingData.GetInstance().GetUnitInfo(unitInfo.tid).fightCount;
+				fightCount -= 9;
+				unitInfo.number = Common.Encrypt(fightCount.ToString(), Game.GetInstance().key, Game.GetInstance().IV);
 				CampData.GetInstance().SetUnitInfo(unitInfo);
-				CampBuildingData.GetInstance().UpdateFightCount(unitInfo.id, num);
+				CampBuildingData.GetInstance().UpdateFightCount(unitInfo.id, fightCount);
 			}
 		}
 	}
@@ -1044,9 +1044,9 @@ public class DiDangQianXian : MonoBehaviour
 
 	public void UpdateProtocol(IMessageReflectiveParaInterface para)
 	{
-		int cMD = para.CMD;
+		int cmd = para.CMD;
 		// Message 10010 starts the next round's countdown without creating gift armies.
-		if (cMD == 10010)
+		if (cmd == 10010)
 		{
 			StartRound();
 		}

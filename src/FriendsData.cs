@@ -841,17 +841,17 @@ public class FriendsData
     /// </summary>
     public void CheckRedPoint()
     {
-        bool flag = false;
+        bool showRedPoint = false;
         if (aOrdFriendsList.Count > 0)
         {
-            flag = true;
+            showRedPoint = true;
         }
         else
         {
-            flag = false;
+            showRedPoint = false;
         }
 
-        this.friendDataReflctive.ShowRedPoint = flag;
+        this.friendDataReflctive.ShowRedPoint = showRedPoint;
         // 10009 is the fixed command number that listeners use for the badge update.
         this.friendDataReflctive.CMD = 10009;
         ProtocolMessage.GetInstance().Notice(this.friendDataReflctive);

@@ -129,19 +129,19 @@ public class HurtCalculate : MonoBehaviour {
 		} else {
 			bBaoji = isBaoji;
 		}
-		bool flag = true;
+		bool applyFightCountScaling = true;
 		// The scaling below applies only to attackers with a serverID and outside new-player,
 		// stadium and PVP levels.
 		if (attData.serverID != string.Empty){
 			// 除了活动以外都需要进行几率判定 activity 
 			if (FightLevel.GetInstance().levelType == FightLevel.LevelType.NEWPLAYER) {
-				flag = false;
+				applyFightCountScaling = false;
 			} else if (FightLevel.GetInstance().levelType == FightLevel.LevelType.STADIUM) {
-				flag = false;
+				applyFightCountScaling = false;
 			} else if (FightLevel.GetInstance().levelType == FightLevel.LevelType.PVP) {
-				flag = false;
+				applyFightCountScaling = false;
 			}
-			if (flag) {
+			if (applyFightCountScaling) {
 				Unit unit = CampData.GetInstance().GetUnitInfo2(attData.serverID);				
 				if (unit.id != "0") {
 					UnitInfo unitB = CampBuildingData.GetInstance().GetUnitInfo(unit.tid);
@@ -279,34 +279,34 @@ public class HurtCalculate : MonoBehaviour {
 			// 每帧进行5次运算
 			for(int i = 0; i < DeltaDamageCalculate; i++){
 				if (damageCalculateList.Count > 0) {
-					DamageItem item = damageCalculateList.First.Value;
-					if (item.skillHp != 0) {
-						if (item.deAttObj != null) {
-							ArmyData ade = item.deAttObj.GetComponent<ArmyData>();
+					DamageItem damageItem = damageCalculateList.First.Value;
+					if (damageItem.skillHp != 0) {
+						if (damageItem.deAttObj != null) {
+							ArmyData ade = damageItem.deAttObj.GetComponent<ArmyData>();
 							if (ade.isDie){
 								damageCalculateList.RemoveFirst();
-								Destroy(item);
+								Destroy(damageItem);
 								continue;
 							}
 							int hp = GetHp(ade.name);
 							// skillHp is changed in place, so it must only be divided once, just
 							// before the item is removed.
-							item.skillHp /= item.averageCount;							
+							damageItem.skillHp /= damageItem.averageCount;							
 							if (FightLevel.GetInstance().levelType.Equals(FightLevel.LevelType.PVP)){
 								// In PVP, skill HP changes go to the other side instead of being
 								// applied here: NPC skills only from the host, player skills only
 								// from their owner.
-								if (item.skillPid == "npc") {
+								if (damageItem.skillPid == "npc") {
 									// PVP NPC血量
 									if (PVPSystem.GetInstance().IsHost) {
-										PVPSystem.GetInstance().SendHurtOperator(null, ade.name, ade.serverID, item.skillHp, false, item.skillID, item.damageType, item.fireTimes);
+										PVPSystem.GetInstance().SendHurtOperator(null, ade.name, ade.serverID, damageItem.skillHp, false, damageItem.skillID, damageItem.damageType, damageItem.fireTimes);
 									}
-								} else if (item.skillPid == Game.GetInstance().Pid){
+								} else if (damageItem.skillPid == Game.GetInstance().Pid){
 									// PVP 玩家血量
-									PVPSystem.GetInstance().SendHurtOperator(null, ade.name, ade.serverID, item.skillHp, false, item.skillID, item.damageType, item.fireTimes);
+									PVPSystem.GetInstance().SendHurtOperator(null, ade.name, ade.serverID, damageItem.skillHp, false, damageItem.skillID, damageItem.damageType, damageItem.fireTimes);
 								}
 							} else {								
-								hp += item.skillHp;
+								hp += damageItem.skillHp;
 								if (hp < 0){
 									hp = 0;
 								}
@@ -314,44 +314,44 @@ public class HurtCalculate : MonoBehaviour {
 									hp = ade.hp;
 								}
 								AddHp(ade.name, hp);
-								ade.RemainHP(hp, item.damageType, null, false);
+								ade.RemainHP(hp, damageItem.damageType, null, false);
 							}
 						}
 						damageCalculateList.RemoveFirst();
-						Destroy(item);
+						Destroy(damageItem);
 						continue;
 					}
-					if (item.attObj == null || item.deAttObj == null){
+					if (damageItem.attObj == null || damageItem.deAttObj == null){
 						damageCalculateList.RemoveFirst();
-						Destroy(item);
+						Destroy(damageItem);
 						continue;
 					}
-					ArmyData atte = item.attObj.GetComponent<ArmyData>();
-					ArmyData de = item.deAttObj.GetComponent<ArmyData>();
+					ArmyData atte = damageItem.attObj.GetComponent<ArmyData>();
+					ArmyData de = damageItem.deAttObj.GetComponent<ArmyData>();
 					if (de == null) {
 						damageCalculateList.RemoveFirst();
-						Destroy(item);
+						Destroy(damageItem);
 						continue;
 					}
 					if (de.isDie){
 						damageCalculateList.RemoveFirst();
-						Destroy(item);
+						Destroy(damageItem);
 						continue;
 					}
 					int damage = 0;
-					if (item.useSvrID){
-						damage = CalculateDamage(atte.serverID.ToString(), atte, de.serverID.ToString(), de, item.needCulcuBaoji, item.Baoji);
+					if (damageItem.useSvrID){
+						damage = CalculateDamage(atte.serverID.ToString(), atte, de.serverID.ToString(), de, damageItem.needCulcuBaoji, damageItem.Baoji);
 					}
 					else {
-						damage = CalculateDamage(atte.id.ToString(), atte, de.id.ToString(), de, item.needCulcuBaoji, item.Baoji);
+						damage = CalculateDamage(atte.id.ToString(), atte, de.id.ToString(), de, damageItem.needCulcuBaoji, damageItem.Baoji);
 					}
 					// The damage is split over the attacker's attackTimes and the item's
 					// averageCount; 100 damage with 2 attacks and count 1 gives 50 per hit.
-					float avgDamge = (float)damage / (float)(atte.attackTimes * item.averageCount);
+					float avgDamge = (float)damage / (float)(atte.attackTimes * damageItem.averageCount);
 					// Back attacks do double damage and are shown as critical.
-					if (item.isBack){
+					if (damageItem.isBack){
 						avgDamge *= 2f;
-						item.Baoji = true;
+						damageItem.Baoji = true;
 					}
 					damage = Mathf.FloorToInt(avgDamge);
 					if (damage < 1){
@@ -360,7 +360,7 @@ public class HurtCalculate : MonoBehaviour {
 					// In PVP the negative damage goes to the other side and local HP is left as it
 					// is.
 					if (FightLevel.GetInstance().levelType.Equals(FightLevel.LevelType.PVP)){
-						PVPSystem.GetInstance().SendHurtOperator(item.attObj, de.name, de.serverID, damage * -1, item.Baoji, 0, item.damageType, item.fireTimes);
+						PVPSystem.GetInstance().SendHurtOperator(damageItem.attObj, de.name, de.serverID, damage * -1, damageItem.Baoji, 0, damageItem.damageType, damageItem.fireTimes);
 					}
 					else {
 						int hp = GetHp(de.name);
@@ -370,11 +370,11 @@ public class HurtCalculate : MonoBehaviour {
 							hp = 0;
 						}
 						AddHp(de.name, hp);
-						de.RemainHP(hp, item.damageType, item.attObj, false);
-						MainUI.GetInstance().fightUI.ShowHurtNumber(de.gameObject.transform.position, damage, item.Baoji);
+						de.RemainHP(hp, damageItem.damageType, damageItem.attObj, false);
+						MainUI.GetInstance().fightUI.ShowHurtNumber(de.gameObject.transform.position, damage, damageItem.Baoji);
 					}
 					damageCalculateList.RemoveFirst();
-					Destroy(item);
+					Destroy(damageItem);
 				}
 				else {
 					break;

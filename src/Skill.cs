@@ -238,9 +238,9 @@ public class Skill
 	{
 		for(int i=0;i<effectsList.Count;i++)
 		{
-			EffectsComponent component = effectsList[i];
-			component.isuse = false;
-			effectsList[i] = component;
+			EffectsComponent effect = effectsList[i];
+			effect.isuse = false;
+			effectsList[i] = effect;
 		}
 	}
 	
@@ -248,9 +248,9 @@ public class Skill
 	{
 		for(int i=0;i<hitsList.Count;i++)
 		{
-			HitsComponent component = hitsList[i];
-			component.isuse = false;
-			hitsList[i] = component;
+			HitsComponent hit = hitsList[i];
+			hit.isuse = false;
+			hitsList[i] = hit;
 		}
 	}
 	
@@ -258,9 +258,9 @@ public class Skill
 	{
 		for(int i=0;i<gameObjectList.Count;i++)
 		{
-			GameObjectComponent component = gameObjectList[i];
-			component.isuse = false;
-			gameObjectList[i] = component;
+			GameObjectComponent gameObjectComponent = gameObjectList[i];
+			gameObjectComponent.isuse = false;
+			gameObjectList[i] = gameObjectComponent;
 		}
 	}
 	
@@ -268,9 +268,9 @@ public class Skill
 	{
 		for(int i=0;i<selectPointList.Count;i++)
 		{
-			SelectPointComponent component = selectPointList[i];
-			component.isUse = false;
-			selectPointList[i] = component;
+			SelectPointComponent selectPointComponent = selectPointList[i];
+			selectPointComponent.isUse = false;
+			selectPointList[i] = selectPointComponent;
 		}
 	}
 	
@@ -396,34 +396,34 @@ public class Skill
 				{
 					if(elapseTime <= gameObjectList[i].endtime)
 					{
-						GameObjectComponent component = gameObjectList[i];
-						if(component.resname != string.Empty)
+						GameObjectComponent activeObject = gameObjectList[i];
+						if(activeObject.resname != string.Empty)
 						{
-							Vector3 startPos = component.startpos;
-							Vector3 endPos = component.endpos;
+							Vector3 startPos = activeObject.startpos;
+							Vector3 endPos = activeObject.endpos;
 							// With needselectpoint the positions are offsets from the use point.
-							if(component.needselectpoint)
+							if(activeObject.needselectpoint)
 							{
 							 	startPos+=new Vector3(usePoint.x,usePoint.y,usePoint.z);
 							 	endPos+=new Vector3(usePoint.x,usePoint.y,usePoint.z);
 							}
-							if(component.res == null)
+							if(activeObject.res == null)
 							{
-								component.res = ResourceLoadManage.GetInstance().CloneResource2(component.resname,startPos,Quaternion.identity) as GameObject;
-								if(component.res != null)
+								activeObject.res = ResourceLoadManage.GetInstance().CloneResource2(activeObject.resname,startPos,Quaternion.identity) as GameObject;
+								if(activeObject.res != null)
 								{
-									component.res.transform.LookAt(endPos);
+									activeObject.res.transform.LookAt(endPos);
 								}
 							}
 							
-							if(component.res != null)
+							if(activeObject.res != null)
 							{
 								// With time 1, endtime 3 and 2 seconds elapsed, lerp is 0.5 and
 								// the object sits halfway.
-								float lerp = Mathf.InverseLerp(component.time,component.endtime,elapseTime);
-								component.res.transform.position = Vector3.Lerp(startPos,endPos,lerp);
+								float lerp = Mathf.InverseLerp(activeObject.time,activeObject.endtime,elapseTime);
+								activeObject.res.transform.position = Vector3.Lerp(startPos,endPos,lerp);
 							}
-							gameObjectList[i] = component;
+							gameObjectList[i] = activeObject;
 						}
 					}
 				}
@@ -435,14 +435,14 @@ public class Skill
 			{
 				if(elapseTime >= gameObjectList[i].endtime)
 				{
-					GameObjectComponent component = gameObjectList[i];
-					if(component.res != null)
+					GameObjectComponent expiredObject = gameObjectList[i];
+					if(expiredObject.res != null)
 					{
-						GameObject.Destroy(component.res);
-						component.res = null;
+						GameObject.Destroy(expiredObject.res);
+						expiredObject.res = null;
 					}
-					component.isuse = true;
-					gameObjectList[i] = component;
+					expiredObject.isuse = true;
+					gameObjectList[i] = expiredObject;
 				}
 			}
 		}
@@ -467,9 +467,9 @@ public class Skill
 					{
 						ramdomPoints.Add(Common.CreateRamdomSkillEffectPoint(selectPointList[i].radius,usePoint,selectPointList[i].subRadius));
 					}
-					SelectPointComponent component = selectPointList[i];
-					component.isUse = true;
-					selectPointList[i] = component;
+					SelectPointComponent usedSelectPoint = selectPointList[i];
+					usedSelectPoint.isUse = true;
+					selectPointList[i] = usedSelectPoint;
 				}
 			}
 		}
@@ -479,8 +479,8 @@ public class Skill
 	{
 		for(int i = 0;i < effectsList.Count;i++)
 		{
-			EffectsComponent component = effectsList[i];
-			if(!component.isuse)
+			EffectsComponent effect = effectsList[i];
+			if(!effect.isuse)
 			{
 				// A time of 0 means the effect never fires.
 				if(effectsList[i].time != 0)
@@ -493,11 +493,11 @@ public class Skill
 							// and flies to the point.
 							if(effectsList[i].flydirection != Vector3.zero)
 							{
-								GameObject obj = ShowEffect(ramdomPoints[ramdomNumber] + effectsList[i].reltivetransform,effectsList[i].effectName);
-								if(obj != null)
+								GameObject flyEffect = ShowEffect(ramdomPoints[ramdomNumber] + effectsList[i].reltivetransform,effectsList[i].effectName);
+								if(flyEffect != null)
 								{
-									obj.transform.LookAt(ramdomPoints[ramdomNumber]);									
-									BulletManager.GetInstance().CreateFlySkillEffect(BULLETTYPE.SKILL,obj,ramdomPoints[ramdomNumber],skillid,effectsList[i].name,effectsList[i].movespeed,pid);
+									flyEffect.transform.LookAt(ramdomPoints[ramdomNumber]);									
+									BulletManager.GetInstance().CreateFlySkillEffect(BULLETTYPE.SKILL,flyEffect,ramdomPoints[ramdomNumber],skillid,effectsList[i].name,effectsList[i].movespeed,pid);
 								}
 								ramdomNumber++;
 							}
@@ -516,12 +516,12 @@ public class Skill
                                     postion = ramdomPoints[ramdomNumber]+dir * effectsList[i].reltivedistance;
                                  }
  
-								GameObject obj = ShowEffect(postion,effectsList[i].effectName);
-								if(obj != null)
+								GameObject flyEffect = ShowEffect(postion,effectsList[i].effectName);
+								if(flyEffect != null)
 								{
 
-									obj.transform.LookAt(ramdomPoints[ramdomNumber]);
-									BulletManager.GetInstance().CreateFlySkillEffect(BULLETTYPE.SKILL,obj,ramdomPoints[ramdomNumber],skillid,effectsList[i].name,effectsList[i].movespeed,pid);
+									flyEffect.transform.LookAt(ramdomPoints[ramdomNumber]);
+									BulletManager.GetInstance().CreateFlySkillEffect(BULLETTYPE.SKILL,flyEffect,ramdomPoints[ramdomNumber],skillid,effectsList[i].name,effectsList[i].movespeed,pid);
 								}
 								ramdomNumber++;
 							}
@@ -555,9 +555,9 @@ public class Skill
 						}
 						
 						// Marked used even when neither branch above spawned anything.
-						EffectsComponent component1 = effectsList[i];
-						component1.isuse = true;
-						effectsList[i] = component1;
+						EffectsComponent usedEffect = effectsList[i];
+						usedEffect.isuse = true;
+						effectsList[i] = usedEffect;
 					}
 				}
 			}
@@ -572,8 +572,8 @@ public class Skill
 	{
 		for(int i = 0; i < hitsList.Count; i++)
 		{
-			HitsComponent component = hitsList[i];
-			if(!component.isuse)
+			HitsComponent hit = hitsList[i];
+			if(!hit.isuse)
 			{
 				if(hitsList[i].time != 0)
 				{
@@ -676,9 +676,9 @@ public class Skill
 									}
 								}
 							}
-							HitsComponent component1 = hitsList[i];
-							component1.isuse = true;
-							hitsList[i] = component1;
+							HitsComponent usedHit = hitsList[i];
+							usedHit.isuse = true;
+							hitsList[i] = usedHit;
 						}
 					}
 				}
@@ -695,20 +695,20 @@ public class Skill
         string res=string.Empty; 
         int deleteTime = 0; 
         Table.GetResourceTableInfo(effectName,out res,out deleteTime); 
-		GameObject obj = ResourceLoadManage.GetInstance().CloneResource(res,pos,Quaternion.identity) as GameObject;
-		if(obj != null)
+		GameObject effectObject = ResourceLoadManage.GetInstance().CloneResource(res,pos,Quaternion.identity) as GameObject;
+		if(effectObject != null)
 		{
 			if (audioName != string.Empty)
 			{
-				AudioSource source = obj.AddComponent<AudioSource>();
+				AudioSource source = effectObject.AddComponent<AudioSource>();
 				source.loop = false;
 				source.clip = AudioManager.GetInstance().AddAudioClip(audioName);
 				source.Play();
 			}
-			skillUseGameObjectList.Add(obj);
+			skillUseGameObjectList.Add(effectObject);
 		}
 		
-		return obj;
+		return effectObject;
 		
 	}
 	

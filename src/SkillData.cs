@@ -93,9 +93,9 @@ public class SkillData
 
     private bool ContainSkill(int skillID)
     {
-        foreach (SkillItem item in this.skillList)
+        foreach (SkillItem skill in this.skillList)
         {
-            if (item.sid == skillID)
+            if (skill.sid == skillID)
             {
                 return true;
             }
@@ -190,11 +190,11 @@ public class SkillData
             this.ResetCarrySkillID();
             if (response.skills != null)
             {
-                int num2 = 0;
-                while (num2 < response.skills.Count)
+                int skillIndex = 0;
+                while (skillIndex < response.skills.Count)
                 {
-                    this.AddSkill(response.skills[num2]);
-                    num2++;
+                    this.AddSkill(response.skills[skillIndex]);
+                    skillIndex++;
                 }
             }
             // Sorting replaces the list object, so lists got earlier from GetSkillList no longer
@@ -264,11 +264,11 @@ public class SkillData
             // Assumes ress has at least one entry and that the first entry is gold; an empty ress
             // throws here.
             GameData.GetInstance().Gold = response.ress[0].count;
-            int num2 = 0;
-            while (num2 < response.items.Count)
+            int itemIndex = 0;
+            while (itemIndex < response.items.Count)
             {
-                ItemData.GetInstance().UpdateItemTyID(response.items[num2].id, response.items[num2].count);
-                num2++;
+                ItemData.GetInstance().UpdateItemTyID(response.items[itemIndex].id, response.items[itemIndex].count);
+                itemIndex++;
             }
             this.skillDataReflctive.CMD = cmd;
             this.skillDataReflctive.ID = response.sid;
@@ -318,9 +318,9 @@ public class SkillData
     /// </summary>
     public bool ResloveSkill()
     {
-        foreach (SkillItem item in this.skillList)
+        foreach (SkillItem skill in this.skillList)
         {
-            if (item.lv > 0)
+            if (skill.lv > 0)
             {
                 return true;
             }

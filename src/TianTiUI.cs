@@ -110,18 +110,18 @@ public class TianTiUI : UnityEngine.MonoBehaviour, ISystemInterfaceUI
 		{
 			for (int i = 0; i < tianTiTableInfo.Count; i++)
 			{
-				UnityEngine.GameObject gameObject = ResourceLoadManage.GetInstance().CloneResource("Art/UI/Award/TianTiAwardItem", UnityEngine.Vector3.zero, UnityEngine.Quaternion.identity) as UnityEngine.GameObject;
-				gameObject.transform.parent = this.ruleGrid.gameObject.transform;
-				Common.ObjectReSet(gameObject);
-				gameObject.GetComponent<TianTiAwardItem>().SetData(tianTiTableInfo[i]);
-				this.ruleAwardItems.Add(gameObject);
+				UnityEngine.GameObject awardItemObject = ResourceLoadManage.GetInstance().CloneResource("Art/UI/Award/TianTiAwardItem", UnityEngine.Vector3.zero, UnityEngine.Quaternion.identity) as UnityEngine.GameObject;
+				awardItemObject.transform.parent = this.ruleGrid.gameObject.transform;
+				Common.ObjectReSet(awardItemObject);
+				awardItemObject.GetComponent<TianTiAwardItem>().SetData(tianTiTableInfo[i]);
+				this.ruleAwardItems.Add(awardItemObject);
 			}
 			for (int j = 0; j < this.ruleAwardItems.Count; j++)
 			{
-				TianTiAwardItem component = this.ruleAwardItems[j].GetComponent<TianTiAwardItem>();
-				for (int k = 0; k < component.itemSpriteList.Count; k++)
+				TianTiAwardItem awardItem = this.ruleAwardItems[j].GetComponent<TianTiAwardItem>();
+				for (int k = 0; k < awardItem.itemSpriteList.Count; k++)
 				{
-					Tips.GetInstance().Register(component.itemSpriteList[k].gameObject.name);
+					Tips.GetInstance().Register(awardItem.itemSpriteList[k].gameObject.name);
 				}
 			}
 		}
@@ -164,17 +164,17 @@ public class TianTiUI : UnityEngine.MonoBehaviour, ISystemInterfaceUI
 		this.junxianLabel.text = PVPData.GetInstance().GetTianTiLevelName(GameData.GetInstance().MilitaryRank);
 		Tips.GetInstance().Clear();
 		// At the top rank there is no next rank, so the label is hidden. Otherwise GetNextRankInfo
-		// fills num and text through ref.
+		// fills pointsToNextRank and nextRankName through ref.
 		if (PVPData.GetInstance().IsTopstRank(GameData.GetInstance().MilitaryRank))
 		{
 			this.nextJunxianLabel.gameObject.SetActive(false);
 		}
 		else
 		{
-			int num = 0;
-			string text = string.Empty;
-			PVPData.GetInstance().GetNextRankInfo(GameData.GetInstance().TianTiPoint, GameData.GetInstance().MilitaryRank, ref num, ref text);
-			this.nextJunxianLabel.text = string.Format(GameLangrage.GetCharactor("676"), num, text);
+			int pointsToNextRank = 0;
+			string nextRankName = string.Empty;
+			PVPData.GetInstance().GetNextRankInfo(GameData.GetInstance().TianTiPoint, GameData.GetInstance().MilitaryRank, ref pointsToNextRank, ref nextRankName);
+			this.nextJunxianLabel.text = string.Format(GameLangrage.GetCharactor("676"), pointsToNextRank, nextRankName);
 			this.nextJunxianLabel.gameObject.SetActive(true);
 		}
 		// Hide every slot first, so slots beyond this rank's award count stay hidden.
@@ -209,10 +209,10 @@ public class TianTiUI : UnityEngine.MonoBehaviour, ISystemInterfaceUI
 		{
 			for (int k = 0; k < this.ruleAwardItems.Count; k++)
 			{
-				TianTiAwardItem component = this.ruleAwardItems[k].GetComponent<TianTiAwardItem>();
-				for (int l = 0; l < component.itemSpriteList.Count; l++)
+				TianTiAwardItem awardItem = this.ruleAwardItems[k].GetComponent<TianTiAwardItem>();
+				for (int l = 0; l < awardItem.itemSpriteList.Count; l++)
 				{
-					Tips.GetInstance().Register(component.itemSpriteList[l].gameObject.name);
+					Tips.GetInstance().Register(awardItem.itemSpriteList[l].gameObject.name);
 				}
 			}
 		}
@@ -286,13 +286,13 @@ public class TianTiUI : UnityEngine.MonoBehaviour, ISystemInterfaceUI
 		{
 			for (int j = 0; j < PVPData.GetInstance().getLadderHistoryResponse.battles.Count; j++)
 			{
-				UnityEngine.GameObject gameObject = ResourceLoadManage.GetInstance().CloneResource("Art/UI/TianTi/TianTiResItem", UnityEngine.Vector3.zero, UnityEngine.Quaternion.identity) as UnityEngine.GameObject;
-				if (gameObject != null)
+				UnityEngine.GameObject historyItemObject = ResourceLoadManage.GetInstance().CloneResource("Art/UI/TianTi/TianTiResItem", UnityEngine.Vector3.zero, UnityEngine.Quaternion.identity) as UnityEngine.GameObject;
+				if (historyItemObject != null)
 				{
-					gameObject.transform.parent = this.historyGrid.gameObject.transform;
-					Common.ObjectReSet(gameObject);
-					gameObject.GetComponent<TianTiHsiItem>().SetData(PVPData.GetInstance().getLadderHistoryResponse.battles[j]);
-					this.historyItems.Add(gameObject);
+					historyItemObject.transform.parent = this.historyGrid.gameObject.transform;
+					Common.ObjectReSet(historyItemObject);
+					historyItemObject.GetComponent<TianTiHsiItem>().SetData(PVPData.GetInstance().getLadderHistoryResponse.battles[j]);
+					this.historyItems.Add(historyItemObject);
 				}
 			}
 			// With fewer than 3 rows, the panel fill range is set to the actual row count.
@@ -397,13 +397,13 @@ public class TianTiUI : UnityEngine.MonoBehaviour, ISystemInterfaceUI
 
 	private void CreateRankItem(string name, string icon, int score, int mrank, int rank, int level, int vip, string serverName)
 	{
-		UnityEngine.GameObject gameObject = ResourceLoadManage.GetInstance().CloneResource("Art/UI/TianTi/TianTiRankItem", UnityEngine.Vector3.zero, UnityEngine.Quaternion.identity) as UnityEngine.GameObject;
-		if (gameObject != null)
+		UnityEngine.GameObject rankItemObject = ResourceLoadManage.GetInstance().CloneResource("Art/UI/TianTi/TianTiRankItem", UnityEngine.Vector3.zero, UnityEngine.Quaternion.identity) as UnityEngine.GameObject;
+		if (rankItemObject != null)
 		{
-			gameObject.transform.parent = this.rankGrid.gameObject.transform;
-			Common.ObjectReSet(gameObject);
-			gameObject.GetComponent<TianTiRankItem>().SetData(rank, icon, vip, name, level, score, serverName);
-			this.rankItems.Add(gameObject);
+			rankItemObject.transform.parent = this.rankGrid.gameObject.transform;
+			Common.ObjectReSet(rankItemObject);
+			rankItemObject.GetComponent<TianTiRankItem>().SetData(rank, icon, vip, name, level, score, serverName);
+			this.rankItems.Add(rankItemObject);
 		}
 	}
 
@@ -416,7 +416,7 @@ public class TianTiUI : UnityEngine.MonoBehaviour, ISystemInterfaceUI
 	}
 
 	/// <summary>
-	/// flag is true when every lineup slot is empty, including when there are no slots. flag2 is
+	/// allSlotsEmpty is true when every lineup slot is empty, including when there are no slots. noSlotEmpty is
 	/// true when no slot is empty. All empty: the player is only offered the lineup. Some empty:
 	/// the player can open the lineup or match anyway. Full: matching starts at once.
 	/// </summary>
@@ -424,24 +424,24 @@ public class TianTiUI : UnityEngine.MonoBehaviour, ISystemInterfaceUI
 	{
 		AudioManager.GetInstance().PlayConfirm(MainUI.GetInstance().mainScene.audioEffectSource);
 		System.Collections.Generic.List<string> selectedPVPArmyList = ArmyListData.GetInstance().GetSelectedPVPArmyList();
-		bool flag = true;
-		bool flag2 = true;
+		bool allSlotsEmpty = true;
+		bool noSlotEmpty = true;
 		for (int i = 0; i < selectedPVPArmyList.Count; i++)
 		{
 			if (selectedPVPArmyList[i] != string.Empty)
 			{
-				flag = false;
+				allSlotsEmpty = false;
 			}
 			else if (selectedPVPArmyList[i] == string.Empty)
 			{
-				flag2 = false;
+				noSlotEmpty = false;
 			}
 		}
-		if (flag)
+		if (allSlotsEmpty)
 		{
 			MessageBox.GetInstance().ShowMessageBox(MessageBoxType.ENTERCANCEL, UnityEngine.GameObject.Find("UICamera"), "OpenLineUpAnchor", base.gameObject, GameLangrage.GetCharactor("1372"), null, string.Empty, GameLangrage.GetCharactor("1374"), string.Empty, SpeckalMessageBoxType.NULL);
 		}
-		else if (!flag2)
+		else if (!noSlotEmpty)
 		{
 			MessageBox.GetInstance().ShowMessageBoxFunc(UnityEngine.GameObject.Find("UICamera"), "OpenLineUpAnchor", "Match", base.gameObject, GameLangrage.GetCharactor("1374"), GameLangrage.GetCharactor("680"), GameLangrage.GetCharactor("1373"));
 		}
