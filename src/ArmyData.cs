@@ -1077,10 +1077,10 @@ public class ArmyData : MonoBehaviour
                     triggerList[i].elapseTime -= Time.deltaTime;
                     if (triggerList[i].elapseTime <= 0)
                     {
-                        bool flag = false;
+                        bool shouldFire = false;
                         if (triggerList[i].triggerType == 1)
                         {
-                            flag = true;
+                            shouldFire = true;
                         }
                         else if (triggerList[i].triggerType == 2)
                         {
@@ -1089,7 +1089,7 @@ public class ArmyData : MonoBehaviour
                             float hpValue = (float)currentHP / (float)hp;
                             if (hpValue <= triggerList[i].triggerValue)
                             {
-                                flag = true;
+                                shouldFire = true;
                             }
                         }
                         else if (triggerList[i].triggerType == 3)
@@ -1097,17 +1097,17 @@ public class ArmyData : MonoBehaviour
                             // Trigger types 3 and 4 need the Hit child found in Start.
                             if (!this.hit.InFight())
                             {
-                                flag = true;
+                                shouldFire = true;
                             }
                         }
                         else if (triggerList[i].triggerType == 4)
                         {
                             if (this.hit.InFight())
                             {
-                                flag = true;
+                                shouldFire = true;
                             }
                         }
-                        if (flag)
+                        if (shouldFire)
                         {
                             if (triggerList[i].affectSelf)
                             {

@@ -71,17 +71,17 @@ public class CampData
     public List<Unit> GetPVPFightArmyList()
     {
         List<string> SelectedPVPArmyList = ArmyListData.GetInstance().GetSelectedPVPArmyList();
-        List<Unit> list = new List<Unit>();
+        List<Unit> fightUnits = new List<Unit>();
         for (int i = 0; i < SelectedPVPArmyList.Count; i++)
         {
             // Empty entries mark unused slots and are skipped. Any id with no matching unit adds a
             // unit whose id is "0".
             if (SelectedPVPArmyList[i] != string.Empty)
             {
-                list.Add(GetUnitInfo2(SelectedPVPArmyList[i]));
+                fightUnits.Add(GetUnitInfo2(SelectedPVPArmyList[i]));
             }
         }
-        return list;
+        return fightUnits;
     }
 
     public void SetUnitFightCount(string id, int fightCount)
@@ -197,7 +197,7 @@ public class CampData
     /// </summary>
     public List<int> GetUnitsTIDList(List<string> unitSIDList)
     {
-        List<int> list = new List<int>();
+        List<int> tidList = new List<int>();
         for (int i = 0; i < unitSIDList.Count; i++)
         {
             int index = this.unitList.FindIndex(delegate(Unit unit)
@@ -206,10 +206,10 @@ public class CampData
             });
             if (index >= 0)
             {
-                list.Add(this.unitList[index].tid);
+                tidList.Add(this.unitList[index].tid);
             }
         }
-        return list;
+        return tidList;
     }
 
     public void SetUnitInfo(Unit pUnit)
@@ -304,16 +304,16 @@ public class CampData
     /// </summary>
     public void CheckUnitHongDianAll()
     {
-        bool flag = false;
+        bool needsRedPoint = false;
         for (int i = 0; i < this.unitList.Count; i++)
         {
-            flag = Common.CheckRedPointUnit(this.unitList[i].tid);
-            if (flag)
+            needsRedPoint = Common.CheckRedPointUnit(this.unitList[i].tid);
+            if (needsRedPoint)
             {
                 break;
             }
         }
-        campDataReflctive.IsShow = flag;
+        campDataReflctive.IsShow = needsRedPoint;
         campDataReflctive.CMD = 10023;
         ProtocolMessage.GetInstance().Notice(campDataReflctive);
     }
@@ -393,36 +393,36 @@ public class CampData
         {
             if (nationBuffer.hpAdd > 0f)
             {
-                int num = int.Parse(Common.Decrypt(unit.hp, Game.GetInstance().key, Game.GetInstance().IV));
+                int oldValue = int.Parse(Common.Decrypt(unit.hp, Game.GetInstance().key, Game.GetInstance().IV));
                 // Mathf.Ceil rounds the boosted value up, so any positive rate adds at least 1 to
                 // a positive stat.
-                int num2 = (int)Mathf.Ceil((1f + nationBuffer.hpAdd) * num);
+                int newValue = (int)Mathf.Ceil((1f + nationBuffer.hpAdd) * oldValue);
                 unit.hp_add += nationBuffer.hpAdd;
                 // The exact increase is stored here so that the removal branch can take it off
                 // again without redoing the float math.
-                unit.addhp = num2 - num;
-                unit.hp = Common.Encrypt(num2.ToString(), Game.GetInstance().key, Game.GetInstance().IV);
+                unit.addhp = newValue - oldValue;
+                unit.hp = Common.Encrypt(newValue.ToString(), Game.GetInstance().key, Game.GetInstance().IV);
             }
             if (nationBuffer.attAdd > 0f)
             {
-                int num = int.Parse(Common.Decrypt(unit.att, Game.GetInstance().key, Game.GetInstance().IV));
-                int num2 = (int)Mathf.Ceil((1f + nationBuffer.attAdd) * num);
+                int oldValue = int.Parse(Common.Decrypt(unit.att, Game.GetInstance().key, Game.GetInstance().IV));
+                int newValue = (int)Mathf.Ceil((1f + nationBuffer.attAdd) * oldValue);
                 unit.att_add += nationBuffer.attAdd;
-                unit.addatk = num2 - num;
-                unit.att = Common.Encrypt(num2.ToString(), Game.GetInstance().key, Game.GetInstance().IV);
+                unit.addatk = newValue - oldValue;
+                unit.att = Common.Encrypt(newValue.ToString(), Game.GetInstance().key, Game.GetInstance().IV);
             }
             if (nationBuffer.defAdd > 0f)
             {
-                int num = int.Parse(Common.Decrypt(unit.defence, Game.GetInstance().key, Game.GetInstance().IV));
-                int num2 = (int)Mathf.Ceil((1f + nationBuffer.defAdd) * num);
+                int oldValue = int.Parse(Common.Decrypt(unit.defence, Game.GetInstance().key, Game.GetInstance().IV));
+                int newValue = (int)Mathf.Ceil((1f + nationBuffer.defAdd) * oldValue);
                 unit.def_add += nationBuffer.defAdd;
-                unit.adddfs = num2 - num;
-                unit.defence = Common.Encrypt(num2.ToString(), Game.GetInstance().key, Game.GetInstance().IV);
+                unit.adddfs = newValue - oldValue;
+                unit.defence = Common.Encrypt(newValue.ToString(), Game.GetInstance().key, Game.GetInstance().IV);
             }
             if (nationBuffer.crit > 0f)
             {
-                float num = float.Parse(Common.Decrypt(unit.crit, Game.GetInstance().key, Game.GetInstance().IV)) + nationBuffer.crit;
-                unit.crit = Common.Encrypt(num.ToString(), Game.GetInstance().key, Game.GetInstance().IV);
+                float newValue = float.Parse(Common.Decrypt(unit.crit, Game.GetInstance().key, Game.GetInstance().IV)) + nationBuffer.crit;
+                unit.crit = Common.Encrypt(newValue.ToString(), Game.GetInstance().key, Game.GetInstance().IV);
             }
             if (nationBuffer.critHurt > 0f)
             {
@@ -438,8 +438,8 @@ public class CampData
             }
             if (nationBuffer.speed > 0f)
             {
-                float num = float.Parse(Common.Decrypt(unit.speed, Game.GetInstance().key, Game.GetInstance().IV)) + nationBuffer.speed;
-                unit.speed = Common.Encrypt(num.ToString(), Game.GetInstance().key, Game.GetInstance().IV);
+                float newValue = float.Parse(Common.Decrypt(unit.speed, Game.GetInstance().key, Game.GetInstance().IV)) + nationBuffer.speed;
+                unit.speed = Common.Encrypt(newValue.ToString(), Game.GetInstance().key, Game.GetInstance().IV);
             }
             unit.nationBufferID = nationBuffer.id;
         }
@@ -449,33 +449,33 @@ public class CampData
             // branch. The same bonus must therefore be passed in as the one that was applied.
             if (nationBuffer.hpAdd > 0f)
             {
-                int num = int.Parse(Common.Decrypt(unit.hp, Game.GetInstance().key, Game.GetInstance().IV));
-                int num2 = num - unit.addhp;
+                int oldValue = int.Parse(Common.Decrypt(unit.hp, Game.GetInstance().key, Game.GetInstance().IV));
+                int newValue = oldValue - unit.addhp;
                 unit.hp_add -= nationBuffer.hpAdd;
                 // This is reset to 0 so that a second removal subtracts nothing.
                 unit.addhp = 0;
-                unit.hp = Common.Encrypt(num2.ToString(), Game.GetInstance().key, Game.GetInstance().IV);
+                unit.hp = Common.Encrypt(newValue.ToString(), Game.GetInstance().key, Game.GetInstance().IV);
             }
             if (nationBuffer.attAdd > 0f)
             {
-                int num = int.Parse(Common.Decrypt(unit.att, Game.GetInstance().key, Game.GetInstance().IV));
-                int num2 = num - unit.addatk;
+                int oldValue = int.Parse(Common.Decrypt(unit.att, Game.GetInstance().key, Game.GetInstance().IV));
+                int newValue = oldValue - unit.addatk;
                 unit.att_add -= nationBuffer.attAdd;
                 unit.addatk = 0;
-                unit.att = Common.Encrypt(num2.ToString(), Game.GetInstance().key, Game.GetInstance().IV);
+                unit.att = Common.Encrypt(newValue.ToString(), Game.GetInstance().key, Game.GetInstance().IV);
             }
             if (nationBuffer.defAdd > 0f)
             {
-                int num = int.Parse(Common.Decrypt(unit.defence, Game.GetInstance().key, Game.GetInstance().IV));
-                int num2 = num - unit.adddfs;
+                int oldValue = int.Parse(Common.Decrypt(unit.defence, Game.GetInstance().key, Game.GetInstance().IV));
+                int newValue = oldValue - unit.adddfs;
                 unit.def_add -= nationBuffer.defAdd;
                 unit.adddfs = 0;
-                unit.defence = Common.Encrypt(num2.ToString(), Game.GetInstance().key, Game.GetInstance().IV);
+                unit.defence = Common.Encrypt(newValue.ToString(), Game.GetInstance().key, Game.GetInstance().IV);
             }
             if (nationBuffer.crit > 0f)
             {
-                float num = float.Parse(Common.Decrypt(unit.crit, Game.GetInstance().key, Game.GetInstance().IV)) - nationBuffer.crit;
-                unit.crit = Common.Encrypt(num.ToString(), Game.GetInstance().key, Game.GetInstance().IV);
+                float newValue = float.Parse(Common.Decrypt(unit.crit, Game.GetInstance().key, Game.GetInstance().IV)) - nationBuffer.crit;
+                unit.crit = Common.Encrypt(newValue.ToString(), Game.GetInstance().key, Game.GetInstance().IV);
             }
             if (nationBuffer.critHurt > 0f)
             {
@@ -745,9 +745,9 @@ public class CampData
         if (resMess.success)
         {
             ItemData.GetInstance().UpdateItemTyID(resMess.itemId, resMess.itemCnt);
-            ItemInfo item = new ItemInfo();
-            Table.GetItemInfo(resMess.itemId, out item);
-            Message.ShowMessage(string.Format(GameLangrage.GetCharactor("907"), item.ItemName));
+            ItemInfo itemInfo = new ItemInfo();
+            Table.GetItemInfo(resMess.itemId, out itemInfo);
+            Message.ShowMessage(string.Format(GameLangrage.GetCharactor("907"), itemInfo.ItemName));
             GameData.GetInstance().Diamond = resMess.diamond;
             Unit unit = GetUnitInfo2(resMess.unitId);
             UnitInfo u = CampBuildingData.GetInstance().GetUnitInfo(unit.tid);
@@ -881,14 +881,14 @@ public class CampData
     /// <returns></returns>
     private Unit SetUnitData(CSProtoData.UnitInfo info , Unit unit)
     {
-                NatureItem item = new NatureItem();
-                Table.GetNatureTableInfo(info.tid, out item);
+                NatureItem natureItem = new NatureItem();
+                Table.GetNatureTableInfo(info.tid, out natureItem);
                 unit.id = info.id;
                 unit.tid = info.tid;
                 unit.level = info.level;
                 unit.star = info.star;
                 unit.rank = info.rank;
-                unit.name = item.SoliderName;
+                unit.name = natureItem.SoliderName;
                 unit.nation = info.nation;
                 unit.desc = info.desc;
                 // Stats are kept encrypted with the game's key and IV, and every reader decrypts
@@ -961,7 +961,7 @@ public class CampData
                     unit.equitInfo.Sort((x, y) => x.equipID.CompareTo(y.equipID));
                 }
                 unit.equipIDList = new List<int>();
-                unit.equipIDList.AddRange(Common.GetListIntData(item.equipIDList));
+                unit.equipIDList.AddRange(Common.GetListIntData(natureItem.equipIDList));
                 // A unit still in training gets its timer created or moved to the server's end
                 // time. The timer's total duration is derived from the training count set above,
                 // so this step must come after unit.number is assigned.

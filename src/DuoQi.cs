@@ -108,49 +108,49 @@ public class DuoQi : MonoBehaviour {
     /// </summary>
     private void SubScore() {
         if (actorCaptureStrongPointNumber > 0) {
-            var num1 = int.Parse(s: Common.Decrypt(emenySocre, Game.GetInstance().key, Game.GetInstance().IV));
+            var remainingScore = int.Parse(s: Common.Decrypt(emenySocre, Game.GetInstance().key, Game.GetInstance().IV));
             if (actorCaptureStrongPointNumber == 1)
-                --num1;
+                --remainingScore;
             else if (actorCaptureStrongPointNumber == 2)
-                num1 -= 4;
+                remainingScore -= 4;
             else
-                num1 -= FlagThree;
-            if (num1 <= 0) {
-                var num2 = 0;
+                remainingScore -= FlagThree;
+            if (remainingScore <= 0) {
+                var zeroScore = 0;
                 emenyScoreProgressBar.value = 0.0f;
-                emenySocre = Common.Encrypt(num2.ToString(), Game.GetInstance().key, Game.GetInstance().IV);
+                emenySocre = Common.Encrypt(zeroScore.ToString(), Game.GetInstance().key, Game.GetInstance().IV);
                 FightLevel.GetInstance().FightRes(true);
                 fightOver = true;
                 UpdateScore();
             }
             else {
-                var num2 = (float) num1/InitScore;//=200f
-                emenySocre = Common.Encrypt(num1.ToString(), Game.GetInstance().key, Game.GetInstance().IV);
-                emenyScoreProgressBar.value = num2;
+                var enemyProgress = (float) remainingScore/InitScore;//=200f
+                emenySocre = Common.Encrypt(remainingScore.ToString(), Game.GetInstance().key, Game.GetInstance().IV);
+                emenyScoreProgressBar.value = enemyProgress;
             }
         }
         if (emenyCaptureStrongPointNumber > 0) {
-            var num1 = int.Parse(s: Common.Decrypt(actorScore, Game.GetInstance().key, Game.GetInstance().IV));
+            var remainingScore = int.Parse(s: Common.Decrypt(actorScore, Game.GetInstance().key, Game.GetInstance().IV));
             if (emenyCaptureStrongPointNumber == 1)
-                --num1;
+                --remainingScore;
             else if (emenyCaptureStrongPointNumber == 2)
-                num1 -= 4;
+                remainingScore -= 4;
             else
-                num1 -= FlagThree;
+                remainingScore -= FlagThree;
             // The player losing returns at once; UpdateScore has already run in this branch, so
             // the final call below is skipped.
-            if (num1 <= 0) {
-                var num2 = 0;
+            if (remainingScore <= 0) {
+                var zeroScore = 0;
                 actorScoreProgressBar.value = 0.0f;
-                actorScore = Common.Encrypt(num2.ToString(), Game.GetInstance().key, Game.GetInstance().IV);
+                actorScore = Common.Encrypt(zeroScore.ToString(), Game.GetInstance().key, Game.GetInstance().IV);
                 FightLevel.GetInstance().FightRes(false);
                 fightOver = true;
                 UpdateScore();
                 return;
             }
-            var num3 = (float) num1/InitScore;
-            actorScoreProgressBar.value = num3;
-            actorScore = Common.Encrypt(num1.ToString(), Game.GetInstance().key, Game.GetInstance().IV);
+            var actorProgress = (float) remainingScore/InitScore;
+            actorScoreProgressBar.value = actorProgress;
+            actorScore = Common.Encrypt(remainingScore.ToString(), Game.GetInstance().key, Game.GetInstance().IV);
         }
         UpdateScore();
     }
@@ -184,13 +184,13 @@ public class DuoQi : MonoBehaviour {
     /// </summary>
     private void UpdateScore() {
         if (actorScore != null) {
-            var num = int.Parse(s: Common.Decrypt(actorScore, Game.GetInstance().key, Game.GetInstance().IV));
-            actorScoreLabel.text = num.ToString();
+            var score = int.Parse(s: Common.Decrypt(actorScore, Game.GetInstance().key, Game.GetInstance().IV));
+            actorScoreLabel.text = score.ToString();
         }
         if (emenySocre == null) return;
         {
-            var num = int.Parse(s: Common.Decrypt(emenySocre, Game.GetInstance().key, Game.GetInstance().IV));
-            emenyScoreLabel.text = num.ToString();
+            var score = int.Parse(s: Common.Decrypt(emenySocre, Game.GetInstance().key, Game.GetInstance().IV));
+            emenyScoreLabel.text = score.ToString();
         }
     }
 
@@ -271,7 +271,7 @@ public class DuoQi : MonoBehaviour {
     private void ShowFightRes() {
         if (DuoQiData.GetInstance().grabFlagBattleChallengeOverResponse.win) {
             GameServerNetProcess.GetInstance().SendGetRankingListRequest(type: 3);
-            var component = MainUI.GetInstance().fightUI.fightWin.gameObject.GetComponent<FightWin>();
+            var fightWin = MainUI.GetInstance().fightUI.fightWin.gameObject.GetComponent<FightWin>();
             var fightRes = new FightResInfo();
             // Reward and its res and items lists may be null; each is checked before it is read.
             // Resource types not matched below are ignored.
@@ -305,13 +305,13 @@ public class DuoQi : MonoBehaviour {
             // A win in this mode always shows three stars and an empty level name.
             fightRes.StarCount = 3;
             fightRes.lName = string.Empty;
-            component.SetFightInfo(fightRes);
+            fightWin.SetFightInfo(fightRes);
             MainUI.GetInstance().fightUI.fightWin.gameObject.SetActive(value: true);
-            component.SetInfo();
+            fightWin.SetInfo();
             var challengeInfo = DuoQiData.GetInstance().GetChallengeInfo(DuoQiData.GetInstance().FightPid);
             Debug.Log(message: challengeInfo);
             if (challengeInfo != null) {
-                component.SetRankInfo(challengeInfo.icon, challengeInfo.name, challengeInfo.level, DuoQiData.GetInstance().grabFlagBattleChallengeOverResponse.orginalRank, GameData.GetInstance().IconName, GameData.GetInstance().NickName, GameData.GetInstance().Level, DuoQiData.GetInstance().grabFlagBattleChallengeOverResponse.currentRank);
+                fightWin.SetRankInfo(challengeInfo.icon, challengeInfo.name, challengeInfo.level, DuoQiData.GetInstance().grabFlagBattleChallengeOverResponse.orginalRank, GameData.GetInstance().IconName, GameData.GetInstance().NickName, GameData.GetInstance().Level, DuoQiData.GetInstance().grabFlagBattleChallengeOverResponse.currentRank);
             }
         }
         else {
@@ -328,8 +328,8 @@ public class DuoQi : MonoBehaviour {
     public void FindNextGrabFlagPoint(int groupID, Transform objTrans, bool isEmeny) {
         // Squared distances: 225 is a radius of 15 units and 64 a radius of 8, which avoids a
         // square root per check.
-        var num1 = 225f;
-        var num2 = 64f;
+        var guardRadiusSqr = 225f;
+        var holdRadiusSqr = 64f;
         if (!isStart) return;
         var sqrMagnitude1 = (flagsList[index: 0].position - objTrans.position).sqrMagnitude;
         var sqrMagnitude2 = (flagsList[index: 1].position - objTrans.position).sqrMagnitude;
@@ -339,30 +339,30 @@ public class DuoQi : MonoBehaviour {
             // Within 15 it guards the nearest flag in list order; otherwise it goes to a random
             // flag.
             if (emenyCaptureStrongPointNumber == 3) {
-                if (sqrMagnitude1 <= (double) num2 || sqrMagnitude2 <= (double) num2 || sqrMagnitude3 <= (double) num2)
+                if (sqrMagnitude1 <= (double) holdRadiusSqr || sqrMagnitude2 <= (double) holdRadiusSqr || sqrMagnitude3 <= (double) holdRadiusSqr)
                     return;
-                if (sqrMagnitude1 <= (double) num1) {
+                if (sqrMagnitude1 <= (double) guardRadiusSqr) {
                     EmenyManager.GetInstance().SetNeedMove(needMove: false, groupID: groupID.ToString());
                     EmenyManager.GetInstance().MoveToTarget(target: flagsList[index: 0].position, needNavigate: false, groupID: groupID.ToString());
                     return;
                 }
-                if (sqrMagnitude2 <= (double) num1) {
+                if (sqrMagnitude2 <= (double) guardRadiusSqr) {
                     EmenyManager.GetInstance().SetNeedMove(needMove: false, groupID: groupID.ToString());
                     EmenyManager.GetInstance().MoveToTarget(target: flagsList[index: 1].position, needNavigate: false, groupID: groupID.ToString());
                     return;
                 }
-                if (sqrMagnitude3 <= (double) num1) {
+                if (sqrMagnitude3 <= (double) guardRadiusSqr) {
                     EmenyManager.GetInstance().SetNeedMove(needMove: false, groupID: groupID.ToString());
                     EmenyManager.GetInstance().MoveToTarget(target: flagsList[index: 2].position, needNavigate: false, groupID: groupID.ToString());
                     return;
                 }
-                var num3 = UnityEngine.Random.Range(1, 4);
-                if (num3 == 1) {
+                var randomFlag = UnityEngine.Random.Range(1, 4);
+                if (randomFlag == 1) {
                     EmenyManager.GetInstance().SetNeedMove(needMove: false, groupID: groupID.ToString());
                     EmenyManager.GetInstance().MoveToTarget(target: flagsList[index: 0].position, needNavigate: false, groupID: groupID.ToString());
                     return;
                 }
-                if (num3 == 2) {
+                if (randomFlag == 2) {
                     EmenyManager.GetInstance().SetNeedMove(needMove: false, groupID: groupID.ToString());
                     EmenyManager.GetInstance().MoveToTarget(target: flagsList[index: 1].position, needNavigate: false, groupID: groupID.ToString());
                     return;
@@ -374,12 +374,12 @@ public class DuoQi : MonoBehaviour {
                 // Picks the k-th flag not held by this side, with k from 1 to (3 - held).
                 // Random.Range with int arguments excludes the upper bound, so holding 1 flag
                 // gives k of 1 or 2.
-                var num3 = UnityEngine.Random.Range(1, 4 - emenyCaptureStrongPointNumber);
-                var num4 = 0;
+                var freeFlagPick = UnityEngine.Random.Range(1, 4 - emenyCaptureStrongPointNumber);
+                var freeFlagsSeen = 0;
                 for (var index = 0; index < flagsStrongPointList.Count; ++index) {
                     if (flagsStrongPointList[index: index].takenType != 2) {
-                        ++num4;
-                        if (num3 == num4) {
+                        ++freeFlagsSeen;
+                        if (freeFlagPick == freeFlagsSeen) {
                             EmenyManager.GetInstance().SetNeedMove(needMove: false, groupID: groupID.ToString());
                             EmenyManager.GetInstance().MoveToTarget(target: flagsList[index: index].position, needNavigate: false, groupID: groupID.ToString());
                             break;
@@ -393,30 +393,30 @@ public class DuoQi : MonoBehaviour {
             if (int.Parse(s: MainUI.GetInstance().fightUI.GetSelectSoliderGroupID()) == groupID)
                 return;
             if (actorCaptureStrongPointNumber == 3) {
-                if (sqrMagnitude1 <= (double) num2 || sqrMagnitude2 <= (double) num2 || sqrMagnitude3 <= (double) num2)
+                if (sqrMagnitude1 <= (double) holdRadiusSqr || sqrMagnitude2 <= (double) holdRadiusSqr || sqrMagnitude3 <= (double) holdRadiusSqr)
                     return;
-                if (sqrMagnitude1 <= (double) num1) {
+                if (sqrMagnitude1 <= (double) guardRadiusSqr) {
                     ActorManager.GetInstance().SetNeedMove(needMove: false, groupID: groupID.ToString());
                     ActorManager.GetInstance().MoveToTarget(target: flagsList[index: 0].position, needNavigate: false, groupID: groupID.ToString());
                     return;
                 }
-                if (sqrMagnitude2 <= (double) num1) {
+                if (sqrMagnitude2 <= (double) guardRadiusSqr) {
                     ActorManager.GetInstance().SetNeedMove(needMove: false, groupID: groupID.ToString());
                     ActorManager.GetInstance().MoveToTarget(target: flagsList[index: 1].position, needNavigate: false, groupID: groupID.ToString());
                     return;
                 }
-                if (sqrMagnitude3 <= (double) num1) {
+                if (sqrMagnitude3 <= (double) guardRadiusSqr) {
                     ActorManager.GetInstance().SetNeedMove(needMove: false, groupID: groupID.ToString());
                     ActorManager.GetInstance().MoveToTarget(target: flagsList[index: 2].position, needNavigate: false, groupID: groupID.ToString());
                     return;
                 }
-                var num3 = UnityEngine.Random.Range(1, 4);
-                if (num3 == 1) {
+                var randomFlag = UnityEngine.Random.Range(1, 4);
+                if (randomFlag == 1) {
                     ActorManager.GetInstance().SetNeedMove(needMove: false, groupID: groupID.ToString());
                     ActorManager.GetInstance().MoveToTarget(target: flagsList[index: 0].position, needNavigate: false, groupID: groupID.ToString());
                     return;
                 }
-                if (num3 == 2) {
+                if (randomFlag == 2) {
                     ActorManager.GetInstance().SetNeedMove(needMove: false, groupID: groupID.ToString());
                     ActorManager.GetInstance().MoveToTarget(target: flagsList[index: 1].position, needNavigate: false, groupID: groupID.ToString());
                     return;
@@ -425,13 +425,13 @@ public class DuoQi : MonoBehaviour {
                 ActorManager.GetInstance().MoveToTarget(target: flagsList[index: 2].position, needNavigate: false, groupID: groupID.ToString());
             }
             else {
-                var num3 = UnityEngine.Random.Range(1, 4 - actorCaptureStrongPointNumber);
-                var num4 = 0;
+                var freeFlagPick = UnityEngine.Random.Range(1, 4 - actorCaptureStrongPointNumber);
+                var freeFlagsSeen = 0;
                 for (var index = 0; index < flagsStrongPointList.Count; ++index) {
                     if (flagsStrongPointList[index: index].takenType != 1) {
-                        ++num4;
-                        if (num3 == num4) {
-                            Debug.Log(message: num3);
+                        ++freeFlagsSeen;
+                        if (freeFlagPick == freeFlagsSeen) {
+                            Debug.Log(message: freeFlagPick);
                             ActorManager.GetInstance().SetNeedMove(needMove: false, groupID: groupID.ToString());
                             ActorManager.GetInstance().MoveToTarget(target: flagsList[index: index].position, needNavigate: false, groupID: groupID.ToString());
                             break;

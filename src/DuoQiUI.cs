@@ -422,12 +422,12 @@ public class DuoQiUI : MonoBehaviour,ISystemInterfaceUI
         int maxValue = VIPData.GetInstance().GetVIPInfoValue(GameData.GetInstance().VipLevel, VIPData.VIPInfoType.DUOQI);
         maxValue = maxValue != -1 ? maxValue : MAX_TIMES;
 
-        int num = GameData.GetInstance().DuoQiNumber;
-        fightNumberLabel.text = string.Format("{0}/{1}", num, maxValue);
+        int attemptsLeft = GameData.GetInstance().DuoQiNumber;
+        fightNumberLabel.text = string.Format("{0}/{1}", attemptsLeft, maxValue);
 
         // The buy button can only be pressed when no attempts are left; while any remain, it is
         // greyed out and its collider is disabled.
-        if (num > 0)
+        if (attemptsLeft > 0)
         {
             addNumberSprite.color = Color.black;
             addNumberCollider.enabled = false;
@@ -503,7 +503,7 @@ public class DuoQiUI : MonoBehaviour,ISystemInterfaceUI
     private void UpdateFightedContainer()
     {
         int myscore = (int)GameData.GetInstance().FightDuoQiNumber;
-        int num = 0;
+        int reachedBoxCount = 0;
 
         // nrList, mList and bList are indexed in parallel with boxOpenList, so each list must hold
         // at least as many entries as there are chests.
@@ -515,12 +515,12 @@ public class DuoQiUI : MonoBehaviour,ISystemInterfaceUI
             {
                 mList[i].spriteName = OpenedBoxStr;
                 bList[i].gameObject.SetActive(false);
-                num++;
+                reachedBoxCount++;
             }
             else if (myscore >= DuoQiData.GetInstance().boxOpenList[i].score)
             {
                 bList[i].gameObject.SetActive(true);
-                num++;
+                reachedBoxCount++;
             }
             else
             {
@@ -536,28 +536,28 @@ public class DuoQiUI : MonoBehaviour,ISystemInterfaceUI
             hList[i].color = Color.black;
         }
 
-        // num counts chests that are reached or opened. The track segments between chests light up
-        // to num - 1, so 2 reached chests light the first segment. A count of 1, or more than 5,
+        // reachedBoxCount counts chests that are reached or opened. The track segments between chests light up
+        // to reachedBoxCount - 1, so 2 reached chests light the first segment. A count of 1, or more than 5,
         // lights none.
-        if (num == 2)
+        if (reachedBoxCount == 2)
         {
             hList[0].color = Color.white;
 
         }
-        else if (num == 3)
+        else if (reachedBoxCount == 3)
         {
             hList[0].color = Color.white;
             hList[1].color = Color.white;
 
         }
-        else if (num == 4)
+        else if (reachedBoxCount == 4)
         {
             hList[0].color = Color.white;
             hList[1].color = Color.white;
             hList[2].color = Color.white;
 
         }
-        else if (num == 5)
+        else if (reachedBoxCount == 5)
         {
             hList[0].color = Color.white;
             hList[1].color = Color.white;
@@ -570,11 +570,11 @@ public class DuoQiUI : MonoBehaviour,ISystemInterfaceUI
     /// <summary>
     /// 领取奖励
     /// </summary>
-    public void GetAward(GameObject obj)
+    public void GetAward(GameObject chestButton)
     {
         AudioManager.GetInstance().PlayConfirm(MainUI.GetInstance().mainScene.audioEffectSource);
         Common.ShowConnectUI(true, false);
-        GameServerNetProcess.GetInstance().SendReceiveGrabFlagScoreRewardRequest(int.Parse(obj.name));
+        GameServerNetProcess.GetInstance().SendReceiveGrabFlagScoreRewardRequest(int.Parse(chestButton.name));
     }
 
     /// <summary>
@@ -742,10 +742,10 @@ public class DuoQiUI : MonoBehaviour,ISystemInterfaceUI
         RankData.GetInstance().IsShow = false;
         for (int i = 0; i < MAX_RANKITEM; i++)
         {
-            GameObject obj = ResourceLoadManage.GetInstance().CloneResource(DuoqiRankItem, Vector3.zero, Quaternion.identity) as GameObject;
-            obj.transform.parent = rankParent;
-            obj.transform.localPosition = Vector3.zero;
-            obj.transform.localScale = Vector3.one;
+            GameObject rankItem = ResourceLoadManage.GetInstance().CloneResource(DuoqiRankItem, Vector3.zero, Quaternion.identity) as GameObject;
+            rankItem.transform.parent = rankParent;
+            rankItem.transform.localPosition = Vector3.zero;
+            rankItem.transform.localScale = Vector3.one;
 
         }
         // myRank is still 0 in Awake, so the cached board is used only if its stored rank is also
@@ -767,7 +767,7 @@ public class DuoQiUI : MonoBehaviour,ISystemInterfaceUI
         if (type == (int)RankType.DUOQI)
         {
             Rank rank = RankData.GetInstance().GetRank(RankType.DUOQI);
-            List<Rank.RanksData> list = rank.GetRankDataList();
+            List<Rank.RanksData> rankDataList = rank.GetRankDataList();
 
             if (duoqiRankList == null)
             {
@@ -776,9 +776,9 @@ public class DuoQiUI : MonoBehaviour,ISystemInterfaceUI
                 {
                     // Rows are read from the grid's first ten children, and the rank list must
                     // hold at least MAX_RANKITEM entries, or indexing throws.
-                    GameObject obj = grid.transform.GetChild(i).gameObject;
-                    DuoQiRankItem ri = obj.GetComponent<DuoQiRankItem>();
-                    ri.SetData(list[i]);
+                    GameObject rankItemObject = grid.transform.GetChild(i).gameObject;
+                    DuoQiRankItem ri = rankItemObject.GetComponent<DuoQiRankItem>();
+                    ri.SetData(rankDataList[i]);
                     duoqiRankList.Add(ri);
                 }
             }
@@ -786,7 +786,7 @@ public class DuoQiUI : MonoBehaviour,ISystemInterfaceUI
             {
                 for (int i = 0; i < MAX_RANKITEM; i++)
                 {
-                    duoqiRankList[i].SetData(list[i]);
+                    duoqiRankList[i].SetData(rankDataList[i]);
                 }
             }
         }

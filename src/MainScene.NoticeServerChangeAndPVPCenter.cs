@@ -266,10 +266,10 @@ public partial class MainScene : MonoBehaviour
 			{
 				hoursTime.gameObject.SetActive(true);
 			}
-			double num = ActivityData.TwentyFourRecvTime - nowTime;
+			double remainingTime = ActivityData.TwentyFourRecvTime - nowTime;
 			// Clamps the remaining seconds at zero. For example, claim time 100 with nowTime 100
 			// shows 0 instead of a negative time.
-			double second = (!(num >= 0.0)) ? 0.0 : num;
+			double second = (!(remainingTime >= 0.0)) ? 0.0 : remainingTime;
 			hoursTime.text = Common.GetTimeFormat((long)second, true);
 		}
 	}
@@ -316,9 +316,9 @@ public partial class MainScene : MonoBehaviour
 				{
 					pvpCenterAnchor.SetActive(true);
 				}
-				PVPCenterUI component = pvpCenterAnchor.GetComponent<PVPCenterUI>();
-				component.SetRoomsMode(type, diff);
-				component.OpenMainRoom();
+				PVPCenterUI pvpCenterUI = pvpCenterAnchor.GetComponent<PVPCenterUI>();
+				pvpCenterUI.SetRoomsMode(type, diff);
+				pvpCenterUI.OpenMainRoom();
 				// Pushed so that back navigation can pop it. openSystems.Count is also what hides
 				// the main-screen PVP button.
 				openSystems.Push(pvpCenterAnchor);
@@ -349,26 +349,26 @@ public partial class MainScene : MonoBehaviour
 			return;
 		}
 		List<string> selectedPVPArmyList = ArmyListData.GetInstance().GetSelectedPVPArmyList();
-		bool flag = true;
-		bool flag2 = true;
-		// flag stays true only if every slot is empty, and flag2 stays true only if no slot is
+		bool allSlotsEmpty = true;
+		bool noSlotEmpty = true;
+		// allSlotsEmpty stays true only if every slot is empty, and noSlotEmpty stays true only if no slot is
 		// empty. An empty list leaves both true and opens the hall directly.
 		for (int i = 0; i < selectedPVPArmyList.Count; i++)
 		{
 			if (selectedPVPArmyList[i] != string.Empty)
 			{
-				flag = false;
+				allSlotsEmpty = false;
 			}
 			else if (selectedPVPArmyList[i] == string.Empty)
 			{
-				flag2 = false;
+				noSlotEmpty = false;
 			}
 		}
-		if (flag)
+		if (allSlotsEmpty)
 		{
 			MessageBox.GetInstance().ShowMessageBox(MessageBoxType.ENTERCANCEL, GameObject.Find("UICamera"), "ShowPVPLineUpAnchor", base.gameObject, GameLangrage.GetCharactor("1372"), null, string.Empty, GameLangrage.GetCharactor("1374"), string.Empty, SpeckalMessageBoxType.NULL);
 		}
-		else if (!flag2)
+		else if (!noSlotEmpty)
 		{
 			MessageBox.GetInstance().ShowMessageBoxFunc(GameObject.Find("UICamera"), "ShowPVPLineUpAnchor", "OpenPVPHall", base.gameObject, GameLangrage.GetCharactor("1374"), GameLangrage.GetCharactor("1472"), GameLangrage.GetCharactor("1373"));
 		}

@@ -141,17 +141,17 @@ public class NewActivityInfo : MonoBehaviour
 
     private void SetBKTextureAspect()
     {
-        float  num = Common.GetScreenAspect();
+        float  aspect = Common.GetScreenAspect();
         // Both branches compute the same sizes. Each term reduces to a fixed value: height is 720
         // / aspect, e.g. 720 / 1.5 = 480, and width is always 1280, apart from float rounding.
         if ((float)UnityEngine.Screen.width / (float)UnityEngine.Screen.height < 1.5f)
         {
-            this.uiTexture.height = Mathf.CeilToInt(720f / (float)UnityEngine.Screen.height * (float)UnityEngine.Screen.height / num);
+            this.uiTexture.height = Mathf.CeilToInt(720f / (float)UnityEngine.Screen.height * (float)UnityEngine.Screen.height / aspect);
             this.uiTexture.width = Mathf.CeilToInt(1280f / (float)UnityEngine.Screen.width * (float)UnityEngine.Screen.width);
         }
         else
         {
-            this.uiTexture.height = Mathf.CeilToInt(720f / (float)UnityEngine.Screen.height * (float)UnityEngine.Screen.height / num);
+            this.uiTexture.height = Mathf.CeilToInt(720f / (float)UnityEngine.Screen.height * (float)UnityEngine.Screen.height / aspect);
             this.uiTexture.width = Mathf.CeilToInt(1280f / (float)UnityEngine.Screen.width * (float)UnityEngine.Screen.width);
         }
     }
@@ -159,10 +159,10 @@ public class NewActivityInfo : MonoBehaviour
     public void CreateGrowItem()
     {
         // The path is written out here, matching GROWUPPATH.
-        GameObject gameObject = ResourceLoadManage.GetInstance().CloneResource("Art/UI/Activity/GrowUpNItem", Vector3.zero, Quaternion.identity) as GameObject;
-        gameObject.transform.parent = this.tempObj.gameObject.transform;
-        Common.ObjectReSet(gameObject);
-        this.growUpList.Add(gameObject);
+        GameObject growUpItem = ResourceLoadManage.GetInstance().CloneResource("Art/UI/Activity/GrowUpNItem", Vector3.zero, Quaternion.identity) as GameObject;
+        growUpItem.transform.parent = this.tempObj.gameObject.transform;
+        Common.ObjectReSet(growUpItem);
+        this.growUpList.Add(growUpItem);
     }
 
     public void CreateBtnItem()
@@ -172,10 +172,10 @@ public class NewActivityInfo : MonoBehaviour
         {
             for (int i = 0; i < count; i++)
             {
-                GameObject gameObject = ResourceLoadManage.GetInstance().CloneResource("Art/UI/Activity/btn1", Vector3.zero, Quaternion.identity) as GameObject;
-                gameObject.transform.parent = this.tempObj.gameObject.transform;
-                Common.ObjectReSet(gameObject);
-                this.btnObjList.Add(gameObject);
+                GameObject tabButton = ResourceLoadManage.GetInstance().CloneResource("Art/UI/Activity/btn1", Vector3.zero, Quaternion.identity) as GameObject;
+                tabButton.transform.parent = this.tempObj.gameObject.transform;
+                Common.ObjectReSet(tabButton);
+                this.btnObjList.Add(tabButton);
             }
         }
     }
@@ -201,10 +201,10 @@ public class NewActivityInfo : MonoBehaviour
 
     public void CreateObjGreat()
     {
-        GameObject gameObject = ResourceLoadManage.GetInstance().CloneResource("Art/UI/Activity/GiveNItem", Vector3.zero, Quaternion.identity) as GameObject;
-        gameObject.transform.parent = this.tempObj.gameObject.transform;
-        Common.ObjectReSet(gameObject);
-        this.consumPayList.Add(gameObject);
+        GameObject consumPayItem = ResourceLoadManage.GetInstance().CloneResource("Art/UI/Activity/GiveNItem", Vector3.zero, Quaternion.identity) as GameObject;
+        consumPayItem.transform.parent = this.tempObj.gameObject.transform;
+        Common.ObjectReSet(consumPayItem);
+        this.consumPayList.Add(consumPayItem);
     }
 
     /// <summary>
@@ -281,10 +281,10 @@ public class NewActivityInfo : MonoBehaviour
         {
             for (int i = this.btnObjList.Count; i < count; i++)
             {
-                GameObject gameObject = ResourceLoadManage.GetInstance().CloneResource("Art/UI/Activity/btn1", Vector3.zero, Quaternion.identity) as GameObject;
-                gameObject.transform.parent = this.tempObj.gameObject.transform;
-                Common.ObjectReSet(gameObject);
-                this.btnObjList.Add(gameObject);
+                GameObject tabButton = ResourceLoadManage.GetInstance().CloneResource("Art/UI/Activity/btn1", Vector3.zero, Quaternion.identity) as GameObject;
+                tabButton.transform.parent = this.tempObj.gameObject.transform;
+                Common.ObjectReSet(tabButton);
+                this.btnObjList.Add(tabButton);
             }
         }
         // Every button first goes back under tempObj. ChecSprite then moves only the ones in use
@@ -319,16 +319,16 @@ public class NewActivityInfo : MonoBehaviour
         // The buttons are indexed by position in the sorted list. A skipped type-2 entry leaves
         // its pooled button parked, so btnObjList must hold at least as many buttons as this list
         // has entries. ResetBtnOBJ sizes the pool from GetTagList, not from this list.
-        List<ActivityTagInfo> list = Sort.SortActivityTagInfo(ActivityData.GetInstance().GetButnList());
-        for (int i = 0; i < list.Count; i++)
+        List<ActivityTagInfo> sortedTags = Sort.SortActivityTagInfo(ActivityData.GetInstance().GetButnList());
+        for (int i = 0; i < sortedTags.Count; i++)
         {
-            if (list[i].type != 2)
+            if (sortedTags[i].type != 2)
             {
                 // The name is the event type as text. ResetBtnToggle, UpdateBtnHongDidan and
                 // UpdateQiri find tabs by this name.
-                this.btnObjList[i].name = list[i].type.ToString();
+                this.btnObjList[i].name = sortedTags[i].type.ToString();
                 this.btnObjList[i].transform.parent = this.btnGrid.gameObject.transform;
-                this.btnObjList[i].GetComponent<actBtnItem>().ShowBtnInfo(list[i]);
+                this.btnObjList[i].GetComponent<actBtnItem>().ShowBtnInfo(sortedTags[i]);
                 // The click handler is assigned rather than added, so reusing a pooled button does
                 // not stack handlers.
                 UIEventListener.Get(this.btnObjList[i]).onClick = new UIEventListener.VoidDelegate(this.SendShowConteLoad);
@@ -344,9 +344,9 @@ public class NewActivityInfo : MonoBehaviour
         }
     }
 
-    public void SendShowConteLoad(GameObject obj)
+    public void SendShowConteLoad(GameObject tabButton)
     {
-        int typeBtn = obj.GetComponent<actBtnItem>().TypeBtn;
+        int typeBtn = tabButton.GetComponent<actBtnItem>().TypeBtn;
         this.ShowAnchor(typeBtn);
     }
 
@@ -523,22 +523,22 @@ public class NewActivityInfo : MonoBehaviour
         if (loadShowList != null && loadShowList.activities != null)
         {
   
-            List<ActivitInfo> list = Sort.SortActivitInfo(loadShowList.activities);
+            List<ActivitInfo> sortedActivities = Sort.SortActivitInfo(loadShowList.activities);
             // The pool is sized from the unsorted list. The sorted list is expected to have the
             // same length.
             this.ResetObjGreat(loadShowList.activities.Count);
-            for (int i = 0; i < list.Count; i++)
+            for (int i = 0; i < sortedActivities.Count; i++)
             {
                 // The item id becomes the GameObject name. UpdateConLoad matches refreshed items
                 // by this name.
-                this.consumPayList[i].name = list[i].id.ToString();
+                this.consumPayList[i].name = sortedActivities[i].id.ToString();
                 // The reset comes before re-parenting into uigrid, the same order used in the
                 // other list views.
                 Common.ObjectReSet(this.consumPayList[i]);
                 this.consumPayList[i].transform.parent = this.uigrid.gameObject.transform;
-                this.consumPayList[i].GetComponent<NewActItem>().ShowItem(list[i], loadShowList.type, loadShowList.tag);
+                this.consumPayList[i].GetComponent<NewActItem>().ShowItem(sortedActivities[i], loadShowList.type, loadShowList.tag);
             }
-            Common.SetPanelFillRange(this.uipanel, this.uigrid, 1, list.Count, false);
+            Common.SetPanelFillRange(this.uipanel, this.uigrid, 1, sortedActivities.Count, false);
             this.uigrid.Reposition();
             this.scrollview.ResetPosition(true);
         }
@@ -639,11 +639,11 @@ public class NewActivityInfo : MonoBehaviour
         // at least as many sorted activities as card slots, or the index goes out of range.
         if (loadShowList != null && loadShowList.activities.Count > 0)
         {
-            List<ActivitInfo> list = Sort.SortActivitInfo(loadShowList.activities);
+            List<ActivitInfo> sortedActivities = Sort.SortActivitInfo(loadShowList.activities);
             for (int i = 0; i < this.monthCardList.Count; i++)
             {
-                this.monthCardList[i].name = list[i].id.ToString();
-                this.monthCardList[i].GetComponent<MonthCardItem>().ShowItem(list[i], loadShowList.type, loadShowList.tag);
+                this.monthCardList[i].name = sortedActivities[i].id.ToString();
+                this.monthCardList[i].GetComponent<MonthCardItem>().ShowItem(sortedActivities[i], loadShowList.type, loadShowList.tag);
             }
         }
     }
@@ -680,7 +680,7 @@ public class NewActivityInfo : MonoBehaviour
             this.growContentLabel.text = languageText + "\n\n\t" + string.Format(GameLangrage.GetCharactor("1070"), actTypeTagInfo.vip);
         }
         // Sorted before the null check below. A null activities list fails here first.
-        List<ActivitInfo> list = Sort.SortActivitInfo(loadShowList.activities);
+        List<ActivitInfo> sortedActivities = Sort.SortActivitInfo(loadShowList.activities);
         // boughtCZ locks the buy button and changes its label. Grow items also get it so they can
         // show claim state.
         if (loadShowList.boughtCZ)
@@ -701,10 +701,10 @@ public class NewActivityInfo : MonoBehaviour
                 // list at the same index. The pool was sized by ResetGrowObj to this count.
                 if (loadShowList.activities[i] != null)
                 {
-                    this.growUpList[i].name = list[i].id.ToString();
+                    this.growUpList[i].name = sortedActivities[i].id.ToString();
                     this.growUpList[i].transform.parent = this.growUpGrid.gameObject.transform;
                     Common.ObjectReSet(this.growUpList[i]);
-                    this.growUpList[i].GetComponent<GrowUpItem>().ShowItem(list[i], loadShowList.type, loadShowList.tag, loadShowList.boughtCZ);
+                    this.growUpList[i].GetComponent<GrowUpItem>().ShowItem(sortedActivities[i], loadShowList.type, loadShowList.tag, loadShowList.boughtCZ);
                 }
             }
             Common.SetPanelFillRange(this.growUpPanel, this.growUpGrid, 1, loadShowList.activities.Count, false);
@@ -733,16 +733,16 @@ public class NewActivityInfo : MonoBehaviour
         ActivityDataInfo loadShowList = ActivityData.GetInstance().GetLoadShowList(11);
         if (loadShowList != null && loadShowList.activities != null)
         {
-            List<ActivitInfo> list = Sort.SortActivitInfo(loadShowList.activities);
+            List<ActivitInfo> sortedActivities = Sort.SortActivitInfo(loadShowList.activities);
             this.ResetObjGreat(loadShowList.activities.Count);
-            for (int i = 0; i < list.Count; i++)
+            for (int i = 0; i < sortedActivities.Count; i++)
             {
-                this.consumPayList[i].name = list[i].id.ToString();
+                this.consumPayList[i].name = sortedActivities[i].id.ToString();
                 Common.ObjectReSet(this.consumPayList[i]);
                 this.consumPayList[i].transform.parent = this.uigrid.gameObject.transform;
-                this.consumPayList[i].GetComponent<NewActItem>().ShowItem(list[i], loadShowList.type, loadShowList.tag);
+                this.consumPayList[i].GetComponent<NewActItem>().ShowItem(sortedActivities[i], loadShowList.type, loadShowList.tag);
             }
-            Common.SetPanelFillRange(this.uipanel, this.uigrid, 1, list.Count, false);
+            Common.SetPanelFillRange(this.uipanel, this.uigrid, 1, sortedActivities.Count, false);
             this.uigrid.Reposition();
             this.scrollview.ResetPosition(true);
         }
@@ -769,16 +769,16 @@ public class NewActivityInfo : MonoBehaviour
         ActivityDataInfo loadShowList = ActivityData.GetInstance().GetLoadShowList(9);
         if (loadShowList != null && loadShowList.activities != null)
         {        
-            List<ActivitInfo> list = Sort.SortActivitInfo(loadShowList.activities);
+            List<ActivitInfo> sortedActivities = Sort.SortActivitInfo(loadShowList.activities);
             this.ResetObjGreat(loadShowList.activities.Count);
-            for (int i = 0; i < list.Count; i++)
+            for (int i = 0; i < sortedActivities.Count; i++)
             {
-                this.consumPayList[i].name = list[i].id.ToString();
+                this.consumPayList[i].name = sortedActivities[i].id.ToString();
                 Common.ObjectReSet(this.consumPayList[i]);
                 this.consumPayList[i].transform.parent = this.uigrid.gameObject.transform;
-                this.consumPayList[i].GetComponent<NewActItem>().ShowItem(list[i], loadShowList.type, loadShowList.tag);
+                this.consumPayList[i].GetComponent<NewActItem>().ShowItem(sortedActivities[i], loadShowList.type, loadShowList.tag);
             }
-            Common.SetPanelFillRange(this.uipanel, this.uigrid, 1, list.Count, false);
+            Common.SetPanelFillRange(this.uipanel, this.uigrid, 1, sortedActivities.Count, false);
             this.uigrid.Reposition();
             this.scrollview.ResetPosition(true);
         }
@@ -803,16 +803,16 @@ public class NewActivityInfo : MonoBehaviour
         ActivityDataInfo loadShowList = ActivityData.GetInstance().GetLoadShowList(10);
         if (loadShowList != null && loadShowList.activities != null)
         {
-            List<ActivitInfo> list = Sort.SortActivitInfo(loadShowList.activities);
+            List<ActivitInfo> sortedActivities = Sort.SortActivitInfo(loadShowList.activities);
             this.ResetObjGreat(loadShowList.activities.Count);
-            for (int i = 0; i < list.Count; i++)
+            for (int i = 0; i < sortedActivities.Count; i++)
             {
-                this.consumPayList[i].name = list[i].id.ToString();
+                this.consumPayList[i].name = sortedActivities[i].id.ToString();
                 Common.ObjectReSet(this.consumPayList[i]);
                 this.consumPayList[i].transform.parent = this.uigrid.gameObject.transform;
-                this.consumPayList[i].GetComponent<NewActItem>().ShowItem(list[i], loadShowList.type, loadShowList.tag);
+                this.consumPayList[i].GetComponent<NewActItem>().ShowItem(sortedActivities[i], loadShowList.type, loadShowList.tag);
             }
-            Common.SetPanelFillRange(this.uipanel, this.uigrid, 1, list.Count, false);
+            Common.SetPanelFillRange(this.uipanel, this.uigrid, 1, sortedActivities.Count, false);
             this.uigrid.Reposition();
             this.scrollview.ResetPosition(true);
         }
@@ -909,8 +909,8 @@ public class NewActivityInfo : MonoBehaviour
                     ActivitInfo activityInfo = ActivityData.GetInstance().GetActivityInfo(type, id);
                     if (activityInfo != null)
                     {
-                        NewActItem component = this.consumPayList[i].GetComponent<NewActItem>();
-                        component.ShowItem(activityInfo, type, tag);
+                        NewActItem actItem = this.consumPayList[i].GetComponent<NewActItem>();
+                        actItem.ShowItem(activityInfo, type, tag);
                     }
                     break;
                 }
@@ -930,10 +930,10 @@ public class NewActivityInfo : MonoBehaviour
                     ActivitInfo activityInfo = ActivityData.GetInstance().GetActivityInfo(type, id);
                     if (activityInfo != null)
                     {
-                        GrowUpItem component = this.growUpList[i].GetComponent<GrowUpItem>();
+                        GrowUpItem growUpItem = this.growUpList[i].GetComponent<GrowUpItem>();
                         // activityDataInfo is looked up by tag and used with no null check for
                         // boughtCZ.
-                        component.ShowItem(activityInfo, type, tag, activityDataInfo.boughtCZ);
+                        growUpItem.ShowItem(activityInfo, type, tag, activityDataInfo.boughtCZ);
                     }
                     break;
                 }
@@ -950,9 +950,9 @@ public class NewActivityInfo : MonoBehaviour
                     ActivitInfo activityInfo = ActivityData.GetInstance().GetActivityInfo(type, id);
                     if (activityInfo != null)
                     {
-                        MonthCardItem component = this.monthCardList[i].GetComponent<MonthCardItem>();
+                        MonthCardItem monthCardItem = this.monthCardList[i].GetComponent<MonthCardItem>();
                         // Month cards use UpDateAncor rather than a full ShowItem redraw.
-                        component.UpDateAncor(activityInfo);
+                        monthCardItem.UpDateAncor(activityInfo);
                     }
                     break;
                 }
@@ -972,8 +972,8 @@ public class NewActivityInfo : MonoBehaviour
                     ActivitInfo activityInfo = ActivityData.GetInstance().GetActivityInfo(type, id);
                     if (activityInfo != null)
                     {
-                        NewActItem component = this.consumPayList[i].GetComponent<NewActItem>();
-                        component.ShowItem(activityInfo, type, tag);
+                        NewActItem actItem = this.consumPayList[i].GetComponent<NewActItem>();
+                        actItem.ShowItem(activityInfo, type, tag);
                     }
                     break;
                 }
@@ -989,8 +989,8 @@ public class NewActivityInfo : MonoBehaviour
                     ActivitInfo activityInfo = ActivityData.GetInstance().GetActivityInfo(type, id);
                     if (activityInfo != null)
                     {
-                        NewActItem component = this.consumPayList[i].GetComponent<NewActItem>();
-                        component.ShowItem(activityInfo, type, tag);
+                        NewActItem actItem = this.consumPayList[i].GetComponent<NewActItem>();
+                        actItem.ShowItem(activityInfo, type, tag);
                     }
                     break;
                 }
@@ -1017,17 +1017,17 @@ public class NewActivityInfo : MonoBehaviour
             this.buyJijinBtn.isEnabled = true;
             this.buyJijinLabel.text = GameLangrage.GetCharactor("259");
         }
-        List<ActivitInfo> list = Sort.SortActivitInfo(loadShowList.activities);
+        List<ActivitInfo> sortedActivities = Sort.SortActivitInfo(loadShowList.activities);
         if (loadShowList != null && loadShowList.activities != null && loadShowList.activities.Count > 0)
         {
             for (int i = 0; i < loadShowList.activities.Count; i++)
             {
                 if (loadShowList.activities[i] != null)
                 {
-                    this.growUpList[i].name = list[i].id.ToString();
+                    this.growUpList[i].name = sortedActivities[i].id.ToString();
                     this.growUpList[i].transform.parent = this.growUpGrid.gameObject.transform;
                     Common.ObjectReSet(this.growUpList[i]);
-                    this.growUpList[i].GetComponent<GrowUpItem>().ShowItem(list[i], loadShowList.type, loadShowList.tag, loadShowList.boughtCZ);
+                    this.growUpList[i].GetComponent<GrowUpItem>().ShowItem(sortedActivities[i], loadShowList.type, loadShowList.tag, loadShowList.boughtCZ);
                 }
             }
             Common.SetPanelFillRange(this.growUpPanel, this.growUpGrid, 1, loadShowList.activities.Count, false);
@@ -1041,16 +1041,16 @@ public class NewActivityInfo : MonoBehaviour
         ActivityDataInfo loadShowList = ActivityData.GetInstance().GetLoadShowList(11);
         if (loadShowList != null && loadShowList.activities != null)
         {
-            List<ActivitInfo> list = Sort.SortActivitInfo(loadShowList.activities);
+            List<ActivitInfo> sortedActivities = Sort.SortActivitInfo(loadShowList.activities);
             this.ResetObjGreat(loadShowList.activities.Count);
-            for (int i = 0; i < list.Count; i++)
+            for (int i = 0; i < sortedActivities.Count; i++)
             {
-                this.consumPayList[i].name = list[i].id.ToString();
+                this.consumPayList[i].name = sortedActivities[i].id.ToString();
                 Common.ObjectReSet(this.consumPayList[i]);
                 this.consumPayList[i].transform.parent = this.uigrid.gameObject.transform;
-                this.consumPayList[i].GetComponent<NewActItem>().ShowItem(list[i], loadShowList.type, loadShowList.tag);
+                this.consumPayList[i].GetComponent<NewActItem>().ShowItem(sortedActivities[i], loadShowList.type, loadShowList.tag);
             }
-            Common.SetPanelFillRange(this.uipanel, this.uigrid, 1, list.Count, false);
+            Common.SetPanelFillRange(this.uipanel, this.uigrid, 1, sortedActivities.Count, false);
             this.uigrid.Reposition();
             this.scrollview.ResetPosition(true);
         }
@@ -1061,16 +1061,16 @@ public class NewActivityInfo : MonoBehaviour
         ActivityDataInfo loadShowList = ActivityData.GetInstance().GetLoadShowList(13);
         if (loadShowList != null && loadShowList.activities != null)
         {
-            List<ActivitInfo> list = Sort.SortActivitInfo(loadShowList.activities);
+            List<ActivitInfo> sortedActivities = Sort.SortActivitInfo(loadShowList.activities);
             this.ResetObjGreat(loadShowList.activities.Count);
-            for (int i = 0; i < list.Count; i++)
+            for (int i = 0; i < sortedActivities.Count; i++)
             {
-                this.consumPayList[i].name = list[i].id.ToString();
+                this.consumPayList[i].name = sortedActivities[i].id.ToString();
                 Common.ObjectReSet(this.consumPayList[i]);
                 this.consumPayList[i].transform.parent = this.uigrid.gameObject.transform;
-                this.consumPayList[i].GetComponent<NewActItem>().ShowItem(list[i], loadShowList.type, loadShowList.tag);
+                this.consumPayList[i].GetComponent<NewActItem>().ShowItem(sortedActivities[i], loadShowList.type, loadShowList.tag);
             }
-            Common.SetPanelFillRange(this.uipanel, this.uigrid, 1, list.Count, false);
+            Common.SetPanelFillRange(this.uipanel, this.uigrid, 1, sortedActivities.Count, false);
             this.uigrid.Reposition();
             this.scrollview.ResetPosition(true);
         }
@@ -1105,16 +1105,16 @@ public class NewActivityInfo : MonoBehaviour
 
     public void UpdateProtocol(IMessageReflectiveParaInterface para)
     {
-        int cMD = para.CMD;
+        int cmd = para.CMD;
         // The nested checks cover 702, 703 and 708 at or below 708, and 709, 714-718 above it.
         // Every other command is ignored.
-        if (cMD <= 708)
+        if (cmd <= 708)
         {
-            if (cMD != 702)
+            if (cmd != 702)
             {
-                if (cMD != 703)
+                if (cmd != 703)
                 {
-                    if (cMD == 708)
+                    if (cmd == 708)
                     {
                         this.UpDateContinueSign();
                         return;
@@ -1130,13 +1130,13 @@ public class NewActivityInfo : MonoBehaviour
             {
                 // Only command 702 carries an ActDataReflective. The cast is unchecked, so any
                 // other payload type under 702 throws here.
-                int tYPE = ((ActDataReflective)para).TYPE;
+                int activityType = ((ActDataReflective)para).TYPE;
                 int id = ((ActDataReflective)para).ID;
                 int tag = ((ActDataReflective)para).Tag;
                 // The item refresh runs before the tab badge refresh. UpdateBtnHongDidan finds the
                 // tab by the GameObject name that ChecSprite set to the event type.
-                this.UpdateConLoad(id, tYPE, tag);
-                this.UpdateBtnHongDidan(id, tYPE, tag);
+                this.UpdateConLoad(id, activityType, tag);
+                this.UpdateBtnHongDidan(id, activityType, tag);
                 return;
             }
         }
@@ -1145,7 +1145,7 @@ public class NewActivityInfo : MonoBehaviour
             // These four commands update the seven-day view, and only while it is visible.
             // Otherwise they are dropped, and the view rebuilds from data the next time
             // ShowSevenDaysFuli runs.
-            if (cMD == 709 || cMD == 714 || cMD == 715 || cMD == 716)
+            if (cmd == 709 || cmd == 714 || cmd == 715 || cmd == 716)
             {
                 if (this.sevendayObj.activeSelf)
                 {
@@ -1157,7 +1157,7 @@ public class NewActivityInfo : MonoBehaviour
             }
             else
             {
-                if (cMD == 717)
+                if (cmd == 717)
                 {
                     // 717 and 718 refresh only while the panel is active. Both rebuild the shared
                     // consumPayList into uigrid whichever tab is showing.
@@ -1167,7 +1167,7 @@ public class NewActivityInfo : MonoBehaviour
                     }
                     return;
                 }
-                if (cMD == 718)
+                if (cmd == 718)
                 {
                     if (base.gameObject.activeSelf)
                     {
