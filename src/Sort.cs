@@ -283,7 +283,7 @@ public class Sort
         switch (type)
         {
             // FIGHTIING leaves rstInfo null, and the default case does the same. Passing such a
-            // key to CheckUnit makes SameBytes receive null, so only the keys that return bytes
+            // key to CheckUnit makes SequenceEqual receive null, so only the keys that return bytes
             // are used for grouping.
             case SortType.FIGHTIING:
                 //already sorted
@@ -375,22 +375,6 @@ public class Sort
         return rstList;
     }
 
-    private static bool SameBytes(byte[] left, byte[] right)
-    {
-        if (left.Length != right.Length)
-        {
-            return false;
-        }
-        for (int i = 0; i < left.Length; ++i)
-        {
-            if (left[i] != right[i])
-            {
-                return false;
-            }
-        }
-        return true;
-    }
-
     /// <summary>
     /// Splits armyList into runs of units with equal values for sortType, then adds one child node
     /// per run under sortNode, in list order. An empty list adds no children, so sortNode stays a
@@ -415,7 +399,7 @@ public class Sort
                 // Keys are compared byte by byte. Equal keys give equal bytes, so units with
                 // the same value always stay in one group. A new group starts only where adjacent
                 // values differ, so the list must already be sorted by the same key.
-                if (SameBytes(refInfo, curInfo) == false)
+                if (System.Linq.Enumerable.SequenceEqual(refInfo, curInfo) == false)
                 {
                     refInfo = GetUnit(armyList[i], sortType);
 
@@ -721,7 +705,7 @@ public class Sort
                 // Same grouping rule as CheckUnit: one group per run of equal adjacent key bytes.
                 // The list must already be sorted by this key, or equal values that are not
                 // adjacent end up in separate groups.
-                if (SameBytes(refInfo, curInfo) == false)
+                if (System.Linq.Enumerable.SequenceEqual(refInfo, curInfo) == false)
                 {
                     refInfo = GetItemBytes(armyList[i], sortType);
 
@@ -1014,7 +998,7 @@ public class Sort
                 byte[] curInfo = GetUnitInfoItemBytes(armyList[i], sortType);
                 // Same grouping rule as CheckUnit: one group per run of equal adjacent key bytes.
                 // The caller must pass a list already sorted by this key.
-                if (SameBytes(refInfo, curInfo) == false)
+                if (System.Linq.Enumerable.SequenceEqual(refInfo, curInfo) == false)
                 {
                     refInfo = GetUnitInfoItemBytes(armyList[i], sortType);
 
@@ -1521,7 +1505,7 @@ public class Sort
                 byte[] curInfo = GetGroupMemInfoBytes(memList[i], sortType);
                 // Same grouping rule as CheckUnit: one group per run of equal adjacent key bytes.
                 // The caller must pass a list already sorted by this key.
-                if (SameBytes(refInfo, curInfo) == false)
+                if (System.Linq.Enumerable.SequenceEqual(refInfo, curInfo) == false)
                 {
                     refInfo = GetGroupMemInfoBytes(memList[i], sortType);
 
