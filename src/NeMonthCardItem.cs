@@ -205,8 +205,7 @@ public class NeMonthCardItem : MonoBehaviour {
                 itemText.text = string.Format(GameLangrage.GetCharactor("1446"), Common.GetNumberText(temp.res_cnt[i]));
             }
         }
-        // The item loop takes its count from item_id, but it reads res_type and res_cnt at the
-        // same index. Those arrays must be at least as long as item_id.
+        // Item rewards follow, one entry for each item_id with its item_cnt.
         length = temp.item_id == null ? 0 : temp.item_id.Length;
         for (int i = 0; i < length; ++i)
         {
@@ -219,9 +218,11 @@ public class NeMonthCardItem : MonoBehaviour {
             if (itemTransForm)
             {
                 UISprite sprite = itemTransForm.GetComponent<UISprite>();
-                sprite.spriteName = Common.GetResIcon(temp.res_type[i], 0);
+                ItemInfo info;
+                Table.GetItemInfo(temp.item_id[i], out info);
+                sprite.spriteName = info.Icon.ToString();
                 int width, height;
-                SetIcons(temp.res_type[i], out width, out height);
+                SetIcons(temp.item_id[i], out width, out height);
                 sprite.width = width;
                 sprite.height = height;
 
@@ -231,7 +232,7 @@ public class NeMonthCardItem : MonoBehaviour {
             if (itemTransForm)
             {
                 UILabel itemText = itemTransForm.GetComponent<UILabel>();
-                itemText.text = string.Format(GameLangrage.GetCharactor("1446"), Common.GetNumberText(temp.res_cnt[i]));
+                itemText.text = string.Format(GameLangrage.GetCharactor("1446"), Common.GetNumberText(temp.item_cnt[i]));
             }
         }
         // Reposition runs once after all clones are parented, so the grid lays out every entry in
