@@ -80,12 +80,11 @@ public class NewActItem : MonoBehaviour
         int counts = 0;
         if (temp.reward.resItems != null)
         {
-            for (int i = 0; i < temp.reward.resItems.Count; i++)
+            for (int i = 0; i < temp.reward.resItems.Count && i < 4; i++)
             {
                 int outType; int outUrl;
                 ActivityData.GetInstance().GetResType(temp.reward.resItems[i].type, out outType, out outUrl);
-                // Resource rewards index slots directly with no limit of four, so this assumes
-                // spriteList and labelsList hold at least as many entries as there are resItems.
+                // Resource rewards take the first slots, at most four, as the item loop below.
                 spriteList[i].gameObject.SetActive(true);
                 spriteList[i].gameObject.name = outType.ToString();
                 spriteList[i].spriteName = outUrl.ToString();
