@@ -118,7 +118,7 @@ public class HourAnchor : MonoBehaviour {
             // is in milliseconds and the server time in seconds.
             endTime = temp.activities[0].twentyFourRecvTime /1000;
 
-            if (temp.activities[0].reward!=null && temp.activities[0].reward.items!=null)
+            if (temp.activities[0].reward!=null && temp.activities[0].reward.items!=null && temp.activities[0].reward.items.Count>0)
             {
                 // Only the first reward item is shown. If there are no items, info stays a fresh
                 // ItemInfo and the text below uses its name.
