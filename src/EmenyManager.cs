@@ -579,6 +579,10 @@ public class EmenyManager : MonoBehaviour
     /// </summary>
     public void StartAI()
     {
+        foreach ( DictionaryEntry de in fieldList )
+        {
+            ( (FieldEmeny) de.Value ).StartAI();
+        }
         army.SetActive( true );
         forevarArmy.SetActive( true );
     }

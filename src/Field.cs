@@ -201,6 +201,13 @@ public class Field : MonoBehaviour {
 		army.SetActive(false);
 	}
 
+	// Wakes the zone again as OnTriggerEnter would, if opposing units are still inside it.
+	public void StartAI(){
+		if(emenyGroup.Count >= 1){
+			SetActive(true);
+		}
+	}
+
 	//防御据点死亡
 	public void Die() {
 		if(numberTrigger!=null){

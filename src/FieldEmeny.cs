@@ -126,4 +126,12 @@ class FieldEmeny
             field.StopAI();
         }
     }
+
+    public void StartAI()
+    {
+        if (field)
+        {
+            field.StartAI();
+        }
+    }
 }
