@@ -622,7 +622,7 @@ public class BulletManager : MonoBehaviour
 				{
 					
 					// Artillery and rockets explode on reaching within 1 unit of the target point;
-					// shells and fire fly until they hit something.
+					// shells fly until they hit something, and fire until it has passed its target.
 					if ( (bullet.targetPosition - bullet.bulletEffect.transform.position).sqrMagnitude < 1.0f)
 					{
 						Vector3 hitPos1 = Common.GetTerrainSurfacePoint(bullet.targetPosition);
@@ -632,6 +632,10 @@ public class BulletManager : MonoBehaviour
 					}else{
 						bullet.Update();
 					}
+				}else if ( bullet.bulletType.Equals(BULLETTYPE.FIRE) && Vector3.Distance(bullet.bulletEffect.transform.position,bullet.targetPosition) > bullet.distanceToTarget)
+				{
+					// A miss is gone once it is farther from the target than it was when fired.
+					bullet.DestoryBullet();
 				}else{
 					bullet.Update();
 				}
