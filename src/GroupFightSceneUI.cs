@@ -235,8 +235,8 @@ public class GroupFightSceneUI : MonoBehaviour
                                     // Screen Y maps to world Z, and world Y stays 0.
                                     fightCamera.AddToPosition(delta.x * xPer * 0.25f * moveSensitivity, 0.0f, delta.y * yPer * 0.25f * moveSensitivity);
                                 }
+                                touchPositon = t.position;
                             }
-                            touchPositon = t.position;
                         }
                     }
                     else if (t.phase == TouchPhase.Ended)
@@ -354,8 +354,8 @@ public class GroupFightSceneUI : MonoBehaviour
                                         {
                                             fightCamera.AddToPosition(delta.x * xPer * 0.25f * moveSensitivity, 0.0f, delta.y * yPer * 0.25f * moveSensitivity);
                                         }
+                                        touchPositon = t1.position;
                                     }
-                                    touchPositon = t1.position;
                                 }
                             }
                             else if (t1.phase == TouchPhase.Ended)
