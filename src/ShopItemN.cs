@@ -52,6 +52,7 @@ public class ShopItemN : MonoBehaviour
        
         id = shopItem.id;
         itemId = shopItem.item_id;
+        itemType = shopItem.shopType;
         Table.GetItemInfo(shopItem.item_id, out info);
     }
     void ShowTime()
