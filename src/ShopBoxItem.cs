@@ -29,6 +29,7 @@ public class ShopBoxItem : MonoBehaviour
         if (!(boxName.Equals(string.Empty)))
         {
             boxId = boxName;
+            boxItem = ShopData.GetInstance().GetOpenBoxItem(boxName);
             nameLabel.text = boxItem.boxName;
             decLabel.text = boxItem.showPic;
             straLabel.text = boxItem.star1[0].ToString();
