@@ -109,7 +109,7 @@ public class SelectEffect : MonoBehaviour
 
 	public void Play()
 	{
-		audioSource.Play();
 		gameObject.SetActive(true);
+		audioSource.Play();
 	}
 }
