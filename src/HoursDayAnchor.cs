@@ -250,7 +250,7 @@ public class HoursDayAnchor : MonoBehaviour
                 isFirst = true;
                 ClickItem3();
             }
-            if (info[0].reward.items != null)
+            if (info[0].reward.items != null && info[0].reward.items.Count > 0)
             {
                 itemicon1.spriteName = info[0].reward.items[0].icon.ToString();
                 itemicon1.gameObject.name = info[0].reward.items[0].id.ToString();
@@ -267,7 +267,7 @@ public class HoursDayAnchor : MonoBehaviour
                 }
                 Tips.GetInstance().Register(info[0].reward.items[0].id.ToString());
             }
-            if (info[1].reward.items != null)
+            if (info[1].reward.items != null && info[1].reward.items.Count > 0)
             {
                 itemIcon2.spriteName = info[1].reward.items[0].icon.ToString();
                 itemIcon2.gameObject.name = info[1].reward.items[0].id.ToString();
@@ -284,7 +284,7 @@ public class HoursDayAnchor : MonoBehaviour
                 }
                 Tips.GetInstance().Register(info[1].reward.items[0].id.ToString());
             }
-            if (info[2].reward.items != null)
+            if (info[2].reward.items != null && info[2].reward.items.Count > 0)
             {
                 itemIcon3.spriteName = info[2].reward.items[0].icon.ToString();
                 itemIcon3.gameObject.name = info[2].reward.items[0].id.ToString();
